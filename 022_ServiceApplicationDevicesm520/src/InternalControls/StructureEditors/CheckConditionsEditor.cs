@@ -1,0 +1,80 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Windows.Forms;
+using ServiceApplication.Devices.m520.Driver;
+using ServiceApplication.Types;
+
+namespace ServiceApplication.Devices.m520.InternalControls.StructureEditors
+{
+    [ToolboxItem(false)]
+    public partial class CheckConditionsEditor : UserControl
+    {
+        #region ---------- Construction ----------
+
+        public CheckConditionsEditor()
+        {
+            InitializeComponent();
+
+            cbCheckMethod.Items.Add(ArchiveCheckMethod.Percent);
+            cbCheckMethod.Items.Add(ArchiveCheckMethod.Absolute);
+            cbCheckMethod.Items.Add(ArchiveCheckMethod.Relative);
+            // Percent is preselected so GetValue returns a method even if SetValue is never
+            // called.
+            cbCheckMethod.SelectedItem = ArchiveCheckMethod.Percent;
+
+            List<HartUnits> listUnits = UnitsConvertor.GetUnits(Variable.PressureId);
+            foreach (HartUnits unit in listUnits)
+            {
+                cbAtmPressureUnits.Items.Add(unit);
+            }
+            // kPa is the default unit; SetValue does not change the unit selection.
+            cbAtmPressureUnits.SelectedItem = HartUnits.kPa;
+        }
+
+        #endregion
+
+        #region ---------- Public methods ----------
+
+        /// <summary>
+        /// Метод вывода значения
+        /// </summary>
+        public void SetValue(ArchiveCheckConditions value)
+        {
+            tbPlace.Text = value.CheckPlace;
+            dtpDate.Value = value.CheckDateTime;
+            // Value throws outside Minimum..Maximum; temperature and humidity keep the default
+            // range 0 to 100, so a negative temperature fails here.
+            numTemperature.Value = Convert.ToDecimal(value.Temperature);
+            numHumidity.Value = Convert.ToDecimal(value.Humidity);
+            // Atmospheric pressure must lie between -100 and 1000000.
+            numAtmPressure.Value = Convert.ToDecimal(value.AtmPressure);
+            cbCheckMethod.SelectedItem = value.CheckMethod;
+        }
+
+        /// <summary>
+        /// Метод получения значения
+        /// </summary>
+        public ArchiveCheckConditions GetValue()
+        {
+            ArchiveCheckConditions checkStatus = new ArchiveCheckConditions();
+            checkStatus.CheckPlace = tbPlace.Text;
+            checkStatus.CheckDateTime = dtpDate.Value;
+            checkStatus.Temperature = Convert.ToSingle(numTemperature.Value);
+            checkStatus.Humidity = Convert.ToSingle(numHumidity.Value);
+            checkStatus.AtmPressure = Convert.ToSingle(numAtmPressure.Value);
+            // With nothing selected, the method falls back to Percent.
+            if (cbCheckMethod.SelectedIndex >= 0)
+            {
+                checkStatus.CheckMethod = (ArchiveCheckMethod)cbCheckMethod.SelectedItem;
+            }
+            else
+            {
+                checkStatus.CheckMethod = ArchiveCheckMethod.Percent;
+            }
+            return checkStatus;
+        }
+
+        #endregion
+    }
+}

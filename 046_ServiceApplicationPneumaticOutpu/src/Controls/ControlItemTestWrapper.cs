@@ -1,0 +1,4 @@
+namespace ServiceApplication.PneumaticOutputCheck.Controls
+{
+    public delegate bool TestAction(out string[] messages);
+}

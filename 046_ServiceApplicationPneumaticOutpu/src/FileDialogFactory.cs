@@ -1,0 +1,47 @@
+namespace ServiceApplication.PneumaticOutputCheck
+{
+    using System.Windows.Forms;
+
+    public static class FileDialogFactory
+    {
+        /// <summary>
+        /// Returns a new dialog on every call, so each caller owns it and must dispose it; only
+        /// existing single XML files can be picked.
+        /// </summary>
+        public static OpenFileDialog CreateOpenXmlFileDialog()
+        {
+            OpenFileDialog savedInfoFileDialog = new OpenFileDialog()
+            {
+                AddExtension = true,
+                CheckFileExists = true,
+                CheckPathExists = true,
+                DefaultExt = ".xml",
+                DereferenceLinks = true,
+                Filter = "Документы XML (*.xml)|*.xml",
+                FilterIndex = 1,
+                Multiselect = false,
+                ShowReadOnly = true,
+                Title = "Выберите файл с данными"
+            };
+            return savedInfoFileDialog;
+        }
+
+        /// <summary>
+        /// Returns a new dialog on every call; the ".xml" extension is appended when the user omits
+        /// it, and overwriting asks first.
+        /// </summary>
+        public static SaveFileDialog CreateSaveXmlFileDialog()
+        {
+            SaveFileDialog saveFileDialog = new SaveFileDialog()
+            {
+                AddExtension = true,
+                CheckPathExists = true,
+                DefaultExt = ".xml",
+                Filter = "Документы XML (*.xml)|*.xml",
+                FilterIndex = 1,
+                OverwritePrompt = true
+            };
+            return saveFileDialog;
+        }
+    }
+}
