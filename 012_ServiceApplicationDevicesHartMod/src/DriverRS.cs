@@ -3,7 +3,6 @@ using System.IO;
 using System.IO.Ports;
 using System.Threading;
 using ServiceApplication.Core;
-using ServiceApplication.Core.Helpers;
 using ServiceApplication.Core.Logger;
 using ServiceApplication.Hart;
 using ServiceApplication.Types;
@@ -49,7 +48,7 @@ namespace ServiceApplication.Devices.HartModem
 
         public virtual ExchangeResult Open(string portName)
         {
-            var result = ExchangeResult.With(ExchangeResult.Codes.TimeOut);
+            var result = ExchangeResult.With(ExchangeResult.Codes.Timeout);
             try
             {
                 mLockSem.WaitOne();
@@ -66,7 +65,7 @@ namespace ServiceApplication.Devices.HartModem
             catch (Exception ex)
             {
                 EventLogger.Instance.Log(ex);
-                result = ExchangeResult.With(ExchangeResult.Codes.TimeOut);
+                result = ExchangeResult.With(ExchangeResult.Codes.Timeout);
             }
             finally
             {
@@ -80,7 +79,7 @@ namespace ServiceApplication.Devices.HartModem
         /// </summary>
         public virtual ExchangeResult Close()
         {
-            ExchangeResult result = ExchangeResult.With(ExchangeResult.Codes.TimeOut);
+            ExchangeResult result = ExchangeResult.With(ExchangeResult.Codes.Timeout);
 
             try
             {

@@ -63,7 +63,7 @@ namespace ServiceApplication.Devices.HartModem
 
         public string Group { get { return "Приборы";}}  
             
-        public SortingGroup Sorting { get { return SortingGroup.Devices;} }
+        public SortingGroup Sorting { get { return SortingGroup.Device;} }
 
         #endregion
     }

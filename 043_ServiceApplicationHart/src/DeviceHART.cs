@@ -275,10 +275,10 @@ namespace ServiceApplication.Hart
             ExchangeResult result = ExchangeResult.With(ExchangeResult.Codes.Success);
             if (mHartReady) {
                 devCommunicator.Connect();
-                // DeviceNotFound means the communicator connected but binding to the long address
+                // Failed means the communicator connected but binding to the long address
                 // failed.
                 if (!devCommunicator.HartConnect(mLongId)) {
-                    result = ExchangeResult.With(ExchangeResult.Codes.DeviceNotFound);
+                    result = ExchangeResult.With(ExchangeResult.Codes.Failed);
                 }
             }
             return result;

@@ -292,7 +292,7 @@ namespace ServiceApplication.Hart
                 this.cbCommunicatorList.Items[this.cbCommunicatorList.SelectedIndex].ToString());
 
             // Подключить коммуникатор
-            if (this.devCommunicator.Connect().Code != ExchangeResult.Codes.Normal)
+            if (this.devCommunicator.Connect().Code != ExchangeResult.Codes.Success)
             {
                 StatusLabel.Text = "Ошибка при подключении устройства";
                 return;

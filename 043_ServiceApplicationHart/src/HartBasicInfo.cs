@@ -61,10 +61,10 @@ namespace ServiceApplication.Hart
         /// </summary>
         public PrimaryValue()
         {
-            // Zero value with NotDefined units stands for no reading; check Parsed rather than the
+            // Zero value with Unknown units stands for no reading; check Parsed rather than the
             // value.
             Value = 0.0f;
-            Units = HartUnits.NotDefined;
+            Units = HartUnits.Unknown;
         }
 
         /// <summary>
@@ -194,7 +194,7 @@ namespace ServiceApplication.Hart
         /// </summary>
         public RangeInfo()
         {
-            Units = HartUnits.NotDefined;
+            Units = HartUnits.Unknown;
             // Default range is -1..1 so Urv stays above Lrv before a real reply arrives; the
             // zeroed range in HartInfo does not keep this order.
             Urv = 1.0f;

@@ -263,9 +263,9 @@ namespace ServiceApplication.Hart {
 
             HartAnswerSetRange ans = devCommunicator.HartExchange(new HartRequestSetRange(LongId, Urv, Lrv, (int)Units)) as HartAnswerSetRange;
             if (ans) {
-                // A units code of 0 from the device is mapped to NoUnits explicitly rather than
+                // A units code of 0 from the device is mapped to None explicitly rather than
                 // cast directly.
-                HartUnits u = (ans.Units == 0) ? HartUnits.NoUnits : (HartUnits)ans.Units;
+                HartUnits u = (ans.Units == 0) ? HartUnits.None : (HartUnits)ans.Units;
                 mDeviceInfo[addr].SetRangeInfo(u, ans.Urv, ans.Lrv);
                 return ans.Status;
             }

@@ -56,12 +56,12 @@ namespace ServiceApplication.Hart {
             this.HardwareVersion = 0;
 
             this.SensorInfoGet = false;
-            this.SensorUnits = HartUnits.NotDefined;
+            this.SensorUnits = HartUnits.Unknown;
             this.SensorUrv = 0.0f;
             this.SensorLrv = 0.0f;
 
             this.RangeInfoGet = false;
-            this.Units = HartUnits.NotDefined;
+            this.Units = HartUnits.Unknown;
             this.Urv = 0.0f;
             this.Lrv = 0.0f;
 

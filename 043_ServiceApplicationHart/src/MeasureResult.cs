@@ -16,7 +16,7 @@ namespace ServiceApplication.Hart
 
         public MeasureResult() {
             Value = 0;
-            Units = HartUnits.NoUnits;
+            Units = HartUnits.None;
             Current = 0;
             Percents = 0;
         }

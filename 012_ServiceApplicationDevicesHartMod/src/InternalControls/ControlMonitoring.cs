@@ -54,7 +54,7 @@ namespace ServiceApplication.Devices.HartModem.InternalControls
             mSerieMon = new ChartSerie(Color.Blue, 1.0f, TimeSpan.FromSeconds(15));
             mChartMon.AddSerie(mSerieMon);
             // The time axis matches the DateTime X values added in GetPVProgress.
-            mChartMon.AxisTypeX = AxisValueType.Time;
+            mChartMon.AxisTypeX = AxisValueType.DateTime;
 
             // создание элемента статуса
             mStatusControl = new ControlStatus();
@@ -106,9 +106,8 @@ namespace ServiceApplication.Devices.HartModem.InternalControls
         // остановка мониторинга при переходе на другой режим
         public void OnDispose(object sender, EventArgs e)
         {
-            // Setting the pause flag keeps the worker loop from sending further requests to the
-            // device.
-            pauseMeasure = true;
+            // Setting the stop flag ends the worker loop, so no further requests go to the device.
+            stopMeasure = true;
         }
         private void OnClick(object sender, EventArgs e)
         {
@@ -209,8 +208,8 @@ namespace ServiceApplication.Devices.HartModem.InternalControls
             this.mChartMon.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
                         | System.Windows.Forms.AnchorStyles.Left)
                         | System.Windows.Forms.AnchorStyles.Right));
-            this.mChartMon.AxisTypeX = MChart2.AxisValueType.Int;
-            this.mChartMon.AxisTypeY = MChart2.AxisValueType.Int;
+            this.mChartMon.AxisTypeX = MChart2.AxisValueType.Double;
+            this.mChartMon.AxisTypeY = MChart2.AxisValueType.Double;
             this.mChartMon.BackColor = System.Drawing.Color.Transparent;
             this.mChartMon.Location = new System.Drawing.Point(0, 40);
             this.mChartMon.Margin = new System.Windows.Forms.Padding(15);

@@ -249,9 +249,9 @@ namespace ServiceApplication.Devices.HartModem.InternalControls
             {
                 cbRangeUnits.Items.Add(unit);
             }
-            cbRangeUnits.Items.Add(HartUnits.HartPascal);
-            cbRangeUnits.Items.Add(HartUnits.HartInHgGf);
-            cbRangeUnits.Items.Add(HartUnits.HartMmH2OGf);
+            cbRangeUnits.Items.Add(HartUnits.pascals);
+            cbRangeUnits.Items.Add(HartUnits.inches_of_mercury_per_0_degrees_C);
+            cbRangeUnits.Items.Add(HartUnits.millimeters_of_water_per_68_degress_F);
             // из датчика забираем значени€, которые могли поменьютьс€ до нашего присутстви€
             if (!mExchanger.DeviceInfo.RangeInfoGet)
             {

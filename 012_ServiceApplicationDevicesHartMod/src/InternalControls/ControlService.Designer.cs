@@ -127,7 +127,7 @@ namespace ServiceApplication.Devices.HartModem.InternalControls
                     return;
                 }
 
-                Statuses.Instance.Show(Logic.E_ServiceApplicationStatusCode.SessionException, "Нет ответа от датчика");
+                Statuses.Instance.Show(0, "Нет ответа от датчика");
             }
 
             if (sender == bResetFlag)
@@ -140,7 +140,7 @@ namespace ServiceApplication.Devices.HartModem.InternalControls
                     return;
                 }
 
-                Statuses.Instance.Show(Logic.E_ServiceApplicationStatusCode.SessionException, "Нет ответа от датчика");
+                Statuses.Instance.Show(0, "Нет ответа от датчика");
             }
         }
 

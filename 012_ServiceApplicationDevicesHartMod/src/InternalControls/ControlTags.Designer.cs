@@ -258,7 +258,7 @@ namespace ServiceApplication.Devices.HartModem.InternalControls
                     return;
                 }
 
-                Statuses.Instance.Show(Logic.E_ServiceApplicationStatusCode.SessionException, "Нет ответа от датчика");
+                Statuses.Instance.Show(0, "Нет ответа от датчика");
                 return;
             }
 
@@ -273,7 +273,7 @@ namespace ServiceApplication.Devices.HartModem.InternalControls
                     return;
                 }
 
-                Statuses.Instance.Show(Logic.E_ServiceApplicationStatusCode.SessionException, "Нет ответа от датчика");
+                Statuses.Instance.Show(0, "Нет ответа от датчика");
                 return;
             }
         }

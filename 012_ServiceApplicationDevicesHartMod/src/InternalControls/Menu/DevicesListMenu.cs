@@ -5,10 +5,8 @@ using System.Drawing;
 using ServiceApplication.Core;
 using System.Collections.Generic;
 using ServiceApplication.Core.Plugins;
-using Types;
 using ServiceApplication.Types;
 using ServiceApplication.Hart;
-using ServiceApplication.Devices.HartModem.InternalControls.Frames;
 
 namespace ServiceApplication.Devices.HartModem.InternalControls.Menu
 {

@@ -1,0 +1,56 @@
+namespace ServiceApplication.Hart.Properties {
+    using System;
+    
+    /// <summary>
+    ///   Класс ресурса со строгой типизацией для поиска локализованных строк и пр.
+    /// </summary>
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0")]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+    internal class Resources {
+        private static global::System.Resources.ResourceManager resourceMan;
+        private static global::System.Globalization.CultureInfo resourceCulture;
+        [global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
+        internal Resources() {
+        }
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        internal static global::System.Resources.ResourceManager ResourceManager {
+            get {
+                if (object.ReferenceEquals(resourceMan, null)) {
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("ServiceApplication.Hart.Properties.Resources", typeof(Resources).Assembly);
+                    resourceMan = temp;
+                }
+                return resourceMan;
+            }
+        }
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        internal static global::System.Globalization.CultureInfo Culture {
+            get {
+                return resourceCulture;
+            }
+            set {
+                resourceCulture = value;
+            }
+        }
+        internal static string HARTCommunicator {
+            get {
+                return ResourceManager.GetString("HARTCommunicator", resourceCulture);
+            }
+        }
+        internal static string HARTCommunicatorDesc {
+            get {
+                return ResourceManager.GetString("HARTCommunicatorDesc", resourceCulture);
+            }
+        }
+        internal static string HARTId {
+            get {
+                return ResourceManager.GetString("HARTId", resourceCulture);
+            }
+        }
+        internal static string HARTIdDesc {
+            get {
+                return ResourceManager.GetString("HARTIdDesc", resourceCulture);
+            }
+        }
+    }
+}
