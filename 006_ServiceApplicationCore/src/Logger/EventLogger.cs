@@ -6,7 +6,6 @@ using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using ServiceApplication.Core.Plugins;
-using ServiceApplication.Core.Security;
 
 namespace ServiceApplication.Core.Logger
 {
