@@ -50,7 +50,8 @@ namespace ServiceApplication.Core.Logger
 		{
             StackTrace stackTrace = new StackTrace(exception, true);
 			// Frame 0 is the deepest frame, where the exception was raised.
-			MethodBase method = stackTrace.GetFrame(0).GetMethod();
+			// An exception that was never thrown has no frames: the caller of Log stands for it.
+			MethodBase method = (stackTrace.GetFrame(0) ?? new StackTrace(1).GetFrame(0)).GetMethod();
 			ShowMessage(method, exception);
 
 			StringBuilder result = new StringBuilder();

@@ -70,6 +70,9 @@ namespace ServiceApplication.Core.Plugins
                 int step = 0;
                 foreach ( string file in files )
                 {
+                  // Each file is tried on its own, so one bad file does not end the scan.
+                  try
+                  {
                     if ( log != null )
                     {
                         // Counted before the bitness and assembly checks, so skipped files still
@@ -110,17 +113,18 @@ namespace ServiceApplication.Core.Plugins
                         IPluginInfo info = ( IPluginInfo )plugin;
                         mPluginsInfo.Add( info );
                     }
+                  }
+                  catch ( ReflectionTypeLoadException ex )
+                  {
+                    StringBuilder sb = new StringBuilder( "Произошла ошибка при загрузке библиотеки " );
+                    sb.AppendFormat( "{0}\n", filename );
+                    foreach ( Exception inner in ex.LoaderExceptions )
+                    {
+                        sb.AppendFormat( "{0}\n", inner.Message );
+                    }
+                    MessageBox.Show( sb.ToString(), "Внимание" );
+                  }
                 }
-            }
-            catch ( ReflectionTypeLoadException ex )
-            {
-                StringBuilder sb = new StringBuilder( "Произошла ошибка при загрузке библиотеки " );
-                sb.AppendFormat( "{0}\n", filename );
-                foreach ( Exception inner in ex.LoaderExceptions )
-                {
-                    sb.AppendFormat( "{0}\n", inner.Message );
-                }
-                throw new Exception( sb.ToString(), ex );
             }
             catch ( Exception ex )
             {
@@ -140,6 +144,11 @@ namespace ServiceApplication.Core.Plugins
             try
             {
                 BinaryReader br = new BinaryReader( str );
+                // Not a DOS/PE image (e.g. a Unix shared library): not an assembly.
+                if ( br.ReadUInt16() != 0x5A4D )
+                {
+                    return false;
+                }
                 // Offset 60 in the DOS header holds the file offset of the PE signature.
                 str.Position = 60;
                 uint coffHeaderPointer = br.ReadUInt32();
@@ -153,9 +162,12 @@ namespace ServiceApplication.Core.Plugins
                 ushort sizeofoptionalheader = br.ReadUInt16();
                 ushort characteristics = br.ReadUInt16();
                 // The optional header starts right after the 20-byte COFF header. In a PE32
-                // optional header the data directories begin 96 bytes into it. Convert.ToUInt16
+                // optional header the data directories begin 96 bytes into it, in a PE32+ one
+                // (magic 0x20B, 64-bit images) 112 bytes. Convert.ToUInt16
                 // throws when the offset exceeds 65535, which leads to the false result.
-                ushort dataDictOffset = Convert.ToUInt16( Convert.ToUInt16( str.Position ) + 96 );
+                ushort magic = br.ReadUInt16();
+                str.Position -= 2;
+                ushort dataDictOffset = Convert.ToUInt16( Convert.ToUInt16( str.Position ) + ( magic == 0x20B ? 112 : 96 ) );
                 str.Position = dataDictOffset;
                 uint[] rvaarr = new uint[16];
                 uint[] sizearr = new uint[16];
