@@ -5,10 +5,6 @@ using System.ComponentModel;
 using System.Reflection;
 
 namespace MChart2 {
-	/// <summary>
-	/// Left must stay at zero, because Draw and CorrectRectangle test for it by comparing with 0.
-	/// </summary>
-	public enum AxisAlignment { Left, Right, Top, Bottom}
     [Serializable]
     [TypeConverter(typeof(ExpandableObjectConverter))]
 	public class AxisBase : GridBase {
