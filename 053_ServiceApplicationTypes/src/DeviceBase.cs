@@ -63,12 +63,12 @@ namespace ServiceApplication.Types
         /// </summary>
         public virtual ExchangeResult Connect()
         {
-            return ExchangeResult.With(ExchangeResult.Codes.OK);
+            return ExchangeResult.With(ExchangeResult.Codes.Success);
         }
 
         public virtual ExchangeResult Disconnect()
         {
-            return ExchangeResult.With(ExchangeResult.Codes.OK);
+            return ExchangeResult.With(ExchangeResult.Codes.Success);
         }
 
         public virtual bool IsConnected

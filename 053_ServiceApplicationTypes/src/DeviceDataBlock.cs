@@ -129,10 +129,10 @@ namespace ServiceApplication.Types
 
         public DatabaseResult LoadData()
         {
-            DatabaseResult res = DatabaseResult.With(DatabaseResult.Codes.NothingToDo);
+            DatabaseResult res = DatabaseResult.With(DatabaseResult.Codes.InvalidArgument);
             try
             {
-                // An empty Id or table name returns NothingToDo without touching the database.
+                // An empty Id or table name returns InvalidArgument without touching the database.
                 if (mId != Guid.Empty && !string.IsNullOrEmpty(mTableName))
                 {
                     res = ServiceApplication.Core.DB.Database.Instance.Open(this);
@@ -179,11 +179,11 @@ namespace ServiceApplication.Types
                             // value throws and makes the whole load return Error.
                             mLibraryId = new Guid(Convert.ToString(data.Tables[mTableName].Rows[0]["libraryId"]));
 
-                            res = DatabaseResult.With(DatabaseResult.Codes.OK);
+                            res = DatabaseResult.With(DatabaseResult.Codes.Success);
                         }
                         else if (data.Tables[mTableName].Rows.Count >= 2)
                         {
-                            res = DatabaseResult.With(DatabaseResult.Codes.Error);
+                            res = DatabaseResult.With(DatabaseResult.Codes.Failed);
                             throw new Exception(string.Format("В базе данных обнаружено излишнее число записей ({0}) для одного идентификатора {1}",
                                 data.Tables[mTableName].Rows.Count, mId));
                         }
@@ -200,7 +200,7 @@ namespace ServiceApplication.Types
             catch (Exception error)
             {
                 ServiceApplication.Core.Logger.EventLogger.Instance.Log(error);
-                res = DatabaseResult.With(DatabaseResult.Codes.Error);
+                res = DatabaseResult.With(DatabaseResult.Codes.Failed);
             }
 
 
@@ -214,7 +214,7 @@ namespace ServiceApplication.Types
         /// </summary>
         public DatabaseResult SaveData()
         {
-            DatabaseResult res = DatabaseResult.With(DatabaseResult.Codes.Error);
+            DatabaseResult res = DatabaseResult.With(DatabaseResult.Codes.Failed);
             try
             {
                 res = ServiceApplication.Core.DB.Database.Instance.Open(this);
@@ -283,7 +283,7 @@ namespace ServiceApplication.Types
                         }
                         else if (data.Tables[mTableName].Rows.Count >= 2)
                         {
-                            res = DatabaseResult.With(DatabaseResult.Codes.Error);
+                            res = DatabaseResult.With(DatabaseResult.Codes.Failed);
                             throw new Exception(string.Format("В базе данных обнаружено излишнее число записей ({0}) для одного идентификатора {1}",
                                 data.Tables[mTableName].Rows.Count, mId));
                         }
@@ -298,7 +298,7 @@ namespace ServiceApplication.Types
                     }
                     catch
                     {
-                        res = DatabaseResult.With(DatabaseResult.Codes.Error);
+                        res = DatabaseResult.With(DatabaseResult.Codes.Failed);
                     }
                     finally
                     {
@@ -311,7 +311,7 @@ namespace ServiceApplication.Types
             }
             catch (Exception error)
             {
-                res = DatabaseResult.With(DatabaseResult.Codes.Error);
+                res = DatabaseResult.With(DatabaseResult.Codes.Failed);
                 ServiceApplication.Core.Logger.EventLogger.Instance.Log(error);
             }
 

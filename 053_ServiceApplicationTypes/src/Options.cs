@@ -5,7 +5,7 @@ namespace ServiceApplication.Types;
 /// Holds the saved sort expressions for the load series, subrange and point grids, in the
 /// SortFilter format.
 /// </summary>
-internal class Options : MarshalByRefObject
+public class Options : MarshalByRefObject
 {
     public Options()
     {

@@ -113,7 +113,7 @@ namespace ServiceApplication.Types
         /// </summary>
         public DatabaseResult LoadData()
         {
-            DatabaseResult r = DatabaseResult.With(DatabaseResult.Codes.OperationFailed);
+            DatabaseResult r = DatabaseResult.With(DatabaseResult.Codes.Failed);
             try
             {
                 if ((this.mId != Guid.Empty) && (!String.IsNullOrEmpty(this.mTableName)))
@@ -176,7 +176,7 @@ namespace ServiceApplication.Types
             catch (Exception e)
             {
                 EventLogger.Instance.Log(e);
-                r = DatabaseResult.With(DatabaseResult.Codes.OperationFailed);
+                r = DatabaseResult.With(DatabaseResult.Codes.Failed);
             }
 
             return r;
@@ -189,7 +189,7 @@ namespace ServiceApplication.Types
         /// </summary>
         public DatabaseResult SaveData()
         {
-            DatabaseResult r = DatabaseResult.With(DatabaseResult.Codes.OperationFailed);
+            DatabaseResult r = DatabaseResult.With(DatabaseResult.Codes.Failed);
             if (this.mXmlDocument != null)
             {
                 try
@@ -285,7 +285,7 @@ namespace ServiceApplication.Types
                 }
                 catch (Exception e)
                 {
-                    r = DatabaseResult.With(DatabaseResult.Codes.OperationFailed);
+                    r = DatabaseResult.With(DatabaseResult.Codes.Failed);
                     EventLogger.Instance.Log(e);
                 }
             }
@@ -298,7 +298,7 @@ namespace ServiceApplication.Types
         /// </summary>
         public DatabaseResult InitDefaultDataRow()
         {
-            DatabaseResult r = DatabaseResult.With(DatabaseResult.Codes.OperationFailed);
+            DatabaseResult r = DatabaseResult.With(DatabaseResult.Codes.Failed);
             if (this.mXmlDocument != null)
             {
                 try
@@ -362,7 +362,7 @@ namespace ServiceApplication.Types
                                 // path.
                                 this.mId = new Guid(Convert.ToString(dr[this.mColumnId]));
                                 this.mComment = Convert.ToString(dr["comment"]);
-                                r = DatabaseResult.With(DatabaseResult.Codes.OperationSuccess);
+                                r = DatabaseResult.With(DatabaseResult.Codes.Success);
                             }
 
                             da.Dispose();
@@ -385,7 +385,7 @@ namespace ServiceApplication.Types
                 }
                 catch (Exception e)
                 {
-                    r = DatabaseResult.With(DatabaseResult.Codes.OperationFailed);
+                    r = DatabaseResult.With(DatabaseResult.Codes.Failed);
                     EventLogger.Instance.Log(e);
                 }
             }
