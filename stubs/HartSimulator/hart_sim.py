@@ -5,7 +5,7 @@ side is 1200 baud 8-O-1 (a pty ignores the line settings) and does not echo.
 
 Start (the script re-runs itself under socat):
     python3 stubs/HartSimulator/hart_sim.py --link /tmp/hart-modem
-then point the modem's port at /tmp/hart-modem (LD_PRELOAD=stubs/PtyShim/ptyshim.so for Mono).
+then point the modem's port at /tmp/hart-modem (LD_PRELOAD=stubs/PtyShim/libptyshim.so for Mono).
 The pressure follows the number (kPa) written to <link>.pressure, e.g.
     echo 75.5 > /tmp/hart-modem.pressure
 
