@@ -28,6 +28,16 @@ namespace ServiceApplication.Devices.HartModem
         /// </summary>
         public string PortName { get; set; }
 
+        public override void Dispose()
+        {
+            base.Dispose();
+
+            Disconnect();
+
+            // Порт, выбранный на странице модема, сохраняется до следующего запуска.
+            SavedContainer<Options>.Save();
+        }
+
         protected override Control MainControlCreate()
         {
             return new DevicesListMenu(this);
