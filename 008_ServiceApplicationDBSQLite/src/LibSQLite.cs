@@ -97,13 +97,13 @@ namespace ServiceApplication.DB.SQLite
 				SavedContainer<Options>.Instance.BackupDirectory, TimeSpan.FromDays( SavedContainer<Options>.Instance.BackupDaysLimit ),
 					TimeSpan.FromDays( SavedContainer<Options>.Instance.BackupDaysInterval ) );
 
-            DatabaseResult res = DatabaseResult.With(DatabaseResult.Codes.DbMsAccessError);
+            DatabaseResult res = DatabaseResult.With(DatabaseResult.Codes.ConnectionError);
             try
             {
                 if (mConnectDB != null && mConnectDB.State == ConnectionState.Open)
                     throw new Exception("Соединение с базой данных уже установлено!");
 
-                // With an empty database path no connection is made and the DbMsAccessError result
+                // With an empty database path no connection is made and the ConnectionError result
                 // set above is returned.
                 if (SavedContainer<Options>.Instance.DatabaseFile != string.Empty)
                 {
@@ -111,13 +111,13 @@ namespace ServiceApplication.DB.SQLite
                         SavedContainer<Options>.Instance.DatabaseFile);
                     mConnectDB = new SQLiteConnection(connectString);
                     mConnectDB.Open();
-                    res = DatabaseResult.With(DatabaseResult.Codes.Successful);
+                    res = DatabaseResult.With(DatabaseResult.Codes.Success);
                 }
             }
             catch (Exception e)
             {
                 EventLogger.Instance.Log(e);
-                res = DatabaseResult.With(DatabaseResult.Codes.DbMsAccessError);
+                res = DatabaseResult.With(DatabaseResult.Codes.ConnectionError);
             }
 
             return res;
@@ -125,8 +125,8 @@ namespace ServiceApplication.DB.SQLite
 
         public DatabaseResult Close()
         {
-            DatabaseResult res = DatabaseResult.With(DatabaseResult.Codes.UnknownError);
-            // Closing a connection that is not open does nothing and returns UnknownError.
+            DatabaseResult res = DatabaseResult.With(DatabaseResult.Codes.Failed);
+            // Closing a connection that is not open does nothing and returns Failed.
             if (IsConnectionOpened)
             {
                 try
@@ -136,7 +136,7 @@ namespace ServiceApplication.DB.SQLite
 
                     mConnectDB.Close();
                     if (mConnectDB.State == ConnectionState.Closed)
-                        res = DatabaseResult.With(DatabaseResult.Codes.Successful);
+                        res = DatabaseResult.With(DatabaseResult.Codes.Success);
                 }
                 catch (Exception e)
                 {
@@ -165,13 +165,13 @@ namespace ServiceApplication.DB.SQLite
         /// <returns></returns>
         public DatabaseResult GetTable(string query, DataSet dataSet, string tableName, out System.Data.Common.DataAdapter adapter)
         {
-            DatabaseResult res = DatabaseResult.With(DatabaseResult.Codes.UnknownError);
+            DatabaseResult res = DatabaseResult.With(DatabaseResult.Codes.Failed);
             adapter = null;
             try
             {
                 // The table must already exist in the DataSet with its columns defined, because
                 // the key and virtual-column rules below are read from that definition; otherwise
-                // nothing is loaded and UnknownError is returned.
+                // nothing is loaded and Failed is returned.
                 if (!dataSet.Tables.Contains(tableName) || dataSet.Tables[tableName].Columns.Count == 0)
                     throw new ArgumentNullException(tableName,
                         string.Format("Таблица {0} в DataSet не инициализирована. Необходимо заранее описать структуру таблицы для корректного отображения данных.", tableName));
@@ -297,7 +297,7 @@ namespace ServiceApplication.DB.SQLite
                 // the table holds just this query's result and its schema is kept.
                 dataAdapter.Fill(dataSet, tableName);
 
-                res = DatabaseResult.With(DatabaseResult.Codes.Successful);
+                res = DatabaseResult.With(DatabaseResult.Codes.Success);
             }
             catch (Exception e)
             {
@@ -333,7 +333,7 @@ namespace ServiceApplication.DB.SQLite
 
         public DatabaseResult GetTable(string query, DataSet dataSet, string tableName)
         {
-            DatabaseResult res = DatabaseResult.With(DatabaseResult.Codes.UnknownError);
+            DatabaseResult res = DatabaseResult.With(DatabaseResult.Codes.Failed);
             try
             {
                 if (!dataSet.Tables.Contains(tableName) || dataSet.Tables[tableName].Columns.Count == 0)
@@ -346,7 +346,7 @@ namespace ServiceApplication.DB.SQLite
                 dataAdapter.Fill(dataSet, tableName);
                 dataAdapter.Dispose();
                 
-                res = DatabaseResult.With(DatabaseResult.Codes.Successful);
+                res = DatabaseResult.With(DatabaseResult.Codes.Success);
             }
             catch (Exception e)
             {
@@ -359,13 +359,13 @@ namespace ServiceApplication.DB.SQLite
 
         public DatabaseResult UpdateTable(DataSet dataset, string tableName, System.Data.Common.DataAdapter adapter)
         {
-            DatabaseResult res = DatabaseResult.With(DatabaseResult.Codes.UnknownError);
+            DatabaseResult res = DatabaseResult.With(DatabaseResult.Codes.Failed);
             try
             {
                 SQLiteDataAdapter d = adapter as SQLiteDataAdapter;
 
                 // An adapter that is not an SQLiteDataAdapter is ignored and the result stays
-                // UnknownError.
+                // Failed.
                 if ( d != null )
                 {
                     if ( d.InsertCommand != null )
@@ -383,7 +383,7 @@ namespace ServiceApplication.DB.SQLite
                     d.RowUpdated += dataAdapter_RowUpdated;
                     d.Update( dataset, tableName );
                     d.RowUpdated -= dataAdapter_RowUpdated;
-                    res = DatabaseResult.With(DatabaseResult.Codes.Successful);
+                    res = DatabaseResult.With(DatabaseResult.Codes.Success);
                 }
             }
             catch (DBConcurrencyException e)
@@ -402,7 +402,7 @@ namespace ServiceApplication.DB.SQLite
 
         public DatabaseResult ConnectionTest(out string errorMsg)
         {
-            DatabaseResult res = DatabaseResult.With(DatabaseResult.Codes.UnknownError);
+            DatabaseResult res = DatabaseResult.With(DatabaseResult.Codes.Failed);
             errorMsg = string.Empty;
             try
             {
@@ -435,20 +435,20 @@ namespace ServiceApplication.DB.SQLite
 
                     if (dbConnectWrap.State == ConnectionState.Open)
                     {
-                        res = DatabaseResult.With(DatabaseResult.Codes.Successful);
+                        res = DatabaseResult.With(DatabaseResult.Codes.Success);
                         dbConnectWrap.Close();
                     }
                 }
                 else
                 {
                     errorMsg = "Не указан путь к базе данных SQLite";
-                    res = DatabaseResult.With(DatabaseResult.Codes.InvalidParameter);
+                    res = DatabaseResult.With(DatabaseResult.Codes.InvalidArgument);
                 }
             }
             catch (Exception e)
             {
                 errorMsg = e.Message;
-                res = DatabaseResult.With(DatabaseResult.Codes.UnknownError);
+                res = DatabaseResult.With(DatabaseResult.Codes.Failed);
             }
 
             // The cached validity flag reflects only the most recent connection test or
@@ -461,7 +461,7 @@ namespace ServiceApplication.DB.SQLite
         /// <param name="query">Текст запроса SQL</param>
         public DatabaseResult ExecuteNonQuery(string query)
         {
-            DatabaseResult res = DatabaseResult.With(DatabaseResult.Codes.UnknownError);
+            DatabaseResult res = DatabaseResult.With(DatabaseResult.Codes.Failed);
 
             try
             {
@@ -474,7 +474,7 @@ namespace ServiceApplication.DB.SQLite
                     QueryExecuted(this, new QueryExecutedEventArgs(c.CommandText));
 
                 c.Dispose();
-                res = DatabaseResult.With(DatabaseResult.Codes.Successful);
+                res = DatabaseResult.With(DatabaseResult.Codes.Success);
             }
             catch (Exception e)
             {
@@ -532,7 +532,7 @@ namespace ServiceApplication.DB.SQLite
         public DatabaseResult CreateTable(DataTable table)
         {
             // Each of these opens its own connection and always closes it in finally, so it fails
-            // with DbMsAccessError if a connection is already open.
+            // with ConnectionError if a connection is already open.
             string query = GetCreateTableQuery(table);
             string error;
             DatabaseResult res = ConnectionTest(out error);
@@ -546,7 +546,7 @@ namespace ServiceApplication.DB.SQLite
                 }
                 catch (Exception e)
                 {
-                    res = DatabaseResult.With(DatabaseResult.Codes.UnknownError);
+                    res = DatabaseResult.With(DatabaseResult.Codes.Failed);
                     EventLogger.Instance.Log(e);
                 }
                 finally
@@ -577,7 +577,7 @@ namespace ServiceApplication.DB.SQLite
                 }
                 catch (Exception e)
                 {
-                    res = DatabaseResult.With(DatabaseResult.Codes.UnknownError);
+                    res = DatabaseResult.With(DatabaseResult.Codes.Failed);
                     EventLogger.Instance.Log(e);
                 }
                 finally
@@ -595,11 +595,11 @@ namespace ServiceApplication.DB.SQLite
         /// <returns></returns>
         public DatabaseResult ExistsTables(out List<string> tables)
         {
-            DatabaseResult res = DatabaseResult.With(DatabaseResult.Codes.UnknownError);
+            DatabaseResult res = DatabaseResult.With(DatabaseResult.Codes.Failed);
             tables = new List<string>();
             // Tables are listed through the sqlite_master catalogue; the SQL text is read as well
             // but only the names are returned. An empty database yields an empty list with
-            // Successful.
+            // Success.
             if (Open())
             {
                 SQLiteCommand cmd = new SQLiteCommand("select name, sql from sqlite_master where type='table';", mConnectDB);
@@ -617,7 +617,7 @@ namespace ServiceApplication.DB.SQLite
                     rdr.Close();
                     tables.AddRange(names);
                 }
-                res = DatabaseResult.With(DatabaseResult.Codes.Successful);
+                res = DatabaseResult.With(DatabaseResult.Codes.Success);
                 Close();
             }
 

@@ -37,6 +37,6 @@ namespace ServiceApplication.DB.SQLite
 		}
 		
 		public string Group { get { return "Настройки"; } }
-		public SortingGroup Sorting { get { return SortingGroup.LibraryOfDatabases; } }
+		public SortingGroup Sorting { get { return SortingGroup.Settings; } }
 	}
 }

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Data.Common;
 using System.Globalization;
+using System.Security.Cryptography;
 using ServiceApplication.Core.Classes.Options;
 using ServiceApplication.Core.Plugins;
 
@@ -64,6 +65,7 @@ namespace ServiceApplication.Core.DB
         private ILibraryControl mLibDb;
         private IDatabase mDatabase;
         private DataSet mDataTemplates = null;
+        private static IHostWindow mHostWindow = null;
         #endregion
 
         #region EVENT HANDLERS
@@ -225,6 +227,14 @@ namespace ServiceApplication.Core.DB
         #region METHODS
 
         /// <summary>
+        /// Окно приложения, передаваемое плагину базы данных для его диалогов.
+        /// </summary>
+        public static void SetHostWindow(IHostWindow value)
+        {
+            mHostWindow = value;
+        }
+
+        /// <summary>
         /// Returns Success at once if the named driver is already active. If no plugin has that
         /// name, the result stays InvalidArgument.
         /// </summary>
@@ -247,7 +257,7 @@ namespace ServiceApplication.Core.DB
                 {
                     if ( plugin.Name == name )
                     {
-                        mLibDb = (ILibraryControl)plugin.GetPluginInstance(null);
+                        mLibDb = (ILibraryControl)plugin.GetPluginInstance(mHostWindow);
 
                         // Unhook the old driver before switching, so it stops feeding the audit
                         // handler.
@@ -271,6 +281,8 @@ namespace ServiceApplication.Core.DB
                         if ( connectResult )
                         {
                             dbResult = DatabaseResult.With(DatabaseResult.Codes.Success);
+                            SavedContainer<DatabaseOptions>.Instance.DatabaseProvider = name;
+                            SavedContainer<DatabaseOptions>.Save();
                         }
                         else
                         {
@@ -599,6 +611,15 @@ namespace ServiceApplication.Core.DB
 
 			switch ( dataTable.TableName )
 			{
+				case "accounts":
+					// Администратор с пустым паролем (MD5 пустой строки), чтобы войти в новую базу.
+					StringBuilder md5 = new StringBuilder();
+					foreach ( byte b in MD5.Create().ComputeHash(Encoding.Default.GetBytes(String.Empty)) )
+						md5.Append(b.ToString("x2"));
+					dataTable.Rows.Add("admin", Guid.NewGuid(), String.Empty, Guid.Empty, String.Empty, Guid.Empty,
+						String.Empty, Guid.Empty, String.Empty, Guid.Empty, md5.ToString(), 0);
+					break;
+
 				case "check_vocabulary":
 					dataTable.Rows.Add(Guid.NewGuid(), (int)VocabularyItemTypes.Medium, "Воздух");
 					dataTable.Rows.Add(Guid.NewGuid(), (int)VocabularyItemTypes.Model, "Модель");
