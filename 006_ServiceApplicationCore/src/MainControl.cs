@@ -39,6 +39,8 @@ namespace ServiceApplication.Core
             mForm.DeviceHandler.DeviceChange += (sender, e) => OnDeviceChange(e);
             // Registers this control with the logger as its host window before any page exists.
             EventLogger.Instance.SetHostWindow(this);
+            // The database layer gets this window too, for its own messages.
+            DB.Database.SetHostWindow(this);
 			// The key search runs on a BackgroundWorker so the UI thread is not blocked. Its
 			// completion handler runs on the thread that started it, which is the UI thread here
 			// because the form timer starts it.

@@ -483,6 +483,20 @@ namespace ServiceApplication.Core.DB
                 mDataTemplates = new DataSet("templates");
             }
 
+            // accounts_log comes first: ConnectionTest creates and seeds the tables in this order,
+            // and every seed row is logged into it.
+            if ( !mDataTemplates.Tables.Contains("accounts_log") )
+            {
+                mDataTemplates.Tables.Add("accounts_log");
+                mDataTemplates.Tables["accounts_log"].Columns.Add("id", typeof(Guid));
+                mDataTemplates.Tables["accounts_log"].Columns.Add("name", typeof(String));
+                mDataTemplates.Tables["accounts_log"].Columns.Add("date", typeof(DateTime));
+                mDataTemplates.Tables["accounts_log"].Columns.Add("queryType", typeof(String));
+                mDataTemplates.Tables["accounts_log"].Columns.Add("query", typeof(String));
+                mDataTemplates.Tables["accounts_log"].Columns.Add("tableName", typeof(String));
+                mDataTemplates.Tables["accounts_log"].PrimaryKey = new DataColumn[ 1 ] { mDataTemplates.Tables["accounts_log"].Columns["id"] };
+            }
+
             if ( !mDataTemplates.Tables.Contains("accounts") )
             {
                 mDataTemplates.Tables.Add("accounts");
@@ -499,18 +513,6 @@ namespace ServiceApplication.Core.DB
                 mDataTemplates.Tables["accounts"].Columns.Add("password", typeof(String));
                 mDataTemplates.Tables["accounts"].Columns.Add("type", typeof(int));
                 mDataTemplates.Tables["accounts"].PrimaryKey = new DataColumn[ 1 ] { mDataTemplates.Tables["accounts"].Columns["id"] };
-            }
-
-            if ( !mDataTemplates.Tables.Contains("accounts_log") )
-            {
-                mDataTemplates.Tables.Add("accounts_log");
-                mDataTemplates.Tables["accounts_log"].Columns.Add("id", typeof(Guid));
-                mDataTemplates.Tables["accounts_log"].Columns.Add("name", typeof(String));
-                mDataTemplates.Tables["accounts_log"].Columns.Add("date", typeof(DateTime));
-                mDataTemplates.Tables["accounts_log"].Columns.Add("queryType", typeof(String));
-                mDataTemplates.Tables["accounts_log"].Columns.Add("query", typeof(String));
-                mDataTemplates.Tables["accounts_log"].Columns.Add("tableName", typeof(String));
-                mDataTemplates.Tables["accounts_log"].PrimaryKey = new DataColumn[ 1 ] { mDataTemplates.Tables["accounts_log"].Columns["id"] };
             }
 
             if ( !mDataTemplates.Tables.Contains("check_checks") )
