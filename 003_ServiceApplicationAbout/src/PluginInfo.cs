@@ -75,7 +75,7 @@ namespace ServiceApplication.About
             get
             {
                 // Places this entry among the last items of its group.
-                return SortingGroup.LastItemsGroup;
+                return SortingGroup.Information;
             }
         }
 

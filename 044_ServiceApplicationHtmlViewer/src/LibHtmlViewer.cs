@@ -33,7 +33,7 @@ namespace ServiceApplication.HtmlViewer
 			if (hrHub != null)
 			{
 				// Values set before the control exists are replayed here. Later ShowXmlXsl calls
-				// only update the fields and do not reach this control.
+				// go straight to this control.
 				hrHub.ShowXmlXsl(mTitle, mXml, mXsl);
 			}
 			return main;
@@ -49,6 +49,9 @@ namespace ServiceApplication.HtmlViewer
 			mTitle = title;
 			mXml = xml;
 			mXsl = xsl;			
+			IHtmlViewer view = mLibControl as IHtmlViewer;
+			if (view != null)
+				view.ShowXmlXsl(title, xml, xsl);
 		}
 
 		#endregion IHtmlViewer Members

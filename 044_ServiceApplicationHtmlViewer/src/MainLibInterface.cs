@@ -43,6 +43,7 @@ namespace ServiceApplication.HtmlViewer
 			this.webBrowser1.Name = "webBrowser1";
 			this.webBrowser1.Size = new System.Drawing.Size(647, 335);
 			this.webBrowser1.TabIndex = 2;
+			this.webBrowser1.Navigating += new System.Windows.Forms.WebBrowserNavigatingEventHandler(this.webBrowser1_Navigating);
 			// 
 			// MainLibInterface
 			// 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
-using ServiceApplication.Core.Configuration;
 using ServiceApplication.Core.Plugins;
 using ServiceApplication.Core.Logger;
 using System.Drawing;
@@ -113,11 +112,11 @@ namespace ServiceApplication.HtmlViewer
 		}
 
 		/// <summary>
-		/// Must match Group, which also names the "Others" bucket.
+		/// The "Others" group has no sorting group of its own, so it sorts after all of them.
 		/// </summary>
 		public SortingGroup Sorting
 		{
-			get { return SortingGroup.Others; }
+			get { return SortingGroup.None; }
 		}
 
 		#endregion

@@ -180,9 +180,9 @@ namespace ServiceApplication.SerialNumbers
 
 		private void MainLibInterface_Load(object sender, EventArgs e)
 		{
-			// Looks up "guid" by name, which is only present when at least one protected device
-			// plugin was found.
-			dgvCodes.Columns["guid"].AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
+			// "guid" is only present when at least one protected device plugin was found.
+			if (dgvCodes.Columns.Contains("guid"))
+				dgvCodes.Columns["guid"].AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
 			dgvCodes.Columns["date"].AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
 			dgvCodes.Columns["number"].AutoSizeMode =
 				DataGridViewAutoSizeColumnMode.AllCells;

@@ -124,7 +124,7 @@ namespace ServiceApplication.SerialNumbers
 		{
 			get
 			{
-				return SortingGroup.commonUsed;
+				return SortingGroup.Settings;
 			}
 		}
 		#endregion

@@ -87,7 +87,6 @@ namespace ServiceApplication.Settings
             this.rbLocal.TabStop = true;
             this.rbLocal.Text = "Local";
             this.rbLocal.UseVisualStyleBackColor = true;
-            this.rbLocal.CheckedChanged += new System.EventHandler(this.CheckedChanged);
             // 
             // cmsCopyPath
             // 
@@ -122,7 +121,6 @@ namespace ServiceApplication.Settings
             this.rbCommon.TabStop = true;
             this.rbCommon.Text = "Common";
             this.rbCommon.UseVisualStyleBackColor = true;
-            this.rbCommon.CheckedChanged += new System.EventHandler(this.CheckedChanged);
             // 
             // rbRoaming
             // 
@@ -135,7 +133,6 @@ namespace ServiceApplication.Settings
             this.rbRoaming.TabStop = true;
             this.rbRoaming.Text = "Roaming";
             this.rbRoaming.UseVisualStyleBackColor = true;
-            this.rbRoaming.CheckedChanged += new System.EventHandler(this.CheckedChanged);
             // 
             // gbFitlerPositions
             // 

@@ -81,7 +81,7 @@ namespace ServiceApplication.UserManual
 
         public SortingGroup Sorting
         {
-            get { return SortingGroup.Ending; }
+            get { return SortingGroup.Information; }
         }
 
         #endregion
