@@ -108,7 +108,7 @@ namespace ServiceApplication.HtmlViewer
 
 					System.Xml.Xsl.XslCompiledTransform xslt = new System.Xml.Xsl.XslCompiledTransform();
 
-					using (MemoryStream streamXslt = new MemoryStream(Encoding.Unicode.GetBytes(xsl)))
+					using (StringReader streamXslt = new StringReader(xsl))
 					{
 						using (System.Xml.XmlReader reader = System.Xml.XmlReader.Create(streamXslt))
 						{
