@@ -278,8 +278,8 @@ namespace ServiceApplication.Core
         private void AppendPage(LibraryControl page)
         {
             page.RemoveMe += new EventHandler(page_RemoveMe);
-            // New pages go just before the start page, so they take its position once UpdatePages
-            // removes it.
+            // New pages go just after the start page and take its place once UpdatePages removes
+            // it (Mono does not move the selection when a page goes in before the selected one).
             var curIndexTab = TabPages.IndexOf(mStartPage);
             if (curIndexTab < 0)
             { 
@@ -287,7 +287,7 @@ namespace ServiceApplication.Core
             }
             else
             {
-                TabPages.Insert(curIndexTab, page);
+                TabPages.Insert(curIndexTab + 1, page);
             }
             SelectedTab = page;
             UpdatePages();
