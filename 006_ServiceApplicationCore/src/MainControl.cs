@@ -246,7 +246,9 @@ namespace ServiceApplication.Core
         {
 			mTryFindWorker.Dispose();
             // Tabs are removed from the end so the remaining indexes stay valid. Each page is
-            // disposed after it leaves the collection.
+            // disposed after it leaves the collection. Focus leaves the pages first: Mono moves it
+            // to a tab index that no longer exists otherwise.
+            Focus();
             for (int i = TabPages.Count - 1; i >= 0; i--)
             {
                 TabPage page = TabPages[i];
@@ -265,6 +267,7 @@ namespace ServiceApplication.Core
                 LibraryControl page = sender as LibraryControl;
                 // The tab leaves the control before its library is returned and disposed.
                 // UpdatePages then brings the start page back if no tab is left.
+                Focus();
                 TabPages.Remove(page);
                 LibraryControlBase lib = page.LibraryInstanse;
                 lib.MainControlReturn();

@@ -153,8 +153,8 @@ namespace ServiceApplication.SerialNumbers
 			{
 				ToolStripMenuItem item = sender as ToolStripMenuItem;
 				// Rows are added only when the menu was opened from the Add button, not from the
-				// grid's context menu.
-				if (cmsDeviceAddMenu.SourceControl == bAdd)
+				// grid's context menu (Mono leaves SourceControl empty for the button's Show).
+				if (cmsDeviceAddMenu.SourceControl != dgvCodes)
 				{
 					IPluginInfo info = item.Tag as IPluginInfo;
 					if(info!=null)
