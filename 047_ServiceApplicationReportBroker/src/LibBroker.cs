@@ -76,7 +76,11 @@ namespace ServiceApplication.Report.Broker
                 Guid libGuid = mLibFormatRelations[guid];
                 IPluginInfo info = Plugins.Instance.GetById(libGuid);
                 if (info != null)
+                {
                     mLibReport = mHostWindow.GetLibrary(info);
+                    // The builder starts in its first format, so the saved one is handed to it.
+                    (mLibReport as IReportBuilder).SelectFormatById(guid);
+                }
             }
         }
 
@@ -251,14 +255,13 @@ namespace ServiceApplication.Report.Broker
         /// <param name="format">наименование формата, если выбран</param>
         public void GetCurrentFormat(out Guid id, out string format)
         {
-            // Returns Guid.Empty and an empty name when no builder is loaded; the values describe
-            // the builder plugin, not a format.
+            // Returns Guid.Empty and an empty name when no builder is loaded; otherwise the format
+            // the loaded builder has selected.
             id = new Guid();
             format = string.Empty;
             if (mLibReport != null)
             {
-                id = mLibReport.PluginInfo.Guid;
-                format = mLibReport.PluginInfo.Name;
+                ReportBuilder.GetCurrentFormat(out id, out format);
             }
         }
         #endregion
@@ -273,9 +276,9 @@ namespace ServiceApplication.Report.Broker
             {
                 XmlNode node = notes[i];
                 DateTime dtimp = DateTime.Now;
-                // InnerText joins all descendant text, so a parent whose first child holds a date
-                // also matches and loses its child markup.
-                if (r.IsMatch(node.InnerText) &&
+                // Only elements without child elements are rewritten, so a parent whose first
+                // child holds a date keeps its child markup.
+                if (node.SelectSingleNode("*") == null && r.IsMatch(node.InnerText) &&
                     DateTime.TryParse(node.InnerText, CultureInfo.InvariantCulture, DateTimeStyles.AssumeLocal, out dtimp))
                 {
                     // The long date uses the current culture and drops the time of day.

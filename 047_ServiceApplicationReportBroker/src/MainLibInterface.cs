@@ -41,26 +41,25 @@ namespace ServiceApplication.Report.Broker
             Click += new System.EventHandler(OnClick);
             cmsDocumentFormat.Items.Clear();
             
-            // добавляем плагины в список
-            foreach (IPluginInfo info in mAdaptersInfo)
+            // добавляем форматы плагинов в список
+            Guid[] guids;
+            string[] formats;
+            mLibObject.SupportedFormats(out guids, out formats);
+            for (int i = 0; i < guids.Length; i++)
             {
-                ToolStripItem item = new ToolStripMenuItem(info.Description);
-                // The Guid is kept as a string so OnClick can write the Tag straight into the
-                // saved options.
-                item.Tag = Convert.ToString(info.Guid);
+                ToolStripItem item = new ToolStripMenuItem(formats[i]);
+                // The format id is what the broker saves and restores.
+                item.Tag = guids[i];
                 item.Click += new System.EventHandler(OnClick);
                 cmsDocumentFormat.Items.Add(item);
             }
 
-            try
-            {
-                // Only sets the caption; any failure (unparsable string, unknown id, null result)
-                // is swallowed and the default caption stays.
-                Guid guid = new Guid(SavedContainer<Options>.Instance.DocumentGenerator);
-                IPluginInfo pluginInfo = Plugins.Instance.GetById(guid);
-                Text = pluginInfo.Description;
-            }
-            catch { }
+            // Only sets the caption; with no format selected the default caption stays.
+            Guid guid;
+            string format;
+            mLibObject.GetCurrentFormat(out guid, out format);
+            if (guid != Guid.Empty)
+                Text = format;
 
             // With no builders installed the button is disabled, so the empty menu can never be
             // shown.
@@ -91,20 +90,9 @@ namespace ServiceApplication.Report.Broker
             if (sender is ToolStripMenuItem)
             {
                 ToolStripMenuItem item = sender as ToolStripMenuItem;
-                // The choice is saved before the builder is created, so it persists even if
-                // loading the library fails.
-                SavedContainer<Options>.Instance.DocumentGenerator = Convert.ToString(item.Tag);
-                IPluginInfo pluginInfo = Plugins.Instance.GetById(new Guid(SavedContainer<Options>.Instance.DocumentGenerator));
-                // The old builder is disposed before a new one is loaded, so two builder libraries
-                // are never held at once.
-                if (mLibObject.ReportBuilder != null) 
-                {
-                    mLibObject.LibReport.Dispose();
-                    mLibObject.ReportBuilder = null;
-                }
-                mLibObject.LibReport = mLibObject.HostWindow.GetLibrary(pluginInfo);
-                mLibObject.ReportBuilder = mLibObject.LibReport as IReportBuilder;
-                Text = pluginInfo.Description;                
+                // The broker disposes the old builder, loads the format's one and saves the format.
+                if (mLibObject.SelectFormatById((Guid)item.Tag))
+                    Text = item.Text;
             }            
         }
 

@@ -88,7 +88,7 @@ namespace ServiceApplication.Report.Broker
         {
             get
             {
-                return SortingGroup.Others;
+                return SortingGroup.None;
             }
         }
     }

@@ -625,17 +625,17 @@ namespace ServiceApplication.Report.OpenDocument
             if (!string.IsNullOrEmpty(txsty.Italic)) { style |= (int)iTextSharp.text.Font.ITALIC; }
             if (!string.IsNullOrEmpty(txsty.TextLineThrough)) { style |= (int)iTextSharp.text.Font.STRIKETHRU; }
             if (!string.IsNullOrEmpty(txsty.Underline) && !txsty.Underline.ToLower().Contains("none")) { style |= (int)iTextSharp.text.Font.UNDERLINE; }
-            iTextSharp.text.Color cc = new iTextSharp.text.Color(0);
+            iTextSharp.text.BaseColor cc = new iTextSharp.text.BaseColor(0);
             if (!string.IsNullOrEmpty(txsty.FontColor))
             {
                 // конвертируем цвет
-                cc = new iTextSharp.text.Color(0);
+                cc = new iTextSharp.text.BaseColor(0);
             }
-            iTextSharp.text.Color back = new iTextSharp.text.Color(0);
+            iTextSharp.text.BaseColor back = new iTextSharp.text.BaseColor(0);
             if (!string.IsNullOrEmpty(txsty.UnderlineColor))
             {
                 // конвертируем цвет
-                back = new iTextSharp.text.Color(0);
+                back = new iTextSharp.text.BaseColor(0);
             }
             if (!string.IsNullOrEmpty(txsty.Position))
             {
@@ -692,11 +692,8 @@ namespace ServiceApplication.Report.OpenDocument
                 XmlNode xnTable = inputDocument.SelectSingleNode(string.Format("//{0}", tableName));
                 if (xnTable != null)
                 {
-                    // "//columns" and "//rowset/row" search from the document root, not inside
-                    // xnTable. With several tables, all of them take the first columns section and
-                    // every row in the document.
-                    XmlNode xnColumns = xnTable.SelectSingleNode("//columns");
-                    XmlNodeList xnlRows = xnTable.SelectNodes("//rowset/row");
+                    XmlNode xnColumns = xnTable.SelectSingleNode("columns");
+                    XmlNodeList xnlRows = xnTable.SelectNodes("rowset/row");
                     if (xnColumns != null && xnlRows != null)
                     {
                         // Two extra rows are made for the caption and the column headers. Both are
@@ -756,7 +753,7 @@ namespace ServiceApplication.Report.OpenDocument
 
         /// <summary>
         /// Builds the PDF version of the table described in CreateODFTable. It uses the same lookup
-        /// rules and the same document-wide searches.
+        /// rules.
         /// </summary>
         private iTextSharp.text.Table CreatePDFTable(XmlDocument inputDocument, string tableDescription)
         {
@@ -770,8 +767,8 @@ namespace ServiceApplication.Report.OpenDocument
                 XmlNode xnTable = inputDocument.SelectSingleNode(string.Format("//{0}", tableName));
                 if (xnTable != null)
                 {
-                    XmlNode xnColumns = xnTable.SelectSingleNode("//columns");
-                    XmlNodeList xnlRows = xnTable.SelectNodes("//rowset/row");
+                    XmlNode xnColumns = xnTable.SelectSingleNode("columns");
+                    XmlNodeList xnlRows = xnTable.SelectNodes("rowset/row");
                     if (xnColumns != null && xnlRows != null)
                     {
                         // One row more than the data needs: row 0 is the caption and row 1 holds
@@ -848,7 +845,7 @@ namespace ServiceApplication.Report.OpenDocument
             {
                 // A line break resets the measured position, so only the width of the current line
                 // counts.
-                if (ic.Content == iTextSharp.text.Chunk.NEWLINE.Content)
+                if (ic.Content == iTextSharp.text.Chunk.Newline.Content)
                 {
                     curpos = 0;
                 }
@@ -1033,7 +1030,7 @@ namespace ServiceApplication.Report.OpenDocument
                             }
                             if (i is AODL.Document.Content.Text.TextControl.LineBreak && mPDFmode)
                             {
-                                par.Add(iTextSharp.text.Chunk.NEWLINE);
+                                par.Add(iTextSharp.text.Chunk.Newline);
                             }
                             if (i.Text != null)
                             {

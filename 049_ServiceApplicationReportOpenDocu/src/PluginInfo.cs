@@ -72,7 +72,7 @@ namespace ServiceApplication.Report.OpenDocument
 
         public SortingGroup Sorting
         {
-            get { return SortingGroup.Last; }
+            get { return SortingGroup.None; }
         }
 
         #endregion

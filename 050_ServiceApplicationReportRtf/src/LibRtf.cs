@@ -185,9 +185,7 @@ namespace ServiceApplication.Report.Rtf
 
                 dlgSave.AddExtension = true;
                 dlgSave.CheckPathExists = true;
-                // The filter allows only *.rtf; with AddExtension the dialog adds the filter's
-                // extension, not this DefaultExt.
-                dlgSave.DefaultExt = ".html";
+                dlgSave.DefaultExt = ".rtf";
                 dlgSave.Filter = "RTF files (*.rtf)|*.rtf";
                 dlgSave.FilterIndex = 1;
                 dlgSave.OverwritePrompt = true;

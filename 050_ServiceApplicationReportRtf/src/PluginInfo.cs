@@ -65,7 +65,7 @@ namespace ServiceApplication.Report.Rtf
 
         public SortingGroup Sorting
         {
-            get { return SortingGroup.DocumentBuilder; }
+            get { return SortingGroup.None; }
         }
     }
 }
