@@ -141,7 +141,8 @@ namespace AODL.Document.Content.Tables
     {
         /// <summary>
         /// Новая таблица rows x columns. width — ширина в см (0 — во всю ширину полосы);
-        /// useTableRowHeader добавляет пустой блок строк заголовка, useBorder — рамки ячеек.
+        /// с useTableRowHeader первая из строк становится строкой заголовка (table:table-header-rows),
+        /// useBorder — рамки ячеек.
         /// </summary>
         public static Table CreateTextDocumentTable(TextDocument document, string tableName, string styleName,
             int rows, int columns, double width, bool useTableRowHeader, bool useBorder)
@@ -167,11 +168,12 @@ namespace AODL.Document.Content.Tables
             Odf.Set(table, "table:style-name", styleName);
             XmlElement column = (XmlElement)table.AppendChild(Odf.El(xml, "table:table-column"));
             Odf.Set(column, "table:number-columns-repeated", columns.ToString(CultureInfo.InvariantCulture));
+            XmlElement header = null;
             if (useTableRowHeader)
-                table.AppendChild(Odf.El(xml, "table:table-header-rows"));
+                header = (XmlElement)table.AppendChild(Odf.El(xml, "table:table-header-rows"));
             for (int r = 0; r < rows; r++)
             {
-                XmlElement row = (XmlElement)table.AppendChild(Odf.El(xml, "table:table-row"));
+                XmlElement row = (XmlElement)(r == 0 && header != null ? header : table).AppendChild(Odf.El(xml, "table:table-row"));
                 for (int c = 0; c < columns; c++)
                 {
                     XmlElement cell = (XmlElement)row.AppendChild(Odf.El(xml, "table:table-cell"));
