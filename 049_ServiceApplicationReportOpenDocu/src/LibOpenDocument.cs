@@ -1092,9 +1092,13 @@ namespace ServiceApplication.Report.OpenDocument
                                     chartindex = reportDoc.Content.IndexOf(ic);
                                     if (mPDFmode)
                                     {
-                                        iTextSharp.text.Image itim = iTextSharp.text.Image.GetInstance(img);
-                                        itim.Alignment = Element.ALIGN_MIDDLE;
-                                        mDoc.Add(itim);
+                                        // Without chart data there is no image to put in the PDF.
+                                        if (fs != null)
+                                        {
+                                            iTextSharp.text.Image itim = iTextSharp.text.Image.GetInstance(img);
+                                            itim.Alignment = Element.ALIGN_MIDDLE;
+                                            mDoc.Add(itim);
+                                        }
                                         par = new iTextSharp.text.Paragraph();
                                     }
                                 }
@@ -1137,15 +1141,15 @@ namespace ServiceApplication.Report.OpenDocument
             }
             // разместим в документе графики, если есть
             AODL.Document.Content.Text.Paragraph p = AODL.Document.Content.Text.ParagraphBuilder.CreateStandardTextParagraph(reportDoc);
-            // fs is set only when chart data was written, so without data the "@chart@" paragraph
-            // stays in the document unchanged.
-            if (fs != null)
+            // img is set when a "@chart@" paragraph was found, fs only when chart data was written;
+            // without data the marker paragraph is replaced by an empty one.
+            if (img != null)
             {
                 // The last "@chart@" paragraph found is replaced by a paragraph holding the image
                 // frame.
-                Frame imf = new Frame(reportDoc, "frame1", "Chart", img);
                 p = AODL.Document.Content.Text.ParagraphBuilder.CreateStandardTextParagraph(reportDoc);
-                p.Content.Add(imf);
+                if (fs != null)
+                    p.Content.Add(new Frame(reportDoc, "frame1", "Chart", img));
                 collection.RemoveAt(chartindex);
                 collection.Insert(chartindex, p);
             }

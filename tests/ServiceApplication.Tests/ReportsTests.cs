@@ -268,18 +268,24 @@ namespace ServiceApplication.Tests
             }
         }
 
-        [Fact]
-        public void OpenDocument_PdfModeWritesPdfWithFontsFromWindirAndChart()
+        /// <summary>
+        /// PDF mode reads %windir%\Fonts; the test's "Windows" folder holds DejaVu, and Times New
+        /// Roman, the code's default face, is the DejaVu serif.
+        /// </summary>
+        private static void WindowsFonts()
         {
-            // PDF mode reads %windir%\Fonts; the test's "Windows" folder holds DejaVu, and Times New
-            // Roman, the code's default face, is the DejaVu serif.
             string windir = Dir();
             Directory.CreateDirectory(Path.Combine(windir, "Fonts"));
             foreach (string f in new[] { "DejaVuSerif.ttf", "DejaVuSerif-Bold.ttf" })
                 File.Copy(Path.Combine("/usr/share/fonts/truetype/dejavu", f), Path.Combine(windir, "Fonts", f));
             Environment.SetEnvironmentVariable("windir", windir);
             iTextSharp.text.FontFactory.Register(Path.Combine(windir, "Fonts", "DejaVuSerif.ttf"), "Times New Roman");
+        }
 
+        [Fact]
+        public void OpenDocument_PdfModeWritesPdfWithFontsFromWindirAndChart()
+        {
+            WindowsFonts();
             var lib = (IReportBuilder)new Report.OpenDocument.PluginInfo().GetPluginInstance(Host());
             Assert.True(lib.SelectFormatById(Pdf));
             lib.SelectTemplateFor(Key, Path.Combine(Shipped, "odt_report.odt"));
@@ -295,6 +301,33 @@ namespace ServiceApplication.Tests
             string raw = Encoding.ASCII.GetString(File.ReadAllBytes(output));
             Assert.Contains("/Subtype/Image", raw);
             Assert.Contains("DejaVuSerif", raw);
+        }
+
+        [Fact]
+        public void OpenDocument_WithoutChartDataDropsTheChartMarker()
+        {
+            var lib = (IReportBuilder)new Report.OpenDocument.PluginInfo().GetPluginInstance(Host());
+            lib.SelectTemplateFor(Key, Path.Combine(Shipped, "odt_report.odt"));
+            XmlDocument xml = Report();
+            xml.DocumentElement.RemoveChild(xml.SelectSingleNode("/data/chart"));
+            string output = Path.Combine(Dir(), "report.odt");
+            using (new ReportsDialogs(output))
+                lib.Build(xml, Key);
+            using (ZipArchive zip = ZipFile.OpenRead(output))
+            {
+                var content = new XmlDocument();
+                content.Load(zip.GetEntry("content.xml").Open());
+                Assert.DoesNotContain("@chart@", content.DocumentElement.InnerText);
+                Assert.Contains("Заключение: Годен", content.DocumentElement.InnerText);
+            }
+
+            // The PDF is still written, with no image.
+            WindowsFonts();
+            lib.SelectFormatById(Pdf);
+            output = Path.Combine(Dir(), "report.pdf");
+            using (new ReportsDialogs(output))
+                lib.Build(xml, Key);
+            Assert.DoesNotContain("/Subtype/Image", Encoding.ASCII.GetString(File.ReadAllBytes(output)));
         }
 
         [Fact]
