@@ -331,7 +331,7 @@ namespace ServiceApplication.Tests
         }
 
         [Fact]
-        public void Rtf_BuildsRtfWithValuesTablesAndChartAndSavesAsRtf()
+        public void Rtf_BuildsRtfWithValuesTablesAndChart()
         {
             var lib = (IReportBuilder)new Report.Rtf.PluginInfo().GetPluginInstance(Host());
             lib.SelectTemplateFor(Key, Path.Combine(Shipped, "rtf_report.rtf"));
