@@ -93,7 +93,7 @@ namespace ServiceApplication.Tests
 
         /// <summary>
         /// The main window as the builders see it: libraries are created as MainControl does for
-        /// "use always" plug-ins, and error dialogs go through a DialogInvoker of a hidden form.
+        /// "use always" plug-ins; message boxes get a hidden form as owner.
         /// </summary>
         private sealed class ReportsHost : IHostWindow
         {
@@ -122,9 +122,9 @@ namespace ServiceApplication.Tests
             foreach (IPluginInfo info in new IPluginInfo[] { new PluginInfo(), new Report.Html.PluginInfo(), new Report.OpenDocument.PluginInfo(), new Report.Rtf.PluginInfo() })
                 if (Plugins.Instance.GetById(info.Guid) == null)
                     list.Add(info);
-            var host = new ReportsHost();
-            Core.Logger.EventLogger.Instance.SetHostWindow(host);
-            return host;
+            // Logged errors show their viewer on this thread, where ReportsDialogs closes it.
+            Core.Logger.EventLogger.Instance.SetHostWindow(null);
+            return new ReportsHost();
         }
 
         private static string Dir()
