@@ -20,7 +20,7 @@ namespace ServiceApplication.Types
             mData.Add(new UnitsClass(Variable.PressureId, HartUnits.millibars, 100,
                 HartUnits.bars, 100000,
                 HartUnits.atmospheres, 101325,
-                HartUnits.pounds_per_square_inch, 6891.76,
+                HartUnits.pounds_per_square_inch, 6894.757,
                 HartUnits.millimeters_of_water_per_68_degress_F, 9.80665,
                 HartUnits.inches_of_water_per_68_degress_F, 249.089,
                 HartUnits.feet_of_water_per_68_degress_F, 2989.07,

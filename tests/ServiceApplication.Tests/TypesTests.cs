@@ -1,0 +1,213 @@
+using System;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using System.IO.Ports;
+using System.Threading;
+using System.Xml;
+using ServiceApplication.Types;
+using Xunit;
+
+namespace ServiceApplication.Tests.Types
+{
+    // GlobalEnumConverter and Core's GlobalResourceManager fill unlocked caches, so these classes
+    // run one after another.
+    [Collection("Types")]
+    public class TypesUnitsTests
+    {
+        [Fact]
+        public void UnitsConvertor_ConvertsPressureThroughPascals()
+        {
+            Assert.Equal(200, UnitsConvertor.Convert(2, HartUnits.bars, HartUnits.kilopascals), 9);
+            Assert.Equal(6.894757, UnitsConvertor.Convert(1, HartUnits.pounds_per_square_inch, HartUnits.kilopascals), 6);
+            // Units of different quantities do not convert.
+            Assert.Throws<ArgumentException>(() => UnitsConvertor.Convert(1, HartUnits.kilopascals, HartUnits.milliamperes));
+        }
+
+        [Fact]
+        public void LoadPoint_ComparesAndAddsInTheLeftUnits()
+        {
+            LoadPoint bar = new LoadPoint(1, HartUnits.bars);
+            Assert.True(bar == new LoadPoint(100, HartUnits.kilopascals));
+            Assert.True(new LoadPoint(99, HartUnits.kilopascals) < bar);
+
+            LoadPoint sum = bar + new LoadPoint(50, HartUnits.kilopascals);
+            Assert.Equal(HartUnits.bars, sum.Units);
+            Assert.Equal(1.5, sum.Value, 9);
+        }
+
+        [Fact]
+        public void EnumTypeConverter_ShowsDescriptionAndStoresName()
+        {
+            CultureInfo old = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("ru-RU");
+            try
+            {
+                TypeConverter conv = GlobalEnumConverter.Conv(typeof(HartUnits));
+                Assert.Equal("кПа", conv.ConvertToString(HartUnits.kilopascals));
+                Assert.Equal("kilopascals", conv.ConvertToInvariantString(HartUnits.kilopascals));
+                Assert.Equal(HartUnits.megapascals, conv.ConvertFromInvariantString("megapascals"));
+                // Text read back may hold either the name or the description.
+                Assert.Equal(HartUnits.megapascals, conv.ConvertFromString("МПа"));
+                Assert.Equal(HartUnits.megapascals, conv.ConvertFromString("megapascals"));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = old;
+            }
+        }
+
+        [Fact]
+        public void SubValue_DampingAveragesWithWeightTwoToMinusN()
+        {
+            Variable var = new Variable(Variable.PressureId, "P", "Давление", new[] { HartUnits.kilopascals });
+            SubValue value = var.SubValues["Value"];
+            value.Value = 8;
+            Assert.Equal(8, value.Value);
+
+            var.Damping = 2;
+            value.Value = 0;
+            value.Value = 8;
+            Assert.Equal(2, value.Value, 9);
+        }
+    }
+
+    [Collection("Types")]
+    public class TypesRangesEnumeratorTests
+    {
+        private static Variable LoadSeries(bool back)
+        {
+            Variable var = new Variable(Variable.PressureId, "P", "Давление", new[] { HartUnits.kilopascals, HartUnits.megapascals });
+            var.AddSubValue("Point");
+            var.AddSubValue("URV");
+            var.AddSubValue("LRV");
+            XmlDocument doc = new XmlDocument();
+            doc.LoadXml("<data><range urv=\"1\" lrv=\"0\" comment=\"\" back=\"" + back + "\" units=\"megapascals\">" +
+                "<subrange urv=\"100\" lrv=\"0\" units=\"kilopascals\"><point units=\"kilopascals\">0</point><point units=\"kilopascals\">50</point><point units=\"kilopascals\">100</point></subrange>" +
+                "<subrange urv=\"1\" lrv=\"0.2\" units=\"megapascals\"><point units=\"megapascals\">0.2</point><point units=\"megapascals\">1</point></subrange>" +
+                "</range></data>");
+            var.XmlLoadSeries = doc;
+            return var;
+        }
+
+        private static string Walk(RangesEnumerator en)
+        {
+            string res = "";
+            while (en.MoveNext())
+            {
+                Variable v = (Variable)en.Current;
+                res += string.Format(CultureInfo.InvariantCulture, "{0}{1} ", v.SubValues["Point"].Value, en.ReverseMode ? "<" : "");
+            }
+            return res.Trim();
+        }
+
+        [Fact]
+        public void Walk_GoesForwardThenBackInEachSubrange()
+        {
+            Assert.Equal("0 50 100 50< 0< 0.2 1 0.2<", Walk(new RangesEnumerator(LoadSeries(true), false)));
+            Assert.Equal("0 50 100 0.2 1", Walk(new RangesEnumerator(LoadSeries(false), false)));
+            Assert.Equal("0 50 100", Walk(new RangesEnumerator(LoadSeries(false), true)));
+        }
+
+        [Fact]
+        public void MoveTo_SetsPointUnitsAndLimitsOfThatSubrange()
+        {
+            Variable var = LoadSeries(true);
+            RangesEnumerator en = new RangesEnumerator(var, false);
+            en.MoveTo(false, 1, 1);
+            Assert.Same(var, en.Current);
+            Assert.Equal(1, var.SubValues["Point"].Value);
+            Assert.Equal(HartUnits.megapascals, var.UsedUnits);
+            Assert.Equal(0.2, var.SubValues["LRV"].Value, 9);
+            Assert.Equal(RangePointPosition.Last, en.PointPosition);
+
+            // The walk goes on from there, here backwards.
+            en.MoveTo(true, 0, 1);
+            Assert.True(en.MoveNext());
+            Assert.Equal(RangePointPosition.First, en.PointPosition);
+        }
+    }
+
+    /// <summary>
+    /// SerialPorts against a device on a pseudo-terminal (socat). Needs stubs/PtyShim/libptyshim.so
+    /// preloaded into the test host (LD_PRELOAD), see stubs/PtyShim/ptyshim.c.
+    /// </summary>
+    [Collection("Types")]
+    public class TypesSerialPortsTests
+    {
+        private static Process StartPty(string link, string device)
+        {
+            ProcessStartInfo psi = new ProcessStartInfo("socat", "pty,raw,echo=0,link=" + link + " SYSTEM:'" + device + "'");
+            psi.UseShellExecute = false;
+            Process p = Process.Start(psi);
+            for (int i = 0; i < 50 && !File.Exists(link); i++)
+                Thread.Sleep(100);
+            Assert.True(File.Exists(link), "socat made no pty");
+            return p;
+        }
+
+        private static void AssertShim()
+        {
+            Assert.True(File.ReadAllText("/proc/self/maps").Contains("libptyshim"),
+                "run the tests with LD_PRELOAD=<repo>/stubs/PtyShim/libptyshim.so (make -C stubs/PtyShim)");
+        }
+
+        [Fact]
+        public void Exchange_ReadsReplyUntilLineIsIdle_AndTakesBackAStolenPort()
+        {
+            AssertShim();
+            string link = Path.Combine(Path.GetTempPath(), "types-echo-" + Guid.NewGuid().ToString("N"));
+            Process sim = StartPty(link, "cat");
+            try
+            {
+                SerialPorts ports = SerialPorts.Instance;
+                Assert.True(ports.Open(out int id, link, 9600, 8, Parity.None, StopBits.One));
+                byte[] request = { 0x02, 0x31, 0x32, 0x33, 0x03 };
+                byte[] reply = new byte[64];
+                Assert.True(ports.Exchange(id, request, 100, ref reply, out int received));
+                Assert.Equal(request.Length, received);
+                Assert.Equal(request, new ArraySegment<byte>(reply, 0, received));
+
+                // A second Open of the same name closes the first; the first id re-opens it on use.
+                Assert.True(ports.Open(out int id2, link, 9600, 8, Parity.None, StopBits.One));
+                Assert.NotEqual(id, id2);
+                Assert.True(ports.Exchange(id, new byte[] { 0x41 }, 100, ref reply, out received));
+                Assert.Equal(1, received);
+
+                Assert.True(ports.Close(id));
+                Assert.True(ports.Close(id2));
+                Assert.False(ports.IsOpen(id));
+            }
+            finally
+            {
+                if (!sim.HasExited) sim.Kill();
+                sim.WaitForExit(2000);
+                File.Delete(link);
+            }
+        }
+
+        [Fact]
+        public void Exchange_IsFalseWhenTheDeviceIsSilent()
+        {
+            AssertShim();
+            string link = Path.Combine(Path.GetTempPath(), "types-mute-" + Guid.NewGuid().ToString("N"));
+            Process sim = StartPty(link, "cat >/dev/null");
+            try
+            {
+                SerialPorts ports = SerialPorts.Instance;
+                Assert.True(ports.Open(out int id, link, 9600, 8, Parity.None, StopBits.One));
+                byte[] reply = new byte[16];
+                Assert.False(ports.Exchange(id, new byte[] { 1, 2, 3 }, 200, 50, ref reply, out int received));
+                Assert.Equal(-1, received);
+                ports.Close(id);
+            }
+            finally
+            {
+                if (!sim.HasExited) sim.Kill();
+                sim.WaitForExit(2000);
+                File.Delete(link);
+            }
+        }
+    }
+}
