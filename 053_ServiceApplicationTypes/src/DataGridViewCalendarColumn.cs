@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Globalization;
 using System.Windows.Forms;
 
@@ -30,9 +31,10 @@ namespace ServiceApplication.Types
 
 	/// <summary>
 	/// Ячейка даты: показывает значение по формату стиля (по умолчанию дата и время),
-	/// редактируется DataGridViewCalendarEditingControl.
+	/// редактируется DataGridViewCalendarEditingControl. Наследует DataGridViewCell, а не
+	/// DataGridViewTextBoxCell: в Mono ячейка-TextBox подменяет редактор своим полем ввода.
 	/// </summary>
-	public class DataGridViewCalendarCell : DataGridViewTextBoxCell
+	public class DataGridViewCalendarCell : DataGridViewCell
 	{
 		public DataGridViewCalendarCell()
 		{
@@ -45,6 +47,33 @@ namespace ServiceApplication.Types
 			DataGridViewCalendarEditingControl ctl = DataGridView.EditingControl as DataGridViewCalendarEditingControl;
 			object value = GetValue(rowIndex);
 			ctl.Value = value is DateTime ? (DateTime)value : DateTime.Now;
+		}
+
+		public override Type FormattedValueType
+		{
+			get { return typeof(string); }
+		}
+
+		protected override void Paint(Graphics graphics, Rectangle clipBounds, Rectangle cellBounds, int rowIndex, DataGridViewElementStates cellState, object value, object formattedValue, string errorText, DataGridViewCellStyle cellStyle, DataGridViewAdvancedBorderStyle advancedBorderStyle, DataGridViewPaintParts paintParts)
+		{
+			bool selected = (cellState & DataGridViewElementStates.Selected) != 0;
+			if ((paintParts & DataGridViewPaintParts.Background) != 0)
+			{
+				using (SolidBrush back = new SolidBrush(selected ? cellStyle.SelectionBackColor : cellStyle.BackColor))
+				{
+					graphics.FillRectangle(back, cellBounds);
+				}
+			}
+			if ((paintParts & DataGridViewPaintParts.Border) != 0)
+			{
+				PaintBorder(graphics, clipBounds, cellBounds, cellStyle, advancedBorderStyle);
+			}
+			if ((paintParts & DataGridViewPaintParts.ContentForeground) != 0 && formattedValue != null)
+			{
+				TextRenderer.DrawText(graphics, formattedValue.ToString(), cellStyle.Font, cellBounds,
+					selected ? cellStyle.SelectionForeColor : cellStyle.ForeColor,
+					TextFormatFlags.VerticalCenter | TextFormatFlags.Left | TextFormatFlags.EndEllipsis);
+			}
 		}
 
 		public override Type EditType
