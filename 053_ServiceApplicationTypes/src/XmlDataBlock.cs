@@ -235,8 +235,11 @@ namespace ServiceApplication.Types
                                 DataRow dr = ds.Tables[this.mTableName].NewRow();
                                 dr[this.mColumnId] = this.mId;
                                 dr["comment"] = this.mComment;
-                                // An inserted row gets no parent value here, because the parent
-                                // column is not filled on this path.
+                                // The parent is part of the key and is what InitDefaultDataRow selects by.
+                                if (!String.IsNullOrEmpty(this.mColumnParentId))
+                                {
+                                    dr[this.mColumnParentId] = this.mParentId;
+                                }
                                 dr["whencreated"] = this.mDate;
                                 dr["xmldata"] = this.mXmlDocument.InnerXml;
                                 ds.Tables[this.mTableName].Rows.Add(dr);
