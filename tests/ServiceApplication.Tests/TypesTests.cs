@@ -210,4 +210,38 @@ namespace ServiceApplication.Tests.Types
             }
         }
     }
+    public class TypesBackuperTests
+    {
+        [Fact]
+        public void Process_PrunesOldBackupsAndMakesOnePerInterval()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "types-backup-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                string source = Path.Combine(dir, "data.db");
+                File.WriteAllText(source, "записи базы");
+                string outDir = Path.Combine(dir, "backup");
+                Directory.CreateDirectory(outDir);
+                string old = Path.Combine(outDir, "data 2000-01-01 00-00-00.gz");
+                File.WriteAllText(old, "");
+
+                Backuper.Process(source, outDir, TimeSpan.FromDays(30), TimeSpan.FromHours(1));
+                Backuper.Process(source, outDir, TimeSpan.FromDays(30), TimeSpan.FromHours(1));
+
+                Assert.False(File.Exists(old));
+                string[] made = Directory.GetFiles(outDir, "data *.gz");
+                Assert.Single(made);
+                using (var gz = new System.IO.Compression.GZipStream(File.OpenRead(made[0]), System.IO.Compression.CompressionMode.Decompress))
+                using (var reader = new StreamReader(gz))
+                {
+                    Assert.Equal("записи базы", reader.ReadToEnd());
+                }
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+    }
 }
