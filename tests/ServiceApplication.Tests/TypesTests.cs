@@ -244,4 +244,47 @@ namespace ServiceApplication.Tests.Types
             }
         }
     }
+
+    public class TypesPropertyGridTests
+    {
+        [PropertyVisibleList("Port", "*Service")]
+        public class Device : IPropertySetupExtender
+        {
+            public string Port { get; set; }
+            public string Service { get; set; }
+            public string Hidden { get; set; }
+            public bool ExtendedProperties { get; set; }
+        }
+
+        public class Ordered
+        {
+            [PropertyOrder(2)] public int Zeta { get; set; }
+            [PropertyOrder(1)] public int Beta { get; set; }
+            [PropertyOrder(1)] public int Alpha { get; set; }
+            public int Plain { get; set; }
+        }
+
+        private static string Names(PropertyDescriptorCollection props)
+        {
+            string res = "";
+            foreach (PropertyDescriptor pd in props) res += pd.Name + " ";
+            return res.Trim();
+        }
+
+        [Fact]
+        public void PropertyFilterConverter_ShowsListedAndStarredOnlyWhenExtended()
+        {
+            PropertyFilterConverter conv = new PropertyFilterConverter();
+            Device dev = new Device();
+            Assert.Equal("Port", Names(conv.GetProperties(null, dev, null)));
+            dev.ExtendedProperties = true;
+            Assert.Equal("Port Service", Names(conv.GetProperties(null, dev, null)));
+        }
+
+        [Fact]
+        public void PropertySorter_OrdersByOrderThenName()
+        {
+            Assert.Equal("Plain Alpha Beta Zeta", Names(new PropertySorter().GetProperties(null, new Ordered(), null)));
+        }
+    }
 }
