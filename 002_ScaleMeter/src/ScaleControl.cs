@@ -1017,7 +1017,7 @@ namespace ScaleMeter
             else if (displayTrickChange)
             {
                 double hghStep = (mValueEnd - mValueStart) / mFirstTicks;
-                mMainValue = hghStep * (mTrickDisplayFirst + mTricksDisplayCount / 2.00);
+                mMainValue = mValueStart + hghStep * (mTrickDisplayFirst + mTricksDisplayCount / 2.00);
             }
 
 
@@ -1051,7 +1051,7 @@ namespace ScaleMeter
                 {
                     mTrickDisplayFirst -= 1;
                     double valStep = (mValueEnd - mValueStart) / mFirstTicks;
-                    mMainValue = 0.51f * valStep * mTricksDisplayCount + valStep * mTrickDisplayFirst;
+                    mMainValue = mValueStart + 0.51f * valStep * mTricksDisplayCount + valStep * mTrickDisplayFirst;
                     CheckMainValue();
                     mMainValue = RoundMainValue(mMainValue);
                 }
@@ -1074,7 +1074,7 @@ namespace ScaleMeter
                 {
                     mTrickDisplayFirst += 1;
                     double valStep = (mValueEnd - mValueStart) / mFirstTicks;
-                    mMainValue = 0.49f * valStep * mTricksDisplayCount + valStep * mTrickDisplayFirst;
+                    mMainValue = mValueStart + 0.49f * valStep * mTricksDisplayCount + valStep * mTrickDisplayFirst;
                     CheckMainValue();
                     mMainValue = RoundMainValue(mMainValue);
                 }
