@@ -287,4 +287,26 @@ namespace ServiceApplication.Tests.Types
             Assert.Equal("Plain Alpha Beta Zeta", Names(new PropertySorter().GetProperties(null, new Ordered(), null)));
         }
     }
+    public class TypesScaleMeterTests
+    {
+        [Fact]
+        public void SetDisplayValue_ReportsValueAndScaleReading()
+        {
+            using (ScaleMeter.ScaleControl scale = new ScaleMeter.ScaleControl())
+            {
+                scale.ValueStart = -0.1;
+                scale.ValueEnd = 0.3;
+                scale.TrickValueStart = -1;
+                scale.TrickValueEnd = 3;
+                ScaleMeter.ValueChangeEventArgs got = null;
+                scale.ValueChange += (s, e) => got = e;
+
+                scale.SetDisplayValue(0.1, true);
+
+                Assert.Equal(ScaleMeter.ValueChangeEventSource.vcesExternal, got.Source);
+                Assert.Equal(0.1, got.Value, 9);
+                Assert.Equal(1, got.Trick, 9);
+            }
+        }
+    }
 }
