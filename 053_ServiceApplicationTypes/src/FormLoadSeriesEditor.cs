@@ -618,10 +618,9 @@ namespace ServiceApplication.Types
                                 mLoads.Tables["def_series"].TableNewRow += FormLoadSeriesEditor_TableNewRow;
                                 mLoads.Tables["def_subranges"].TableNewRow += new DataTableNewRowEventHandler(FormLoadSeriesEditor_TableNewRow);
                                 mLoads.Tables["def_points"].TableNewRow += new DataTableNewRowEventHandler(FormLoadSeriesEditor_TableNewRow);
-                                // These relations drive the master-detail binding paths
-                                // def_series.relation1 and relation1.relation2 in the Load
-                                // handler. Adding them requires every loaded child row to have its
-                                // parent loaded too.
+                                // These relations keep subranges and points tied to their parents.
+                                // Adding them requires every loaded child row to have its parent
+                                // loaded too.
                                 mLoads.Relations.Add("relation1", mLoads.Tables["def_series"].Columns["seriesId"], mLoads.Tables["def_subranges"].Columns["seriesId"]);
                                 mLoads.Relations.Add("relation2", mLoads.Tables["def_subranges"].Columns["subrangeId"], mLoads.Tables["def_points"].Columns["subrangeId"]);
                             }
@@ -885,13 +884,14 @@ namespace ServiceApplication.Types
             dgvSeries.Columns.Add(column1);
 
             DataGridViewTextBoxColumn column2 = new DataGridViewTextBoxColumn();
-            column2.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
             column2.DataPropertyName = "urv";
             column2.DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
             column2.HeaderText = "ВПИ";
             column2.Name = column2.DataPropertyName;
             column2.SortMode = DataGridViewColumnSortMode.Programmatic;
             dgvSeries.Columns.Add(column2);
+            // Set after Add: Mono sizes an AllCells column on Add before the new-row line has its cell.
+            column2.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
 
             DataGridViewTextBoxColumn column3 = new DataGridViewTextBoxColumn();
             column3.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
@@ -925,8 +925,9 @@ namespace ServiceApplication.Types
             column5.SortMode = DataGridViewColumnSortMode.Programmatic;
             dgvSubranges.Columns.Add(column5);
             dgvSubranges.AutoGenerateColumns = false;
-            dgvSubranges.DataSource = mLoads;
-            dgvSubranges.DataMember = "def_series.relation1";
+            // Mono cannot bind the relation paths (def_series.relation1...) while a parent list is
+            // empty, so the child grids show views that follow the selected parent (ShowChildren).
+            dgvSubranges.DataSource = new DataView(mLoads.Tables["def_subranges"]);
 
             DataGridViewTextBoxColumn column6 = new DataGridViewTextBoxColumn();
             column6.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
@@ -937,8 +938,7 @@ namespace ServiceApplication.Types
             column6.SortMode = DataGridViewColumnSortMode.Programmatic;
             dgvPoints.Columns.Add(column6);
             dgvPoints.AutoGenerateColumns = false;
-            dgvPoints.DataSource = mLoads;
-            dgvPoints.DataMember = "def_series.relation1.relation2";
+            dgvPoints.DataSource = new DataView(mLoads.Tables["def_points"]);
 
             dgvAuto.AutoGenerateColumns = false;
             DataGridViewTextBoxColumn column7 = new DataGridViewTextBoxColumn();
@@ -951,11 +951,38 @@ namespace ServiceApplication.Types
             dgvAuto.Columns.Add(column7);
             dgvAuto.DataSource = mLoads;
             dgvAuto.DataMember = "autotable";
+            OnRowSelectionChanged(dgvSeries, EventArgs.Empty);
         }
 
         private void OnRowSelectionChanged(object sender, EventArgs e)
         {
+            if (sender == dgvSeries)
+            {
+                ShowChildren(dgvSeries, "seriesId", dgvSubranges, "def_subranges");
+            }
+            if (sender == dgvSeries || sender == dgvSubranges)
+            {
+                ShowChildren(dgvSubranges, "subrangeId", dgvPoints, "def_points");
+            }
             CheckData();
+        }
+
+        /// <summary>
+        /// The child grid shows the rows of the parent grid's current row, in its own sort order;
+        /// rows added in the child grid take that parent's key. A new view is bound each time,
+        /// because Mono's grid neither redraws on a changed filter nor drops its pending new row.
+        /// </summary>
+        private void ShowChildren(DataGridView parent, string key, MultiSortDataGridView child, string childTable)
+        {
+            // The series grid raises SelectionChanged while it is bound, before the child grids are.
+            if (child.DataSource == null)
+            {
+                return;
+            }
+            DataRowView row = (parent.CurrentRow == null || parent.CurrentRow.IsNewRow) ? null : parent.CurrentRow.DataBoundItem as DataRowView;
+            object id = row == null ? null : row[key];
+            mLoads.Tables[childTable].Columns[key].DefaultValue = id ?? DBNull.Value;
+            child.DataSource = new DataView(mLoads.Tables[childTable], string.Format("{0} = '{1}'", key, id ?? Guid.Empty), child.SortFilter, DataViewRowState.CurrentRows);
         }
 
         private void OnCellBeginEdit(object sender, DataGridViewCellCancelEventArgs e)
