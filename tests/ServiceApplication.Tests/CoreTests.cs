@@ -41,6 +41,8 @@ namespace ServiceApplication.Tests
         private static void Click(Control control)
         {
             typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { EventArgs.Empty });
+            // The page acts after the click has ended.
+            Application.DoEvents();
         }
 
         [Fact]

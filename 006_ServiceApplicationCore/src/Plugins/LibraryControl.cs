@@ -151,15 +151,19 @@ namespace ServiceApplication.Core.Plugins
         private void NavigationBar_RollBackClick(object sender, EventArgs e)
         {
             int tag = Convert.ToInt32(((Control)sender).Tag);
-            if (tag == -1)
+            // Ссылка освобождается при перестроении панели: действие выполняется после её щелчка.
+            BeginInvoke((MethodInvoker)delegate
             {
-                if (RemoveMe != null) RemoveMe(this, EventArgs.Empty);
-            }
-            else
-            {
-                // Метки ссылок считаются в порядке показа, от корня стека.
-                PopTo(tag);
-            }
+                if (tag == -1)
+                {
+                    if (RemoveMe != null) RemoveMe(this, EventArgs.Empty);
+                }
+                else
+                {
+                    // Метки ссылок считаются в порядке показа, от корня стека.
+                    PopTo(tag);
+                }
+            });
         }
 
         protected override void Dispose(bool disposing)
