@@ -65,8 +65,11 @@ namespace ServiceApplication.Tests
         public void Tab_OpensNavigatesClosesAndSingletoneIsReselected()
         {
             using (var form = new FormMain())
+            using (var window = new Form())
             {
                 var main = new MainControl(form);
+                window.Controls.Add(main);
+                window.Show();
                 var info = new CoreTestPluginInfo();
                 main.ShowLibrary(info);
                 var page = Assert.IsType<LibraryControl>(Assert.Single(main.TabPages.Cast<TabPage>()));
