@@ -31,10 +31,9 @@ namespace ServiceApplication.Types
 
 	/// <summary>
 	/// Ячейка даты: показывает значение по формату стиля (по умолчанию дата и время),
-	/// редактируется DataGridViewCalendarEditingControl. Наследует DataGridViewCell, а не
-	/// DataGridViewTextBoxCell: в Mono ячейка-TextBox подменяет редактор своим полем ввода.
+	/// редактируется DataGridViewCalendarEditingControl.
 	/// </summary>
-	public class DataGridViewCalendarCell : DataGridViewCell
+	public class DataGridViewCalendarCell : DataGridViewPaintedCell
 	{
 		public DataGridViewCalendarCell()
 		{
@@ -47,33 +46,6 @@ namespace ServiceApplication.Types
 			DataGridViewCalendarEditingControl ctl = DataGridView.EditingControl as DataGridViewCalendarEditingControl;
 			object value = GetValue(rowIndex);
 			ctl.Value = value is DateTime ? (DateTime)value : DateTime.Now;
-		}
-
-		public override Type FormattedValueType
-		{
-			get { return typeof(string); }
-		}
-
-		protected override void Paint(Graphics graphics, Rectangle clipBounds, Rectangle cellBounds, int rowIndex, DataGridViewElementStates cellState, object value, object formattedValue, string errorText, DataGridViewCellStyle cellStyle, DataGridViewAdvancedBorderStyle advancedBorderStyle, DataGridViewPaintParts paintParts)
-		{
-			bool selected = (cellState & DataGridViewElementStates.Selected) != 0;
-			if ((paintParts & DataGridViewPaintParts.Background) != 0)
-			{
-				using (SolidBrush back = new SolidBrush(selected ? cellStyle.SelectionBackColor : cellStyle.BackColor))
-				{
-					graphics.FillRectangle(back, cellBounds);
-				}
-			}
-			if ((paintParts & DataGridViewPaintParts.Border) != 0)
-			{
-				PaintBorder(graphics, clipBounds, cellBounds, cellStyle, advancedBorderStyle);
-			}
-			if ((paintParts & DataGridViewPaintParts.ContentForeground) != 0 && formattedValue != null)
-			{
-				TextRenderer.DrawText(graphics, formattedValue.ToString(), cellStyle.Font, cellBounds,
-					selected ? cellStyle.SelectionForeColor : cellStyle.ForeColor,
-					TextFormatFlags.VerticalCenter | TextFormatFlags.Left | TextFormatFlags.EndEllipsis);
-			}
 		}
 
 		public override Type EditType

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 namespace ServiceApplication.Types
 {
-    public class DataGridViewMaskedTextBoxCell : DataGridViewTextBoxCell
+    public class DataGridViewMaskedTextBoxCell : DataGridViewPaintedCell
     {
         private string mMask;
         private char mPromptChar;
@@ -28,6 +28,8 @@ namespace ServiceApplication.Types
             // Will be null if EditType is overridden to return a different control; only the
             // masked editing control is expected here.
             MaskedTextBoxEditingControl control = this.DataGridView.EditingControl as MaskedTextBoxEditingControl;
+            // Mono hands the grid to the editor only after this call; the editor's text events need it.
+            control.EditingControlDataGridView = this.DataGridView;
             
             DataGridViewMaskedTextBoxColumn parentColumn; 
             

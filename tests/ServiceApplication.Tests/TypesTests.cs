@@ -310,3 +310,26 @@ namespace ServiceApplication.Tests.Types
         }
     }
 }
+
+namespace ServiceApplication.Tests
+{
+    public class TypesGridCellTests
+    {
+        [Fact]
+        public void MaskedCell_EditsThroughItsMaskedEditor()
+        {
+            using (var form = new System.Windows.Forms.Form())
+            {
+                var grid = new System.Windows.Forms.DataGridView();
+                form.Controls.Add(grid);
+                grid.Columns.Add(new DataGridViewMaskedTextBoxColumn { Mask = "000-000", Name = "code" });
+                form.Show();
+                grid.Rows.Add("123456");
+                grid.CurrentCell = grid.Rows[0].Cells[0];
+                Assert.True(grid.BeginEdit(true));
+                Assert.IsAssignableFrom<System.Windows.Forms.MaskedTextBox>(grid.EditingControl);
+                Assert.Equal("123-456", grid.EditingControl.Text);
+            }
+        }
+    }
+}
