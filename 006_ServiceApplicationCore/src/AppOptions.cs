@@ -143,6 +143,19 @@ namespace ServiceApplication.Core
         /// <summary>
         /// Система - UNIX - вероятно
         /// </summary>
+        /// <summary>
+        /// Открывает документ, папку или ссылку программой системы. Mono не передаёт такой запуск
+        /// в xdg-open, поэтому на Unix он вызывается явно.
+        /// </summary>
+        public static System.Diagnostics.Process OpenWithShell(string path)
+        {
+            if (IsUnix)
+            {
+                return System.Diagnostics.Process.Start("xdg-open", "\"" + path.Replace("\"", "\\\"") + "\"");
+            }
+            return System.Diagnostics.Process.Start(path);
+        }
+
         public static bool IsUnix
         {
             get

@@ -229,7 +229,7 @@ namespace ServiceApplication.Report.Html
                                 }
                                 // Opens the saved file with the shell's default handler; it runs
                                 // only after the image has been written.
-                                Process.Start(saveFileDialog.FileName);
+                                ServiceApplication.Core.AppOptions.OpenWithShell(saveFileDialog.FileName);
                             }
                             else
                                 MessageBox.Show(mHostWindow.Win, "Получившийся файл не может быть сохранён в каталог шаблонов.", "Сохранение документа", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);

@@ -303,7 +303,7 @@ namespace ServiceApplication.Report.OpenDocument
                         // extension.
                         if (write && File.Exists(sfd.FileName))
                         {
-                            System.Diagnostics.Process.Start(sfd.FileName);
+                            ServiceApplication.Core.AppOptions.OpenWithShell(sfd.FileName);
                         }
                     }
                     else if (mPDFmode)

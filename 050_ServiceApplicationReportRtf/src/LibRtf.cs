@@ -207,7 +207,7 @@ namespace ServiceApplication.Report.Rtf
                         output.Dispose();
 
                         // Opens the saved file with the application Windows associates with it.
-                        Process.Start(dlgSave.FileName);
+                        ServiceApplication.Core.AppOptions.OpenWithShell(dlgSave.FileName);
                         return;
                     }
                     else

@@ -183,7 +183,7 @@ namespace ServiceApplication.Settings
                 }
                 if (sender == tsmiOpenPath)
                 {
-                    Process.Start(s);
+                    AppOptions.OpenWithShell(s);
                 }
             }
         }

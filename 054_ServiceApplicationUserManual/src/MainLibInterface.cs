@@ -103,7 +103,7 @@ namespace ServiceApplication.UserManual
                 // Starting a document path opens it in the program the shell associates with PDF
                 // files. A failure, such as no associated viewer, is shown to the user, owned by
                 // the host window.
-                System.Diagnostics.Process.Start(filename);
+                ServiceApplication.Core.AppOptions.OpenWithShell(filename);
             }
             catch (Exception exc)
             {

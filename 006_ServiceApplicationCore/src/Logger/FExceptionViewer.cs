@@ -145,7 +145,7 @@ namespace ServiceApplication.Core.Logger
                         message = xdetails;
                     try
                     {
-                        Process.Start(message);
+                        AppOptions.OpenWithShell(message);
                         return;
                     }
                     catch (Win32Exception)
