@@ -272,8 +272,14 @@ namespace ServiceApplication.Core
                 Focus();
                 TabPages.Remove(page);
                 LibraryControlBase lib = page.LibraryInstanse;
-                lib.MainControlReturn();
-                lib.Dispose();
+                // A page of a plug-in the licence refused has no library.
+                if (lib != null)
+                {
+                    lib.MainControlReturn();
+                    lib.Dispose();
+                    // A closed library leaves the registry, so GetByName no longer finds it.
+                    ObjectsContainer.Instance.Objects.Remove(lib);
+                }
                 page.Dispose();
                 UpdatePages();
             }
@@ -308,7 +314,7 @@ namespace ServiceApplication.Core
                     var page = p as LibraryControl;
                     // Matches by Guid, so while a "singletone" plug-in has a tab, a second
                     // instance is never opened.
-                    if (page != null && page.LibraryInstanse.PluginInfo.Guid == info.Guid)
+                    if (page != null && page.LibraryInstanse != null && page.LibraryInstanse.PluginInfo.Guid == info.Guid)
                     {
                         singleton = true;
                         SelectedTab = page;

@@ -93,6 +93,7 @@ namespace ServiceApplication.Tests
                 bar = page.Controls.OfType<NavigationBar>().Single();
                 Click(bar.Controls.Cast<Control>().Single(c => (int)c.Tag == -1));
                 Assert.IsType<StartPage>(Assert.Single(main.TabPages.Cast<TabPage>()));
+                Assert.Null(ObjectsContainer.Instance.GetByName(info.Name));
             }
         }
 
