@@ -24,7 +24,7 @@ namespace ServiceApplication.Devices.Pump
         "*FirstSubrangeOnly"})]
     public class Pump : GlobalEnums.DeviceBase, GlobalEnums.IDeviceController, GlobalEnums.IDeviceVariabled, GlobalEnums.IDeviceSaved
     {
-        internal Classes.CalibrationDataBlock CalibrationData;
+        internal PACE5000.Classes.CalibrationDataBlock CalibrationData;
 
         #region Параметры экземпляра класса 
         /// <summary>
@@ -65,11 +65,11 @@ namespace ServiceApplication.Devices.Pump
 
 				// The load and save handlers are attached right after the block is created, so the
 				// block can call back into this module on later loads and saves.
-				this.CalibrationData = new Classes.CalibrationDataBlock(this.mPluginInfo, false);
+				this.CalibrationData = new PACE5000.Classes.CalibrationDataBlock(this.mPluginInfo, false);
 				this.CalibrationData.OnLoadData += 
-                    new EventHandler<Classes.CalibrationDataBlockUpdateEventArgs>(mCalibrationData_Load);
+                    new EventHandler<PACE5000.Classes.CalibrationDataBlockUpdateEventArgs>(mCalibrationData_Load);
 				this.CalibrationData.OnSaveData += 
-                    new EventHandler<Classes.CalibrationDataBlockUpdateEventArgs>(mCalibrationData_Save);
+                    new EventHandler<PACE5000.Classes.CalibrationDataBlockUpdateEventArgs>(mCalibrationData_Save);
 
 				// Set the device abilities
                 this.mDeviceAbilities = GlobalEnums.DeviceAbilities.Controller | GlobalEnums.DeviceAbilities.Modbus;
@@ -124,12 +124,12 @@ namespace ServiceApplication.Devices.Pump
         {
             // The result starts as an error and becomes OK only after Save returns. A null data
             // block produces a message box and leaves the error code.
-            var rslt = GlobalDB.DatabaseResult.With(GlobalDB.DatabaseResult.Codes.UnknownError);
+            var rslt = GlobalDB.DatabaseResult.With(GlobalDB.DatabaseResult.Codes.Failed);
             string errMsg = string.Empty;
             if (this.CalibrationData != null)
             {
                 this.CalibrationData.Save ();
-                rslt = GlobalDB.DatabaseResult.With(GlobalDB.DatabaseResult.Codes.OK);
+                rslt = GlobalDB.DatabaseResult.With(GlobalDB.DatabaseResult.Codes.Success);
             }
             else
             {
@@ -150,35 +150,35 @@ namespace ServiceApplication.Devices.Pump
 
         public GlobalDB.DatabaseResult ReadIds (System.Xml.XmlNode node) 
 		{
-            GlobalDB.DatabaseResult rslt = GlobalDB.DatabaseResult.With (GlobalDB.DatabaseResult.Codes.UnknownError);
+            GlobalDB.DatabaseResult rslt = GlobalDB.DatabaseResult.With (GlobalDB.DatabaseResult.Codes.Failed);
 			try
 			{
                 // Any exception from reading ids is logged and reported as UnknownError instead of
                 // being rethrown.
                 this.CalibrationData.ReadIds (node);
-                rslt = GlobalDB.DatabaseResult.With(GlobalDB.DatabaseResult.Codes.OK);
+                rslt = GlobalDB.DatabaseResult.With(GlobalDB.DatabaseResult.Codes.Success);
 			} 
 			catch (Exception Exc) 
 			{
 				GlobalDB.Logger.EventLogger.Instance.Log(Exc);
-                rslt = GlobalDB.DatabaseResult.With(GlobalDB.DatabaseResult.Codes.UnknownError);
+                rslt = GlobalDB.DatabaseResult.With(GlobalDB.DatabaseResult.Codes.Failed);
 			}
 			return rslt;
 		}
 
         public GlobalDB.DatabaseResult WriteIds (System.Xml.XmlNode node) 
 		{
-            GlobalDB.DatabaseResult rslt = GlobalDB.DatabaseResult.With (GlobalDB.DatabaseResult.Codes.UnknownError);
+            GlobalDB.DatabaseResult rslt = GlobalDB.DatabaseResult.With (GlobalDB.DatabaseResult.Codes.Failed);
 			try
 			{
                 // Any exception from writing ids is logged and reported as UnknownError instead of
                 // being rethrown.
                 this.CalibrationData.WriteIds (node);
-                rslt = GlobalDB.DatabaseResult.With(GlobalDB.DatabaseResult.Codes.OK);
+                rslt = GlobalDB.DatabaseResult.With(GlobalDB.DatabaseResult.Codes.Success);
 			}
 			catch(Exception Exc) 
 			{
-                rslt = GlobalDB.DatabaseResult.With(GlobalDB.DatabaseResult.Codes.UnknownError);
+                rslt = GlobalDB.DatabaseResult.With(GlobalDB.DatabaseResult.Codes.Failed);
 				GlobalDB.Logger.EventLogger.Instance.Log(Exc);
 			}
 			return rslt;
@@ -390,7 +390,7 @@ namespace ServiceApplication.Devices.Pump
                 if (this.mDataDisplayControl != null)
                 {
                     (this.mDataDisplayControl as ExternalControls.DataDisplayControl).ManualControlHidden 
-                        = (mControllerOptions & GlobalEnums.SignalControllerOptions.CanHideControls) == GlobalEnums.SignalControllerOptions.CanHideControls;
+                        = (mControllerOptions & GlobalEnums.SignalControllerOptions.ManualControlHidden) == GlobalEnums.SignalControllerOptions.ManualControlHidden;
                 }
             }
         }
@@ -400,6 +400,31 @@ namespace ServiceApplication.Devices.Pump
             add { this.PointSelectedEvent += value; }
             remove { this.PointSelectedEvent -= value; }
         }
+        /// <summary>
+        /// Готовность, задаваемая проверкой. true - снова готовность панели оператора;
+        /// false - неготов, а при withdrawRequest запрос оператору снимается (кнопка гаснет).
+        /// </summary>
+        public void SetReady(bool ready)
+        {
+            this.SetReady(ready, true);
+        }
+
+        public void SetReady(bool ready, bool withdrawRequest)
+        {
+            if (ready)
+            {
+                this.GetReady();
+            }
+            else
+            {
+                this.mReady = false;
+                if (withdrawRequest)
+                {
+                    this.Abort();
+                }
+            }
+        }
+
         internal void CallPointSelected (GlobalEnums.PointSelectedSource source, bool reverse)
         {
             // The handler list is checked for null because raising an event with no subscribers
@@ -517,7 +542,7 @@ namespace ServiceApplication.Devices.Pump
         #endregion
 
         #region Обработка событий применения и выгрузки данных из файла
-        private void mCalibrationData_Load(object sender, Classes.CalibrationDataBlockUpdateEventArgs e)
+        private void mCalibrationData_Load(object sender, PACE5000.Classes.CalibrationDataBlockUpdateEventArgs e)
         {
             var node = e.Node;
             var varNode = node [this.Vars.Pstandard.Name];
@@ -550,7 +575,7 @@ namespace ServiceApplication.Devices.Pump
             }
         }
 
-        private void mCalibrationData_Save(object sender, Classes.CalibrationDataBlockUpdateEventArgs e)
+        private void mCalibrationData_Save(object sender, PACE5000.Classes.CalibrationDataBlockUpdateEventArgs e)
         {
             var node = e.Node;
             // RemoveAll clears the node's children and attributes, so each lookup below finds

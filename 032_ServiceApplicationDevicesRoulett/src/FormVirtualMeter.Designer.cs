@@ -2,7 +2,6 @@ using his_lib = ServiceApplication.Types;
 using sys_lib = System;
 
 namespace ServiceApplication.Devices.Roulette.Forms {
-   [System.ComponentModel.ToolboxItem(false)]
    partial class FormVirtualMeter {
       /// <summary>
       /// Required designer variable.

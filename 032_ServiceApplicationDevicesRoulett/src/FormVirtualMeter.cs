@@ -55,7 +55,7 @@ namespace ServiceApplication.Devices.Roulette.Forms
          {
             string state = string.Format("{0} {1}",
                sys_lib::Math.Round(mDistance, 3),
-               his_lib::GlobalEnumConverter.Conv(typeof(his_lib.HartUnits)).ConvertToString(his_lib.HartUnits.M));
+               his_lib::GlobalEnumConverter.Conv(typeof(his_lib.HartUnits)).ConvertToString(his_lib.HartUnits.meters));
             e.Text = state;
          }
       }
@@ -163,6 +163,11 @@ namespace ServiceApplication.Devices.Roulette.Forms
          // предельные значения дистанции
          mDistanceMax = mLibObject.Dmeas.URV;
          mDistanceMin = mLibObject.Dmeas.LRV;
+
+         rtbDistanceValue.Maximum = mDistanceMax;
+         rtbDistanceValue.Minimum = mDistanceMin;
+         numDistanceValue.Maximum = Convert.ToDecimal(mDistanceMax);
+         numDistanceValue.Minimum = Convert.ToDecimal(mDistanceMin);
       }
       #endregion
    }

@@ -93,7 +93,7 @@ namespace ServiceApplication.Devices.VirtualDistanceController
             );
           if (mChangeStrokeEnabled)
           {
-            mLibObject.OnPointSelectedInternal(new PointSelectedEventArgs(PointSelectedSource.UserInterface, mReverseStroke));
+            mLibObject.OnPointSelectedInternal(new PointSelectedEventArgs(PointSelectedSource.User, mReverseStroke));
           }
         }
       }
@@ -265,7 +265,7 @@ namespace ServiceApplication.Devices.VirtualDistanceController
           {
             mLibObject.Enum.MoveTo(mReverseStroke, ltv1.SelectedNode.Parent.Index, ltv1.SelectedNode.Index);
           }
-          mLibObject.OnPointSelectedInternal(new PointSelectedEventArgs(PointSelectedSource.UserInterface, mReverseStroke));
+          mLibObject.OnPointSelectedInternal(new PointSelectedEventArgs(PointSelectedSource.User, mReverseStroke));
         }
       }
     }

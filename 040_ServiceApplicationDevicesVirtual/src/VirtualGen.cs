@@ -12,6 +12,8 @@ using ServiceApplication.Devices.VirtualGen.InternalCotrols;
 using ServiceApplication.Devices.VirtualGen.Classes;
 using ServiceApplication.Devices.VirtualGen.Properties;
 using ServiceApplication.Devices.VirtualGen.ExternalControls.Calibration;
+using CalibrationDataBlock = ServiceApplication.Devices.PACE5000.Classes.CalibrationDataBlock;
+using CalibrationDataBlockUpdateEventArgs = ServiceApplication.Devices.PACE5000.Classes.CalibrationDataBlockUpdateEventArgs;
 
 namespace ServiceApplication.Devices.VirtualGen
 {
@@ -128,7 +130,7 @@ namespace ServiceApplication.Devices.VirtualGen
     {
       // Этот метод уже не активно используется. Данные в БД сохраняем в рамках Call-методов уже в рамках загрузки формы
       // (закрыть, сохранить и т.д.)
-      DatabaseResult result = DatabaseResult.With(DatabaseResult.Codes.CodeReject);
+      DatabaseResult result = DatabaseResult.With(DatabaseResult.Codes.Failed);
       string errorText = string.Empty;
 
       if (CalibrationData != null)
@@ -144,32 +146,32 @@ namespace ServiceApplication.Devices.VirtualGen
 
     public DatabaseResult ReadIds(XmlNode node)
     {
-      DatabaseResult result = DatabaseResult.With(DatabaseResult.Codes.CodeReject);
+      DatabaseResult result = DatabaseResult.With(DatabaseResult.Codes.Failed);
 
       try
       {
         CalibrationData.ReadIds(node);
-        result = DatabaseResult.With(DatabaseResult.Codes.CodeSuccess);
+        result = DatabaseResult.With(DatabaseResult.Codes.Success);
       }
       catch (Exception ex)
       {
         EventLogger.Instance.Log(ex);
-        result = DatabaseResult.With(DatabaseResult.Codes.CodeReject);
+        result = DatabaseResult.With(DatabaseResult.Codes.Failed);
       }
       return result;
     }
 
     public DatabaseResult WriteIds(XmlNode node)
     {
-      DatabaseResult result = DatabaseResult.With(DatabaseResult.Codes.CodeReject);
+      DatabaseResult result = DatabaseResult.With(DatabaseResult.Codes.Failed);
       try
       {
         CalibrationData.WriteIds(node);
-        result = DatabaseResult.With(DatabaseResult.Codes.CodeSuccess);
+        result = DatabaseResult.With(DatabaseResult.Codes.Success);
       }
       catch (Exception ex)
       {
-        result = DatabaseResult.With(DatabaseResult.Codes.CodeReject);
+        result = DatabaseResult.With(DatabaseResult.Codes.Failed);
         EventLogger.Instance.Log(ex);
       }
       return result;
@@ -281,11 +283,11 @@ namespace ServiceApplication.Devices.VirtualGen
       switch (Mode)
       {
         case GeneratorMode.Voltage:
-          mEnum = new RangesEnumerator(Vars.Ugen, true);
+          mEnum = new RangesEnumerator(Vars.Ugen, mFirstSubrangeOnly);
           break;
 
         case GeneratorMode.Current:
-          mEnum = new RangesEnumerator(Vars.Igen, true);
+          mEnum = new RangesEnumerator(Vars.Igen, mFirstSubrangeOnly);
           break;
       }      
     }
@@ -357,11 +359,34 @@ namespace ServiceApplication.Devices.VirtualGen
       {
         mControllerOptions = value;
         if (mDataDisplayControl != null)
-          ((DataDisplayControl)mDataDisplayControl).ManualControlHidden = ((mControllerOptions & SignalControllerOptions.HideManualControl) == SignalControllerOptions.HideManualControl);
+          ((DataDisplayControl)mDataDisplayControl).ManualControlHidden = ((mControllerOptions & SignalControllerOptions.ManualControlHidden) == SignalControllerOptions.ManualControlHidden);
       }
     }
 
     public RangesEnumerator Enum { get { return mEnum; } }
+
+    /// <summary>
+    /// Готовность, задаваемая проверкой. true - снова готовность панели оператора;
+    /// false - неготов, а при withdrawRequest запрос оператору снимается.
+    /// </summary>
+    public void SetReady(bool ready)
+    {
+      SetReady(ready, true);
+    }
+
+    public void SetReady(bool ready, bool withdrawRequest)
+    {
+      if (ready)
+      {
+        GetReady();
+      }
+      else
+      {
+        mReady = false;
+        if (withdrawRequest)
+          Abort();
+      }
+    }
 
     #endregion 
 

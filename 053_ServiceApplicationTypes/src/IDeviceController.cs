@@ -89,6 +89,17 @@ namespace ServiceApplication.Types
         /// Sets urv and lrv for one variable only, without changing the output value.
         /// </summary>
         bool SetRange(Guid varId, LoadPoint urv, LoadPoint lrv);
+
+        /// <summary>
+        /// Готовность, задаваемая проверкой: false держит задатчик неготовым, пока ставится точка
+        /// (и снимает ожидающий запрос), true возвращает готовность самого устройства.
+        /// </summary>
+        void SetReady(bool ready);
+
+        /// <summary>
+        /// То же; при withdrawRequest = false ожидающий запрос остаётся.
+        /// </summary>
+        void SetReady(bool ready, bool withdrawRequest);
     }
 
     /// <summary>

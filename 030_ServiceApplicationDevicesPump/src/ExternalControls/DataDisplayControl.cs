@@ -94,7 +94,7 @@ namespace ServiceApplication.Devices.Pump.ExternalControls
                         );
                     if (mChangeStrokeEnabled)
                     {
-                        mLibObject.CallPointSelected(PointSelectedSource.NoZero, mReverseStroke);
+                        mLibObject.CallPointSelected(PointSelectedSource.User, mReverseStroke);
                     }
                 }
             }
@@ -245,7 +245,7 @@ namespace ServiceApplication.Devices.Pump.ExternalControls
                         mLibObject.Enum.MoveTo(mReverseStroke, ltv1.SelectedNode.Index);
                     else
                         mLibObject.Enum.MoveTo(mReverseStroke, ltv1.SelectedNode.Parent.Index, ltv1.SelectedNode.Index);
-                    mLibObject.CallPointSelected(PointSelectedSource.NoZero, mReverseStroke);
+                    mLibObject.CallPointSelected(PointSelectedSource.User, mReverseStroke);
                 }
             }
         }

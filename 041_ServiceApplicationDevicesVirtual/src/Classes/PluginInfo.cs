@@ -29,6 +29,6 @@ namespace ServiceApplication.Devices.VirtualMeter.Classes
 		/// </summary>
 		public List<string> Tags { get { return new List<string>(new string[]{ "device", "measuring device", "use always" }); } }
 		public string Group { get { return "Приборы"; } }
-		public SortingGroup Sorting { get { return SortingGroup.MeasuredValuesDevice; } }
+		public SortingGroup Sorting { get { return SortingGroup.Device; } }
 	}
 }

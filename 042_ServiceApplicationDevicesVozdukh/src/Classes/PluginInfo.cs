@@ -40,6 +40,6 @@ namespace ServiceApplication.Devices.Vozdukh.Classes
 
         public string Group => "Приборы";
 
-        public SortingGroup Sorting => SortingGroup.PressureController;
+        public SortingGroup Sorting => SortingGroup.Device;
     }
 }

@@ -9,10 +9,10 @@ namespace ServiceApplication.Devices.Vozdukh.Classes
         {
             // Kilopascals comes first among the pressure units, matching the default range's
             // units.
-            Pstandard = new Variable(Variable.PressureId, "Pstandard", "Давление",
-                HartUnits.KPA,
-                HartUnits.PA,
-                HartUnits.MPA);
+            Pstandard = new Variable(Variable.PressureId, "Pstandard", "Давление", new[] {
+                HartUnits.kilopascals,
+                HartUnits.pascals,
+                HartUnits.megapascals });
 
             SubValue point = Pstandard.AddSubValue(@"Point");
             SubValue lrv = Pstandard.AddSubValue(@"LRV");

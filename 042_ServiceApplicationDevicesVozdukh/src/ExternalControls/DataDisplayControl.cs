@@ -89,7 +89,7 @@ namespace ServiceApplication.Devices.Vozdukh.ExternalControls
 					if (mChangeStrokeEnabled)
 					{
 						mLibObject.CallPointSelected(
-						 PointSelectedSource.DataDisplayPanelControl,
+						 PointSelectedSource.User,
 						 mReverseStroke);
 					}
 				}
@@ -258,7 +258,7 @@ namespace ServiceApplication.Devices.Vozdukh.ExternalControls
 						mLibObject.Enum.MoveTo(mReverseStroke,
 						 ltv1.SelectedNode.Parent.Index, ltv1.SelectedNode.Index);
 					mLibObject.CallPointSelected(
-						PointSelectedSource.DataDisplayPanelControl,
+						PointSelectedSource.User,
 						mReverseStroke);
 				}
 			}

@@ -186,6 +186,11 @@ namespace ServiceApplication.Devices.VirtualGen.ExternalControls.Calibration
 
                 if (mLibObject.Vars.Igen.XmlLoadSeries != null)
                     ltv1.SelectPoint(mShowValue, mShowLrv, mShowUrv);
+
+                // With the button hidden the query is confirmed at once, as in the sibling
+                // panels; otherwise a waiter would never be released.
+                if (mManualControlHidden)
+                    bSetSignal_Click(bSetAngle, EventArgs.Empty);
             }
 
             if (mUserChangeQuery)

@@ -1,0 +1,10 @@
+namespace ServiceApplication.Devices.Pump.Classes
+{
+    /// <summary>
+    /// Тип задатчика давления
+    /// </summary>
+    public enum PumpType
+    {
+        Pump
+    }
+}
