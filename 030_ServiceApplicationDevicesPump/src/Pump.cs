@@ -583,21 +583,21 @@ namespace ServiceApplication.Devices.Pump
             // never remain.
             node.RemoveAll();
 
-            var varNode = node[this.Vars.Pstandard.Name];
+            XmlNode varNode = node[this.Vars.Pstandard.Name];
             if (varNode == null)
             {
                 varNode = node.AppendChild(node.OwnerDocument.CreateElement(this.Vars.Pstandard.Name));
             }
             this.Vars.Pstandard.SaveToXmlNode (varNode);
 
-            var sub = node ["firstSubrangeOnly"];
+            XmlNode sub = node ["firstSubrangeOnly"];
             if (sub == null)
             {
                 sub = node.AppendChild (node.OwnerDocument.CreateElement ("firstSubrangeOnly"));
             }
             sub.InnerText = Convert.ToString (mFirstSubrangeOnly, System.Globalization.CultureInfo.InvariantCulture);
 
-            var pumpNode = node ["pump"];
+            XmlNode pumpNode = node ["pump"];
             if (pumpNode == null)
             {
                 pumpNode = node.AppendChild (node.OwnerDocument.CreateElement ("pumpType"));

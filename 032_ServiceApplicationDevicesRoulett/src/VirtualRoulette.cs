@@ -8,6 +8,7 @@ using ServiceApplication.Core.Plugins;
 using ServiceApplication.Types;
 using ServiceApplication.Devices.Roulette.Classes;
 using ServiceApplication.Devices.Roulette.Forms;
+using Options = ServiceApplication.Devices.Roulette.Classes.Options;
 
 namespace ServiceApplication.Devices.Roulette
 {

@@ -14,6 +14,7 @@ using ServiceApplication.Devices.VirtualGen.Properties;
 using ServiceApplication.Devices.VirtualGen.ExternalControls.Calibration;
 using CalibrationDataBlock = ServiceApplication.Devices.PACE5000.Classes.CalibrationDataBlock;
 using CalibrationDataBlockUpdateEventArgs = ServiceApplication.Devices.PACE5000.Classes.CalibrationDataBlockUpdateEventArgs;
+using Options = ServiceApplication.Devices.VirtualGen.Classes.Options;
 
 namespace ServiceApplication.Devices.VirtualGen
 {

@@ -8,6 +8,7 @@ using ServiceApplication.Core.Plugins;
 using ServiceApplication.Types;
 using ServiceApplication.Devices.VirtualMeter.Classes;
 using ServiceApplication.Devices.VirtualMeter.Forms;
+using Options = ServiceApplication.Devices.VirtualMeter.Classes.Options;
 
 namespace ServiceApplication.Devices.VirtualMeter
 {

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using ServiceApplication.Core;
 using ServiceApplication.Types;
 using ServiceApplication.Devices.VirtualMeter.Classes;
+using Options = ServiceApplication.Devices.VirtualMeter.Classes.Options;
 
 namespace ServiceApplication.Devices.VirtualMeter.Forms
 {
