@@ -61,7 +61,7 @@ namespace ServiceApplication.Devices.Switch1590
 
         public SortingGroup Sorting
         {
-            get { return SortingGroup.Devices; }
+            get { return SortingGroup.Device; }
         }
     }
 }
