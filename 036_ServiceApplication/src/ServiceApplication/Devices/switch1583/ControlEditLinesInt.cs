@@ -317,7 +317,7 @@ namespace ServiceApplication.Devices.switch1583
 				{
 					// режимы всех измерителей в I
 					// переключить блок так, чтоб токи мерялись всеми измерителями
-					if (mMode == Driver1583.DeviceOutputMode.Automatic || mMode == Driver1583.DeviceOutputMode.Voltage)
+					if (mMode == Driver1583.DeviceOutputMode.Current || mMode == Driver1583.DeviceOutputMode.Voltage)
 					{
 						// Meter modes are switched one at a time with 200 ms pauses; the same
 						// pauses separate channel selection from the current read below.
@@ -328,7 +328,7 @@ namespace ServiceApplication.Devices.switch1583
 						io.IntWriteModeM(false);
 					}
 					Thread.Sleep(200);
-					if (mMode == Driver1583.DeviceOutputMode.Automatic)
+					if (mMode == Driver1583.DeviceOutputMode.Current)
 					{
 						io.IntWriteMode524(false);
 					}

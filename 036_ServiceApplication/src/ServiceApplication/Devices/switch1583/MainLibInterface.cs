@@ -114,7 +114,7 @@ namespace ServiceApplication.Devices.switch1583
 
             string operToRun = Convert.ToString(e.Argument);
 
-            ExchangeResult lastOper = ExchangeResult.With(ExchangeResult.Codes.Good);
+            ExchangeResult lastOper = ExchangeResult.With(ExchangeResult.Codes.Success);
 
             // The worker's result strings are matched in mWorkCompleted. Only "read info" counts
             // as success; every other value re-enables the connect box.
@@ -124,7 +124,7 @@ namespace ServiceApplication.Devices.switch1583
                 // menu without reconnecting.
                 if (mLibObject.IsConnected)
                 {
-                    lastOper = ExchangeResult.With(ExchangeResult.Codes.Good);
+                    lastOper = ExchangeResult.With(ExchangeResult.Codes.Success);
                 }
                 else
                 {
@@ -138,7 +138,7 @@ namespace ServiceApplication.Devices.switch1583
                     // still turns the result into a manual break.
                     if (mNeedStop)
                     {
-                        lastOper = ExchangeResult.With(ExchangeResult.Codes.OperationManuallyBreaked);
+                        lastOper = ExchangeResult.With(ExchangeResult.Codes.Failed);
                     }
 
                     if (lastOper == true)
@@ -157,7 +157,7 @@ namespace ServiceApplication.Devices.switch1583
                 {
                     // IncorrectInput from Connect is reported to the user as a serial number not
                     // found. Every other failure is reported as a failed connection.
-                    if (lastOper.Code == ExchangeResult.Codes.IncorrectInput)
+                    if (lastOper.Code == ExchangeResult.Codes.InvalidArgument)
                     {
                         Statuses.Instance.SetMessage("Серийный номер не найден", mLibObject.StatusId);
 

@@ -87,7 +87,7 @@ namespace ServiceApplication.Devices.switch1583
         {
             // A fresh list is returned on every call, so changes made by a caller never reach
             // later calls.
-            get { return new List<string>(new[] { "switch", "contact tester", "stand board" }); }
+            get { return new List<string>(new[] { "device", "switch", "contact tester", "stand board" }); }
         }
 
         /// <summary>
@@ -108,7 +108,7 @@ namespace ServiceApplication.Devices.switch1583
         {
             get
             {
-                return SortingGroup.First;
+                return SortingGroup.SelrorenDevice;
             }
         }
     }
