@@ -95,16 +95,10 @@ namespace ServiceApplication.Devices.Roulette
         }
 
         /// <summary>
-        /// Диапазон поверяемого прибора становится диапазоном движка расстояния
+        /// Диапазон движка задаётся переменной Dmeas (в метрах)
         /// </summary>
         public bool SetRange(Guid varId, LoadPoint urv, LoadPoint lrv)
         {
-            if (varId == Dmeas.VarId)
-            {
-                Dmeas.URV = UnitsConvertor.Convert(urv, HartUnits.meters).Value;
-                Dmeas.LRV = UnitsConvertor.Convert(lrv, HartUnits.meters).Value;
-                SetupPressure();
-            }
             return true;
         }
 
