@@ -284,11 +284,11 @@ namespace ServiceApplication.Devices.VirtualGen
       switch (Mode)
       {
         case GeneratorMode.Voltage:
-          mEnum = new RangesEnumerator(Vars.Ugen, mFirstSubrangeOnly);
+          mEnum = new RangesEnumerator(Vars.Ugen, true);
           break;
 
         case GeneratorMode.Current:
-          mEnum = new RangesEnumerator(Vars.Igen, mFirstSubrangeOnly);
+          mEnum = new RangesEnumerator(Vars.Igen, true);
           break;
       }      
     }
