@@ -72,6 +72,17 @@ namespace ServiceApplication.Devices.Roulette.Forms
          }
       }
 
+      /// <summary>
+      /// Нестабильность, % (сохраняется прибором при выгрузке)
+      /// </summary>
+      public double Instability
+      {
+         get
+         {
+            return mInstabilty;
+         }
+      }
+
       #endregion
 
       #region Действия с формой

@@ -121,6 +121,8 @@ namespace ServiceApplication.Devices.Roulette
         public override void Dispose()
         {
             base.Dispose();
+            // окно закрывается не пользователем: нестабильность сохраняется, как при закрытии
+            SavedContainer<Options>.Instance.Instability = mForm.Instability;
             mForm.Dispose();
             SavedContainer<Options>.Save();
         }

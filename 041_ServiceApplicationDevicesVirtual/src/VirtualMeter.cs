@@ -141,6 +141,8 @@ namespace ServiceApplication.Devices.VirtualMeter
         public override void Dispose()
         {
             base.Dispose();
+            // окно закрывается не пользователем: нестабильность сохраняется, как при закрытии
+            SavedContainer<Options>.Instance.Instability = mForm.Instability;
             mForm.Dispose();
             SavedContainer<Options>.Save();
         }

@@ -38,7 +38,7 @@ namespace ServiceApplication.Tests
         }
 
         [Fact]
-        public void VirtualMeter_UseAlways_GivesDialledValuesWithNoiseAndSavesTopMost()
+        public void VirtualMeter_UseAlways_GivesDialledValuesWithNoiseAndSavesItsSettings()
         {
             using (var form = new FormMain())
             {
@@ -68,10 +68,12 @@ namespace ServiceApplication.Tests
                 var top = Field<CheckBox>(emulator, "cbTop");
                 top.Checked = !top.Checked;
                 bool expected = top.Checked;
+                Field<NumericUpDown>(emulator, "numInstabilityValue").Value = 0.25m;
                 meter.Dispose();
                 Assert.DoesNotContain(emulator, Application.OpenForms.Cast<Form>());
                 string file = Path.Combine(AppOptions.DataDir, "ServiceApplication.Devices.VirtualMeter.Classes.Options.xml");
                 Assert.Contains("<TopMost>" + expected.ToString().ToLower() + "</TopMost>", File.ReadAllText(file));
+                Assert.Contains("<Instability>0.25</Instability>", File.ReadAllText(file));
             }
         }
 

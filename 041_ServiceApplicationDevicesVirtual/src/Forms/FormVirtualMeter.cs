@@ -120,6 +120,14 @@ namespace ServiceApplication.Devices.VirtualMeter.Forms
             set { mVoltage = value; }
         }
 
+        /// <summary>
+        /// Нестабильность, % (сохраняется прибором при выгрузке)
+        /// </summary>
+        public double Instability
+        {
+            get { return mInstabilty; }
+        }
+
         #endregion
 
         #region Private methods
