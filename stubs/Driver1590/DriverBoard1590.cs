@@ -14,7 +14,7 @@ namespace Driver1590
 
         private readonly object mSync = new object();
         private string mPortName;
-        private int mChannel;                 // 0 - все каналы отключены, 1..8 - выбранный канал
+        private int mChannel;                 // -1 - все каналы отключены, 0..7 - выбранный канал
         private CurrentMode mCurrentMode;
         private VoltageMode mVoltageMode;
         private bool mSound;
@@ -22,10 +22,11 @@ namespace Driver1590
         public DriverBoard1590()
         {
             Contacts = new bool[ChannelCount];
+            mChannel = -1;
         }
 
         /// <summary>
-        /// Контакты манометров, подключённых к каналам 1..8 (true - замкнут): входы платы.
+        /// Контакты манометров, подключённых к каналам 1..8 (индексы 0..7; true - замкнут): входы платы.
         /// </summary>
         public bool[] Contacts { get; private set; }
 
@@ -60,13 +61,13 @@ namespace Driver1590
                 switch (command)
                 {
                     case Command.SetChannel:
-                        if (argument < 1 || argument > ChannelCount)
+                        if (argument >= ChannelCount)
                             result = CommandStatus.InvalidArgument;
                         else
                             mChannel = argument;
                         break;
                     case Command.SetChannelsOff:
-                        mChannel = 0;
+                        mChannel = -1;
                         break;
                     case Command.SetModeI:
                         if (argument > (byte)CurrentMode.Mode0_5ma)
@@ -107,12 +108,12 @@ namespace Driver1590
             int closed = 0;
             for (int i = 0; i < ChannelCount; i++)
             {
-                if (Contacts[i] || mChannel == i + 1)
+                if (Contacts[i] || mChannel == i)
                     closed |= 1 << i;
             }
             int word = FirmwareVersion | ((~closed & 0xFF) << 8);
-            if (mChannel > 0)
-                word |= (mChannel - 1) << 16;
+            if (mChannel >= 0)
+                word |= mChannel << 16;
             if (mVoltageMode == VoltageMode.Mode36V)
                 word |= 0x80000;
             if (mCurrentMode == CurrentMode.Mode0_5ma)

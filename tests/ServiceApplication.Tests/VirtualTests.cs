@@ -255,15 +255,16 @@ namespace ServiceApplication.Tests
         {
             var board = new ServiceApplication.Devices.Switch1590.PluginInfo().GetPluginInstance(null);
             var sw = (ServiceApplication.Devices.Switch1590.Switch1590)board;
+            // Switch channels count from 0, as the check's channel lists give them ("name : 0").
             Assert.True(sw.Connect());
-            Assert.True(sw.Select(3));
-            Assert.Equal(3, sw.Current);
+            Assert.True(sw.Select(2));
+            Assert.Equal(2, sw.Current);
             Assert.Equal(2, sw.Status.CurrentChannel);
             sw.Driver.Contacts[6] = true;
             Assert.True(sw.Read());
-            Assert.True(sw.GetState(7));
+            Assert.True(sw.GetState(6));
             Assert.False(sw.GetState(5));
-            Assert.Equal(ExchangeResult.Codes.InvalidArgument, sw.Select(9).Code);
+            Assert.Equal(ExchangeResult.Codes.InvalidArgument, sw.Select(8).Code);
             sw.Dispose();
             Assert.False(sw.IsConnected);
         }

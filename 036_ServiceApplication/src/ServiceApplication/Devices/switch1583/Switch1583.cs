@@ -45,6 +45,7 @@ namespace ServiceApplication.Devices.switch1583
             StatusId = Guid.NewGuid();
             UseBoard = BoardInUse.Internal;
             TestInt = ShortCircuitTestState.NotStarted;
+            mChannel = -1;
         }
 
         #region Свойства
@@ -109,7 +110,7 @@ namespace ServiceApplication.Devices.switch1583
         public override ExchangeResult Disconnect()
         {
             mDriver.Close();
-            mChannel = 0;
+            mChannel = -1;
             return ExchangeResult.With(ExchangeResult.Codes.Success);
         }
 
@@ -173,16 +174,17 @@ namespace ServiceApplication.Devices.switch1583
         }
 
         /// <summary>
-        /// Подключает гнездо 1..5 платы UseBoard к измерителю.
+        /// Подключает гнездо channel (0..4, нумерация каналов коммутаторов - с нуля) платы UseBoard
+        /// к измерителю; плата нумерует гнёзда с 1.
         /// </summary>
         public ExchangeResult Select(int channel)
         {
             try
             {
                 if (UseBoard == BoardInUse.External)
-                    mDriver.ExtWriteChannelNumber(channel);
+                    mDriver.ExtWriteChannelNumber(channel + 1);
                 else
-                    mDriver.IntWriteChannelNumber(channel);
+                    mDriver.IntWriteChannelNumber(channel + 1);
                 mChannel = channel;
                 return ExchangeResult.With(ExchangeResult.Codes.Success);
             }
@@ -206,11 +208,11 @@ namespace ServiceApplication.Devices.switch1583
 
         #region IContactTester
         /// <summary>
-        /// Контакт index (1..8) внутренней платы замкнут по последнему чтению.
+        /// Контакт index (0..7) внутренней платы замкнут по последнему чтению.
         /// </summary>
         public bool GetState(int index)
         {
-            return index >= 1 && index <= 8 && (mContacts & (1 << (index - 1))) != 0;
+            return index >= 0 && index < 8 && (mContacts & (1 << index)) != 0;
         }
 
         public bool Read()

@@ -27,7 +27,7 @@ namespace ServiceApplication.Devices.Switch1590
             mStatus = new DeviceStatus();
             mLocker = new LockableObject();
             mPortName = "COM1";
-            mChannel = 0;
+            mChannel = -1;
             OutputMode = DeviceOutputMode.Current;
             CurrentMode = Driver1590.CurrentMode.Mode4_20ma;
             VoltageMode = Driver1590.VoltageMode.Mode24V;
@@ -97,7 +97,7 @@ namespace ServiceApplication.Devices.Switch1590
                 mDriver.Execute(Command.SetChannelsOff, 0, mStatus);
                 mDriver.Close();
             }
-            mChannel = 0;
+            mChannel = -1;
             return ExchangeResult.With(ExchangeResult.Codes.Success);
         }
 
@@ -119,16 +119,13 @@ namespace ServiceApplication.Devices.Switch1590
         }
 
         /// <summary>
-        /// Канал 1..8 подключается к измерителю, 0 - все каналы отключаются.
+        /// Канал 0..7 (нумерация каналов коммутаторов - с нуля) подключается к измерителю.
         /// </summary>
         public ExchangeResult Select(int channel)
         {
-            if (!IsConnected || channel < 0 || channel > Count)
+            if (!IsConnected || channel < 0 || channel >= Count)
                 return ExchangeResult.With(ExchangeResult.Codes.InvalidArgument);
-            CommandStatus status = channel == 0
-                ? mDriver.Execute(Command.SetChannelsOff, 0, mStatus)
-                : mDriver.Execute(Command.SetChannel, (byte)channel, mStatus);
-            if (status != CommandStatus.Success)
+            if (mDriver.Execute(Command.SetChannel, (byte)channel, mStatus) != CommandStatus.Success)
                 return ExchangeResult.With(ExchangeResult.Codes.Failed);
             mChannel = channel;
             return ExchangeResult.With(ExchangeResult.Codes.Success);
@@ -147,13 +144,13 @@ namespace ServiceApplication.Devices.Switch1590
 
         #region IContactTester
         /// <summary>
-        /// Контакт манометра на канале index (1..8) замкнут по последнему чтению.
+        /// Контакт манометра на канале index (0..7) замкнут по последнему чтению.
         /// </summary>
         public bool GetState(int index)
         {
-            if (index < 1 || index > Count)
+            if (index < 0 || index >= Count)
                 return false;
-            return (mStatus.ChannelsState & (DeviceStatus.Channels)(1 << (index - 1))) != 0;
+            return (mStatus.ChannelsState & (DeviceStatus.Channels)(1 << index)) != 0;
         }
 
         public bool Read()
