@@ -38,6 +38,7 @@ namespace ServiceApplication.Devices.Pump
         private bool mFirstSubrangeOnly;
 
         private bool mReady;
+        private bool mReadyEnabled;
         private Guid mLastMeasuredId;
 
         private GlobalEnums.RangesEnumerator mEnum;
@@ -76,6 +77,7 @@ namespace ServiceApplication.Devices.Pump
                 // Usually equal to false
                 this.mExtendedProperties = false;
 				this.mSetupPointValue = null;
+				this.mReadyEnabled = true;
                 // Pressure is the default last measured signal, matching the only signal in
                 // SupportedSignals.
                 this.mLastMeasuredId = GlobalEnums.Variable.PressureId;
@@ -264,13 +266,13 @@ namespace ServiceApplication.Devices.Pump
             {
                 this.mReady =  false;
             }
-            return this.mReady;
+            return this.mReadyEnabled && this.mReady;
         }
 
 
         public bool Ready
         {
-            get { return this.mReady; }
+            get { return this.mReadyEnabled && this.mReady; }
         }
 
         public bool GetValue(Guid varId)
@@ -401,27 +403,20 @@ namespace ServiceApplication.Devices.Pump
             remove { this.PointSelectedEvent -= value; }
         }
         /// <summary>
-        /// Готовность, задаваемая проверкой. true - снова готовность панели оператора;
-        /// false - неготов, а при withdrawRequest запрос оператору снимается (кнопка гаснет).
+        /// Разрешение готовности извне (проверкой); при isReadyKept = false готовность,
+        /// подтверждённая оператором раньше, забывается до следующего GetReady.
         /// </summary>
-        public void SetReady(bool ready)
+        public void SetReady(bool isReadyEnabled)
         {
-            this.SetReady(ready, true);
+            this.SetReady(isReadyEnabled, true);
         }
 
-        public void SetReady(bool ready, bool withdrawRequest)
+        public void SetReady(bool isReadyEnabled, bool isReadyKept)
         {
-            if (ready)
-            {
-                this.GetReady();
-            }
-            else
+            this.mReadyEnabled = isReadyEnabled;
+            if (!isReadyKept)
             {
                 this.mReady = false;
-                if (withdrawRequest)
-                {
-                    this.Abort();
-                }
             }
         }
 

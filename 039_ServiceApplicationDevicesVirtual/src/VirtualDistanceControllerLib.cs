@@ -28,6 +28,7 @@ namespace ServiceApplication.Devices.VirtualDistanceController
 
         private bool mFirstSubrangeOnly;
         private bool mReady;
+        private bool mReadyEnabled;
         private RangesEnumerator mEnum;
         private Variable mSetupPointValue;
         private SignalControllerOptions mControllerOptions;
@@ -51,6 +52,7 @@ namespace ServiceApplication.Devices.VirtualDistanceController
             CalibrationData.OnSaveData += mCalibrationData_Save;
 
             mSetupPointValue = null;
+            mReadyEnabled = true;
         }
 
         /// <summary>
@@ -167,12 +169,12 @@ namespace ServiceApplication.Devices.VirtualDistanceController
         public bool GetReady()
         {
             mReady = Panel != null && Panel.Ready;
-            return mReady;
+            return mReadyEnabled && mReady;
         }
 
         public bool Ready
         {
-            get { return mReady; }
+            get { return mReadyEnabled && mReady; }
         }
 
         /// <summary>
@@ -248,25 +250,19 @@ namespace ServiceApplication.Devices.VirtualDistanceController
         }
 
         /// <summary>
-        /// Готовность, задаваемая проверкой (как у ручных задатчиков давления).
+        /// Разрешение готовности извне (проверкой); при isReadyKept = false готовность,
+        /// подтверждённая оператором раньше, забывается до следующего GetReady.
         /// </summary>
-        public void SetReady(bool ready)
+        public void SetReady(bool isReadyEnabled)
         {
-            SetReady(ready, true);
+            SetReady(isReadyEnabled, true);
         }
 
-        public void SetReady(bool ready, bool withdrawRequest)
+        public void SetReady(bool isReadyEnabled, bool isReadyKept)
         {
-            if (ready)
-            {
-                GetReady();
-            }
-            else
-            {
+            mReadyEnabled = isReadyEnabled;
+            if (!isReadyKept)
                 mReady = false;
-                if (withdrawRequest)
-                    Abort();
-            }
         }
 
         internal void OnPointSelectedInternal(PointSelectedEventArgs e)

@@ -38,6 +38,7 @@ namespace ServiceApplication.Devices.VirtualGen
 
     private bool mFirstSubrangeOnly;
     private bool mReady;
+    private bool mReadyEnabled;
 
     private Guid mLastMeasuredId;
 
@@ -76,6 +77,7 @@ namespace ServiceApplication.Devices.VirtualGen
       mWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(mWorkCompleted);
 
       mSetupPointValue = null;
+      mReadyEnabled = true;
       mControllerOptions = (SignalControllerOptions)0;
 
       mDescriptionFormat = SavedContainer<Options>.Instance.DescriptionFormat;
@@ -239,14 +241,14 @@ namespace ServiceApplication.Devices.VirtualGen
       // Unlike SetValue and ChangeValue, this does not check mDataDisplayControl for null, so
       // calling it before the display control exists throws a NullReferenceException.
       mReady = ((DataDisplayControl)mDataDisplayControl).Ready;
-      return mReady;      
+      return mReadyEnabled && mReady;      
     }
 
     public bool Ready
     {
       get
       {
-        return mReady;
+        return mReadyEnabled && mReady;
       }
     }
 
@@ -367,26 +369,19 @@ namespace ServiceApplication.Devices.VirtualGen
     public RangesEnumerator Enum { get { return mEnum; } }
 
     /// <summary>
-    /// Готовность, задаваемая проверкой. true - снова готовность панели оператора;
-    /// false - неготов, а при withdrawRequest запрос оператору снимается.
+    /// Разрешение готовности извне (проверкой); при isReadyKept = false готовность,
+    /// подтверждённая оператором раньше, забывается до следующего GetReady.
     /// </summary>
-    public void SetReady(bool ready)
+    public void SetReady(bool isReadyEnabled)
     {
-      SetReady(ready, true);
+      SetReady(isReadyEnabled, true);
     }
 
-    public void SetReady(bool ready, bool withdrawRequest)
+    public void SetReady(bool isReadyEnabled, bool isReadyKept)
     {
-      if (ready)
-      {
-        GetReady();
-      }
-      else
-      {
+      mReadyEnabled = isReadyEnabled;
+      if (!isReadyKept)
         mReady = false;
-        if (withdrawRequest)
-          Abort();
-      }
     }
 
     #endregion 

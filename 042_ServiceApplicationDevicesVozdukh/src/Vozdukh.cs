@@ -31,6 +31,7 @@ namespace ServiceApplication.Devices.Vozdukh
 
         private bool mFirstSubrangeOnly;
         private bool mReady;
+        private bool mReadyEnabled;
         private Guid mLastMeasuredId;
         private RangesEnumerator mEnum;
         private Variable mSetupPointValue;
@@ -50,6 +51,7 @@ namespace ServiceApplication.Devices.Vozdukh
             CalibrationData.OnSaveData += mCalibrationData_Save;
 
             mSetupPointValue = null;
+            mReadyEnabled = true;
             mLastMeasuredId = Variable.PressureId;
 
             mDescriptionFormat = SavedContainer<Classes.Options>.Instance.DescriptionFormat;
@@ -203,12 +205,12 @@ namespace ServiceApplication.Devices.Vozdukh
         public bool GetReady()
         {
             mReady = Panel != null && Panel.Ready;
-            return mReady;
+            return mReadyEnabled && mReady;
         }
 
         public bool Ready
         {
-            get { return mReady; }
+            get { return mReadyEnabled && mReady; }
         }
 
         /// <summary>
@@ -285,25 +287,19 @@ namespace ServiceApplication.Devices.Vozdukh
         }
 
         /// <summary>
-        /// Готовность, задаваемая проверкой (как у пресс-калибратора).
+        /// Разрешение готовности извне (проверкой); при isReadyKept = false готовность,
+        /// подтверждённая оператором раньше, забывается до следующего GetReady.
         /// </summary>
-        public void SetReady(bool ready)
+        public void SetReady(bool isReadyEnabled)
         {
-            SetReady(ready, true);
+            SetReady(isReadyEnabled, true);
         }
 
-        public void SetReady(bool ready, bool withdrawRequest)
+        public void SetReady(bool isReadyEnabled, bool isReadyKept)
         {
-            if (ready)
-            {
-                GetReady();
-            }
-            else
-            {
+            mReadyEnabled = isReadyEnabled;
+            if (!isReadyKept)
                 mReady = false;
-                if (withdrawRequest)
-                    Abort();
-            }
         }
 
         internal void CallPointSelected(PointSelectedSource source, bool reverse)

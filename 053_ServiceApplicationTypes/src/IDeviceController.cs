@@ -91,15 +91,16 @@ namespace ServiceApplication.Types
         bool SetRange(Guid varId, LoadPoint urv, LoadPoint lrv);
 
         /// <summary>
-        /// Готовность, задаваемая проверкой: false держит задатчик неготовым, пока ставится точка
-        /// (и снимает ожидающий запрос), true возвращает готовность самого устройства.
+        /// Разрешает или запрещает готовность (поверка запрещает её, пока задатчик переходит к
+        /// следующей точке): при запрете Ready и GetReady дают false. Прежняя готовность сохраняется.
         /// </summary>
-        void SetReady(bool ready);
+        void SetReady(bool isReadyEnabled);
 
         /// <summary>
-        /// То же; при withdrawRequest = false ожидающий запрос остаётся.
+        /// То же; при isReadyKept = false прежняя готовность забывается: Ready станет true только
+        /// после следующего GetReady.
         /// </summary>
-        void SetReady(bool ready, bool withdrawRequest);
+        void SetReady(bool isReadyEnabled, bool isReadyKept);
     }
 
     /// <summary>

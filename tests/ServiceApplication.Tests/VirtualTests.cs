@@ -138,10 +138,20 @@ namespace ServiceApplication.Tests
                 Pump(600);
                 Assert.True(confirm.Enabled);
 
-                // Stop: not ready and the request is withdrawn.
+                // While the check holds readiness off, a confirmed point is not ready; it is again
+                // when the check allows it. Abort takes the request away from the operator.
+                confirm.PerformClick();
                 controller.SetReady(false);
-                Pump(600);
+                Assert.False(controller.GetReady());
+                controller.SetReady(true);
+                Assert.True(controller.GetReady());
+                controller.SetReady(false, false);
+                controller.SetReady(true);
                 Assert.False(controller.Ready);
+                Assert.True(controller.GetReady());
+                controller.SetupNextPoint();
+                controller.Abort();
+                Pump(600);
                 Assert.False(confirm.Enabled);
                 Assert.False(controller.GotoNextPoint());
                 ((IDisposable)controller).Dispose();
