@@ -178,6 +178,22 @@ namespace ServiceApplication.Tests
         }
 
         [Fact]
+        public void Pump_TakesItsSettingsFromTheCalibrationDataBlock()
+        {
+            // The block's settings element, as WriteIds leaves it; an old block names the variable
+            // "Pstandart".
+            var node = new XmlDocument();
+            node.LoadXml("<row><settings><Pstandart><range urv=\"1\" lrv=\"0\" back=\"True\" units=\"megapascals\"><subrange urv=\"1\" lrv=\"0\"><point>0.5</point></subrange></range></Pstandart>"
+                + "<firstSubrangeOnly>True</firstSubrangeOnly><pumpType>Pump</pumpType></settings></row>");
+            var pump = (ServiceApplication.Devices.Pump.Pump)new ServiceApplication.Devices.Pump.Classes.PluginInfo().GetPluginInstance(null);
+            Assert.True(pump.ReadIds(node.DocumentElement));
+            Assert.True(pump.FirstSubrangeOnly);
+            Assert.Equal(HartUnits.megapascals, pump.Pstandard.UsedUnits);
+            Assert.True(pump.GotoNextPoint());
+            Assert.Equal(0.5, pump.SetupPointValue.SubValues["Point"].Value);
+        }
+
+        [Fact]
         public void Vozdukh_MeasuresItsSetpointWithItsAccuracy()
         {
             using (var main = new FormMain())
