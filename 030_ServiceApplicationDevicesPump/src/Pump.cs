@@ -24,7 +24,7 @@ namespace ServiceApplication.Devices.Pump
         "*FirstSubrangeOnly"})]
     public class Pump : GlobalEnums.DeviceBase, GlobalEnums.IDeviceController, GlobalEnums.IDeviceVariabled, GlobalEnums.IDeviceSaved
     {
-        internal Classes.CalibrationDataBlock CalibrationData;
+        internal PACE5000.Classes.CalibrationDataBlock CalibrationData;
 
         #region Параметры экземпляра класса 
         /// <summary>
@@ -38,6 +38,7 @@ namespace ServiceApplication.Devices.Pump
         private bool mFirstSubrangeOnly;
 
         private bool mReady;
+        private bool mReadyEnabled;
         private Guid mLastMeasuredId;
 
         private GlobalEnums.RangesEnumerator mEnum;
@@ -65,17 +66,18 @@ namespace ServiceApplication.Devices.Pump
 
 				// The load and save handlers are attached right after the block is created, so the
 				// block can call back into this module on later loads and saves.
-				this.CalibrationData = new Classes.CalibrationDataBlock(this.mPluginInfo, false);
+				this.CalibrationData = new PACE5000.Classes.CalibrationDataBlock(this.mPluginInfo, false);
 				this.CalibrationData.OnLoadData += 
-                    new EventHandler<Classes.CalibrationDataBlockUpdateEventArgs>(mCalibrationData_Load);
+                    new EventHandler<PACE5000.Classes.CalibrationDataBlockUpdateEventArgs>(mCalibrationData_Load);
 				this.CalibrationData.OnSaveData += 
-                    new EventHandler<Classes.CalibrationDataBlockUpdateEventArgs>(mCalibrationData_Save);
+                    new EventHandler<PACE5000.Classes.CalibrationDataBlockUpdateEventArgs>(mCalibrationData_Save);
 
 				// Set the device abilities
                 this.mDeviceAbilities = GlobalEnums.DeviceAbilities.Controller | GlobalEnums.DeviceAbilities.Modbus;
                 // Usually equal to false
                 this.mExtendedProperties = false;
 				this.mSetupPointValue = null;
+				this.mReadyEnabled = true;
                 // Pressure is the default last measured signal, matching the only signal in
                 // SupportedSignals.
                 this.mLastMeasuredId = GlobalEnums.Variable.PressureId;
@@ -124,12 +126,12 @@ namespace ServiceApplication.Devices.Pump
         {
             // The result starts as an error and becomes OK only after Save returns. A null data
             // block produces a message box and leaves the error code.
-            var rslt = GlobalDB.DatabaseResult.With(GlobalDB.DatabaseResult.Codes.UnknownError);
+            var rslt = GlobalDB.DatabaseResult.With(GlobalDB.DatabaseResult.Codes.Failed);
             string errMsg = string.Empty;
             if (this.CalibrationData != null)
             {
                 this.CalibrationData.Save ();
-                rslt = GlobalDB.DatabaseResult.With(GlobalDB.DatabaseResult.Codes.OK);
+                rslt = GlobalDB.DatabaseResult.With(GlobalDB.DatabaseResult.Codes.Success);
             }
             else
             {
@@ -150,35 +152,35 @@ namespace ServiceApplication.Devices.Pump
 
         public GlobalDB.DatabaseResult ReadIds (System.Xml.XmlNode node) 
 		{
-            GlobalDB.DatabaseResult rslt = GlobalDB.DatabaseResult.With (GlobalDB.DatabaseResult.Codes.UnknownError);
+            GlobalDB.DatabaseResult rslt = GlobalDB.DatabaseResult.With (GlobalDB.DatabaseResult.Codes.Failed);
 			try
 			{
                 // Any exception from reading ids is logged and reported as UnknownError instead of
                 // being rethrown.
                 this.CalibrationData.ReadIds (node);
-                rslt = GlobalDB.DatabaseResult.With(GlobalDB.DatabaseResult.Codes.OK);
+                rslt = GlobalDB.DatabaseResult.With(GlobalDB.DatabaseResult.Codes.Success);
 			} 
 			catch (Exception Exc) 
 			{
 				GlobalDB.Logger.EventLogger.Instance.Log(Exc);
-                rslt = GlobalDB.DatabaseResult.With(GlobalDB.DatabaseResult.Codes.UnknownError);
+                rslt = GlobalDB.DatabaseResult.With(GlobalDB.DatabaseResult.Codes.Failed);
 			}
 			return rslt;
 		}
 
         public GlobalDB.DatabaseResult WriteIds (System.Xml.XmlNode node) 
 		{
-            GlobalDB.DatabaseResult rslt = GlobalDB.DatabaseResult.With (GlobalDB.DatabaseResult.Codes.UnknownError);
+            GlobalDB.DatabaseResult rslt = GlobalDB.DatabaseResult.With (GlobalDB.DatabaseResult.Codes.Failed);
 			try
 			{
                 // Any exception from writing ids is logged and reported as UnknownError instead of
                 // being rethrown.
                 this.CalibrationData.WriteIds (node);
-                rslt = GlobalDB.DatabaseResult.With(GlobalDB.DatabaseResult.Codes.OK);
+                rslt = GlobalDB.DatabaseResult.With(GlobalDB.DatabaseResult.Codes.Success);
 			}
 			catch(Exception Exc) 
 			{
-                rslt = GlobalDB.DatabaseResult.With(GlobalDB.DatabaseResult.Codes.UnknownError);
+                rslt = GlobalDB.DatabaseResult.With(GlobalDB.DatabaseResult.Codes.Failed);
 				GlobalDB.Logger.EventLogger.Instance.Log(Exc);
 			}
 			return rslt;
@@ -264,13 +266,13 @@ namespace ServiceApplication.Devices.Pump
             {
                 this.mReady =  false;
             }
-            return this.mReady;
+            return this.mReadyEnabled && this.mReady;
         }
 
 
         public bool Ready
         {
-            get { return this.mReady; }
+            get { return this.mReadyEnabled && this.mReady; }
         }
 
         public bool GetValue(Guid varId)
@@ -390,7 +392,7 @@ namespace ServiceApplication.Devices.Pump
                 if (this.mDataDisplayControl != null)
                 {
                     (this.mDataDisplayControl as ExternalControls.DataDisplayControl).ManualControlHidden 
-                        = (mControllerOptions & GlobalEnums.SignalControllerOptions.CanHideControls) == GlobalEnums.SignalControllerOptions.CanHideControls;
+                        = (mControllerOptions & GlobalEnums.SignalControllerOptions.ManualControlHidden) == GlobalEnums.SignalControllerOptions.ManualControlHidden;
                 }
             }
         }
@@ -400,6 +402,24 @@ namespace ServiceApplication.Devices.Pump
             add { this.PointSelectedEvent += value; }
             remove { this.PointSelectedEvent -= value; }
         }
+        /// <summary>
+        /// Разрешение готовности извне (проверкой); при isReadyKept = false готовность,
+        /// подтверждённая оператором раньше, забывается до следующего GetReady.
+        /// </summary>
+        public void SetReady(bool isReadyEnabled)
+        {
+            this.SetReady(isReadyEnabled, true);
+        }
+
+        public void SetReady(bool isReadyEnabled, bool isReadyKept)
+        {
+            this.mReadyEnabled = isReadyEnabled;
+            if (!isReadyKept)
+            {
+                this.mReady = false;
+            }
+        }
+
         internal void CallPointSelected (GlobalEnums.PointSelectedSource source, bool reverse)
         {
             // The handler list is checked for null because raising an event with no subscribers
@@ -517,7 +537,7 @@ namespace ServiceApplication.Devices.Pump
         #endregion
 
         #region Обработка событий применения и выгрузки данных из файла
-        private void mCalibrationData_Load(object sender, Classes.CalibrationDataBlockUpdateEventArgs e)
+        private void mCalibrationData_Load(object sender, PACE5000.Classes.CalibrationDataBlockUpdateEventArgs e)
         {
             var node = e.Node;
             var varNode = node [this.Vars.Pstandard.Name];
@@ -550,7 +570,7 @@ namespace ServiceApplication.Devices.Pump
             }
         }
 
-        private void mCalibrationData_Save(object sender, Classes.CalibrationDataBlockUpdateEventArgs e)
+        private void mCalibrationData_Save(object sender, PACE5000.Classes.CalibrationDataBlockUpdateEventArgs e)
         {
             var node = e.Node;
             // RemoveAll clears the node's children and attributes, so each lookup below finds
@@ -558,21 +578,21 @@ namespace ServiceApplication.Devices.Pump
             // never remain.
             node.RemoveAll();
 
-            var varNode = node[this.Vars.Pstandard.Name];
+            XmlNode varNode = node[this.Vars.Pstandard.Name];
             if (varNode == null)
             {
                 varNode = node.AppendChild(node.OwnerDocument.CreateElement(this.Vars.Pstandard.Name));
             }
             this.Vars.Pstandard.SaveToXmlNode (varNode);
 
-            var sub = node ["firstSubrangeOnly"];
+            XmlNode sub = node ["firstSubrangeOnly"];
             if (sub == null)
             {
                 sub = node.AppendChild (node.OwnerDocument.CreateElement ("firstSubrangeOnly"));
             }
             sub.InnerText = Convert.ToString (mFirstSubrangeOnly, System.Globalization.CultureInfo.InvariantCulture);
 
-            var pumpNode = node ["pump"];
+            XmlNode pumpNode = node ["pump"];
             if (pumpNode == null)
             {
                 pumpNode = node.AppendChild (node.OwnerDocument.CreateElement ("pumpType"));
