@@ -1,7 +1,6 @@
 using System;
 using System.Reflection;
 using System.ComponentModel;
-using MmsCommon;
 using ServiceApplication.Check.Common.Properties;
 using ServiceApplication.Core;
 

@@ -2,7 +2,6 @@ using System;
 using System.Reflection;
 using ServiceApplication.Types;
 using System.ComponentModel;
-using MmsCommon;
 using ServiceApplication.Check.Common.Properties;
 using ServiceApplication.Core;
 

@@ -300,7 +300,7 @@ namespace ServiceApplication.Check.Common.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to ВПИ.
+        ///   Looks up a localized string similar to НПИ.
         /// </summary>
         internal static string LRV {
             get {
@@ -521,12 +521,7 @@ namespace ServiceApplication.Check.Common.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to <CheckDataList>
-        ///    <Device>
-        ///        <Check>
-        ///            <PhysValue Point=&quot;0&quot; Value=&quot;0.0007185512&quot; Error=&quot;5.660103E-08&quot; />
-        ///            <PhysValue Point=&quot;40&quot; Value=&quot;3.223644E-05&quot; Error=&quot;8.9246393E-08&quot; />
-        ///            <PhysValue Point=&quot;80&quot;  [rest of string was truncated]&quot;;.
+        ///   Looks up a localized string similar to <data />.
         /// </summary>
         internal static string XmlCheckDataTemplate {
             get {
