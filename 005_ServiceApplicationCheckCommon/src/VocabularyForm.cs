@@ -30,7 +30,7 @@ namespace ServiceApplication.Check.Common
             mSelector = new VocabularyValueSelector(vocabularyType, defaultId, this, freezeValues);
             mSelector.Dock = DockStyle.Fill;
             mSelector.MinimumSize = new System.Drawing.Size(0, 0);
-            mSelector.ShowBorder(false);
+            mSelector.ShowBorder(true);
             this.Controls.Add(mSelector);
         }
 

@@ -458,6 +458,9 @@ namespace ServiceApplication.PneumaticOutputCheck
                             ExecuteScalar(String.Format(
                             "select deviceId from check_devices where modelId = '{0}' and serialNumber = '{1}';",
                             deviceRow["modelId"].ToString(), escapedSerialNumber)).ToString());
+                        // Поверки прибора, который уже есть в БД, добавляются к нему: идентификатор
+                        // прибора из файла заменяется (вместе с поверками и точками по связям).
+                        deviceRow["deviceId"] = dataBaseDeviceGuid;
 
                         foreach (DataRow checkRow in deviceRow.GetChildRows(mDataSet.Relations["devices_checks"]))
                         {
@@ -473,6 +476,72 @@ namespace ServiceApplication.PneumaticOutputCheck
                     }
                 }
                 Database.Instance.Close(this);
+            }
+        }
+
+        /// <summary>
+        /// Записывает приборы и отмеченные (use) поверки в файл того вида, что читает ReadFromXmlFile.
+        /// </summary>
+        public void WriteToXmlFile(String xmlFileName)
+        {
+            XmlDocument xmlDocument = new XmlDocument();
+            xmlDocument.AppendChild(xmlDocument.CreateXmlDeclaration("1.0", "utf-8", String.Empty));
+            XmlNode devicesNode = xmlDocument.AppendChild(xmlDocument.CreateElement("data"))
+                .AppendChild(xmlDocument.CreateElement("devices"));
+            foreach (DataRow deviceRow in Devices.Rows)
+            {
+                XmlNode deviceNode = devicesNode.AppendChild(xmlDocument.CreateElement("device"));
+                AppendXmlElement(deviceNode, "deviceId", deviceRow["deviceId"]);
+                AppendXmlElement(deviceNode, "typeId", deviceRow["typeId"]);
+                AppendXmlElement(deviceNode, "modelId", deviceRow["modelId"]);
+                AppendXmlElement(deviceNode, "modelName", GetValueFromVocabularyByGuid((Guid)deviceRow["modelId"], Database.VocabularyItemTypes.Model));
+                AppendXmlElement(deviceNode, "serialNumber", deviceRow["serialNumber"]);
+                AppendXmlElement(deviceNode, "inventoryNumber", deviceRow["inventoryNumber"]);
+                AppendXmlElement(deviceNode, "comissioningDate", deviceRow["comissioningDate"]);
+                AppendXmlElement(deviceNode, "checkIntervalYears", deviceRow["checkInterval"]);
+                AppendXmlElement(deviceNode, "accuracy", deviceRow["accuracy"]);
+                AppendXmlElement(deviceNode, "variation", deviceRow["variationLimit"]);
+                AppendXmlElement(deviceNode, "workSiteId", deviceRow["workSiteId"]);
+                AppendXmlElement(deviceNode, "workSiteName", GetValueFromVocabularyByGuid((Guid)deviceRow["workSiteId"], Database.VocabularyItemTypes.Site));
+                AppendXmlElement(deviceNode, "urv", deviceRow["urv"]);
+                AppendXmlElement(deviceNode, "lrv", deviceRow["lrv"]);
+                AppendXmlElement(deviceNode, "units", GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToInvariantString((HartUnits)Convert.ToInt32(deviceRow["units"])));
+                AppendXmlDocument(deviceNode, "infoCustom", deviceRow["infoCustom"]);
+                XmlNode checksNode = deviceNode.AppendChild(xmlDocument.CreateElement("checks"));
+                foreach (DataRow checkRow in deviceRow.GetChildRows(mDataSet.Relations["devices_checks"]))
+                {
+                    if (!(Boolean)checkRow["use"])
+                    {
+                        continue;
+                    }
+                    XmlNode checkNode = checksNode.AppendChild(xmlDocument.CreateElement("check"));
+                    AppendXmlElement(checkNode, "checkId", checkRow["checkId"]);
+                    AppendXmlElement(checkNode, "checkDate", checkRow["checkDate"]);
+                    AppendXmlElement(checkNode, "nextDate", checkRow["nextDate"]);
+                    AppendXmlDocument(checkNode, "data", checkRow["xmldata"]);
+                    AppendXmlDocument(checkNode, "pointsTable", checkRow["pointsTable"]);
+                }
+            }
+            xmlDocument.Save(xmlFileName);
+        }
+
+        private void AppendXmlElement(XmlNode parentNode, String elementName, Object value)
+        {
+            parentNode.AppendChild(parentNode.OwnerDocument.CreateElement(elementName)).InnerText =
+                Convert.ToString(value, CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// Вкладывает XML из текстового столбца (infoCustom, xmldata, pointsTable) в элемент elementName.
+        /// </summary>
+        private void AppendXmlDocument(XmlNode parentNode, String elementName, Object xmlText)
+        {
+            XmlNode node = parentNode.AppendChild(parentNode.OwnerDocument.CreateElement(elementName));
+            if (!String.IsNullOrEmpty(Convert.ToString(xmlText)))
+            {
+                XmlDocument xmlDocument = new XmlDocument();
+                xmlDocument.LoadXml(Convert.ToString(xmlText));
+                node.AppendChild(parentNode.OwnerDocument.ImportNode(xmlDocument.DocumentElement, true));
             }
         }
 

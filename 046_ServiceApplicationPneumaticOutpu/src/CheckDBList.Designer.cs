@@ -11,7 +11,6 @@ using ServiceApplication.Core.Logger;
 using ServiceApplication.Core.Plugins;
 
 using ServiceApplication.Check.Common;
-using ServiceApplication.Check.Common.Devices;
 using ServiceApplication.Check.Common.DataViewFactories;
 
 using ServiceApplication.PneumaticOutputCheck.Data;

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using ServiceApplication.Types;
 using ServiceApplication.Check.Common;
 using System.Threading;
-using ServiceApplication.Core.Plugins.DriverTable;
 using ServiceApplication.Hart;
 using ServiceApplication.Types.Classes;
 

@@ -11,18 +11,9 @@ using System.Security.Cryptography;
 using ServiceApplication.Check.Common;
 using ServiceApplication.Types;
 using ServiceApplication.Types.Classes;
-using ServiceApplication.Types.Collections;
-using ServiceApplication.Controls.ProtocolPrinter;
-using ServiceApplication.Controls.PressureAlarmEditor;
 using ServiceApplication.Core;
 using ServiceApplication.Core.Plugins;
 using Db = ServiceApplication.Core.DB.Database;
-using ServiceApplication.Collections;
-using ServiceApplication.Windows;
-using ServiceApplication.Windows.Users;
-using ServiceApplication.ControlsLibrary.Collections;
-using ServiceApplication.ControlsLibrary.Classes;
-using SA.MC2;
 
 namespace ServiceApplication.PneumaticOutputCheck
     ///<summary>

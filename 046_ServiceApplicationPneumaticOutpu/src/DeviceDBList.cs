@@ -13,13 +13,8 @@ using ServiceApplication.Core.Plugins;
 using ServiceApplication.Types;
 using ServiceApplication.Check.Common;
 using ServiceApplication.Check.Common.DataViewFactories;
-using ServiceApplication.Check.Common.Comunication;
-using ServiceApplication.Check.Common.Comunication.HartComands;
-using ServiceApplication.Check.Common.Comunication.Devices;
-using ServiceApplication.Check.Common.Comunication.Devices.DataLoaders;
 using ServiceApplication.PneumaticOutputCheck.Data;
 using ServiceApplication.PneumaticOutputCheck.Extensions;
-using ServiceApplication.PneumaticOutputCheck.Configurations;
 
 namespace ServiceApplication.PneumaticOutputCheck
 {

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using ServiceApplication.Core;
 using ServiceApplication.Core.Plugins;
 using ServiceApplication.Types;
-using ServiceApplication.Types.Const;
 
 namespace ServiceApplication.PneumaticOutputCheck
 {

@@ -1,15 +1,8 @@
 using System;
 using System.Windows.Forms;
-using ServiceApplication.Controls.ProtocolPrinter;
-using ServiceApplication.Controls.PressureAlarmEditor;
 using ServiceApplication.Core;
 using ServiceApplication.Core.Plugins;
 using ServiceApplication.Types;
-using ServiceApplication.ControlsLibrary.Controls;
-using ServiceApplication.ControlsLibrary.Classes;
-using ServiceApplication.ControlsLibrary.Enums;
-using ServiceApplication.Windows;
-using ServiceApplication.Windows.Users;
 
 namespace ServiceApplication.PneumaticOutputCheck
     ///<summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using ServiceApplication.Client.Library;
 using ServiceApplication.Core.Plugins;
 
 namespace ServiceApplication.PneumaticOutputCheck

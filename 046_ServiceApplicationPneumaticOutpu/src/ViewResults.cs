@@ -5,21 +5,12 @@ using Microsoft.Win32;
 using System.Windows.Forms;
 
 using ServiceApplication.Core.Plugins;
-using ServiceApplication.Types.Plugins;
-using ServiceApplication.Types.WorkingElementsTypes;
 using ServiceApplication.Core;
 using ServiceApplication.Check.Common;
 using ServiceApplication.PneumaticOutputCheck.MetrologyPart;
 using ServiceApplication.Hart;
 
-using ServiceApplication.Hart.HartCommands;
-using ServiceApplication.Check.Common.WarningWithComment;
 using ServiceApplication.Security;
-using MChart2.Axis.Charts;
-using MChart2.WinForm;
-using MChart2.Axis;
-using MChart2.Data.Points;
-using MChart2.Data.Lines;
 
 namespace ServiceApplication.PneumaticOutputCheck
 {

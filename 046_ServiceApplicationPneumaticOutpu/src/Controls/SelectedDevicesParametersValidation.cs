@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
 using ServiceApplication.Core.Plugins;
-using ServiceApplication.PneumaticOutputCheck.Dialogs;
 using ServiceApplication.PneumaticOutputCheck.Extensions;
 using ServiceApplication.PneumaticOutputCheck.Properties;
-using ServiceApplication.Types.SupplyControllers;
 
 namespace ServiceApplication.PneumaticOutputCheck.Controls
 {

@@ -2,7 +2,8 @@ using System;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using System.Drawing;
-using ServiceApplication.Core.DB.Database;
+using ServiceApplication.Check.Common;
+using VocabularyItemTypes = ServiceApplication.Core.DB.Database.VocabularyItemTypes;
 
 namespace ServiceApplication.PneumaticOutputCheck.Controls
 {
@@ -63,11 +64,11 @@ namespace ServiceApplication.PneumaticOutputCheck.Controls
         {
             // The form itself is passed as the editor service; the selector reports its outcome by
             // calling CloseDropDown.
-            mVocabularyValueSelector = new VocabularyValueSelector(usingVocabularyItemType, defaultTextGuid, this, freezeValues);
+            mVocabularyValueSelector = new VocabularyValueSelector((Vocabulary)usingVocabularyItemType, defaultTextGuid, this, freezeValues);
             mVocabularyValueSelector.Dock = DockStyle.Fill;
             mVocabularyValueSelector.MinimumSize = new System.Drawing.Size(0, 0);
             mVocabularyValueSelector.BringToFront();
-            mVocabularyValueSelector.ShowBorder();
+            mVocabularyValueSelector.ShowBorder(true);
             this.Controls.Add(mVocabularyValueSelector);
         }
 
@@ -116,11 +117,11 @@ namespace ServiceApplication.PneumaticOutputCheck.Controls
         {
             // Results are copied only on success, so a cancelled selection keeps the empty
             // defaults.
-            if (mVocabularyValueSelector.IsSuccess)
+            if (mVocabularyValueSelector.Success)
             {
                 // извлекаем значение (его guid и value)
-                mResultTextGuid = mVocabularyValueSelector.ResultTextGuid;
-                mResultTextValue = mVocabularyValueSelector.ResultTextValue;
+                mResultTextGuid = mVocabularyValueSelector.ResultId;
+                mResultTextValue = mVocabularyValueSelector.ResultValue;
 
                 // Setting DialogResult on a form shown with ShowDialog closes it, so this both
                 // records the outcome and ends the modal loop.
