@@ -215,7 +215,7 @@ namespace ServiceApplication.PneumaticOutputCheck
             //рабочие условия
             Guid workSiteId = new Guid(GetInnerTextOrDefaultFrom(deviceXmlNode, "workSiteId", DefaultImportData.Empty.WorkSiteId));
             String workSiteValue = GetInnerTextOrDefaultFrom(deviceXmlNode, "workSiteName", String.Empty);
-            workSiteId = AddToVocabulary(workSiteId, workSiteValue, Database.VocabularyItemTypes.WorkSite).Guid;
+            workSiteId = AddToVocabulary(workSiteId, workSiteValue, Database.VocabularyItemTypes.Site).Guid;
             deviceRow["workSiteId"] = workSiteId;
             //данные по диапазону измерений
             double urv = Convert.ToDouble(GetInnerTextOrDefaultFrom(deviceXmlNode, "urv",

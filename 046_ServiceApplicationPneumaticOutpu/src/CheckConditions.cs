@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Linq;
 using ServiceApplication.Core;
 using ServiceApplication.Core.Plugins;
 using ServiceApplication.Types;
@@ -84,8 +85,8 @@ namespace ServiceApplication.PneumaticOutputCheck
             tbHumidity.ColorStart = Color.FromArgb(TRACK_BAR_ALPHA, tbHumidity.ColorEnd);
             //---
 
-            vbMedium2.SetParams(SavedContainer<CheckConfiguration>.Instance.WorkingMedium, Database.VocabularyItemTypes.OutputManometerWorkingMedium);
-            vbCheckSite2.SetParams(SavedContainer<CheckConfiguration>.Instance.CheckSite, Database.VocabularyItemTypes.CheckSite);
+            vbMedium2.SetParams(SavedContainer<CheckConfiguration>.Instance.WorkingMedium, Database.VocabularyItemTypes.Medium);
+            vbCheckSite2.SetParams(SavedContainer<CheckConfiguration>.Instance.CheckSite, Database.VocabularyItemTypes.Site);
 
             // The check date starts at the current time and is not taken from the saved
             // configuration.
@@ -297,9 +298,9 @@ namespace ServiceApplication.PneumaticOutputCheck
         void backgroundCheckAmbientConditionsMeasurer_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e) {
             if (e.Result is AmbientConditions) {
                 AmbientConditions l_result = e.Result as AmbientConditions;
-                ViewMeasureResult(l_result.Humidity, numHumidity, tbHumidity, HartUnits.HartUnitRelativeHumidity);
-                ViewMeasureResult(l_result.Pressure, numAtmosphericPressure, tbAtmosphericPressure, HartUnits.HartUnitPressureInMmHg);
-                ViewMeasureResult(l_result.Temperature, numTemperature, tbTemperature, HartUnits.HartUnitTemperatureInCelsius);
+                ViewMeasureResult(l_result.Humidity, numHumidity, tbHumidity, HartUnits.percent);
+                ViewMeasureResult(l_result.Pressure, numAtmosphericPressure, tbAtmosphericPressure, HartUnits.millimeters_of_mercury_per_0_degress_C);
+                ViewMeasureResult(l_result.Temperature, numTemperature, tbTemperature, HartUnits.Celsius);
             }
             // Re-enabled whether or not a result arrived.
             bNext.Enabled = true;

@@ -330,12 +330,12 @@ namespace ServiceApplication.PneumaticOutputCheck
                 (
                     new DataGridViewColumn[]
                     { 
-                        readOnlyColumnFactory.GetDataGridViewColumn(CreatingColumnTypes.CreateDate),
-                        readOnlyColumnFactory.GetDataGridViewColumn(CreatingColumnTypes.CheckSite),
-                        readOnlyColumnFactory.GetDataGridViewColumn(CreatingColumnTypes.CheckMethod),
+                        readOnlyColumnFactory.GetDataGridViewColumn(CreatingColumnTypes.CheckDate),
+                        readOnlyColumnFactory.GetDataGridViewColumn(CreatingColumnTypes.CheckSiteName),
+                        readOnlyColumnFactory.GetDataGridViewColumn(CreatingColumnTypes.VariationComputingMethod),
                         readOnlyColumnFactory.GetDataGridViewColumn(CreatingColumnTypes.MaxVariation, titlesSource.AccuracyUnitsTitle),
                         readOnlyColumnFactory.GetDataGridViewColumn(CreatingColumnTypes.MaxError, titlesSource.AccuracyUnitsTitle),
-                        readOnlyWrapedColumnFactory.GetDataGridViewColumn(CreatingColumnTypes.ExaminationValue),
+                        readOnlyWrapedColumnFactory.GetDataGridViewColumn(CreatingColumnTypes.Testing),
                         readOnlyColumnFactory.GetDataGridViewColumn(CreatingColumnTypes.CheckGuid),
                         readOnlyColumnFactory.GetDataGridViewColumn(CreatingColumnTypes.PointsTableXml),
                     }
@@ -356,14 +356,14 @@ namespace ServiceApplication.PneumaticOutputCheck
                     new DataGridViewColumn[]
                     { 
                         readOnlyColumnFactory.GetDataGridViewColumn(CreatingColumnTypes.DeviceType,DataTemplateFactory.CreateCheckingDeviceTypeTemplate()),
-                        readOnlyColumnFactory.GetDataGridViewColumn(CreatingColumnTypes.DeviceModification),
-                        readOnlyColumnFactory.GetDataGridViewColumn(CreatingColumnTypes.DeviceRange),
-                        readOnlyColumnFactory.GetDataGridViewColumn(CreatingColumnTypes.DeviceHartUnits,DataTemplateFactory.CreateHartUnitsTemplate(new Guid[]{Variable.PressureId, Variable.DistanceId})),
-                        readOnlyColumnFactory.GetDataGridViewColumn(CreatingColumnTypes.DeviceProductNumber),
+                        readOnlyColumnFactory.GetDataGridViewColumn(CreatingColumnTypes.ModelName),
+                        readOnlyColumnFactory.GetDataGridViewColumn(CreatingColumnTypes.Range),
+                        readOnlyColumnFactory.GetDataGridViewColumn(CreatingColumnTypes.HartUnits,DataTemplateFactory.CreateHartUnitsTemplate(new Guid[]{Variable.PressureId, Variable.DistanceId})),
+                        readOnlyColumnFactory.GetDataGridViewColumn(CreatingColumnTypes.SerialNumber),
                         readOnlyColumnFactory.GetDataGridViewColumn(CreatingColumnTypes.DeviceFirmwareVersion),
                         readOnlyColumnFactory.GetDataGridViewColumn(CreatingColumnTypes.DeviceProductDate),
-                        readOnlyColumnFactory.GetDataGridViewColumn(CreatingColumnTypes.DeviceLrv),
-                        readOnlyColumnFactory.GetDataGridViewColumn(CreatingColumnTypes.DeviceUrv)
+                        readOnlyColumnFactory.GetDataGridViewColumn(CreatingColumnTypes.LRV),
+                        readOnlyColumnFactory.GetDataGridViewColumn(CreatingColumnTypes.URV)
                     }
                 );
         }

@@ -336,13 +336,13 @@ namespace ServiceApplication.PneumaticOutputCheck
         }
 
         /// <summary>
-        /// Resets every device's state before stopping, so no device keeps an in-progress state
-        /// after the end.
+        /// Marks every device checked before stopping, so no device keeps an in-progress state
+        /// after the end and FinalCheck's Stop handler enables "Далее".
         /// </summary>
         private void Complete()
         {
             foreach (var item in mLibObject.CheckSchema.CheckingDeviceList)
-                item.State = CurrentCheckState.None;
+                item.State = CurrentCheckState.Completed;
             StopAsync();
         }
 

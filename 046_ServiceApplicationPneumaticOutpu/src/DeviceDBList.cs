@@ -61,7 +61,7 @@ namespace ServiceApplication.PneumaticOutputCheck
             {
                 Accounts accounts = new Accounts();
                 accounts.Load();
-                if (accounts[SavedContainer<CheckConfiguration>.Instance.LoggedAccount].Type == AccountType.AllowWrite || accounts[SavedContainer<CheckConfiguration>.Instance.LoggedAccount].Type == AccountType.Admin)
+                if (accounts[SavedContainer<CheckConfiguration>.Instance.LoggedAccount].Type == AccountType.AllowWrite || accounts[SavedContainer<CheckConfiguration>.Instance.LoggedAccount].Type == AccountType.Administrator)
                 {
                     groupBoxCmd.Show();
                 }
@@ -78,15 +78,15 @@ namespace ServiceApplication.PneumaticOutputCheck
             //Инициализация источника столбцов.
             DataViewColumnFactory factory = new ReadOnlyDataViewColumnFactoryDecorator(new DataViewColumnFactory());
             deviceListTable.Columns.AddRange(new DataGridViewColumn[] {
-                    factory.GetDataGridViewColumn(CreatingColumnTypes.ComboBoxDB, DataTemplateFactory.CreateCheckingDeviceTypeTemplate()),
-                    factory.GetDataGridViewColumn(CreatingColumnTypes.TextBoxDB, null),
-                    factory.GetDataGridViewColumn(CreatingColumnTypes.DataTime, null),
-                    factory.GetDataGridViewColumn(CreatingColumnTypes.ComboBoxEditableDB, DataTemplateFactory.CreateHartUnitsTemplate(Variable.PressureId, Variable.DistanceId)),
-                    factory.GetDataGridViewColumn(CreatingColumnTypes.RangeTextBox, null),
-                    factory.GetDataGridViewColumn(CreatingColumnTypes.SerialNumberTextBox, null),
-                    factory.GetDataGridViewColumn(CreatingColumnTypes.InventoryNumberTextBox, null),
-                    factory.GetDataGridViewColumn(CreatingColumnTypes.WorkSiteTextBox, null),
-                    factory.GetDataGridViewColumn(CreatingColumnTypes.DescriptionTextBox, null),
+                    factory.GetDataGridViewColumn(CreatingColumnTypes.DeviceType, DataTemplateFactory.CreateCheckingDeviceTypeTemplate()),
+                    factory.GetDataGridViewColumn(CreatingColumnTypes.ModelName, null),
+                    factory.GetDataGridViewColumn(CreatingColumnTypes.ComissioningDate, null),
+                    factory.GetDataGridViewColumn(CreatingColumnTypes.HartUnits, DataTemplateFactory.CreateHartUnitsTemplate(Variable.PressureId, Variable.DistanceId)),
+                    factory.GetDataGridViewColumn(CreatingColumnTypes.Range, null),
+                    factory.GetDataGridViewColumn(CreatingColumnTypes.SerialNumber, null),
+                    factory.GetDataGridViewColumn(CreatingColumnTypes.InventoryNumber, null),
+                    factory.GetDataGridViewColumn(CreatingColumnTypes.SiteName, null),
+                    factory.GetDataGridViewColumn(CreatingColumnTypes.Accuracy, null),
                 });
         }
 
@@ -132,7 +132,7 @@ namespace ServiceApplication.PneumaticOutputCheck
         /// </summary>
         private void InitComboBoxModel()
         {
-            comboBoxModel.DataSource = DataTemplateFactory.CreateVocabularyView(mDataSet, Database.VocabularyItemTypes.DeviceModel);
+            comboBoxModel.DataSource = DataTemplateFactory.CreateVocabularyView(mDataSet, Database.VocabularyItemTypes.Model);
             comboBoxModel.DisplayMember = "textValue";
             comboBoxModel.ValueMember = "textId";
         }
@@ -142,7 +142,7 @@ namespace ServiceApplication.PneumaticOutputCheck
         /// </summary>
         private void InitComboBoxWorkSites()
         {
-            comboBoxWorkSite.DataSource = DataTemplateFactory.CreateVocabularyView(mDataSet, Database.VocabularyItemTypes.WorkSite);
+            comboBoxWorkSite.DataSource = DataTemplateFactory.CreateVocabularyView(mDataSet, Database.VocabularyItemTypes.Site);
             comboBoxWorkSite.DisplayMember = "textValue";
             comboBoxWorkSite.ValueMember = "textId";
         }
@@ -469,7 +469,7 @@ namespace ServiceApplication.PneumaticOutputCheck
             {
                 if ((bool)Database.Instance.Open(this))
                 {
-                 Database.Instance.GetTable(QueuryFactory.CreateCheckVocabularyQueury(new Database.VocabularyItemTypes[] {Database.VocabularyItemTypes.DeviceModel,Database.VocabularyItemTypes.WorkSite}),
+                 Database.Instance.GetTable(QueuryFactory.CreateCheckVocabularyQueury(new Database.VocabularyItemTypes[] {Database.VocabularyItemTypes.Model,Database.VocabularyItemTypes.Site}),
                          mDataSet, "check_vocabulary");
 
                     // Both tables are filled into the data set that the combo box views and the

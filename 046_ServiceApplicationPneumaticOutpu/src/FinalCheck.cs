@@ -122,7 +122,7 @@ namespace ServiceApplication.PneumaticOutputCheck
 		{
 			foreach (ICheckingDevice deviceItem in mLibObject.CheckSchema.CheckingDeviceList)
 			{
-				deviceItem.State = CurrentCheckState.Final;
+				deviceItem.State = CurrentCheckState.ReadData;
 				deviceItem.InitFinalCheck();
 				if (deviceItem.CheckData.ExaminationInfo.Valid)
 				{
@@ -210,7 +210,7 @@ namespace ServiceApplication.PneumaticOutputCheck
 			mDeviceSelector.EnableAll();
 			pController.Enabled = false;
 			//Определяем, все ли приборы проверены
-			bNext.Enabled = mLibObject.CheckSchema.CheckingDeviceList.TrueForAll(chechingDevice => !chechingDevice.CheckData.ExaminationInfo.Valid || chechingDevice.State == CurrentCheckState.Checked);
+			bNext.Enabled = mLibObject.CheckSchema.CheckingDeviceList.TrueForAll(chechingDevice => !chechingDevice.CheckData.ExaminationInfo.Valid || chechingDevice.State == CurrentCheckState.Completed);
 			if (bNext.Enabled)
 			{
 				//Сохраняем проверки остальных приборов
@@ -275,7 +275,7 @@ namespace ServiceApplication.PneumaticOutputCheck
 			InitInputSignalControllerDisplay(); 			
 			// The controller is switched to operator mode after its display control is taken and
 			// before the check can start.
-			mLibObject.CheckSchema.InputSignalController.Device.ControllerOptions = SignalControllerOptions.Operator;
+			mLibObject.CheckSchema.InputSignalController.Device.ControllerOptions = SignalControllerOptions.ManualControlHidden;
 			InitCheckingDevices();				
 			InitDeviceSelector();
 			InitView();

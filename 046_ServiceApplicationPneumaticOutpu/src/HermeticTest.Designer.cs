@@ -410,8 +410,8 @@ namespace ServiceApplication.PneumaticOutputCheck
 			this.mChartMon.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
             | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
-			this.mChartMon.AxisTypeX = MChart2.AxisValueType.value;
-			this.mChartMon.AxisTypeY = MChart2.AxisValueType.value;
+			this.mChartMon.AxisTypeX = MChart2.AxisValueType.Double;
+			this.mChartMon.AxisTypeY = MChart2.AxisValueType.Double;
 			this.mChartMon.BackColor = System.Drawing.Color.Transparent;
 			this.mChartMon.Location = new System.Drawing.Point(236, 3);
 			this.mChartMon.Name = "mChartMon";

@@ -174,7 +174,7 @@ namespace ServiceApplication.PneumaticOutputCheck
         {
             // The serie is created with a one-minute time span on a date X axis.
             this.mChartMon.AddSerie(new ChartSerie(Color.Navy, 1F, TimeSpan.FromMinutes(1)));
-            this.mChartMon.AxisTypeX = AxisValueType.date;
+            this.mChartMon.AxisTypeX = AxisValueType.DateTime;
             this.mChartMon.ShowLegend = false;
         }
 
@@ -195,13 +195,13 @@ namespace ServiceApplication.PneumaticOutputCheck
         /// </summary>
         private void InitVocabularyBoxes()
         {
-            this.vbHermetical2.UsingVocabularyItemType = VocabularyItemTypes.ExaminationHermetical;
+            this.vbHermetical2.UsingVocabularyItemType = VocabularyItemTypes.Hermetical;
             this.vbHermetical2.TextGuid = Guid.Empty;
-            this.vbOperability2.UsingVocabularyItemType = VocabularyItemTypes.ExaminationOperability;
+            this.vbOperability2.UsingVocabularyItemType = VocabularyItemTypes.Operability;
             this.vbOperability2.TextGuid = Guid.Empty;
-            this.vbRevision2.UsingVocabularyItemType = VocabularyItemTypes.ExaminationRevision;
+            this.vbRevision2.UsingVocabularyItemType = VocabularyItemTypes.Revision;
             this.vbRevision2.TextGuid = Guid.Empty;
-            this.vbZero2.UsingVocabularyItemType = VocabularyItemTypes.ExaminationZero;
+            this.vbZero2.UsingVocabularyItemType = VocabularyItemTypes.Zero;
             this.vbZero2.TextGuid = Guid.Empty;
         }
         #endregion
@@ -229,7 +229,7 @@ namespace ServiceApplication.PneumaticOutputCheck
             this.mLibObject.CheckSchema.InputSignalController.Device.ReturnDataOperationControl();
             foreach (var device in this.mLibObject.CheckSchema.CheckingDeviceList)
             {
-                device.State = CurrentCheckState.NotExecuting;
+                device.State = CurrentCheckState.NotStarted;
             }
             this.mControlViewer.Dispose();
         }
@@ -257,7 +257,7 @@ namespace ServiceApplication.PneumaticOutputCheck
         {
             // Returning to this screen re-enables monitoring. The controller display is added back
             // into column 2, row 0 of tlpMain.
-            this.mLibObject.CheckSchema.InputSignalController.Device.ControllerOptions = SignalControllerOptions.EnableAllocationRevocationByAnother;
+            this.mLibObject.CheckSchema.InputSignalController.Device.ControllerOptions = SignalControllerOptions.None;
             this.mControlViewer.Dispose();
             this.StartMonitoring();
             this.tlpMain.Controls.Add(this.mInputSignalControllerDisplay, 2, 0);
@@ -461,7 +461,7 @@ namespace ServiceApplication.PneumaticOutputCheck
         {
             foreach (var checkingDevice in this.mLibObject.CheckSchema.CheckingDeviceList)
             {
-                checkingDevice.State = CurrentCheckState.Executing;
+                checkingDevice.State = CurrentCheckState.HermTest;
             }
         }
 

@@ -209,7 +209,7 @@ namespace ServiceApplication.PneumaticOutputCheck
     public int InputSignalControllerTestSecondsTotal { get; private set; }
     public bool IsComputerPressureSetup
     {
-      get { return (mLibObject.CheckSchema.InputSignalController.Device.Abilities & ControllerAbility.PressureSetup) == ControllerAbility.PressureSetup; }
+      get { return (mLibObject.CheckSchema.InputSignalController.Device.Abilities & DeviceAbilities.ComputerControlled) == DeviceAbilities.ComputerControlled; }
     }
 
     /// <summary>

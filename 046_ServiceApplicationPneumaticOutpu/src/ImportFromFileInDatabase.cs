@@ -52,18 +52,18 @@ namespace ServiceApplication.PneumaticOutputCheck
         {
             checkListTable.AutoGenerateColumns = false;
 
-            // Both factories share the read-only decorator. Only the BooleanText column also gets
+            // Both factories share the read-only decorator. Only the check site column also gets
             // the wrap-mode setting.
             DataViewColumnFactory reaonlyFactory = new ReadOnlyDataViewColumnFactoryDecorator(
                                                     new DataViewColumnFactory());
             DataViewColumnFactory wrapModeFactory = new WrapModeDataViewColumnFactoryDecorator(
                                                         reaonlyFactory, System.Windows.Forms.DataGridViewTriState.NotSet);
             checkListTable.Columns.AddRange(
-                reaonlyFactory.GetDataGridViewColumn(CreatingColumnTypes.Guid, null),
-                reaonlyFactory.GetDataGridViewColumn(CreatingColumnTypes.TimeNoZone, null),
-                reaonlyFactory.GetDataGridViewColumn(CreatingColumnTypes.Description, null),
-                wrapModeFactory.GetDataGridViewColumn(CreatingColumnTypes.BooleanText, null),
-                reaonlyFactory.GetDataGridViewColumn(CreatingColumnTypes.BooleanImage, null)
+                reaonlyFactory.GetDataGridViewColumn(CreatingColumnTypes.IsUse, null),
+                reaonlyFactory.GetDataGridViewColumn(CreatingColumnTypes.CheckDate, null),
+                reaonlyFactory.GetDataGridViewColumn(CreatingColumnTypes.NextDate, null),
+                wrapModeFactory.GetDataGridViewColumn(CreatingColumnTypes.CheckSiteName, null),
+                reaonlyFactory.GetDataGridViewColumn(CreatingColumnTypes.IsSuccessful, null)
             );
         }
 
@@ -74,25 +74,25 @@ namespace ServiceApplication.PneumaticOutputCheck
             DataViewColumnFactory reaonlyFactory = new ReadOnlyDataViewColumnFactoryDecorator(
                                                     new DataViewColumnFactory());
             deviceListTable.Columns.AddRange(
-                reaonlyFactory.GetDataGridViewColumn(CreatingColumnTypes.Guid, null),
-                reaonlyFactory.GetDataGridViewColumn(CreatingColumnTypes.ConstantName,
+                reaonlyFactory.GetDataGridViewColumn(CreatingColumnTypes.IsUse, null),
+                reaonlyFactory.GetDataGridViewColumn(CreatingColumnTypes.DeviceType,
                                                      DataTemplateFactory.CreateCheckingDeviceTypeTemplate()),
-                reaonlyFactory.GetDataGridViewColumn(CreatingColumnTypes.VocabularyName,
+                reaonlyFactory.GetDataGridViewColumn(CreatingColumnTypes.ModelNameFromDataSource,
                                                      DataTemplateFactory.CreateVocabularyView(mArchiveDataWorker.Vocabulary,
-                                                                                              Core.DB.Database.VocabularyItemTypes.Manufacturer)),
-                reaonlyFactory.GetDataGridViewColumn(CreatingColumnTypes.String, null), //group
-                reaonlyFactory.GetDataGridViewColumn(CreatingColumnTypes.DeviceName, null), //name
-                reaonlyFactory.GetDataGridViewColumn(CreatingColumnTypes.RodIndex, null), //rodIndex
-                reaonlyFactory.GetDataGridViewColumn(CreatingColumnTypes.JournalOperationInteval,
-                                                     DataTemplateFactory.CreateCheckIntevalTemplate()), //osnastka
-                reaonlyFactory.GetDataGridViewColumn(CreatingColumnTypes.Double, null),
-                reaonlyFactory.GetDataGridViewColumn(CreatingColumnTypes.InventoryId, null),
-                reaonlyFactory.GetDataGridViewColumn(CreatingColumnTypes.InventoryName,
-                                                     DataTemplateFactory.CreateVocabularyView(mArchiveDataWorker.Vocabulary,
-                                                     Core.DB.Database.VocabularyItemTypes.Inventory)),
-                reaonlyFactory.GetDataGridViewColumn(CreatingColumnTypes.SerialId, null),
+                                                                                              Core.DB.Database.VocabularyItemTypes.Model)),
                 reaonlyFactory.GetDataGridViewColumn(CreatingColumnTypes.SerialNumber, null),
-                reaonlyFactory.GetDataGridViewColumn(CreatingColumnTypes.HartMultipleViewWithUnits, 
+                reaonlyFactory.GetDataGridViewColumn(CreatingColumnTypes.InventoryNumber, null),
+                reaonlyFactory.GetDataGridViewColumn(CreatingColumnTypes.WorkSiteNameFromDataSource,
+                                                     DataTemplateFactory.CreateVocabularyView(mArchiveDataWorker.Vocabulary,
+                                                                                              Core.DB.Database.VocabularyItemTypes.Site)),
+                reaonlyFactory.GetDataGridViewColumn(CreatingColumnTypes.CheckInterval,
+                                                     DataTemplateFactory.CreateCheckIntevalTemplate()),
+                reaonlyFactory.GetDataGridViewColumn(CreatingColumnTypes.Accuracy, null),
+                reaonlyFactory.GetDataGridViewColumn(CreatingColumnTypes.VariationLimit, null),
+                reaonlyFactory.GetDataGridViewColumn(CreatingColumnTypes.LRV, null),
+                reaonlyFactory.GetDataGridViewColumn(CreatingColumnTypes.URV, null),
+                reaonlyFactory.GetDataGridViewColumn(CreatingColumnTypes.OutputSignalRange, null),
+                reaonlyFactory.GetDataGridViewColumn(CreatingColumnTypes.HartUnits, 
                                                      DataTemplateFactory.CreateHartUnitsTemplate(new Guid[]{Variable.PressureId, Variable.DistanceId}))
                 );
         }

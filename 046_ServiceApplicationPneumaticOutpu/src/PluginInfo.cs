@@ -72,7 +72,7 @@ namespace ServiceApplication.PneumaticOutputCheck
 
         public SortingGroup Sorting
         { // Sorting
-            get { return SortingGroup.Main; }
+            get { return SortingGroup.Application; }
         } // Sorting
 
         #endregion

@@ -133,8 +133,8 @@ namespace ServiceApplication.PneumaticOutputCheck
             // textType. LEFT JOIN keeps devices that have no vocabulary entry; their names are
             // null.
             return "select a.* , b.textValue modelName, c.textValue siteName from check_devices a " +
-                   String.Format("LEFT JOIN check_vocabulary b on b.textId = a.modelId and b.textType = {0} ", (Int32)Db.VocabularyItemTypes.Models) +
-                   String.Format("LEFT JOIN check_vocabulary c on c.textId = a.workSiteId and c.textType = {0};", (Int32)Db.VocabularyItemTypes.Stands);
+                   String.Format("LEFT JOIN check_vocabulary b on b.textId = a.modelId and b.textType = {0} ", (Int32)Db.VocabularyItemTypes.Model) +
+                   String.Format("LEFT JOIN check_vocabulary c on c.textId = a.workSiteId and c.textType = {0};", (Int32)Db.VocabularyItemTypes.Site);
         }
 
         /// <summary>
@@ -147,8 +147,8 @@ namespace ServiceApplication.PneumaticOutputCheck
             // Same joins as the full query, with no semicolon after the joins so the where clause
             // can follow. The ending semicolon comes from ConvertArrayToQueuryString.
             return "select a.* , b.textValue modelName, c.textValue siteName from check_devices a " +
-                   String.Format("LEFT JOIN check_vocabulary b on b.textId = a.modelId and b.textType = {0} ", (Int32)Db.VocabularyItemTypes.Models) +
-                   String.Format("LEFT JOIN check_vocabulary c on c.textId = a.workSiteId and c.textType = {0}", (Int32)Db.VocabularyItemTypes.Stands) +
+                   String.Format("LEFT JOIN check_vocabulary b on b.textId = a.modelId and b.textType = {0} ", (Int32)Db.VocabularyItemTypes.Model) +
+                   String.Format("LEFT JOIN check_vocabulary c on c.textId = a.workSiteId and c.textType = {0}", (Int32)Db.VocabularyItemTypes.Site) +
                    String.Format(" where a.deviceId {0}", ConvertArrayToQueuryString(ConvertGuidsToObjects(deviceGuids)));
         }
 

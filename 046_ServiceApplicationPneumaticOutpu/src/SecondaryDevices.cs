@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using System.Data;
 using System.Windows.Forms;
 using ServiceApplication.Check.Common;
@@ -296,8 +297,8 @@ namespace ServiceApplication.PneumaticOutputCheck
                                   wrapTextFactory = new WrapModeDataViewColumnFactoryDecorator(textFactory, DataGridViewTriState.True);
 
             secondaryDeviceListTable.Columns.AddRange(
-                textFactory.GetDataGridViewColumn(CreatingColumnTypes.ReadOnlyImageColumn),
-                wrapTextFactory.GetDataGridViewColumn(CreatingColumnTypes.SecondaryDeviceListTableConfigurationColumn));
+                textFactory.GetDataGridViewColumn(CreatingColumnTypes.DeviceIcon),
+                wrapTextFactory.GetDataGridViewColumn(CreatingColumnTypes.DeviceName));
         }
 
         /// <summary>
@@ -311,8 +312,8 @@ namespace ServiceApplication.PneumaticOutputCheck
                                   wrapTextFactory = new WrapModeDataViewColumnFactoryDecorator(textFactory, DataGridViewTriState.True);
 
             checkingDeviceListTable.Columns.AddRange(
-                textFactory.GetDataGridViewColumn(CreatingColumnTypes.ReadOnlyImageColumn),
-                wrapTextFactory.GetDataGridViewColumn(CreatingColumnTypes.CheckingDeviceListTableConfigurationColumn));
+                textFactory.GetDataGridViewColumn(CreatingColumnTypes.DeviceIcon),
+                wrapTextFactory.GetDataGridViewColumn(CreatingColumnTypes.Expression));
         }
 
         /// <summary>
@@ -574,7 +575,7 @@ namespace ServiceApplication.PneumaticOutputCheck
                         Database.VocabularyItemTypes.Model,
                         checkingDevice.CheckData.CommonInfo.ModelId);
                     checkingDevice.CheckData.CommonInfo.SiteName = Database.Instance.GetValueFromVocabularyByGuid(
-                        Database.VocabularyItemTypes.CheckSite,
+                        Database.VocabularyItemTypes.Site,
                         checkingDevice.CheckData.CommonInfo.SiteId);
                     checkingDevice.CheckData.ConditionInfo.CheckSiteId =
                         SavedContainer<CheckConfiguration>.Instance.CheckSiteId;

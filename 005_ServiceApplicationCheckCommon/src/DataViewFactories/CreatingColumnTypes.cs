@@ -155,6 +155,22 @@ namespace ServiceApplication.Check.Common.DataViewFactories
 	  /// <summary>
 	  /// Способ установки значения входного сигнала
 	  /// </summary>
-	  Testing
+	  Testing,
+	  /// <summary>
+	  /// Идентификатор поверки (скрытый)
+	  /// </summary>
+	  CheckGuid,
+	  /// <summary>
+	  /// Таблица точек поверки в XML (скрытый)
+	  /// </summary>
+	  PointsTableXml,
+	  /// <summary>
+	  /// Версия ПО прибора
+	  /// </summary>
+	  DeviceFirmwareVersion,
+	  /// <summary>
+	  /// Дата выпуска прибора
+	  /// </summary>
+	  DeviceProductDate
 	};
 }

@@ -218,6 +218,22 @@ namespace ServiceApplication.Check.Common.DataViewFactories
                 case CreatingColumnTypes.Testing:
                     return CreateColumn<DataGridViewTextBoxColumn>("testing", "Опробование");
 
+                case CreatingColumnTypes.CheckGuid:
+                    var checkGuidColumn = CreateColumn<DataGridViewTextBoxColumn>("checkId", "Идентификатор поверки");
+                    checkGuidColumn.Visible = false;
+                    return checkGuidColumn;
+
+                case CreatingColumnTypes.PointsTableXml:
+                    var pointsTableColumn = CreateColumn<DataGridViewTextBoxColumn>("pointsTable", "Точки поверки");
+                    pointsTableColumn.Visible = false;
+                    return pointsTableColumn;
+
+                case CreatingColumnTypes.DeviceFirmwareVersion:
+                    return CreateColumn<DataGridViewTextBoxColumn>("firmwareVersion", "Версия ПО");
+
+                case CreatingColumnTypes.DeviceProductDate:
+                    return CreateColumn<DataGridViewTextBoxColumn>("productDate", "Дата выпуска", "d");
+
                 default:
                     // Reached for any enum value with no case above, including values added to
                     // CreatingColumnTypes later.

@@ -70,7 +70,7 @@ namespace ServiceApplication.PneumaticOutputCheck.Data
         public BaseCheckData()
         {
             // Results are processed by the reduced-error method unless the caller chooses another.
-            VariationComputingMethodType = CheckMethod.ReducedError;
+            VariationComputingMethodType = CheckMethod.ByErrorDifference;
             // Defaults are 20 °C, 760 mmHg and 50 % humidity.
             Temperature = 20;
             AtmosphericPressure = 760;

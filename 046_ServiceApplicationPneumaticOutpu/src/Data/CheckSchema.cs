@@ -203,7 +203,7 @@ namespace ServiceApplication.PneumaticOutputCheck.Data
             {
                 // Starts with all three variation methods and intersects them with each device's
                 // allowed set. With an empty device list all three remain allowed.
-                CheckMethod resMethod = CheckMethod.hiddenPointsMethod | CheckMethod.subtractionMethod | CheckMethod.additionMethod; 
+                CheckMethod resMethod = CheckMethod.ByChecking | CheckMethod.ByStandart | CheckMethod.ByErrorDifference; 
                 foreach (ICheckingDevice checkingDevice in CheckingDeviceList)
                 {
                     resMethod &= checkingDevice.CheckData.ConditionInfo.AllowedCheckMethods;
@@ -691,7 +691,7 @@ namespace ServiceApplication.PneumaticOutputCheck.Data
             // generic failure message.
             if (LibObject.ObjectInstanceCollection.CheckSchemaCount == LibObject.CheckSchema.CheckingDeviceList.Count)
             {
-                connectionResult = ExchangeResult.With(ExchangeResult.Codes.NotSuccess);
+                connectionResult = ExchangeResult.With(ExchangeResult.Codes.Failed);
             }
             LibObject.ObjectInstanceCollection.DoActionWithCheckSchema(
                 (ILibraryControl libraryControl) =>

@@ -22,7 +22,7 @@ namespace ServiceApplication.PneumaticOutputCheck.Extensions
       var dataSet = new DataSet("data");
       dataAdapter = null;
 
-      var databaseResult = DatabaseResult.With(DatabaseResult.Codes.OtherError);
+      var databaseResult = DatabaseResult.With(DatabaseResult.Codes.Failed);
 
       // The table template is added before the query so the filled table has the expected columns
       // even with no rows.

@@ -19,7 +19,7 @@ namespace ServiceApplication.PneumaticOutputCheck.Extensions
             switch (itemType)
             {
                 case ItemTypes.CheckSite:
-                    return new ItemData(xmlCheckData.ConditionInfo.CheckSiteId, xmlCheckData.ConditionInfo.CheckSite, Database.VocabularyItemTypes.WorkSite);
+                    return new ItemData(xmlCheckData.ConditionInfo.CheckSiteId, xmlCheckData.ConditionInfo.CheckSite, Database.VocabularyItemTypes.Site);
                 case ItemTypes.Hermetical:
                     return new ItemData(xmlCheckData.ExaminationInfo.HermeticalId, xmlCheckData.ExaminationInfo.HermeticalValue, Database.VocabularyItemTypes.Hermetical);
                 case ItemTypes.Medium:
@@ -31,7 +31,7 @@ namespace ServiceApplication.PneumaticOutputCheck.Extensions
                 case ItemTypes.Revision:
                     return new ItemData(xmlCheckData.ExaminationInfo.RevisionId, xmlCheckData.ExaminationInfo.RevisionValue, Database.VocabularyItemTypes.Revision);
                 case ItemTypes.Site:
-                    return new ItemData(xmlCheckData.CommonInfo.SiteId, xmlCheckData.CommonInfo.SiteName, Database.VocabularyItemTypes.WorkSite);
+                    return new ItemData(xmlCheckData.CommonInfo.SiteId, xmlCheckData.CommonInfo.SiteName, Database.VocabularyItemTypes.Site);
                 case ItemTypes.Zero:
                     return new ItemData(xmlCheckData.ExaminationInfo.ZeroId, xmlCheckData.ExaminationInfo.ZeroValue, Database.VocabularyItemTypes.Zero);
                 default:
