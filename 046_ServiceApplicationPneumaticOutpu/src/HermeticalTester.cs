@@ -353,13 +353,13 @@ namespace ServiceApplication.PneumaticOutputCheck
       });
       getIsPressureSetupThread.Start();
 
-      // While waiting, the exit check returns true when the test is stopped or a stand board alarm
-      // is on. With computer pressure setup it also returns true once Device.Ready is set;
-      // otherwise it polls GetReady on each pass, so the loop ends as soon as the controller
+      // While waiting, the exit check returns true when the test is stopped. With computer
+      // pressure setup it also returns true once Device.Ready is set; otherwise it polls GetReady
+      // on each pass (or sees a stand board alarm), so the loop ends as soon as the controller
       // reports readiness.
-      Do(secondsTotal, progressAction, obj => exitPredicate(null) || IsComputerPressureSetup
+      Do(secondsTotal, progressAction, obj => exitPredicate(null) || (IsComputerPressureSetup
         ? mLibObject.CheckSchema.InputSignalController.Device.Ready
-        : GetIsPressureSetup() || mLibObject.ObjectInstanceCollection.IsOneOreMoreStandBoardAlarmOn,
+        : GetIsPressureSetup() || mLibObject.ObjectInstanceCollection.IsOneOreMoreStandBoardAlarmOn),
         locker);
 
       lock (getIsPressureSetupLocker)
@@ -557,20 +557,20 @@ namespace ServiceApplication.PneumaticOutputCheck
       Do(secondsTotal, (secondsPass) =>
       {
         var currentPressure = CurrentPressure;
-        // The name says per second, but the value is the drop since the start divided by elapsed
-        // seconds, in current units. For example, a start of 10.0 and a current of 9.7 after 30 s
-        // gives -0.01. The first pass may have secondsPass near zero, which gives a very large
+        // The drop since the start divided by elapsed minutes, in current units, so it compares
+        // with the per-minute limit. For example, a start of 10.0 and a current of 9.7 after 30 s
+        // gives -0.6. The first pass may have secondsPass near zero, which gives a very large
         // value.
-        var pressurePerSecond = (currentPressure.Value - UnitsConvertor.Convert(StartPressure, currentPressure.Units).Value) / secondsPass;
+        var pressurePerMinute = (currentPressure.Value - UnitsConvertor.Convert(StartPressure, currentPressure.Units).Value) * 60 / secondsPass;
 
         var pressurePerMinuteLimit = 
           UnitsConvertor.Convert(StartPressure, currentPressure.Units).Value * SavedContainer<CheckConfiguration>.Instance.HermTestLimit / 100;
 
         // isSuccess is overwritten on every pass, so only the last sample before timeout or stop
         // decides the result.
-        isSuccess = Math.Abs(pressurePerSecond) < Math.Abs(pressurePerMinuteLimit);
-        processResultMessage(CreateResultMessage(currentPressure, pressurePerSecond, pressurePerMinuteLimit, isSuccess));
-        processCurrentMessage(CreateCurrentMessage(currentPressure, pressurePerSecond));
+        isSuccess = Math.Abs(pressurePerMinute) < Math.Abs(pressurePerMinuteLimit);
+        processResultMessage(CreateResultMessage(currentPressure, pressurePerMinute, pressurePerMinuteLimit, isSuccess));
+        processCurrentMessage(CreateCurrentMessage(currentPressure, pressurePerMinute));
 
         progressAction(secondsPass);
       }, exitPredicate, locker);
