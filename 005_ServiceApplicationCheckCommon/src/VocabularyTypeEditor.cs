@@ -30,12 +30,13 @@ namespace ServiceApplication.Check.Common
 					{
 						property1.SetValue(context.Instance, selector.ResultId, null);
 						property2.SetValue(context.Instance, selector.ResultValue, null);
+						value = selector.ResultValue;
 					}
 				}
 			}
 
-			// The edited value itself is returned unchanged; the result goes only into the two
-			// sibling properties.
+			// The chosen text is returned as the edited value (the edited property is the Value
+			// sibling), so a grid that writes the returned value back keeps the choice.
 			return base.EditValue(context, provider, value);
 		}
 

@@ -58,9 +58,6 @@ namespace ServiceApplication.Check.Common
             mDataset = new DataSet("data");
             mDataset.Tables.Add(Database.Instance.GetTableTemplate("check_vocabulary"));
 
-            dgvList.DataSource = mDataset;
-            dgvList.DataMember = "check_vocabulary";
-
             mFreezeValues = freezeValues;            
 
             // The database is opened for the load only and closed in finally; load errors are
@@ -95,7 +92,12 @@ namespace ServiceApplication.Check.Common
             {
                 result = Database.Instance.Close(this);
             }
-            
+
+            // Bound after the fill: Mono's grid loses its new-row placeholder when the bound table
+            // gets its rows later.
+            dgvList.DataSource = mDataset;
+            dgvList.DataMember = "check_vocabulary";
+
             CheckData();
         }
 

@@ -50,6 +50,7 @@ namespace ServiceApplication.Check.Common.DataViewFactories
         {
             var column = CreateColumn<DataGridViewComboBoxColumn>(dataPropertyName, headerText);
 
+            column.CellTemplate = new DataSourceComboBoxCell();
             column.DisplayStyle = DataGridViewComboBoxDisplayStyle.Nothing;
 
             // A null data source leaves the column unbound, so the caller can assign one later.
@@ -240,6 +241,34 @@ namespace ServiceApplication.Check.Common.DataViewFactories
                     throw new ArgumentException("Такое значение типа создаваемой колонки не предусмотрено");
             }
 
+        }
+
+        /// <summary>
+        /// Ячейка списка, показывающая DisplayMember строки источника, чей ValueMember равен
+        /// значению ячейки (ячейка списка Mono показывает само значение).
+        /// </summary>
+        private class DataSourceComboBoxCell : DataGridViewComboBoxCell
+        {
+            protected override object GetFormattedValue(object value, int rowIndex, ref DataGridViewCellStyle cellStyle,
+                System.ComponentModel.TypeConverter valueTypeConverter, System.ComponentModel.TypeConverter formattedValueTypeConverter,
+                DataGridViewDataErrorContexts context)
+            {
+                var column = OwningColumn as DataGridViewComboBoxColumn;
+                var source = (column == null) ? null : column.DataSource;
+                var list = (source is System.ComponentModel.IListSource) ? ((System.ComponentModel.IListSource)source).GetList() : source as System.Collections.IList;
+                if (list != null && !String.IsNullOrEmpty(column.ValueMember) && !String.IsNullOrEmpty(column.DisplayMember))
+                {
+                    foreach (object item in list)
+                    {
+                        var properties = System.ComponentModel.TypeDescriptor.GetProperties(item);
+                        if (Equals(properties[column.ValueMember].GetValue(item), value))
+                        {
+                            return Convert.ToString(properties[column.DisplayMember].GetValue(item));
+                        }
+                    }
+                }
+                return base.GetFormattedValue(value, rowIndex, ref cellStyle, valueTypeConverter, formattedValueTypeConverter, context);
+            }
         }
 
         /// <summary>
