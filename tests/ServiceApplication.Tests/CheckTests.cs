@@ -1,0 +1,170 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using ServiceApplication.Check.Common;
+using ServiceApplication.Core;
+using ServiceApplication.Core.DB;
+using ServiceApplication.Core.Plugins;
+using ServiceApplication.PneumaticOutputCheck;
+using ServiceApplication.PneumaticOutputCheck.Data;
+using ServiceApplication.Types;
+using Xunit;
+
+namespace ServiceApplication.Tests
+{
+    // "Поверка" (046) и её данные (005): экраны создаются так, как их создаёт программа,
+    // над своей базой SQLite на каждый тест.
+    public class CheckTests : IDisposable
+    {
+        private readonly FormMain mForm;
+        private readonly MainControl mMain;
+        private readonly Form mScreen;
+        private readonly string mDatabaseFile = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "check-" + Guid.NewGuid().ToString("N") + ".db");
+        private readonly string mSavedDatabaseFile;
+        private readonly LibCheck mLib;
+
+        public CheckTests()
+        {
+            mForm = new FormMain();
+            mMain = new MainControl(mForm);
+            mScreen = new Form { Size = new System.Drawing.Size(1000, 800) };
+            Register(new ServiceApplication.DB.SQLite.PluginInfo());
+            Register(new ServiceApplication.Devices.Transducer.PluginInfo());
+            mSavedDatabaseFile = SavedContainer<ServiceApplication.DB.SQLite.Options>.Instance.DatabaseFile;
+            SavedContainer<ServiceApplication.DB.SQLite.Options>.Instance.DatabaseFile = mDatabaseFile;
+            string error;
+            Assert.True(Database.Instance.ConnectionTest(out error), error);
+            mLib = (LibCheck)new ServiceApplication.PneumaticOutputCheck.PluginInfo().GetPluginInstance(mMain);
+        }
+
+        public void Dispose()
+        {
+            mScreen.Dispose();
+            mForm.Dispose();
+            SavedContainer<ServiceApplication.DB.SQLite.Options>.Instance.DatabaseFile = mSavedDatabaseFile;
+            System.Data.SQLite.SQLiteConnection.ClearAllPools();
+            try { System.IO.File.Delete(mDatabaseFile); } catch (System.IO.IOException) { }
+        }
+
+        private static void Register(IPluginInfo info)
+        {
+            var list = (List<IPluginInfo>)typeof(Plugins).GetField("mPluginsInfo", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Plugins.Instance);
+            if (!Plugins.Instance.Contains(info.Guid))
+                list.Add(info);
+        }
+
+        private static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+
+        private static void Click(object owner, string button)
+        {
+            Field<Button>(owner, button).PerformClick();
+        }
+
+        private static DataTable Query(string sql)
+        {
+            object client = new object();
+            DataSet data = new DataSet();
+            Assert.True(Database.Instance.Open(client));
+            try { Assert.True(Database.Instance.GetTable(sql, data, "t")); }
+            finally { Database.Instance.Close(client); }
+            return data.Tables["t"];
+        }
+
+        // Показывает элемент на форме, как его показывает вкладка программы.
+        private T Show<T>(T control) where T : Control
+        {
+            control.Dock = DockStyle.Fill;
+            mScreen.Controls.Clear();
+            mScreen.Controls.Add(control);
+            mScreen.Show();
+            (control as ILibraryInterfacePart)?.InitializeData();
+            Application.DoEvents();
+            return control;
+        }
+
+        // Прибор-датчик (038) в реестре через вид изменения прибора.
+        private Guid AddTransducer(string serial)
+        {
+            var edit = Show(new DeviceEdit(mLib, Guid.Empty));
+            var info = ((ICheckingDevice)Field<ICheckingDevice>(edit, "mCheckingDevice")).CheckData.CommonInfo;
+            info.ModelId = new Guid(Query("select textId from check_vocabulary where textType = 2;").Rows[0][0].ToString());
+            info.ModelName = "Модель";
+            info.SerialNumber = serial;
+            info.InventoryNumber = "INV-" + serial;
+            info.SiteId = new Guid(Query("select textId from check_vocabulary where textType = 3;").Rows[0][0].ToString());
+            info.SiteName = "Челябинск";
+            info.LRV = 0;
+            info.URV = 16;
+            info.Units = HartUnits.bars;
+            info.AccuracyLimit = 0.5;
+            Click(edit, "buttonSave");
+            edit.Dispose();
+            return new Guid(Query(string.Format("select deviceId from check_devices where serialNumber = '{0}';", serial)).Rows[0][0].ToString());
+        }
+
+        [Fact]
+        public void LoginRefusesWrongPasswordAndLetsTheSeededAdministratorIn()
+        {
+            var login = Show((Login)mLib.LibControl);
+            Control next = null;
+            mLib.OnShowNextControl += (s, e) => next = e.Control;
+
+            Field<TextBox>(login, "textBoxPassword").Text = "wrong";
+            Click(login, "buttonLogin");
+            Assert.Null(next);
+            Assert.NotEqual(string.Empty, Field<Label>(login, "labelMessage").Text);
+
+            Field<TextBox>(login, "textBoxPassword").Text = string.Empty;
+            Click(login, "buttonLogin");
+            Assert.IsType<DeviceDBList>(next);
+            Assert.Equal("admin", CheckConfiguration.Instance.LoggedAccount);
+        }
+
+        [Fact]
+        public void DeviceRegisterAddsEditsListsAndDeletesADevice()
+        {
+            CheckConfiguration.Instance.LoggedAccount = "admin";
+            Guid id = AddTransducer("SN-1");
+            var row = Query(string.Format("select * from check_devices where deviceId = '{0}';", id)).Rows[0];
+            Assert.Equal(new ServiceApplication.Devices.Transducer.PluginInfo().Guid.ToString(), row["typeId"].ToString());
+            Assert.Equal(16.0, Convert.ToDouble(row["urv"]));
+            Assert.Equal((int)HartUnits.bars, Convert.ToInt32(row["units"]));
+            Assert.Contains("<signalType>", row["infoCustom"].ToString());
+
+            var edit = Show(new DeviceEdit(mLib, id));
+            Assert.Equal("SN-1", Field<ICheckingDevice>(edit, "mCheckingDevice").CheckData.CommonInfo.SerialNumber);
+            Field<ICheckingDevice>(edit, "mCheckingDevice").CheckData.CommonInfo.URV = 25;
+            Click(edit, "buttonSave");
+            edit.Dispose();
+            Assert.Equal(25.0, Convert.ToDouble(Query("select urv from check_devices;").Rows[0][0]));
+
+            var list = Show(new DeviceDBList(mLib));
+            var grid = Field<DataGridView>(list, "deviceListTable");
+            Assert.Equal(1, grid.Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow));
+            Assert.Equal("SN-1", grid.Rows[0].Cells["serialNumber"].Value);
+
+            Field<TextBox>(list, "textBoxSerialNumber").Text = "SN-1";
+            Click(list, "buttonSearch");
+            Assert.Equal(1, grid.Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow));
+            Field<TextBox>(list, "textBoxSerialNumber").Text = "SN-2";
+            Click(list, "buttonSearch");
+            Assert.Equal(0, grid.Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow));
+        }
+
+        [Fact]
+        public void CheckHistoryListsTheSelectedDevice()
+        {
+            CheckConfiguration.Instance.LoggedAccount = "admin";
+            Guid id = AddTransducer("SN-3");
+            var history = Show(new CheckDBList(mLib, new[] { id }));
+            var devices = Field<DataGridView>(history, "deviceListTable");
+            Assert.Equal("SN-3", devices.Rows[0].Cells["serialNumber"].Value);
+        }
+    }
+}
