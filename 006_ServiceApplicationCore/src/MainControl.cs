@@ -39,6 +39,8 @@ namespace ServiceApplication.Core
             mForm.DeviceHandler.DeviceChange += (sender, e) => OnDeviceChange(e);
             // Registers this control with the logger as its host window before any page exists.
             EventLogger.Instance.SetHostWindow(this);
+            // The database layer gets this window too, for its own messages.
+            DB.Database.SetHostWindow(this);
 			// The key search runs on a BackgroundWorker so the UI thread is not blocked. Its
 			// completion handler runs on the thread that started it, which is the UI thread here
 			// because the form timer starts it.
@@ -246,7 +248,9 @@ namespace ServiceApplication.Core
         {
 			mTryFindWorker.Dispose();
             // Tabs are removed from the end so the remaining indexes stay valid. Each page is
-            // disposed after it leaves the collection.
+            // disposed after it leaves the collection. Focus leaves the pages first: Mono moves it
+            // to a tab index that no longer exists otherwise.
+            Focus();
             for (int i = TabPages.Count - 1; i >= 0; i--)
             {
                 TabPage page = TabPages[i];
@@ -265,10 +269,17 @@ namespace ServiceApplication.Core
                 LibraryControl page = sender as LibraryControl;
                 // The tab leaves the control before its library is returned and disposed.
                 // UpdatePages then brings the start page back if no tab is left.
+                Focus();
                 TabPages.Remove(page);
                 LibraryControlBase lib = page.LibraryInstanse;
-                lib.MainControlReturn();
-                lib.Dispose();
+                // A page of a plug-in the licence refused has no library.
+                if (lib != null)
+                {
+                    lib.MainControlReturn();
+                    lib.Dispose();
+                    // A closed library leaves the registry, so GetByName no longer finds it.
+                    ObjectsContainer.Instance.Objects.Remove(lib);
+                }
                 page.Dispose();
                 UpdatePages();
             }
@@ -278,8 +289,8 @@ namespace ServiceApplication.Core
         private void AppendPage(LibraryControl page)
         {
             page.RemoveMe += new EventHandler(page_RemoveMe);
-            // New pages go just before the start page, so they take its position once UpdatePages
-            // removes it.
+            // New pages go just after the start page and take its place once UpdatePages removes
+            // it (Mono does not move the selection when a page goes in before the selected one).
             var curIndexTab = TabPages.IndexOf(mStartPage);
             if (curIndexTab < 0)
             { 
@@ -287,7 +298,7 @@ namespace ServiceApplication.Core
             }
             else
             {
-                TabPages.Insert(curIndexTab, page);
+                TabPages.Insert(curIndexTab + 1, page);
             }
             SelectedTab = page;
             UpdatePages();
@@ -303,7 +314,7 @@ namespace ServiceApplication.Core
                     var page = p as LibraryControl;
                     // Matches by Guid, so while a "singletone" plug-in has a tab, a second
                     // instance is never opened.
-                    if (page != null && page.LibraryInstanse.PluginInfo.Guid == info.Guid)
+                    if (page != null && page.LibraryInstanse != null && page.LibraryInstanse.PluginInfo.Guid == info.Guid)
                     {
                         singleton = true;
                         SelectedTab = page;

@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Globalization;
 using System.Windows.Forms;
 
@@ -32,7 +33,7 @@ namespace ServiceApplication.Types
 	/// Ячейка даты: показывает значение по формату стиля (по умолчанию дата и время),
 	/// редактируется DataGridViewCalendarEditingControl.
 	/// </summary>
-	public class DataGridViewCalendarCell : DataGridViewTextBoxCell
+	public class DataGridViewCalendarCell : DataGridViewPaintedCell
 	{
 		public DataGridViewCalendarCell()
 		{

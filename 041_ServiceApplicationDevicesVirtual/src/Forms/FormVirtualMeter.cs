@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using ServiceApplication.Core;
 using ServiceApplication.Types;
 using ServiceApplication.Devices.VirtualMeter.Classes;
+using Options = ServiceApplication.Devices.VirtualMeter.Classes.Options;
 
 namespace ServiceApplication.Devices.VirtualMeter.Forms
 {
@@ -117,6 +118,14 @@ namespace ServiceApplication.Devices.VirtualMeter.Forms
         {
             get { return mVoltage; }
             set { mVoltage = value; }
+        }
+
+        /// <summary>
+        /// Нестабильность, % (сохраняется прибором при выгрузке)
+        /// </summary>
+        public double Instability
+        {
+            get { return mInstabilty; }
         }
 
         #endregion
