@@ -7,21 +7,17 @@ using ServiceApplication.Types;
 namespace ServiceApplication.PneumaticOutputCheck
 {
     /// <summary>
-    /// Обёртка выбранного контроллера входного сигнала: всё передаёт контроллеру и добавляет
-    /// запрет готовности (SetReady), которым поверка не даёт приборам фиксировать точку, пока
-    /// контроллер переходит к следующей точке.
+    /// Обёртка выбранного контроллера входного сигнала: поверка работает с контроллером через неё,
+    /// всё передаётся контроллеру (в том числе запрет готовности SetReady, пока контроллер
+    /// переходит к следующей точке).
     /// </summary>
     public class DeviceControllerDecorator : IDeviceController
     {
         private readonly IDeviceController mController;
-        private volatile bool mIsReadyEnabled;
-        private volatile bool mIsReadyReset;
 
         public DeviceControllerDecorator(IDeviceController controller)
         {
             mController = controller;
-            mIsReadyEnabled = true;
-            mIsReadyReset = false;
         }
 
         /// <summary>
@@ -32,42 +28,26 @@ namespace ServiceApplication.PneumaticOutputCheck
             get { return mController; }
         }
 
-        /// <summary>
-        /// Разрешить или запретить готовность; прежняя готовность контроллера сохраняется.
-        /// </summary>
+        #region IDeviceController
+
         public void SetReady(bool isReadyEnabled)
         {
-            SetReady(isReadyEnabled, true);
+            mController.SetReady(isReadyEnabled);
         }
 
-        /// <summary>
-        /// Разрешить или запретить готовность. Если isReadyKept = false, прежняя готовность
-        /// контроллера забывается: Ready станет true только после следующего GetReady.
-        /// </summary>
         public void SetReady(bool isReadyEnabled, bool isReadyKept)
         {
-            if (!isReadyKept)
-            {
-                mIsReadyReset = true;
-            }
-            mIsReadyEnabled = isReadyEnabled;
+            mController.SetReady(isReadyEnabled, isReadyKept);
         }
-
-        #region IDeviceController
 
         public bool GetReady()
         {
-            bool ready = mController.GetReady();
-            if (mIsReadyEnabled)
-            {
-                mIsReadyReset = false;
-            }
-            return ready && mIsReadyEnabled;
+            return mController.GetReady();
         }
 
         public bool Ready
         {
-            get { return mIsReadyEnabled && !mIsReadyReset && mController.Ready; }
+            get { return mController.Ready; }
         }
 
         public bool SetValue(LoadPoint urv, LoadPoint lrv, LoadPoint value)
