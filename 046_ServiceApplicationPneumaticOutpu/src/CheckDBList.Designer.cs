@@ -306,8 +306,9 @@ namespace ServiceApplication.PneumaticOutputCheck
             {
                 Database.Instance.GetTable(QueuryFactory.CreateSelectWidedCheckingDeviceQueury(mSelectedDeviceGuids), mDataSet, "check_devices");
 
-                deviceListTable.DataMember = "check_devices";
+                // DataSource first: Mono clears DataMember when DataSource is set.
                 deviceListTable.DataSource = mDataSet;
+                deviceListTable.DataMember = "check_devices";
 
                 Database.Instance.Close(this);
             }

@@ -66,14 +66,21 @@ namespace ServiceApplication.Tests
             Field<Button>(owner, button).PerformClick();
         }
 
-        private static DataTable Query(string sql)
+        private static object Call(object owner, string method, params object[] args)
+        {
+            return owner.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(owner, args);
+        }
+
+        // Строки таблицы базы (table - её имя, по нему берётся шаблон столбцов).
+        private static DataTable Query(string table, string sql)
         {
             object client = new object();
             DataSet data = new DataSet();
+            data.Tables.Add(Database.Instance.GetTableTemplate(table));
             Assert.True(Database.Instance.Open(client));
-            try { Assert.True(Database.Instance.GetTable(sql, data, "t")); }
+            try { Assert.True(Database.Instance.GetTable(sql, data, table)); }
             finally { Database.Instance.Close(client); }
-            return data.Tables["t"];
+            return data.Tables[table];
         }
 
         // Показывает элемент на форме, как его показывает вкладка программы.
@@ -93,19 +100,20 @@ namespace ServiceApplication.Tests
         {
             var edit = Show(new DeviceEdit(mLib, Guid.Empty));
             var info = ((ICheckingDevice)Field<ICheckingDevice>(edit, "mCheckingDevice")).CheckData.CommonInfo;
-            info.ModelId = new Guid(Query("select textId from check_vocabulary where textType = 2;").Rows[0][0].ToString());
+            info.ModelId = (Guid)Query("check_vocabulary", "select * from check_vocabulary where textType = 2;").Rows[0]["textId"];
             info.ModelName = "Модель";
             info.SerialNumber = serial;
             info.InventoryNumber = "INV-" + serial;
-            info.SiteId = new Guid(Query("select textId from check_vocabulary where textType = 3;").Rows[0][0].ToString());
+            info.SiteId = (Guid)Query("check_vocabulary", "select * from check_vocabulary where textType = 3;").Rows[0]["textId"];
             info.SiteName = "Челябинск";
             info.LRV = 0;
             info.URV = 16;
             info.Units = HartUnits.bars;
             info.AccuracyLimit = 0.5;
+            Assert.True((bool)Call(edit, "ValidateData"));
             Click(edit, "buttonSave");
             edit.Dispose();
-            return new Guid(Query(string.Format("select deviceId from check_devices where serialNumber = '{0}';", serial)).Rows[0][0].ToString());
+            return (Guid)Query("check_devices", string.Format("select * from check_devices where serialNumber = '{0}';", serial)).Rows[0]["deviceId"];
         }
 
         [Fact]
@@ -131,18 +139,19 @@ namespace ServiceApplication.Tests
         {
             CheckConfiguration.Instance.LoggedAccount = "admin";
             Guid id = AddTransducer("SN-1");
-            var row = Query(string.Format("select * from check_devices where deviceId = '{0}';", id)).Rows[0];
-            Assert.Equal(new ServiceApplication.Devices.Transducer.PluginInfo().Guid.ToString(), row["typeId"].ToString());
-            Assert.Equal(16.0, Convert.ToDouble(row["urv"]));
+            var row = Query("check_devices", "select * from check_devices;").Rows[0];
+            Assert.Equal(new ServiceApplication.Devices.Transducer.PluginInfo().Guid, row["typeId"]);
+            Assert.Equal(16.0, (double)row["urv"]);
             Assert.Equal((int)HartUnits.bars, Convert.ToInt32(row["units"]));
             Assert.Contains("<signalType>", row["infoCustom"].ToString());
 
             var edit = Show(new DeviceEdit(mLib, id));
             Assert.Equal("SN-1", Field<ICheckingDevice>(edit, "mCheckingDevice").CheckData.CommonInfo.SerialNumber);
             Field<ICheckingDevice>(edit, "mCheckingDevice").CheckData.CommonInfo.URV = 25;
+            Call(edit, "ValidateData");
             Click(edit, "buttonSave");
             edit.Dispose();
-            Assert.Equal(25.0, Convert.ToDouble(Query("select urv from check_devices;").Rows[0][0]));
+            Assert.Equal(25.0, (double)Query("check_devices", "select * from check_devices;").Rows[0]["urv"]);
 
             var list = Show(new DeviceDBList(mLib));
             var grid = Field<DataGridView>(list, "deviceListTable");
