@@ -11,7 +11,6 @@ using ServiceApplication.Core.Logger;
 using ServiceApplication.Core.Plugins;
 
 using ServiceApplication.Check.Common;
-using ServiceApplication.Check.Common.Devices;
 using ServiceApplication.Check.Common.DataViewFactories;
 
 using ServiceApplication.PneumaticOutputCheck.Data;
@@ -307,8 +306,9 @@ namespace ServiceApplication.PneumaticOutputCheck
             {
                 Database.Instance.GetTable(QueuryFactory.CreateSelectWidedCheckingDeviceQueury(mSelectedDeviceGuids), mDataSet, "check_devices");
 
-                deviceListTable.DataMember = "check_devices";
+                // DataSource first: Mono clears DataMember when DataSource is set.
                 deviceListTable.DataSource = mDataSet;
+                deviceListTable.DataMember = "check_devices";
 
                 Database.Instance.Close(this);
             }
@@ -331,12 +331,12 @@ namespace ServiceApplication.PneumaticOutputCheck
                 (
                     new DataGridViewColumn[]
                     { 
-                        readOnlyColumnFactory.GetDataGridViewColumn(CreatingColumnTypes.CreateDate),
-                        readOnlyColumnFactory.GetDataGridViewColumn(CreatingColumnTypes.CheckSite),
-                        readOnlyColumnFactory.GetDataGridViewColumn(CreatingColumnTypes.CheckMethod),
+                        readOnlyColumnFactory.GetDataGridViewColumn(CreatingColumnTypes.CheckDate),
+                        readOnlyColumnFactory.GetDataGridViewColumn(CreatingColumnTypes.CheckSiteName),
+                        readOnlyColumnFactory.GetDataGridViewColumn(CreatingColumnTypes.VariationComputingMethod),
                         readOnlyColumnFactory.GetDataGridViewColumn(CreatingColumnTypes.MaxVariation, titlesSource.AccuracyUnitsTitle),
                         readOnlyColumnFactory.GetDataGridViewColumn(CreatingColumnTypes.MaxError, titlesSource.AccuracyUnitsTitle),
-                        readOnlyWrapedColumnFactory.GetDataGridViewColumn(CreatingColumnTypes.ExaminationValue),
+                        readOnlyWrapedColumnFactory.GetDataGridViewColumn(CreatingColumnTypes.Testing),
                         readOnlyColumnFactory.GetDataGridViewColumn(CreatingColumnTypes.CheckGuid),
                         readOnlyColumnFactory.GetDataGridViewColumn(CreatingColumnTypes.PointsTableXml),
                     }
@@ -357,14 +357,14 @@ namespace ServiceApplication.PneumaticOutputCheck
                     new DataGridViewColumn[]
                     { 
                         readOnlyColumnFactory.GetDataGridViewColumn(CreatingColumnTypes.DeviceType,DataTemplateFactory.CreateCheckingDeviceTypeTemplate()),
-                        readOnlyColumnFactory.GetDataGridViewColumn(CreatingColumnTypes.DeviceModification),
-                        readOnlyColumnFactory.GetDataGridViewColumn(CreatingColumnTypes.DeviceRange),
-                        readOnlyColumnFactory.GetDataGridViewColumn(CreatingColumnTypes.DeviceHartUnits,DataTemplateFactory.CreateHartUnitsTemplate(new Guid[]{Variable.PressureId, Variable.DistanceId})),
-                        readOnlyColumnFactory.GetDataGridViewColumn(CreatingColumnTypes.DeviceProductNumber),
+                        readOnlyColumnFactory.GetDataGridViewColumn(CreatingColumnTypes.ModelName),
+                        readOnlyColumnFactory.GetDataGridViewColumn(CreatingColumnTypes.Range),
+                        readOnlyColumnFactory.GetDataGridViewColumn(CreatingColumnTypes.HartUnits,DataTemplateFactory.CreateHartUnitsTemplate(new Guid[]{Variable.PressureId, Variable.DistanceId})),
+                        readOnlyColumnFactory.GetDataGridViewColumn(CreatingColumnTypes.SerialNumber),
                         readOnlyColumnFactory.GetDataGridViewColumn(CreatingColumnTypes.DeviceFirmwareVersion),
                         readOnlyColumnFactory.GetDataGridViewColumn(CreatingColumnTypes.DeviceProductDate),
-                        readOnlyColumnFactory.GetDataGridViewColumn(CreatingColumnTypes.DeviceLrv),
-                        readOnlyColumnFactory.GetDataGridViewColumn(CreatingColumnTypes.DeviceUrv)
+                        readOnlyColumnFactory.GetDataGridViewColumn(CreatingColumnTypes.LRV),
+                        readOnlyColumnFactory.GetDataGridViewColumn(CreatingColumnTypes.URV)
                     }
                 );
         }
