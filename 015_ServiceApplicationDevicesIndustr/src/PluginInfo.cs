@@ -86,7 +86,7 @@ namespace ServiceApplication.Devices.IndustrialManometer
 
         public SortingGroup Sorting
         {
-            get { return SortingGroup.Sort20; }
+            get { return SortingGroup.Device; }
         }
         #endregion
     }

@@ -72,7 +72,7 @@ namespace ServiceApplication.Devices.PressureRelay
 
         public SortingGroup Sorting
         {
-            get { return SortingGroup.ПоверочныеУстройства; }
+            get { return SortingGroup.Device; }
         }
         #endregion
     }

@@ -62,7 +62,7 @@ namespace ServiceApplication.Devices.PressureSensor
 
         public SortingGroup Sorting
         {
-            get { return SortingGroup.Devices3; }
+            get { return SortingGroup.Device; }
         }
         #endregion
     }

@@ -18,7 +18,6 @@ using ServiceApplication.Core.Logger;
 using ServiceApplication.Check.CheckMath;
 
 
-[assembly: PluginBrowsable(typeof(LibraryItemsProvider<ServiceApplication.Devices.Radar.Radar>))]
 
 namespace ServiceApplication.Devices.Radar
 {

@@ -64,7 +64,7 @@ namespace ServiceApplication.Devices.StandartManometer
 
         public SortingGroup Sorting
         {
-            get { return SortingGroup.FourthClientGroup; }
+            get { return SortingGroup.Device; }
         }
 
         #endregion

@@ -95,7 +95,7 @@ namespace ServiceApplication.Devices.Transducer
         {
             get
             {
-                return SortingGroup.DEVICES;
+                return SortingGroup.Device;
             }
         }
 
