@@ -58,7 +58,7 @@ namespace ServiceApplication.Devices.IndustrialManometer
                 Variable.PressureId,
                 "Pmeas",
                 "Давление",
-                new HartUnits[] { HartUnits.kPa, HartUnits.Pa });
+                new HartUnits[] { HartUnits.kilopascals, HartUnits.pascals });
 
             // These defaults give a valid state: 160 divisions falls inside the 10..1000 range and
             // a step of 0.1 is positive, the limits CheckDataValid enforces.
@@ -153,14 +153,14 @@ namespace ServiceApplication.Devices.IndustrialManometer
 				Variable.PressureId,
 				"StoredPressure",
 				"StoredPressure",
-				new HartUnits[] { HartUnits.Pa }
+				new HartUnits[] { HartUnits.pascals }
 				);
 
 			mStoredSignal = new Variable(
 				Variable.CurrentId,
 				"StoredSignal",
 				"StoredSignal",
-				new HartUnits[] { HartUnits.mA }
+				new HartUnits[] { HartUnits.milliamperes }
 				);
 		}
 
@@ -505,7 +505,16 @@ namespace ServiceApplication.Devices.IndustrialManometer
         public Control GetCheckControl()
         {
             if (this.mCheckControl == null)
+            {
                 this.mCheckControl = new CheckControl(this);
+                // Уставки контактов заданы: под таблицей точек показывается проверка контактов.
+                if (this.TablePreset1.Rows.Count > 0 || this.TablePreset2.Rows.Count > 0)
+                {
+                    this.mElectricContactsControl = new ElectricContactsControl(this);
+                    this.mElectricContactsControl.Dock = DockStyle.Bottom;
+                    this.mCheckControl.Controls.Add(this.mElectricContactsControl);
+                }
+            }
 
             return this.mCheckControl;
         }
@@ -516,6 +525,7 @@ namespace ServiceApplication.Devices.IndustrialManometer
             {
                 this.mCheckControl.Dispose();
                 this.mCheckControl = null;
+                this.mElectricContactsControl = null;
             }
         }
 
@@ -1351,7 +1361,7 @@ namespace ServiceApplication.Devices.IndustrialManometer
 
             // Both outputs share one object until the pressure branch assigns separate ones; other
             // variables return false with zero limits in kPa.
-            availableUrv = availableLrv = new LoadPoint(0, HartUnits.kPa);
+            availableUrv = availableLrv = new LoadPoint(0, HartUnits.kilopascals);
             accuracy = this.mCheckData.CommonInfo.AccuracyLimit;
 
             if (varId == Variable.PressureId)

@@ -5,7 +5,6 @@ namespace ServiceApplication.Devices.PneumaticOutputTransduser
 	using System.Drawing;
 	
 	
-	[global::System.ComponentModel.ToolboxItem(false)]
 	public partial class CheckControl : global::System.Windows.Forms.UserControl
 	{
 		private global::System.Windows.Forms.TableLayoutPanel tlp1;

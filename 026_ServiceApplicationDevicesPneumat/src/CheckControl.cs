@@ -67,8 +67,8 @@ namespace ServiceApplication.Devices.PneumaticOutputTransduser
             InitPointsViewTable();
             lPressureMeasured.Text = LibObject.Units;
             lPressureTransducer.Text = LibObject.Units;
-            bSetInputZero.Enabled = (LibObject.CheckStateData.InputSignalMeasurer.Abilities & Abilities.SelfZero) == Abilities.SelfZero;
-            bSetOutputZero.Enabled = (LibObject.CheckStateData.OutputSignalMeasurer.Abilities & Abilities.SelfZero) == Abilities.SelfZero;
+            bSetInputZero.Enabled = (LibObject.CheckStateData.InputSignalMeasurer.Abilities & DeviceAbilities.Zero) == DeviceAbilities.Zero;
+            bSetOutputZero.Enabled = (LibObject.CheckStateData.OutputSignalMeasurer.Abilities & DeviceAbilities.Zero) == DeviceAbilities.Zero;
             this.PreviousInputSignalLoadPoint = 0;
             this.DelayViewStartTime = DateTime.Now;
             this.StoredMetrologyCalculators = new Queue<MetrologyCalculator>();
@@ -227,8 +227,8 @@ namespace ServiceApplication.Devices.PneumaticOutputTransduser
                                            convertedOutputSignalLoadPoint.Value,                                                    
                                            LibObject.CheckData.CommonInfo.URV,
                                            LibObject.CheckData.CommonInfo.LRV,
-                                           UnitsConvertor.Convert(LibObject.OutputUrv, HartUnits.MilliOhm, LibObject.CheckData.CommonInfo.Units),
-                                           UnitsConvertor.Convert(LibObject.OutputLrv, HartUnits.MilliOhm, LibObject.CheckData.CommonInfo.Units));                
+                                           UnitsConvertor.Convert(LibObject.OutputUrv, HartUnits.kilopascals, LibObject.CheckData.CommonInfo.Units),
+                                           UnitsConvertor.Convert(LibObject.OutputLrv, HartUnits.kilopascals, LibObject.CheckData.CommonInfo.Units));                
         }
         private bool GetIsPointFixingEnabled(DataRowView dataRowView)
         {
@@ -281,7 +281,7 @@ namespace ServiceApplication.Devices.PneumaticOutputTransduser
                         // Automatic fixing needs both the autocheck setting and a controller that
                         // can control itself; otherwise the button is only enabled for the
                         // operator.
-                        bool isAutoCheck = LibObject.CheckStateData.Autocheck && (LibObject.CheckStateData.InputSignalController.Abilities & Abilities.SelfControl) == Abilities.SelfControl;
+                        bool isAutoCheck = LibObject.CheckStateData.Autocheck && (LibObject.CheckStateData.InputSignalController.Abilities & DeviceAbilities.ComputerControlled) == DeviceAbilities.ComputerControlled;
                         if (isAutoCheck)
                         {
                             // Stops this routine once the delay has run out in auto mode so the
@@ -513,13 +513,13 @@ namespace ServiceApplication.Devices.PneumaticOutputTransduser
                                  // give two matches, and rows[1] is the later (return) row because
                                  // rows are added forward first.
                                  DataRow[] rows = LibObject.PointsDataTable.Select(string.Format("point = '{0}'", (double)dataRow["point"]));
-                                 if (rows.Length == 2 && rows[1] == dataRow)
+                                 if (rows.Length == 2 && rows[1] == dataRow && rows[0]["error"] != DBNull.Value)
                                  {
-                                     // Variation is the forward point's fixed error minus the
-                                     // return point's current error; e.g. forward error 0.120 and
-                                     // return error 0.050 give 0.070. The forward row must already
-                                     // be fixed, or the cast of a null error fails.
-                                     dataRow["variation"] = (double)rows[0]["error"] - metrologyCalculator.ComputeRelativeAccuracy();
+                                     // Variation is the absolute difference of the forward point's
+                                     // fixed error and the return point's current error; e.g.
+                                     // forward error 0.120 and return error 0.050 give 0.070. An
+                                     // unfixed forward point leaves the variation at zero below.
+                                     dataRow["variation"] = Math.Abs((double)rows[0]["error"] - metrologyCalculator.ComputeRelativeAccuracy());
                                  }
                                  else 
                                  {

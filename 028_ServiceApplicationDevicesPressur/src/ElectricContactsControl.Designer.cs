@@ -8,6 +8,7 @@ using ServiceApplication.Core.Logger;
 using ServiceApplication.Core.Plugins;
 using ServiceApplication.Check.CheckMath;
 using ServiceApplication.Types;
+using ServiceApplication.Check.Common;
 
 namespace ServiceApplication.Devices.PressureRelay
 {
@@ -48,6 +49,14 @@ namespace ServiceApplication.Devices.PressureRelay
 		/// Признак изменения измеренных пороговых значений.
 		/// </summary>
 		private bool mDataChanged;
+		/// <summary>
+		/// Точка, заданная GotoCheckPoint и ещё не зафиксированная.
+		/// </summary>
+		private LoadPoint mPendingPoint;
+		/// <summary>
+		/// Начало непрерывной готовности задатчика давления.
+		/// </summary>
+		private DateTime mTimeStartReady;
 		#region Control stuff
 
 		/// <summary>
@@ -292,6 +301,22 @@ namespace ServiceApplication.Devices.PressureRelay
 						}
 					}
 
+					// Точка фиксируется, когда задатчик готов дольше ReadyDelay: контакты,
+					// сработавшие на пути к ней, уже записаны в таблицы.
+					if (!mLibObject.CheckStateData.InputSignalController.Ready)
+					{
+						mTimeStartReady = DateTime.Now;
+					}
+					if (mPendingPoint != null && mLibObject.State == CurrentCheckState.Final &&
+						DateTime.Now - mTimeStartReady > TimeSpan.FromSeconds(mLibObject.CheckStateData.ReadyDelay))
+					{
+						LoadPoint point = mPendingPoint;
+						mPendingPoint = null;
+						bool completed = mLibObject.TableContactPoints1.Select("(errorUp is null) or (errorDown is null)").Length == 0 &&
+							mLibObject.TableContactPoints2.Select("(errorUp is null) or (errorDown is null)").Length == 0;
+						mLibObject.CallPointFixed(completed, point.Value, point.Units);
+					}
+
 					if (mLibObject.LastCheckSave > DateTime.MinValue)
 					{
 						lLastCheckSave.Text = string.Format("Последнее сохранение поверки: {0}", mLibObject.LastCheckSave);
@@ -333,6 +358,46 @@ namespace ServiceApplication.Devices.PressureRelay
 			{
 				mState2 = mLibObject.CheckStateData.ContactTester.GetState(mChannel2);
 			}
+		}
+
+		/// <summary>
+		/// Переход задатчика к точке поверки: в таблицах выбираются уставки, ближайшие к точке,
+		/// направление хода берётся из признака реверса.
+		/// </summary>
+		internal void SetControlValue(LoadPoint point, bool reverse)
+		{
+			double value = UnitsConvertor.Convert(point, mLibObject.Pmeas.UsedUnits).Value;
+			foreach (DataGridView dgv in new DataGridView[] { dgvPresets1, dgvPresets2 })
+			{
+				int index = -1;
+				double min = double.MaxValue;
+				foreach (DataGridViewRow row in dgv.Rows)
+				{
+					double preset;
+					if (double.TryParse(Convert.ToString(row.Cells["preset"].Value), out preset) && Math.Abs(value - preset) < min)
+					{
+						min = Math.Abs(value - preset);
+						index = row.Index;
+					}
+				}
+				if (index >= 0)
+				{
+					dgv.CurrentCell = dgv[0, index];
+				}
+			}
+			if (mLibObject.CheckStateData.ContactTester != null)
+			{
+				if (reverse)
+				{
+					PressureStartDown();
+				}
+				else
+				{
+					PressureStartUp();
+				}
+			}
+			mTimeStartReady = DateTime.Now;
+			mPendingPoint = point;
 		}
 
 		private void dgvPresets_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)

@@ -38,7 +38,7 @@ namespace ServiceApplication.Devices.PressureRelay
 			mPmeas = new Variable
 				(
 					Variable.PressureId, "Pmeas", "Давление",
-					new HartUnits[] { HartUnits.KiloPascals, HartUnits.MilimetersMercury }
+					new HartUnits[] { HartUnits.kilopascals, HartUnits.millimeters_of_mercury_per_0_degress_C }
 				);
 
 			// Информация о поверке
@@ -97,9 +97,9 @@ namespace ServiceApplication.Devices.PressureRelay
 			mCheckData.ResultsInfo.Comment = "Поверка не завершена";
 
 			mStoredPressure = new Variable
-				(Variable.PressureId, "StoredPressure", "StoredPressure", new HartUnits[] { HartUnits.MilimetersMercury });
+				(Variable.PressureId, "StoredPressure", "StoredPressure", new HartUnits[] { HartUnits.millimeters_of_mercury_per_0_degress_C });
 			mStoredSignal = new Variable
-				(Variable.CurrentId, "StoredSignal", "StoredSignal", new HartUnits[] { HartUnits.Miliamps });
+				(Variable.CurrentId, "StoredSignal", "StoredSignal", new HartUnits[] { HartUnits.milliamperes });
 		}
 
         [LocalCategory(typeof(Properties.Resources), "CategoryVariables")]
@@ -137,6 +137,15 @@ namespace ServiceApplication.Devices.PressureRelay
 				xmlDocument.LoadXml(xml);
 
 				XmlNode root = xmlDocument.DocumentElement;
+
+				// Ряд поверочных точек хранится, как у технического манометра, первым узлом в "loads".
+				if (root["loads"] != null)
+				{
+					XmlDocument xmlDocVariable = new XmlDocument();
+					xmlDocVariable.LoadXml("<?xml version=\"1.0\" encoding=\"UTF-8\"?><data/>");
+					xmlDocVariable.DocumentElement.AppendChild(xmlDocVariable.ImportNode(root["loads"].FirstChild, true));
+					mPmeas.XmlLoadSeries = xmlDocVariable;
+				}
 
 				CheckDataValid();
 
@@ -230,7 +239,7 @@ namespace ServiceApplication.Devices.PressureRelay
 
 			if (mCheckData.ConditionInfo.UseGammaK == true)
 			{
-				CheckMath.MathPressureRelay.GetAccuracyAndVariationLimits(
+				Check.CheckMath.MathPressureRelay.GetAccuracyAndVariationLimits(
 					mCheckData.Criterions.AlphaP,
 					mCheckData.CommonInfo.AccuracyLimit,
 					mCheckData.CommonInfo.VariationLimit,
@@ -345,6 +354,8 @@ namespace ServiceApplication.Devices.PressureRelay
 
 		public void GotoCheckPoint(ServiceApplication.Types.LoadPoint point, bool reverse)
 		{
+			if (mCheckControl != null)
+				mCheckControl.SetControlValue(point, reverse);
 		}
 
         public int ElectricChannel
@@ -724,8 +735,8 @@ namespace ServiceApplication.Devices.PressureRelay
 			// list is written only when pressure is requested, so it must not be null in that
 			// case.
 			bool result = false;
-			availableUrv = new LoadPoint(0, ServiceApplication.Types.HartUnits.KiloPascals);
-			availableLrv = new LoadPoint(0, ServiceApplication.Types.HartUnits.KiloPascals);
+			availableUrv = new LoadPoint(0, ServiceApplication.Types.HartUnits.kilopascals);
+			availableLrv = new LoadPoint(0, ServiceApplication.Types.HartUnits.kilopascals);
 			accuracy = this.mCheckData.CommonInfo.AccuracyLimit;
 			if (varId == Variable.PressureId)
 			{
@@ -806,12 +817,12 @@ namespace ServiceApplication.Devices.PressureRelay
 		#region Ручное управление
 		public void PressureStartUp()
 		{
-			if (this.mLibControl != null)
+			if (this.mCheckControl != null)
 				mCheckControl.PressureStartUp();
 		}
 		public void PressureStartDown()
 		{
-			if (this.mLibControl != null)
+			if (this.mCheckControl != null)
 				mCheckControl.PressureStartDown();
 		}
 		#endregion

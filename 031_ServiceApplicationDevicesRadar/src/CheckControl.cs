@@ -10,7 +10,7 @@ using ServiceApplication.Check.Common;
 using ServiceApplication.Check.CheckMath;
 using ServiceApplication.Core.Logger;
 using ServiceApplication.Core.Plugins;
-using ServiceApplication.Core.Utilities;
+using ServiceApplication.Hart;
 using ServiceApplication.Types;
 
 namespace ServiceApplication.Devices.Radar
@@ -80,7 +80,7 @@ namespace ServiceApplication.Devices.Radar
             }
 
             HartUnits units = this.mLibObject.CheckData.CommonInfo.Units;
-            HartUnits transducerUnits = this.mLibObject.SignalType == TransducerSignalType.Current ? HartUnits.Ampere : HartUnits.MilliVolt;
+            HartUnits transducerUnits = this.mLibObject.SignalType == TransducerSignalType.Current ? HartUnits.milliamperes : HartUnits.millivoltes;
 
             this.dgvPoints.AutoGenerateColumns = false;
 
@@ -140,7 +140,7 @@ namespace ServiceApplication.Devices.Radar
 
             this.lDistanceMeasured.Text = GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToString(this.mLibObject.Dmeas.UsedUnits);
             this.lDistanceTransducer.Text = GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToString(this.mLibObject.Dmeas.UsedUnits);
-            this.lTransducerSignal.Text = GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToString(this.mLibObject.SignalType == TransducerSignalType.Current ? HartUnits.Ampere : HartUnits.MilliVolt);
+            this.lTransducerSignal.Text = GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToString(this.mLibObject.SignalType == TransducerSignalType.Current ? HartUnits.milliamperes : HartUnits.millivoltes);
             this.mFixing = false;
             this.TimeStartReady = DateTime.Now;
             this.bFixPoint.Enabled = false;
@@ -176,12 +176,12 @@ namespace ServiceApplication.Devices.Radar
                         if (this.mLibObject.SignalType == TransducerSignalType.Current)
                         {
                             this.mTransducerSignalValue = this.mLibObject.StoredSignal.SubValues["Value"].Value;
-                            transducerUnits = HartUnits.Ampere;
+                            transducerUnits = HartUnits.milliamperes;
                         }
                         else
                         {
                             this.mTransducerSignalValue = this.mLibObject.StoredSignal.SubValues["Value"].Value;
-                            transducerUnits = HartUnits.MilliVolt;
+                            transducerUnits = HartUnits.millivoltes;
                         }
 
                         double distanceValue = UnitsConvertor.Convert(variable.SubValues["Value"].Value, variable.UsedUnits, this.mLibObject.Dmeas.UsedUnits);
@@ -259,7 +259,7 @@ namespace ServiceApplication.Devices.Radar
                             // redirecting sender. Resetting TimeStartReady restarts the ready
                             // delay, so each point is fixed only once per delay, and mFixing
                             // blocks a tick from starting a fix while another is still running.
-                            if (this.mLibObject.CheckStateData.Autocheck && (this.mLibObject.CheckStateData.InputSignalController.Abilities & HardwareControllerAbilities.SetValue) == HardwareControllerAbilities.SetValue)
+                            if (this.mLibObject.CheckStateData.Autocheck && (this.mLibObject.CheckStateData.InputSignalController.Abilities & DeviceAbilities.ComputerControlled) == DeviceAbilities.ComputerControlled)
                             {
                                 this.bFixPoint.Enabled = false;
                                 if (!this.mFixing)

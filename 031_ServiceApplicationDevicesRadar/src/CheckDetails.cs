@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using ServiceApplication.Devices;
 using System.ComponentModel;
+using ServiceApplication.Hart;
 
 namespace ServiceApplication.Devices.Radar
 {
@@ -20,7 +21,7 @@ namespace ServiceApplication.Devices.Radar
 
             Types.HartUnits siUnits = mLibObject.CheckData.CommonInfo.Units;
             // The output signal is shown in mA for current and in volts otherwise.
-            Types.HartUnits cUnits = mLibObject.SignalType == TransducerSignalType.Current ? Types.HartUnits.MilliAmpere : Types.HartUnits.Voltage;
+            Types.HartUnits cUnits = mLibObject.SignalType == TransducerSignalType.Current ? Types.HartUnits.milliamperes : Types.HartUnits.volts;
 
             #region Таблица поверочных точек
 

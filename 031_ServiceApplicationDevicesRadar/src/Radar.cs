@@ -16,6 +16,8 @@ using ServiceApplication.Devices.Radar.Properties;
 using ServiceApplication.Core.DB;
 using ServiceApplication.Core.Logger;
 using ServiceApplication.Check.CheckMath;
+using ServiceApplication.Hart;
+using ServiceApplication.Devices.Transducer;
 
 
 
@@ -26,7 +28,7 @@ namespace ServiceApplication.Devices.Radar
     /// </summary>
     [PropertyVisibleList(new string[] { "InstanceName", "Dmeas", "ElectricChannel" })]
     [TypeConverter(typeof(PropertyFilterConverter))]
-    public class Radar : DeviceBase, ICheckingDevice
+    public class Radar : DeviceBase, ICheckingDevice, IDeviceMeasuring, ITransducerInfo
     {
         #region variables
 
@@ -62,7 +64,7 @@ namespace ServiceApplication.Devices.Radar
         {
             mPluginInfo = new PluginInfo();
 
-            mDmeas = new Variable(Variable.DistanceId, "Dmeas", "Расстояние", HartUnits.MilliMeter);
+            mDmeas = new Variable(Variable.DistanceId, "Dmeas", "Расстояние", new HartUnits[] { HartUnits.millimeters });
 
             mFirstSignalValue = 4;
             mLastSignalValue = 20;
@@ -122,8 +124,8 @@ namespace ServiceApplication.Devices.Radar
 
             mElectricChannel = 0;
 
-            mStoredDistance = new Variable(Variable.DistanceId, "StoredDistance", "StoredDistance", HartUnits.MilliMeter);
-            mStoredSignal = new Variable(Variable.CurrentId, "StoredSignal", "StoredSignal", HartUnits.MilliAmper);
+            mStoredDistance = new Variable(Variable.DistanceId, "StoredDistance", "StoredDistance", new HartUnits[] { HartUnits.millimeters });
+            mStoredSignal = new Variable(Variable.CurrentId, "StoredSignal", "StoredSignal", new HartUnits[] { HartUnits.milliamperes });
         }
 
         /// <summary>
@@ -364,10 +366,10 @@ namespace ServiceApplication.Devices.Radar
                             
                             if (mSignalType == TransducerSignalType.Current)
                                 mCheckData.SetString("/data/specification/electricOutput/units",
-                                    GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToInvariantString(HartUnits.MilliAmper));
+                                    GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToInvariantString(HartUnits.milliamperes));
                             else
                                 mCheckData.SetString("/data/specification/electricOutput/units",
-                                    GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToInvariantString(HartUnits.MilliVolt));
+                                    GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToInvariantString(HartUnits.millivoltes));
 
 
                             // Описание поверки
@@ -983,17 +985,17 @@ namespace ServiceApplication.Devices.Radar
         public bool GetElectricParameters(out Guid electricSignalId,
             out LoadPoint minimumSignal, out LoadPoint maximumSignal)
         {
-            HartUnits units = HartUnits.NonUnusedCode;
+            HartUnits units = HartUnits.Not_Used;
 
             if (mSignalType == TransducerSignalType.Current)
             {
                 electricSignalId = Variable.CurrentId;
-                units = HartUnits.MilliAmper;
+                units = HartUnits.milliamperes;
             }
             else
             {
                 electricSignalId = Variable.VoltageId;
-                units = HartUnits.MilliVolt;
+                units = HartUnits.millivoltes;
             }
 
             // Minimum and maximum are ordered by value, so a reversed output such as 20..4 mA
@@ -1031,7 +1033,7 @@ namespace ServiceApplication.Devices.Radar
                     doc.SetString("/data/notificationTitle", "Извещение о непригодности к применению датчика уровня");
 
                 HartUnits unitsLoad = mCheckData.CommonInfo.Units;
-                HartUnits unitsSignal = mSignalType == TransducerSignalType.Current ? HartUnits.MilliAmper : HartUnits.MilliVolt;
+                HartUnits unitsSignal = mSignalType == TransducerSignalType.Current ? HartUnits.milliamperes : HartUnits.millivoltes;
 
                 Dictionary<string, string> columns = new Dictionary<string, string>();
                 columns.Add("point", @"Поверочные точки, " + GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToString(unitsLoad));
@@ -1299,8 +1301,8 @@ namespace ServiceApplication.Devices.Radar
             bool returned = false;
 
             // Zero defaults in millimetres are returned for unsupported ids, together with false.
-            availableUrv = new LoadPoint(0, HartUnits.MilliMeter);
-            availableLrv = new LoadPoint(0, HartUnits.MilliMeter);
+            availableUrv = new LoadPoint(0, HartUnits.millimeters);
+            availableLrv = new LoadPoint(0, HartUnits.millimeters);
             accuracy = mCheckData.CommonInfo.AccuracyLimit;
 
             if (varId == Variable.DistanceId)

@@ -8,6 +8,7 @@ using ServiceApplication.Core.Logger;
 using ServiceApplication.Core.Plugins;
 using ServiceApplication.Types;
 using ServiceApplication.Devices.StandardResistor.Classes;
+using ServiceApplication.Devices.PACE5000.Classes;
 namespace ServiceApplication.Devices.StandardResistor
 {
     /// <summary>
@@ -58,8 +59,8 @@ namespace ServiceApplication.Devices.StandardResistor
             mName = SavedContainer<Options>.Instance.Name;
             // The current range starts at zero to zero mA until SetRange stores the caller's
             // points.
-            mCurrentLrv = new LoadPoint(0, HartUnits.mA);
-            mCurrentUrv = new LoadPoint(0, HartUnits.mA);
+            mCurrentLrv = new LoadPoint(0, HartUnits.milliamperes);
+            mCurrentUrv = new LoadPoint(0, HartUnits.milliamperes);
             mDescriptionFormat = SavedContainer<Options>.Instance.DescriptionFormat;
             if (string.IsNullOrEmpty(mDescriptionFormat))
             {
@@ -267,8 +268,8 @@ namespace ServiceApplication.Devices.StandardResistor
             if (electricMeasurer != null)
             {
                 // mA -> V
-                LoadPoint newUrv = new LoadPoint(urv.Value * mResistance / 1000, HartUnits.V);
-                LoadPoint newLrv = new LoadPoint(lrv.Value * mResistance / 1000, HartUnits.V);
+                LoadPoint newUrv = new LoadPoint(urv.Value * mResistance / 1000, HartUnits.volts);
+                LoadPoint newLrv = new LoadPoint(lrv.Value * mResistance / 1000, HartUnits.volts);
                 if (electricMeasurer.SetRange(Variable.VoltageId, newUrv, newLrv))
                 {
                     retValue = true;

@@ -247,7 +247,7 @@ namespace ServiceApplication.Devices.StandartManometer
 
             // Zeroing is offered only if the measuring device reports the SetZero ability.
             bSetZero.Enabled = ((mLibObject.CheckStateData.InputSignalMeasurer.Abilities &
-                                 IODeviceAbility.SetZero) == IODeviceAbility.SetZero);
+                                 DeviceAbilities.Zero) == DeviceAbilities.Zero);
 
             TimeStartReady = DateTime.Now;
             timerUpdate.Start();            
@@ -463,7 +463,7 @@ namespace ServiceApplication.Devices.StandartManometer
         {
             // Only values the operator enters on the scale are pushed into the numeric box,
             // clamped to its range. Programmatic display changes are ignored.
-            if (e.Source == ValueChangeEventSource.EnteredValue)
+            if (e.Source == ValueChangeEventSource.vcesInternal)
             {
                 if (!ent)
                 {

@@ -11,12 +11,10 @@ using ServiceApplication.Types;
 using ServiceApplication.Core;
 using ServiceApplication.Core.Plugins;
 using ServiceApplication.Core.DB;
-using ServiceApplication.Core.Printing;
 using ServiceApplication.Core.Logger;
 using ServiceApplication.Check.Common;
 using ServiceApplication.Check.CheckMath;
 using System.Globalization;
-using ServiceApplication.Core.Security;
 using MChart2;
 using ServiceApplication.Devices.StandartManometer.Properties;
 
@@ -99,7 +97,7 @@ namespace ServiceApplication.Devices.StandartManometer
         {
 
             mPluginInfo = new PluginInfo();
-            mPmeas = new Variable(Variable.PressureId, "Pmeas", "Давление", HartUnits.kPa, HartUnits.Pa);
+            mPmeas = new Variable(Variable.PressureId, "Pmeas", "Давление", new HartUnits[] { HartUnits.kilopascals, HartUnits.pascals });
 
             mDivisionCount = 160;
 
@@ -152,8 +150,8 @@ namespace ServiceApplication.Devices.StandartManometer
             mCheckData.ResultsInfo.Success = false;
             mCheckData.ResultsInfo.Conclusion = "Не годен";
             mCheckData.ResultsInfo.Comment = "Поверка не завершена";
-            mStoredPressure = new Variable(Variable.PressureId, "StoredPressure", "StoredPressure", HartUnits.Pa);
-            mStoredSignal = new Variable(Variable.CurrentId, "StoredSignal", "StoredSignal", HartUnits.MilliAmpere);
+            mStoredPressure = new Variable(Variable.PressureId, "StoredPressure", "StoredPressure", new HartUnits[] { HartUnits.pascals });
+            mStoredSignal = new Variable(Variable.CurrentId, "StoredSignal", "StoredSignal", new HartUnits[] { HartUnits.milliamperes });
         }
 
         void mPmeas_XmlLoadSeriesChanged(object sender, EventArgs e)
@@ -328,7 +326,7 @@ namespace ServiceApplication.Devices.StandartManometer
             {
                 // A load failure is only logged, and fields already assigned before the failure
                 // keep their new values.
-                Logger.EventLogger.Instance.Log(ex);
+                EventLogger.Instance.Log(ex);
             }
         }
 
@@ -587,7 +585,7 @@ namespace ServiceApplication.Devices.StandartManometer
             }
             catch (Exception ex)
             {
-                Logger.EventLogger.Instance.Log(ex);
+                EventLogger.Instance.Log(ex);
             }
             return swd;
         }
@@ -895,7 +893,7 @@ namespace ServiceApplication.Devices.StandartManometer
                     }
                     catch (Exception ex)
                     {
-                        Logger.EventLogger.Instance.Log(ex);
+                        EventLogger.Instance.Log(ex);
                     }
                     finally
                     {
@@ -909,7 +907,7 @@ namespace ServiceApplication.Devices.StandartManometer
             }
             catch (Exception ex)
             {
-                Logger.EventLogger.Instance.Log(ex);
+                EventLogger.Instance.Log(ex);
             }
         }
 
@@ -1068,8 +1066,8 @@ namespace ServiceApplication.Devices.StandartManometer
         public bool GetLimits(Guid varId, bool includeSlave, LoadPoint desiredUrv, LoadPoint desiredLrv, out LoadPoint availableUrv, out LoadPoint availableLrv, out double accuracy, List<string> descriptions)
         {
             bool result = false;
-            availableUrv = new LoadPoint(0, HartUnits.kPa);
-            availableLrv = new LoadPoint(0, HartUnits.kPa);
+            availableUrv = new LoadPoint(0, HartUnits.kilopascals);
+            availableLrv = new LoadPoint(0, HartUnits.kilopascals);
             accuracy = mCheckData.CommonInfo.AccuracyLimit;
             if (varId == Variable.PressureId)
             {

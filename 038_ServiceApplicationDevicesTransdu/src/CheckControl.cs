@@ -465,7 +465,7 @@ namespace ServiceApplication.Devices.Transducer
               }
 
             HartUnits units = this.mLibObject.CheckData.CommonInfo.Units;
-            HartUnits signalUnits = (this.mLibObject.SignalType & SignalType.Current) == SignalType.Current ? HartUnits.mA : HartUnits.Volte;
+            HartUnits signalUnits = (this.mLibObject.SignalType & TransducerSignalType.Current) == TransducerSignalType.Current ? HartUnits.milliamperes : HartUnits.volts;
               // Columns are added by hand, so only the listed fields of TablePoints are shown.
               // Each column is a Clone of one template, so a property set for one column carries
               // over to every later column unless it is reset.
@@ -542,7 +542,7 @@ namespace ServiceApplication.Devices.Transducer
 
             this.lPressureMeasured.Text = GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToString(this.mLibObject.Pmeas.UsedUnits);
             this.lPressureTransducer.Text = GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToString(this.mLibObject.Pmeas.UsedUnits);
-            lTransducerSignal.Text = GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToString((this.mLibObject.SignalType & SignalType.Current) == SignalType.Current ? HartUnits.mA : HartUnits.Volte);
+            lTransducerSignal.Text = GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToString((this.mLibObject.SignalType & TransducerSignalType.Current) == TransducerSignalType.Current ? HartUnits.milliamperes : HartUnits.volts);
 
             if (DeviceHART.IsHart(this.mLibObject))
             {
@@ -550,11 +550,11 @@ namespace ServiceApplication.Devices.Transducer
             }
 
             // In switch mode the signal box is disabled, and the timer never writes into it.
-            tbTransducerSignal.Enabled = !((this.mLibObject.SignalType & SignalType.TransduserSwitch) == SignalType.TransduserSwitch);
+            tbTransducerSignal.Enabled = !((this.mLibObject.SignalType & TransducerSignalType.HART) == TransducerSignalType.HART);
 
             // Zeroing is offered only when the input measurer reports the SetZero ability. This
             // dereferences InputSignalMeasurer, so it must not be null when the control is built.
-            this.bSetZero.Enabled = ((this.mLibObject.CheckStateData.InputSignalMeasurer.Abilities & DeviceAbility.SetZero) == DeviceAbility.SetZero);
+            this.bSetZero.Enabled = ((this.mLibObject.CheckStateData.InputSignalMeasurer.Abilities & DeviceAbilities.Zero) == DeviceAbilities.Zero);
 
 
             this.mFixing = false;
@@ -618,15 +618,15 @@ namespace ServiceApplication.Devices.Transducer
                     {
                         Variable variable = this.mLibObject.StoredPressure;
 
-                        HartUnits signalUnits = HartUnits.DeviceSpecific;
+                        HartUnits signalUnits = HartUnits.Special;
 
-                        if ((this.mLibObject.SignalType & SignalType.Current) == SignalType.Current)
+                        if ((this.mLibObject.SignalType & TransducerSignalType.Current) == TransducerSignalType.Current)
                         {
-                            signalUnits = HartUnits.mA;
+                            signalUnits = HartUnits.milliamperes;
                         }
                         else
                         {
-                            signalUnits = HartUnits.Volte;
+                            signalUnits = HartUnits.volts;
                         }
                         
 
@@ -652,7 +652,7 @@ namespace ServiceApplication.Devices.Transducer
                             }
                             else
                             {
-                                mDirTracker.Dir = SignalDirectionTracker.Direction.Undefined;
+                                mDirTracker.Dir = SignalDirectionTracker.Direction.None;
                             }
                         }
                         
@@ -663,11 +663,11 @@ namespace ServiceApplication.Devices.Transducer
                         // In switch mode StoredSignal carries a pressure rather than a current or
                         // voltage. It is converted only when it has real pressure units, and
                         // otherwise it is used as it is.
-                        if ((this.mLibObject.SignalType & SignalType.TransduserSwitch) == SignalType.TransduserSwitch)
+                        if ((this.mLibObject.SignalType & TransducerSignalType.HART) == TransducerSignalType.HART)
                         {
-                            if (this.mLibObject.StoredSignal.UsedUnits != HartUnits.Undefined &&
-                                this.mLibObject.StoredSignal.UsedUnits != HartUnits.mA &&
-                                this.mLibObject.StoredSignal.UsedUnits != HartUnits.Volte)
+                            if (this.mLibObject.StoredSignal.UsedUnits != HartUnits.Unknown &&
+                                this.mLibObject.StoredSignal.UsedUnits != HartUnits.milliamperes &&
+                                this.mLibObject.StoredSignal.UsedUnits != HartUnits.volts)
                             {
                                 mTransducerPressureValue = UnitsConvertor.Convert(this.mLibObject.StoredSignal.SubValues["Value"].Value, this.mLibObject.StoredSignal.UsedUnits, this.mLibObject.Pmeas.UsedUnits);
                             }
@@ -690,7 +690,7 @@ namespace ServiceApplication.Devices.Transducer
                         this.tbPressureMeasured.Text = string.Format("{0:F3}", mPressureValue);
                         this.tbPressureTransducer.Text = string.Format("{0:F3}", mTransducerPressureValue);
 
-                        if ((this.mLibObject.SignalType & SignalType.TransduserSwitch) != SignalType.TransduserSwitch)
+                        if ((this.mLibObject.SignalType & TransducerSignalType.HART) != TransducerSignalType.HART)
                         {
                             this.tbTransducerSignal.Text = string.Format("{0:F3}", mTransducerSignalValue);
                         }
@@ -713,7 +713,7 @@ namespace ServiceApplication.Devices.Transducer
                                     lMeasuredValues.Image = global::ServiceApplication.Devices.Transducer.Properties.Resources.arrow_down;
                                     break;
                                 }
-                            case SignalDirectionTracker.Direction.Undefined:
+                            case SignalDirectionTracker.Direction.None:
                             default:
                                 {
                                     lMeasuredValues.Image = null;
@@ -729,7 +729,7 @@ namespace ServiceApplication.Devices.Transducer
                             format = " HART: ошибка!";
                         }
 
-                        if ((this.mLibObject.SignalType & SignalType.TransduserSwitch) != SignalType.TransduserSwitch)
+                        if ((this.mLibObject.SignalType & TransducerSignalType.HART) != TransducerSignalType.HART)
                         {
                             format = string.Format("{0:F3} {1}", mTransducerSignalValue, GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToString(signalUnits));
                         }
@@ -759,7 +759,7 @@ namespace ServiceApplication.Devices.Transducer
                             // Auto-capture needs both Autocheck and the StablePoints ability.
                             // mFixing stops a new capture from starting while one is in progress.
                             // The countdown is reset so the next point waits for ReadyDelay again.
-                            if (this.mLibObject.CheckStateData.Autocheck && (this.mLibObject.CheckStateData.InputSignalController.Abilities & DeviceAbility.StablePoints) == DeviceAbility.StablePoints)
+                            if (this.mLibObject.CheckStateData.Autocheck && (this.mLibObject.CheckStateData.InputSignalController.Abilities & DeviceAbilities.ComputerControlled) == DeviceAbilities.ComputerControlled)
                             {
                                 bFixPoint.Enabled = false;
                                 if (!mFixing)
@@ -816,7 +816,7 @@ namespace ServiceApplication.Devices.Transducer
 
                             r["standartValue"] = Math.Round(this.mPressureValue, 3);
 
-                            if ((this.mLibObject.SignalType & SignalType.TransduserSwitch) == SignalType.TransduserSwitch)
+                            if ((this.mLibObject.SignalType & TransducerSignalType.HART) == TransducerSignalType.HART)
                             {
                                 r["electricValue"] = Math.Round(this.mTransducerPressureValue, 4);
                                 r["error"] = Math.Round(MathTransducer.Error(mPressureValue , mTransducerPressureValue, this.mLibObject.CheckData.CommonInfo.URV, this.mLibObject.CheckData.CommonInfo.LRV), 3);

@@ -4,6 +4,7 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using ServiceApplication.Types;
+using ServiceApplication.Hart;
 
 namespace ServiceApplication.Devices.Transducer
 {
@@ -99,7 +100,7 @@ namespace ServiceApplication.Devices.Transducer
             this.mLibObject = libObject;
             HartUnits vUnits = this.mLibObject.CheckData.CommonInfo.Units;
             // Bit 1 of SignalType selects mA, otherwise V, for the signal columns.
-            HartUnits targetUnit = (((int)this.mLibObject.SignalType & 1) == 1) ? HartUnits.mA : HartUnits.V;
+            HartUnits targetUnit = (((int)this.mLibObject.SignalType & 1) == 1) ? HartUnits.milliamperes : HartUnits.volts;
             // Only the columns added below are shown, not every table column.
             this.dgvPoints.AutoGenerateColumns = false;
             DataGridViewTextBoxColumn column = new DataGridViewTextBoxColumn
@@ -140,7 +141,7 @@ namespace ServiceApplication.Devices.Transducer
                 column.DefaultCellStyle.Format = Convert.ToString(mLibObject.TablePoints.Columns["electricValue"].ExtendedProperties["format"]);
             }
             // For HART the measured column shows the device reading in its own units.
-            if ((this.mLibObject.SignalType & Cl.Device.DIChannelList.HART) == Cl.Device.DIChannelList.HART)
+            if ((this.mLibObject.SignalType & TransducerSignalType.HART) == TransducerSignalType.HART)
             {
                 column.HeaderText = "Показания HART, " + GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToString(this.mLibObject.Pmeas.UsedUnits);
             }

@@ -5,7 +5,6 @@ namespace ServiceApplication.Devices.Transducer
     using System.Drawing;
     using System.Windows.Forms;
 
-    [ToolboxItem(false)]
     public partial class ControlTransducerInfo : UserControl
     {
         private IContainer components;
@@ -21,7 +20,7 @@ namespace ServiceApplication.Devices.Transducer
         private NumericUpDown numResistance;
         private NumericUpDown numPowerSupplyVoltage;
         private DataTable mSignalType;
-        private Transducer mInfo;
+        private ITransducerInfo mInfo;
 
         protected override void Dispose(bool disposing)
         {

@@ -14,15 +14,15 @@ namespace ServiceApplication.Devices.Transducer
         /// The combo box is bound only after mInfo is assigned, because binding and selecting can
         /// raise SelectedIndexChanged, which writes into mInfo.
         /// </summary>
-        public ControlTransducerInfo(Transducer info)
+        public ControlTransducerInfo(ITransducerInfo info)
         {
             this.InitializeComponent();
             this.mInfo = info;
             this.mSignalType = new DataTable("signalType");
             this.mSignalType.Columns.Add("type", typeof(TransducerSignalType));
             this.mSignalType.Columns.Add("name", typeof(string));
-            this.mSignalType.Rows.Add(new object[] { TransducerSignalType.ANALOG_CURRENT, "Ток, мА" });
-            this.mSignalType.Rows.Add(new object[] { TransducerSignalType.ANALOG_VOLTAGE, "Напряжение, В" });
+            this.mSignalType.Rows.Add(new object[] { TransducerSignalType.Current, "Ток, мА" });
+            this.mSignalType.Rows.Add(new object[] { TransducerSignalType.Voltage, "Напряжение, В" });
             this.cbSignalType.Items.Clear();
             this.cbSignalType.DataSource = this.mSignalType;
             this.cbSignalType.DisplayMember = "name";
@@ -64,7 +64,7 @@ namespace ServiceApplication.Devices.Transducer
                 }
                 // Flag test: any type with the current bit gets 0..20 mA, everything else -10..10
                 // V.
-                if ((this.mInfo.SignalType & TransducerSignalType.ANALOG_CURRENT) == TransducerSignalType.ANALOG_CURRENT)
+                if ((this.mInfo.SignalType & TransducerSignalType.Current) == TransducerSignalType.Current)
                 {
                     // Narrowing a range clamps Value and raises ValueChanged, so a maximum of 20
                     // becomes 10 on a switch to voltage and is written back to mInfo.
@@ -106,7 +106,7 @@ namespace ServiceApplication.Devices.Transducer
             DataRowView view;
             DataRowView view2;
             // Rows are found by content, not position, so a re-sorted view still maps correctly.
-            if (((TransducerSignalType)this.mSignalType.DefaultView[0]["type"]) == TransducerSignalType.ANALOG_VOLTAGE)
+            if (((TransducerSignalType)this.mSignalType.DefaultView[0]["type"]) == TransducerSignalType.Voltage)
             {
                 view = this.mSignalType.DefaultView[0];
                 view2 = this.mSignalType.DefaultView[1];
@@ -116,7 +116,7 @@ namespace ServiceApplication.Devices.Transducer
                 view = this.mSignalType.DefaultView[1];
                 view2 = this.mSignalType.DefaultView[0];
             }
-            if (this.mInfo.SignalType == TransducerSignalType.ANALOG_VOLTAGE)
+            if (this.mInfo.SignalType == TransducerSignalType.Voltage)
             {
                 this.cbSignalType.SelectedItem = view;
             }

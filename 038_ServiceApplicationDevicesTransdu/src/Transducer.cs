@@ -23,7 +23,7 @@ namespace ServiceApplication.Devices.Transducer
     /// </summary>
     [TypeConverter(typeof(PropertyFilterConverter))]
     [PropertyVisibleList("InstanceName", "Pmeas", "ElectricChannel", "HartCommunicator", "HartLongId")]
-    public class Transducer : DeviceHART, ICheckingDevice
+    public class Transducer : DeviceHART, ICheckingDevice, IDeviceMeasuring, ITransducerInfo
     {
         #region Переменные устройства
         private Variable mPmeas;
@@ -77,7 +77,7 @@ namespace ServiceApplication.Devices.Transducer
             : base(hostWindow)
         {
             mPluginInfo = new PluginInfo();
-            mPmeas = new Variable(Variable.PressureId, "Pmeas", "Давление", HartUnits.UnitsKPa, HartUnits.UnitsPa);
+            mPmeas = new Variable(Variable.PressureId, "Pmeas", "Давление", new HartUnits[] { HartUnits.kilopascals, HartUnits.pascals });
             mFirstSignalValue = 4;
             mLastSignalValue = 20;
             mResistance = 270;
@@ -124,8 +124,8 @@ namespace ServiceApplication.Devices.Transducer
 
             mElectricChannel = 0;
 
-            mStoredPressure = new Variable(Variable.PressureId, "StoredPressure", "StoredPressure", HartUnits.UnitsPa);
-            mStoredSignal = new Variable(Variable.CurrentId, "StoredSignal", "StoredSignal", HartUnits.UnitsMilliAmpere);
+            mStoredPressure = new Variable(Variable.PressureId, "StoredPressure", "StoredPressure", new HartUnits[] { HartUnits.pascals });
+            mStoredSignal = new Variable(Variable.CurrentId, "StoredSignal", "StoredSignal", new HartUnits[] { HartUnits.milliamperes });
         }
 
         [VariableEditorOptions(true, AllowReverse = true, ReverseDefault = true),
@@ -342,7 +342,7 @@ namespace ServiceApplication.Devices.Transducer
                             // For a digital-only signal there is no analogue range to report, so
                             // the electric output fields are blanked and the pressure units are
                             // recorded.
-                            if ((SignalType & TransducerSignalType.OnlyDigital) == TransducerSignalType.OnlyDigital)
+                            if ((SignalType & TransducerSignalType.HART) == TransducerSignalType.HART)
                             {
                                 mCheckData.ResultsInfo.Methodology = "HART";
                                 mCheckData.SetString("/data/specification/electricOutput/urv", string.Empty);
@@ -360,11 +360,11 @@ namespace ServiceApplication.Devices.Transducer
                                 // GetReportData.
                                 if ((SignalType & TransducerSignalType.Current) == TransducerSignalType.Current)
                                 {
-                                    mCheckData.SetString("/data/specification/electricOutput/units", GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToInvariantString(HartUnits.UnitsMilliAmpere));
+                                    mCheckData.SetString("/data/specification/electricOutput/units", GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToInvariantString(HartUnits.milliamperes));
                                 }
                                 else
                                 {
-                                    mCheckData.SetString("/data/specification/electricOutput/units", GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToInvariantString(HartUnits.UnitsVolt));
+                                    mCheckData.SetString("/data/specification/electricOutput/units", GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToInvariantString(HartUnits.volts));
                                 }
 
                             }
@@ -648,7 +648,7 @@ namespace ServiceApplication.Devices.Transducer
             // result stays BadParameters.
             Guid id = Guid.Empty;
 
-            DatabaseResult result = DatabaseResult.With(DatabaseResult.Codes.BadParameters);
+            DatabaseResult result = DatabaseResult.With(DatabaseResult.Codes.InvalidArgument);
             DataSet data = new DataSet("data");
 
             data.Tables.Add(Database.Instance.GetTableTemplate("check_devices"));
@@ -664,7 +664,7 @@ namespace ServiceApplication.Devices.Transducer
                         DataRow row = data.Tables["check_devices"].Rows[0];
                         row["urv"] = 100;
                         row["lrv"] = 0;
-                        row["units"] = Convert.ToInt32(HartUnits.UnitsKPa);
+                        row["units"] = Convert.ToInt32(HartUnits.kilopascals);
                         string xml = SaveToXml();
                         row["infoCustom"] = xml;
                         Database.Instance.UpdateTable(data, "check_devices", adapter);
@@ -913,7 +913,7 @@ namespace ServiceApplication.Devices.Transducer
             {
                 SaveCheck();
             }
-            if ((SignalType & TransducerSignalType.OnlyDigital) == TransducerSignalType.OnlyDigital)
+            if ((SignalType & TransducerSignalType.HART) == TransducerSignalType.HART)
             {
                 try
                 {
@@ -945,16 +945,16 @@ namespace ServiceApplication.Devices.Transducer
         }
         public bool GetElectricParameters(out Guid electricSignalId, out LoadPoint minimumSignal, out LoadPoint maximumSignal)
         {
-            Types.HartUnits units = Types.HartUnits.UnitsUnknown;
+            Types.HartUnits units = Types.HartUnits.Unknown;
             if ((SignalType & TransducerSignalType.Current) == TransducerSignalType.Current)
             {
                 electricSignalId = Variable.CurrentId;
-                units = Types.HartUnits.UnitsMilliAmpere;
+                units = Types.HartUnits.milliamperes;
             }
             else
             {
                 electricSignalId = Variable.VoltageId;
-                units = Types.HartUnits.UnitsVolt;
+                units = Types.HartUnits.volts;
             }
 
             // The limits are ordered so that an inverted output (for example 20→4) still yields
@@ -989,7 +989,7 @@ namespace ServiceApplication.Devices.Transducer
                     report.SetString("/data/notificationTitle", "Извещение о непригодности к применению датчика давления");
                 }
                 Types.HartUnits units1 = mCheckData.CommonInfo.Units;
-                Types.HartUnits units2 = (SignalType & TransducerSignalType.Current) == TransducerSignalType.Current ? Types.HartUnits.UnitsMilliAmpere : Types.HartUnits.UnitsVolt;
+                Types.HartUnits units2 = (SignalType & TransducerSignalType.Current) == TransducerSignalType.Current ? Types.HartUnits.milliamperes : Types.HartUnits.volts;
                 Dictionary<string, string> headers = new Dictionary<string, string>();
                 headers.Add("point", "Поверочные точки, " + GlobalEnumConverter.Conv(typeof(Types.HartUnits)).ConvertToString(units1));
                 headers.Add("standartValue", "Показания эталона, " + GlobalEnumConverter.Conv(typeof(Types.HartUnits)).ConvertToString(units1));
@@ -1211,7 +1211,7 @@ namespace ServiceApplication.Devices.Transducer
                 return true; // pretend as successful request of unknown quantity
             }
 
-            if ((SignalType & TransducerSignalType.OnlyDigital) == TransducerSignalType.OnlyDigital)
+            if ((SignalType & TransducerSignalType.HART) == TransducerSignalType.HART)
             {
                 // HART transducer
                 try
@@ -1331,8 +1331,8 @@ namespace ServiceApplication.Devices.Transducer
         {
             bool success = false;
             // For other quantities the outputs are zero kPa and false is returned.
-            availableUrv = new LoadPoint(0, HartUnits.UnitsKPa);
-            availableLrv = new LoadPoint(0, HartUnits.UnitsKPa);
+            availableUrv = new LoadPoint(0, HartUnits.kilopascals);
+            availableLrv = new LoadPoint(0, HartUnits.kilopascals);
             accuracy = mCheckData.CommonInfo.AccuracyLimit;
             if (varId == Variable.PressureId)
             {

@@ -9,7 +9,7 @@ namespace ServiceApplication.Devices.StandardResistor.Classes
     {
         public Variables()
         {
-            Imeas = new Variable(Variable.CurrentId, "Imeas", "Ток", HartUnits.mA);
+            Imeas = new Variable(Variable.CurrentId, "Imeas", "Ток", new HartUnits[] { HartUnits.milliamperes });
             // Adds a Point sub-value next to the Value entry that GetVariable writes to.
             Imeas.AddSubValue("Point");
         }

@@ -1,5 +1,5 @@
 //------------------------------------------------------------------------------
-// Ресурсы меры сопротивления: строки свойств.
+// Ресурсы меры сопротивления: строки свойств и значок модуля.
 //------------------------------------------------------------------------------
 
 namespace ServiceApplication.Devices.StandardResistor.Properties {
@@ -134,6 +134,13 @@ namespace ServiceApplication.Devices.StandardResistor.Properties {
         internal static string SerialNumber {
             get {
                 return ResourceManager.GetString("SerialNumber", resourceCulture);
+            }
+        }
+        
+        internal static System.Drawing.Bitmap icon_default {
+            get {
+                object obj = ResourceManager.GetObject("icon_default", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
             }
         }
     }

@@ -14,7 +14,7 @@ namespace ServiceApplication.Devices.IndustrialManometer {
 
     // Visual component of the industrial manometer plug-in used while the check runs
     [System.ComponentModel.ToolboxItem(false)]
-    public partial class ManometerControl : UserControl {
+    public partial class CheckControl : UserControl {
         // Base plugin window title
         private string mBaseTitle;
 
@@ -45,7 +45,7 @@ namespace ServiceApplication.Devices.IndustrialManometer {
         private object mSetZeroLocker;
 
         // Get base window title and library object (target)
-        public ManometerControl(IndustrialManometer libObject) {
+        public CheckControl(IndustrialManometer libObject) {
             string tableUnitsStr = GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToString(libObject.CheckData.CommonInfo.Units);
 
             InitializeComponent();
@@ -149,7 +149,7 @@ namespace ServiceApplication.Devices.IndustrialManometer {
             lScaleValueAsPressureUnits.Text = tableUnitsStr;
 
             // Zeroing is offered only when the measurer reports the SetZero ability bit.
-            bSetZero.Enabled = ((int)((IDeviceCommon)mLibObject.CheckStateData.InputSignalMeasurer).Abilities & (int)DeviceAbilities.SetZero) == (int)DeviceAbilities.SetZero;
+            bSetZero.Enabled = ((int)((IDeviceCommon)mLibObject.CheckStateData.InputSignalMeasurer).Abilities & (int)DeviceAbilities.Zero) == (int)DeviceAbilities.Zero;
 
             timerUpdate.Start();
         }

@@ -1,5 +1,5 @@
 namespace ServiceApplication.Devices.IndustrialManometer {
-    partial class ManometerControl {
+    partial class CheckControl {
         private System.ComponentModel.IContainer components = null;
 
         protected override void Dispose(bool disposing) {
