@@ -168,11 +168,11 @@ namespace ServiceApplication.Devices.PneumaticOutputTransduser
             // Differences within StabilityDifference in either direction count as no movement.
             if (signalValue - previousSignalValue < -LibObject.StabilityDifference)
             {
-                return SignalDirectionTracker.Direction.Downwards;
+                return SignalDirectionTracker.Direction.Down;
             }
             if (signalValue - previousSignalValue > LibObject.StabilityDifference)
             {
-                return SignalDirectionTracker.Direction.Upwards;
+                return SignalDirectionTracker.Direction.Up;
             }
             return SignalDirectionTracker.Direction.None;
         }
@@ -180,13 +180,13 @@ namespace ServiceApplication.Devices.PneumaticOutputTransduser
         {
             switch (inputSignalDirection)
             {
-                case SignalDirectionTracker.Direction.Upwards:
+                case SignalDirectionTracker.Direction.Up:
                     {
                         this.InputSignalWasNotChangedCount = 0;
                         this.lMeasuredValues.Image = Resources.arrow_up;
                         break;
                     }
-                case SignalDirectionTracker.Direction.Downwards:
+                case SignalDirectionTracker.Direction.Down:
                     {
                         this.InputSignalWasNotChangedCount = 0;
                         this.lMeasuredValues.Image = Resources.arrow_down;

@@ -582,10 +582,10 @@ namespace ServiceApplication.Devices.Radar
                 double error = Convert.ToDouble(drv["error"]);
                 double variation = Convert.ToDouble(drv["variation"]);
 
-                if (Math.Abs(variation) > Math.Abs(error))
+                if (Math.Abs(variation) > Math.Abs(mCheckData.Criterions.VariationLimit))
                 {
-                    dgvr.Cells["variation"].ErrorText = String.Format("Вариация превышает значение основной погрешности {0}",
-                        Math.Abs(error));
+                    dgvr.Cells["variation"].ErrorText = String.Format("Вариация превышает установленный предел {0}",
+                        mCheckData.Criterions.VariationLimit);
                     errored = false;
                 }
                 else

@@ -266,9 +266,9 @@ namespace ServiceApplication.Devices.StandartManometer
                     if (!ent)
                     {
                         ent = true;
-                        // Divisions are converted to units as the value × (URV − LRV) /
-                        // DivisionCount, without adding LRV.
-                        scaleControl1.SetDisplayValue(((double)tbScaleValue.Value * (mLibObject.CheckData.CommonInfo.URV - mLibObject.CheckData.CommonInfo.LRV)) / mLibObject.DivisionCount, true);
+                        // Divisions are converted to units as LRV + the value × (URV − LRV) /
+                        // DivisionCount.
+                        scaleControl1.SetDisplayValue(mLibObject.CheckData.CommonInfo.LRV + ((double)tbScaleValue.Value * (mLibObject.CheckData.CommonInfo.URV - mLibObject.CheckData.CommonInfo.LRV)) / mLibObject.DivisionCount, true);
                         ent = false;
                     }
                     evaluate();
@@ -456,7 +456,7 @@ namespace ServiceApplication.Devices.StandartManometer
             mScalePressureCorrected = mScaleValue + mTemperatureCorrection;
 
             // Пересчитанные в единицы измерения показания мерной шкалы
-            mScaleValueAsPressure = (mScalePressureCorrected * (mLibObject.CheckData.CommonInfo.URV - mLibObject.CheckData.CommonInfo.LRV))/mLibObject.DivisionCount;
+            mScaleValueAsPressure = mLibObject.CheckData.CommonInfo.LRV + (mScalePressureCorrected * (mLibObject.CheckData.CommonInfo.URV - mLibObject.CheckData.CommonInfo.LRV))/mLibObject.DivisionCount;
         }
 
         private void OnScaleValueChanged(object sender, ValueChangeEventArgs e)
@@ -495,11 +495,10 @@ namespace ServiceApplication.Devices.StandartManometer
                 var back = true;
                 if (rangeNode.Attributes["back"] != null)
                     back = Convert.ToBoolean(rangeNode.Attributes["back"].Value);
-                // This converts the load point to scale divisions. For example, with LRV 0, URV 10
-                // and DivisionCount 100, a point of 2.35 gives 23.5, which rounds away from zero
-                // to 24. LRV is not subtracted here, unlike the reference conversion in the timer
-                // branch.
-                var trick = (int) Math.Round(UnitsConvertor.Convert(point, mLibObject.CheckData.CommonInfo.Units).Value*(mLibObject.DivisionCount/(mLibObject.CheckData.CommonInfo.URV - mLibObject.CheckData.CommonInfo.LRV)),
+                // This converts the load point to scale divisions, as the timer branch does. For
+                // example, with LRV 0, URV 10 and DivisionCount 100, a point of 2.35 gives 23.5,
+                // which rounds away from zero to 24.
+                var trick = (int) Math.Round((UnitsConvertor.Convert(point, mLibObject.CheckData.CommonInfo.Units).Value - mLibObject.CheckData.CommonInfo.LRV)*(mLibObject.DivisionCount/(mLibObject.CheckData.CommonInfo.URV - mLibObject.CheckData.CommonInfo.LRV)),
                     MidpointRounding.AwayFromZero);
                 var minTrickDiff = double.MaxValue;
                 var minRow = -1;
@@ -553,7 +552,7 @@ namespace ServiceApplication.Devices.StandartManometer
                 if (minRow >= 0)
                 {
                     dgvPoints.CurrentCell = dgvPoints[0, minRow];
-                    var targetVal = point.Value;
+                    var targetVal = UnitsConvertor.Convert(point, mLibObject.CheckData.CommonInfo.Units).Value;
                     scaleControl1.SetDisplayValue(targetVal, true);
                     // Setting Value raises ValueChanged and so re-enters OnClick. Value must lie
                     // within the Minimum..Maximum set in the constructor, otherwise NumericUpDown

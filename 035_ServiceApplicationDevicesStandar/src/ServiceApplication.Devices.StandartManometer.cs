@@ -305,12 +305,12 @@ namespace ServiceApplication.Devices.StandartManometer
                         pointXmlNode = _docGraduate_.CreateElement("point");
                         subrangeXmlNode.AppendChild(pointXmlNode);
                         // Graduation points are stored in scale divisions and converted to
-                        // pressure by multiplying by URV-LRV over the division count. Example: URV
-                        // 1000 kPa, LRV 0, 160 divisions gives 6.25 kPa per division, so point 40
-                        // becomes 250 kPa.
-                        pointXmlNode.InnerText = Convert.ToString((pointValue) * valueOneDivision, CultureInfo.InvariantCulture);
+                        // pressure as LRV plus the points times URV-LRV over the division count.
+                        // Example: URV 1000 kPa, LRV 0, 160 divisions gives 6.25 kPa per division,
+                        // so point 40 becomes 250 kPa.
+                        pointXmlNode.InnerText = Convert.ToString(mCheckData.CommonInfo.LRV + (pointValue) * valueOneDivision, CultureInfo.InvariantCulture);
                         AddAttribute(_docGraduate_, pointXmlNode, "units", GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToInvariantString(mCheckData.CommonInfo.Units));
-                        AddAttribute(_docGraduate_, pointXmlNode, "displaytext", string.Format("{0} {4} ({1} дел. {2} №{3})", Math.Round(pointValue * valueOneDivision, 5), Math.Round(pointValue, 1), mCheckData.CommonInfo.ModelName, mCheckData.CommonInfo.SerialNumber, GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToString(mCheckData.CommonInfo.Units)));
+                        AddAttribute(_docGraduate_, pointXmlNode, "displaytext", string.Format("{0} {4} ({1} дел. {2} №{3})", Math.Round(mCheckData.CommonInfo.LRV + pointValue * valueOneDivision, 5), Math.Round(pointValue, 1), mCheckData.CommonInfo.ModelName, mCheckData.CommonInfo.SerialNumber, GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToString(mCheckData.CommonInfo.Units)));
                     }
 
                     mPmeas.XmlLoadSeries = _docGraduate_;
@@ -820,10 +820,10 @@ namespace ServiceApplication.Devices.StandartManometer
 
                             if (cause.Count == 0)
                             {
-                                // Allowed gap between the set point and the reference pressure is
-                                // 20 % of the span. Example: a span of 0–1000 gives an epsilon of
-                                // 200.
-                                double epsilon = (mCheckData.CommonInfo.URV - mCheckData.CommonInfo.LRV) * 0.2;
+                                // Allowed gap between the set point and the reference reading is
+                                // 20 % of the scale; both columns are in divisions. Example: 160
+                                // divisions give an epsilon of 32.
+                                double epsilon = mDivisionCount * 0.2;
                                 bool difValid;
                                 bool dataPresnted;
                                 if (CheckFixedDataValid(mDataLoads.Tables["points"], "point", "standartValue", epsilon, out difValid, out dataPresnted) == false)
@@ -969,11 +969,9 @@ namespace ServiceApplication.Devices.StandartManometer
                 if (double.TryParse(Convert.ToString(row[columnPoint]), out pointValue) &&
                     double.TryParse(Convert.ToString(row[columnValue]), out valueValue))
                 {
-                    // This compares the difference of the absolute values, not the absolute
-                    // difference. Only a point larger in magnitude than the reference value by
-                    // more than epsilon marks it invalid; a reference value above the point always
-                    // passes.
-                    if (Math.Abs(pointValue) - Math.Abs(valueValue) > Math.Abs(epsilon))
+                    // A point and a reference value differing in magnitude by more than epsilon,
+                    // in either direction, mark the data invalid.
+                    if (Math.Abs(Math.Abs(pointValue) - Math.Abs(valueValue)) > Math.Abs(epsilon))
                         differenceValid = false;
                 }
                 else

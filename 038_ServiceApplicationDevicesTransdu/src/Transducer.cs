@@ -644,9 +644,9 @@ namespace ServiceApplication.Devices.Transducer
         public DatabaseResult SaveToDatabase()
         {
             DataAdapter adapter;
-            // The id is never set from Guid.Empty, so the update branch below cannot run and the
-            // result stays BadParameters.
-            Guid id = Guid.Empty;
+            // The device row is the one the check data belongs to; without it the result stays
+            // InvalidArgument.
+            Guid id = mCheckData.CommonInfo.DeviceId;
 
             DatabaseResult result = DatabaseResult.With(DatabaseResult.Codes.InvalidArgument);
             DataSet data = new DataSet("data");
@@ -662,9 +662,9 @@ namespace ServiceApplication.Devices.Transducer
                     if (id != Guid.Empty && data.Tables["check_devices"].Rows.Count == 1)
                     {
                         DataRow row = data.Tables["check_devices"].Rows[0];
-                        row["urv"] = 100;
-                        row["lrv"] = 0;
-                        row["units"] = Convert.ToInt32(HartUnits.kilopascals);
+                        row["urv"] = mCheckData.CommonInfo.URV;
+                        row["lrv"] = mCheckData.CommonInfo.LRV;
+                        row["units"] = Convert.ToInt32(mCheckData.CommonInfo.Units);
                         string xml = SaveToXml();
                         row["infoCustom"] = xml;
                         Database.Instance.UpdateTable(data, "check_devices", adapter);
