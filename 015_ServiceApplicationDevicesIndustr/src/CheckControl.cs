@@ -204,7 +204,7 @@ namespace ServiceApplication.Devices.IndustrialManometer {
                             TimeStartReady = DateTime.Now;
                         }
 
-                        if(mLibObject.State == ServiceApplication.Check.Common.CurrentCheckState.Pressurize &&
+                        if(mLibObject.State == ServiceApplication.Check.Common.CurrentCheckState.Final &&
                                 mLibObject.CheckStateData.InputSignalController.Enum != null) {
                             TimeSpan ts = (DateTime.Now - TimeStartReady);
                             if(ts > TimeSpan.FromSeconds(mLibObject.CheckStateData.ReadyDelay)) {
@@ -250,7 +250,7 @@ namespace ServiceApplication.Devices.IndustrialManometer {
                             double variation = 0;
                             // The method flags are tested in order Err, Result, Source, so when
                             // several are set only the first matching one decides the variation.
-                            if ((mLibObject.CheckData.ConditionInfo.CheckMethod & CheckMethodEnum.Err) == CheckMethodEnum.Err) {
+                            if ((mLibObject.CheckData.ConditionInfo.CheckMethod & Check.Common.CheckMethod.ByErrorDifference) == Check.Common.CheckMethod.ByErrorDifference) {
                                 double error0 = 0;
                                 double error1 = 0;
                                 try {
@@ -266,7 +266,7 @@ namespace ServiceApplication.Devices.IndustrialManometer {
                                 }
 
                                 variation = Math.Round(Math.Abs(error0 - error1), 3);
-                            } else if ((mLibObject.CheckData.ConditionInfo.CheckMethod & CheckMethodEnum.Result) == CheckMethodEnum.Result) {
+                            } else if ((mLibObject.CheckData.ConditionInfo.CheckMethod & Check.Common.CheckMethod.ByChecking) == Check.Common.CheckMethod.ByChecking) {
                                 double p0 = 0;
                                 double p1 = 0;
                                 try {
@@ -282,7 +282,7 @@ namespace ServiceApplication.Devices.IndustrialManometer {
                                 }
 
                                 variation = Math.Round(MathIndustrialManometer.Variation(p0, p1, mLibObject.CheckData.CommonInfo.URV, mLibObject.CheckData.CommonInfo.LRV), 3);
-                            } else if ((mLibObject.CheckData.ConditionInfo.CheckMethod & CheckMethodEnum.Source) == CheckMethodEnum.Source) {
+                            } else if ((mLibObject.CheckData.ConditionInfo.CheckMethod & Check.Common.CheckMethod.ByStandart) == Check.Common.CheckMethod.ByStandart) {
                                 double s0 = 0;
                                 double s1 = 0;
                                 try {

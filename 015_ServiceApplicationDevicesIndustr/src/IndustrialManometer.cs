@@ -85,7 +85,7 @@ namespace ServiceApplication.Devices.IndustrialManometer
             this.mCheckData = new XmlCheckData();
 
             this.mCheckData.ConditionInfo.AllowedCheckMethods =
-                CheckMethod.Visual | CheckMethod.RealMeasurements;
+                CheckMethod.ByErrorDifference | CheckMethod.ByChecking | CheckMethod.ByStandart;
 
             this.mElectricContactsControl = null;
 

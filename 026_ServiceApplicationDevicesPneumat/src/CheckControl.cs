@@ -39,8 +39,8 @@ namespace ServiceApplication.Devices.PneumaticOutputTransduser
             get
             {
                 // The check counts as complete when no row is left without an error value, or when
-                // the state is Stop; an empty table also counts as complete.
-                return LibObject.PointsDataTable.Select("error is null").Length == 0 || LibObject.State == CurrentCheckState.Stop;
+                // the state is None (set when the check is stopped); an empty table also counts as complete.
+                return LibObject.PointsDataTable.Select("error is null").Length == 0 || LibObject.State == CurrentCheckState.None;
             }
         }
         private Queue<MetrologyCalculator> StoredMetrologyCalculators { get; set; }
@@ -93,17 +93,16 @@ namespace ServiceApplication.Devices.PneumaticOutputTransduser
             pointsViewTable.AutoGenerateColumns = false;
             DataViewColumnFactory columnFactory = new ReadOnlyDataViewColumnFactoryDecorator(new SortableDataViewColumnFactoryDecorator(new DataViewColumnFactory(), DataGridViewColumnSortMode.NotSortable));
             pointsViewTable.Columns.AddRange(new DataGridViewColumn[] {
-                                               columnFactory.GetDataGridViewColumn(CreatingColumnTypes.PointName, null),
-                                               columnFactory.GetDataGridViewColumn(CreatingColumnTypes.StandartValueName,
+                                               columnFactory.GetDataGridViewColumn(CreatingColumnTypes.PointValue, null),
+                                               columnFactory.GetDataGridViewColumn(CreatingColumnTypes.StandartValue,
                                                                                  GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToString(LibObject.CheckData.CommonInfo.Units)),
                                                columnFactory.GetDataGridViewColumn(CreatingColumnTypes.StandartSignal,
                                                                                  GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToString(LibObject.CheckData.CommonInfo.Units)),
-                                               columnFactory.GetDataGridViewColumn(CreatingColumnTypes.ElectricValue,
+                                               columnFactory.GetDataGridViewColumn(CreatingColumnTypes.OutputValue,
                                                                                  GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToString(LibObject.CheckData.CommonInfo.Units)),
-                                               columnFactory.GetDataGridViewColumn(CreatingColumnTypes.ErrorValue,
+                                               columnFactory.GetDataGridViewColumn(CreatingColumnTypes.Error,
                                                                                  GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToString(LibObject.CheckData.CommonInfo.Units)),
-                                               columnFactory.GetDataGridViewColumn(CreatingColumnTypes.InputSignalPercentUrvName, "%"),
-                                               columnFactory.GetDataGridViewColumn(CreatingColumnTypes.VariationName, "%")
+                                               columnFactory.GetDataGridViewColumn(CreatingColumnTypes.Variation, "%")
                                            });
             this.pointsViewTable.DataSource = LibObject.PointsDataTable;
         }
@@ -273,7 +272,7 @@ namespace ServiceApplication.Devices.PneumaticOutputTransduser
         {
             lock (this.ReadyDelayInformationLocker)
             {
-                if (LibObject.CheckStateData.InputSignalController.Enum != null && LibObject.State == CurrentCheckState.Plaing)
+                if (LibObject.CheckStateData.InputSignalController.Enum != null && LibObject.State == CurrentCheckState.Final)
                 {
                     TimeSpan timeSpan = DateTime.Now - this.DelayViewStartTime;
                     if (timeSpan > TimeSpan.FromSeconds(LibObject.CheckStateData.ReadyDelay))
@@ -467,10 +466,10 @@ namespace ServiceApplication.Devices.PneumaticOutputTransduser
                                 pointsViewTable["error", row.Index].ErrorText = string.Empty;
                                 pointsViewTable["variation", row.Index].ErrorText = string.Empty;
                                 // Clearing a row during a running check leaves the state
-                                // unchanged; otherwise the check returns to Ready.
-                                if (LibObject.State != CurrentCheckState.Plaing)
+                                // unchanged; otherwise the check returns to NotCompleted.
+                                if (LibObject.State != CurrentCheckState.Final)
                                 {
-                                    LibObject.State = CurrentCheckState.Ready;
+                                    LibObject.State = CurrentCheckState.NotCompleted;
                                 }
                             }
                             catch

@@ -44,7 +44,7 @@ namespace ServiceApplication.Devices.PressureRelay
 			// Информация о поверке
 			mCheckData = new XmlCheckData();
 
-            mCheckData.ConditionInfo.AllowedCheckMethods = CheckMethod.Comparison;
+            mCheckData.ConditionInfo.AllowedCheckMethods = CheckMethod.ByStandart;
 
 			mDataLoads = new DataSet("load");
 			{

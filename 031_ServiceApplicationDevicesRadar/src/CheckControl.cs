@@ -247,7 +247,7 @@ namespace ServiceApplication.Devices.Radar
                             GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToString(this.mLibObject.CheckData.CommonInfo.Units),
                             this.mError);
                     }
-                    if (this.mLibObject.State == CurrentCheckState.Ready)
+                    if (this.mLibObject.State == CurrentCheckState.Final)
                     {
                         TimeSpan ts = DateTime.Now - this.TimeStartReady;
                         if (ts > TimeSpan.FromSeconds(this.mLibObject.CheckStateData.ReadyDelay))
@@ -458,12 +458,12 @@ namespace ServiceApplication.Devices.Radar
                                 this.dgvPoints["standartValue", row.Index].ErrorText = string.Empty;
                                 this.dgvPoints["error", row.Index].ErrorText = string.Empty;
                                 this.dgvPoints["variation", row.Index].ErrorText = string.Empty;
-                                // Clearing a row returns the check to InProgress unless the state
-                                // is Ready. Any failure on a row is swallowed so that the
+                                // Clearing a row returns the check to NotCompleted unless the state
+                                // is Final. Any failure on a row is swallowed so that the
                                 // remaining selected rows are still cleared.
-                                if (this.mLibObject.State != CurrentCheckState.Ready)
+                                if (this.mLibObject.State != CurrentCheckState.Final)
                                 {
-                                    this.mLibObject.State = CurrentCheckState.InProgress;
+                                    this.mLibObject.State = CurrentCheckState.NotCompleted;
                                 }
                             }
                             catch

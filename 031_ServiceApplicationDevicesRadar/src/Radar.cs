@@ -81,7 +81,7 @@ namespace ServiceApplication.Devices.Radar
             // ----------------------------
             mCheckData = new XmlCheckData();
             // This device can be checked only by signal.
-            mCheckData.ConditionInfo.AllowedCheckMethods = CheckMethod.BySignal;
+            mCheckData.ConditionInfo.AllowedCheckMethods = CheckMethod.ByChecking;
 
 
             // Таблица с поверочными точками

@@ -115,7 +115,7 @@ namespace ServiceApplication.Devices.StandartManometer
             mGraduation.RowDeleted += new DataRowChangeEventHandler(mGraduation_RowChanged);
 
             mCheckData = new XmlCheckData();
-            mCheckData.ConditionInfo.AllowedCheckMethods = CheckMethod.SingleRow;
+            mCheckData.ConditionInfo.AllowedCheckMethods = CheckMethod.ByChecking;
 
             mDataLoads = new DataSet("load");
             DataTable pointsTable = mDataLoads.Tables.Add("points");

@@ -748,7 +748,7 @@ namespace ServiceApplication.Devices.Transducer
                         TimeStartReady = DateTime.Now;
                     }
 
-                    if (this.mLibObject.CheckStateData.InputSignalController.Enum != null && this.mLibObject.State == CurrentCheckState.Checking)
+                    if (this.mLibObject.CheckStateData.InputSignalController.Enum != null && this.mLibObject.State == CurrentCheckState.Final)
                     {
                         TimeSpan TimeDelta = DateTime.Now - TimeStartReady;
                         if (TimeDelta > TimeSpan.FromSeconds(this.mLibObject.CheckStateData.ReadyDelay))
@@ -855,19 +855,19 @@ namespace ServiceApplication.Devices.Transducer
 
                                 double variation = 0;
 
-                                // The method flags are checked in order Metrological, Electric,
-                                // Comparison, so the first one set wins. If none is set, variation
-                                // stays 0. Example for Metrological: errors 0.12 and -0.05 give a
+                                // The method flags are checked in order ByErrorDifference, ByChecking,
+                                // ByStandart, so the first one set wins. If none is set, variation
+                                // stays 0. Example for ByErrorDifference: errors 0.12 and -0.05 give a
                                 // stored variation of 0.17.
-                                if ((this.mLibObject.CheckData.ConditionInfo.CheckMethod & CheckMethods.Metrological) == CheckMethods.Metrological)
+                                if ((this.mLibObject.CheckData.ConditionInfo.CheckMethod & CheckMethod.ByErrorDifference) == CheckMethod.ByErrorDifference)
                                 {
                                     variation = error0d - error1d;
                                 }
-                                else if ((this.mLibObject.CheckData.ConditionInfo.CheckMethod & CheckMethods.Electric) == CheckMethods.Electric)
+                                else if ((this.mLibObject.CheckData.ConditionInfo.CheckMethod & CheckMethod.ByChecking) == CheckMethod.ByChecking)
                                 {
                                     variation = MathTransducer.Variation(electric0d, electric1d, this.mLibObject.LastSignalValue, this.mLibObject.FirstSignalValue);
                                 }
-                                else if ((this.mLibObject.CheckData.ConditionInfo.CheckMethod & CheckMethods.Comparison) == CheckMethods.Comparison)
+                                else if ((this.mLibObject.CheckData.ConditionInfo.CheckMethod & CheckMethod.ByStandart) == CheckMethod.ByStandart)
                                 {
                                     variation = MathTransducer.Variation(standart0d, standart1d, this.mLibObject.CheckData.CommonInfo.URV, this.mLibObject.CheckData.CommonInfo.LRV);
                                 }
@@ -1044,10 +1044,10 @@ namespace ServiceApplication.Devices.Transducer
 
 
                                 // A check that is not in progress loses its result state after a
-                                // clear. During Checking the state is left as it is.
-                                if (this.mLibObject.State != CurrentCheckState.Checking)
+                                // clear. During the final check the state is left as it is.
+                                if (this.mLibObject.State != CurrentCheckState.Final)
                                 {
-                                    this.mLibObject.State = CurrentCheckState.NotChecked;
+                                    this.mLibObject.State = CurrentCheckState.NotCompleted;
                                 }
                             }
                             catch

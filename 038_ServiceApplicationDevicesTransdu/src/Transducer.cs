@@ -86,7 +86,7 @@ namespace ServiceApplication.Devices.Transducer
             mTypeConverter = new EnumConverter(typeof(TransducerSignalType));
             mCheckData = new XmlCheckData();
             // Only these methods are offered for this device type.
-            mCheckData.ConditionInfo.AllowedCheckMethods = CheckMethod.ByFivePoints | CheckMethod.ByFivePointsDirectAndBack | CheckMethod.ByTenPoints;
+            mCheckData.ConditionInfo.AllowedCheckMethods = CheckMethod.ByErrorDifference | CheckMethod.ByChecking | CheckMethod.ByStandart;
 
             mDataLoads = new DataSet("load");
             
