@@ -72,7 +72,7 @@ namespace ServiceApplication.Devices.StandardResistor
         //--------------------------------------------------------------------------------------------------
         public override ExchangeResult Connect()
         {
-            ExchangeResult retcode = ExchangeResult.With(ExchangeResult.Codes.InvalidOperation);
+            ExchangeResult retcode = ExchangeResult.With(ExchangeResult.Codes.Failed);
             // Connect only checks that a voltmeter name is set; it does not look the device up, so
             // a stale name still returns success.
             if (!string.IsNullOrEmpty(mElectricMeasurerInstanceName))
@@ -134,7 +134,7 @@ namespace ServiceApplication.Devices.StandardResistor
         public DatabaseResult SaveDataBlock()
         {
             // Starts as a failure and turns to success only after Save has been called.
-            DatabaseResult retCode = DatabaseResult.With(DatabaseResult.Codes.InvalidOperation);
+            DatabaseResult retCode = DatabaseResult.With(DatabaseResult.Codes.Failed);
             string errors = string.Empty;
             if (CalibrationData != null)
             {
@@ -154,7 +154,7 @@ namespace ServiceApplication.Devices.StandardResistor
         //--------------------------------------------------------
         public DatabaseResult ReadIds(XmlNode node)
         {
-            DatabaseResult retCode = DatabaseResult.With(DatabaseResult.Codes.InvalidOperation);
+            DatabaseResult retCode = DatabaseResult.With(DatabaseResult.Codes.Failed);
             try
             {
                 // Any exception is logged and reported as InvalidOperation instead of reaching the
@@ -165,14 +165,14 @@ namespace ServiceApplication.Devices.StandardResistor
             catch (Exception exc)
             {
                 EventLogger.Instance.Log(exc);
-                retCode = DatabaseResult.With(DatabaseResult.Codes.InvalidOperation);
+                retCode = DatabaseResult.With(DatabaseResult.Codes.Failed);
             }
             return retCode;
         }
         //------------------------------------------------------------
         public DatabaseResult WriteIds(XmlNode node)
         {
-            DatabaseResult retcode = DatabaseResult.With(DatabaseResult.Codes.InvalidOperation);
+            DatabaseResult retcode = DatabaseResult.With(DatabaseResult.Codes.Failed);
             try
             {
                 CalibrationData.WriteIds(node);
@@ -180,7 +180,7 @@ namespace ServiceApplication.Devices.StandardResistor
             }
             catch (Exception exc)
             {
-                retcode = DatabaseResult.With(DatabaseResult.Codes.InvalidOperation);
+                retcode = DatabaseResult.With(DatabaseResult.Codes.Failed);
                 EventLogger.Instance.Log(exc);
             }
             return retcode;
