@@ -1,0 +1,458 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml;
+using ServiceApplication.Check.Common;
+using ServiceApplication.Core;
+using ServiceApplication.Core.Plugins;
+using ServiceApplication.Types;
+using Xunit;
+using TransducerNs = ServiceApplication.Devices.Transducer;
+using ManometerNs = ServiceApplication.Devices.IndustrialManometer;
+using StandartNs = ServiceApplication.Devices.StandartManometer;
+using RelayNs = ServiceApplication.Devices.PressureRelay;
+using RadarNs = ServiceApplication.Devices.Radar;
+using PneumaticNs = ServiceApplication.Devices.PneumaticOutputTransduser;
+
+namespace ServiceApplication.Tests
+{
+    // Измеритель для стенда проверки: переменная, значение которой задаёт тест.
+    public class CheckingTestMeter : DeviceBase, IDeviceMeasuring
+    {
+        public Variable Var;
+        public CheckingTestMeter(IHostWindow host, Guid varId, HartUnits units) : base(host)
+        {
+            Var = new Variable(varId, "V", "V", new HartUnits[] { units });
+            Var.UsedUnits = units;
+        }
+        public override DeviceAbilities Abilities { get { return DeviceAbilities.Zero; } }
+        public bool GetValue(Guid varId) { return true; }
+        public bool SetZero(Guid varId) { return true; }
+        public bool GetLastValue() { return true; }
+        public bool SetUnits(HartUnits units) { return true; }
+        public bool SetRange(Guid varId, LoadPoint urv, LoadPoint lrv) { return true; }
+        public bool GetAccuracy(Guid varId, out double accuracy, List<string> descriptions) { accuracy = 0.02; descriptions.Add("вольтметр"); return true; }
+        public string GetDescription() { return "meter"; }
+        public Guid[] SupportedSignals { get { return new Guid[] { Var.VarId }; } }
+        public Variable GetVariable(Guid varId) { return varId == Var.VarId ? Var : null; }
+    }
+
+    // Задатчик для стенда проверки: готовность и признак реверса задаёт тест.
+    public class CheckingTestController : DeviceBase, IDeviceController
+    {
+        public bool IsReady = true;
+        public bool Aborted;
+        private readonly Variable mVar;
+        private readonly RangesEnumerator mEnum;
+        public CheckingTestController(IHostWindow host, XmlDocument series) : base(host)
+        {
+            mVar = new Variable(Variable.PressureId, "P", "P", new HartUnits[] { HartUnits.kilopascals });
+            mVar.XmlLoadSeries = series;
+            mEnum = new RangesEnumerator(mVar, true);
+        }
+        public override DeviceAbilities Abilities { get { return DeviceAbilities.ComputerControlled; } }
+        public bool SetValue(LoadPoint urv, LoadPoint lrv, LoadPoint value) { return true; }
+        public bool ChangeValue(LoadPoint fromValue, LoadPoint toValue, bool quickly) { return true; }
+        public void Purge() { }
+        public bool GetReady() { return IsReady; }
+        public bool Ready { get { return IsReady; } }
+        public bool GetValue(Guid varId) { return true; }
+        public SignalControllerOptions ControllerOptions { get; set; }
+        public void InitializeEnumerator() { }
+        public bool SetupNextPoint() { return true; }
+        public Variable SetupPointValue { get { return mVar; } }
+        public bool GotoNextPoint() { return false; }
+        public void Abort() { Aborted = true; }
+        public RangesEnumerator Enum { get { return mEnum; } }
+        public event EventHandler<PointSelectedEventArgs> PointSelected { add { } remove { } }
+        public bool SetRange(Guid varId, LoadPoint urv, LoadPoint lrv) { return true; }
+        public Guid[] SupportedSignals { get { return new Guid[] { mVar.VarId }; } }
+        public Variable GetVariable(Guid varId) { return mVar; }
+    }
+
+    // Тестер контактов: состояния каналов задаёт тест.
+    public class CheckingTestContacts : IContactTester
+    {
+        public bool[] States = new bool[8];
+        public bool GetState(int index) { return States[index]; }
+        public bool Read() { return true; }
+    }
+
+    public class CheckingDevicesTests : IDisposable
+    {
+        private readonly FormMain mForm;
+        private readonly MainControl mMain;
+        private readonly Form mScreen;
+
+        public CheckingDevicesTests()
+        {
+            mForm = new FormMain();
+            mMain = new MainControl(mForm);
+            mScreen = new Form();
+        }
+
+        public void Dispose()
+        {
+            mScreen.Dispose();
+            mForm.Dispose();
+        }
+
+        private static string Units(HartUnits units)
+        {
+            return GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToInvariantString(units);
+        }
+
+        // Ряд точек нагрузки в формате Variable.XmlLoadSeries.
+        private static XmlDocument Series(bool back, params double[] points)
+        {
+            return Series(HartUnits.kilopascals, back, points);
+        }
+
+        private static XmlDocument Series(HartUnits units, bool back, params double[] points)
+        {
+            string kpa = Units(units);
+            string xml = string.Format("<data><range urv=\"100\" lrv=\"0\" units=\"{0}\" back=\"{1}\"><subrange urv=\"100\" lrv=\"0\" units=\"{0}\">", kpa, back);
+            foreach (double p in points)
+                xml += string.Format(CultureInfo.InvariantCulture, "<point units=\"{0}\">{1}</point>", kpa, p);
+            XmlDocument doc = new XmlDocument();
+            doc.LoadXml(xml + "</subrange></range></data>");
+            return doc;
+        }
+
+        private static void SetCommon(ICheckingDevice device, double accuracy)
+        {
+            device.CheckData.CommonInfo.URV = 100;
+            device.CheckData.CommonInfo.LRV = 0;
+            device.CheckData.CommonInfo.Units = HartUnits.kilopascals;
+            device.CheckData.CommonInfo.AccuracyLimit = accuracy;
+            device.CheckData.CommonInfo.VariationLimit = accuracy;
+            device.CheckData.CommonInfo.DeviceId = Guid.NewGuid();
+        }
+
+        private CheckStateData Stand(CheckingTestMeter input, CheckingTestMeter output)
+        {
+            CheckStateData state = new CheckStateData();
+            state.InputSignalMeasurer = input;
+            state.OutputSignalMeasurer = output;
+            state.InputSignalController = new CheckingTestController(mMain, Series(true, 0, 50, 100));
+            state.ReadyDelay = 0;
+            return state;
+        }
+
+        // Экран поверки прибора на форме, как его показывает FinalCheck.
+        private Control ShowCheck(ICheckingDevice device)
+        {
+            device.State = CurrentCheckState.Final;
+            device.InitFinalCheck();
+            Control control = device.GetCheckControl();
+            control.Dock = DockStyle.Fill;
+            mScreen.Controls.Add(control);
+            mScreen.Show();
+            Application.DoEvents();
+            return control;
+        }
+
+        private static T Field<T>(object obj, string name)
+        {
+            return (T)obj.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(obj);
+        }
+
+        private static void Call(object obj, string method, params object[] args)
+        {
+            obj.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(obj, args);
+        }
+
+        private static void Store(ICheckingDevice device, CheckingTestMeter meter, double value, bool signal)
+        {
+            meter.Var.SubValues["Value"].Value = value;
+            if (signal)
+                device.StoreMeasuredSignal(meter.Var);
+            else
+                device.StoreMeasuredValue(meter.Var);
+        }
+
+        [Fact]
+        public void CheckingDevicesAreFoundByTagAndOpenWithoutLicence()
+        {
+            // 046 берёт поверяемые приборы по тегу "checking device" и создаёт их через хост.
+            IPluginInfo[] open = { new TransducerNs.PluginInfo(), new ManometerNs.PluginInfo(), new StandartNs.PluginInfo(), new RelayNs.PluginInfo() };
+            foreach (IPluginInfo info in open)
+            {
+                Assert.Contains("checking device", info.Tags);
+                object device = mMain.GetLibrary(info);
+                Assert.IsAssignableFrom<ICheckingDevice>(device);
+                Assert.IsAssignableFrom<IDeviceMeasuring>(device);
+            }
+            // Уровнемер и пневматический преобразователь - за лицензией, создаются своим PluginInfo.
+            Assert.Null(mMain.GetLibrary(new RadarNs.PluginInfo()));
+            Assert.IsAssignableFrom<IDeviceMeasuring>(new RadarNs.PluginInfo().GetPluginInstance(mMain));
+            Assert.IsAssignableFrom<ICheckingDevice>(new PneumaticNs.PluginInfo().GetPluginInstance(mMain));
+            Assert.IsType<ServiceApplication.Devices.PressureSensor.PressureSensor>(new ServiceApplication.Devices.PressureSensor.PluginInfo().GetPluginInstance(mMain));
+        }
+
+        [Fact]
+        public void TransducerRestoresItsSettingsFromInfoCustom()
+        {
+            var device = (TransducerNs.Transducer)mMain.GetLibrary(new TransducerNs.PluginInfo());
+            string info = "<data><type>transducer</type><signalType>Voltage</signalType><firstSignalValue>1</firstSignalValue><lastSignalValue>5</lastSignalValue>"
+                + "<resistance>250</resistance><power>36</power><loads>" + Series(true, 0, 25, 100).DocumentElement.InnerXml + "</loads></data>";
+            device.LoadFromXml(info);
+            Assert.Equal(1, device.FirstSignalValue);
+            Assert.Equal(5, device.LastSignalValue);
+            Assert.Equal(36, device.PowerSupplyVoltage);
+            Assert.Equal(3, device.Pmeas.XmlLoadSeries.SelectNodes("//point").Count);
+            var copy = (TransducerNs.Transducer)new TransducerNs.PluginInfo().GetPluginInstance(mMain);
+            copy.LoadFromXml(device.SaveToXml());
+            Assert.Equal(Hart.TransducerSignalType.Voltage, copy.SignalType);
+            Assert.Equal(250, copy.Resistance);
+        }
+
+        [Fact]
+        public void TransducerFixesPointsFromOutputSignalAndComputesVariation()
+        {
+            var device = (TransducerNs.Transducer)mMain.GetLibrary(new TransducerNs.PluginInfo());
+            SetCommon(device, 1);
+            device.Pmeas.XmlLoadSeries = Series(true, 0, 50, 100);
+            device.CheckData.ConditionInfo.CheckMethod = CheckMethod.ByChecking;
+            var input = new CheckingTestMeter(mMain, Variable.PressureId, HartUnits.pascals);
+            var output = new CheckingTestMeter(mMain, Variable.CurrentId, HartUnits.milliamperes);
+            device.CheckStateData = Stand(input, output);
+            device.CheckStateData.Autocheck = true;
+            var fixedPoints = new List<PointFixedEventArgs>();
+            device.PointFixed += (s, e) => fixedPoints.Add(e);
+            Control control = ShowCheck(device);
+            Timer timer = Field<Timer>(control, "timerUpdate");
+
+            // Прямой ход 50 кПа: эталон 50000 Па, выход 12.1 мА.
+            device.GotoCheckPoint(new LoadPoint(50, HartUnits.kilopascals), false);
+            Store(device, input, 50000, false);
+            Store(device, output, 12.1, true);
+            Call(control, "OnClick", timer, EventArgs.Empty);
+            DataRow forward = device.TablePoints.Rows[1];
+            Assert.Equal(50.0, (double)forward["standartValue"]);
+            Assert.Equal(12.1, (double)forward["electricValue"]);
+            Assert.Equal(12.0, (double)forward["standartSignal"]);
+            Assert.Equal(0.625, (double)forward["error"], 3);
+
+            // Обратный ход: 11.9 мА, вариация по выходному сигналу (12.1 - 11.9) / 16 * 100.
+            device.GotoCheckPoint(new LoadPoint(50, HartUnits.kilopascals), true);
+            Store(device, output, 11.9, true);
+            Call(control, "OnClick", timer, EventArgs.Empty);
+            Assert.Equal(1.25, (double)device.TablePoints.Rows[3]["variation"], 3);
+            Assert.Equal(2, fixedPoints.Count);
+            Assert.False(fixedPoints[1].CheckCompleted);
+        }
+
+        [Fact]
+        public void TransducerReportHasPointsTableAndChart()
+        {
+            var device = (TransducerNs.Transducer)mMain.GetLibrary(new TransducerNs.PluginInfo());
+            SetCommon(device, 1);
+            device.TablePoints.Rows.Add(0, 0.0, 4.0, 0.0, 4.01, 0.0625, DBNull.Value);
+            device.TablePoints.Rows.Add(1, 100.0, 20.0, 100.0, 19.9, -0.625, 0.0);
+            device.TablePoints.Rows.Add(2, 0.0, 4.0, 0.0, 4.02, 0.125, 0.0625);
+            XmlReportDocument report = device.GetReportData(ReportType.Report);
+            XmlDocument doc = new XmlDocument();
+            doc.LoadXml(report.GetXml());
+            Assert.Equal("Протокол поверки датчика давления", doc.SelectSingleNode("/data/title").InnerText);
+            Assert.Contains("Изм. вых. сигнал", doc.OuterXml);
+            XmlNodeList series = doc.SelectNodes("/data/chart/points/serie");
+            Assert.Equal(3, series.Count);
+            Assert.Equal(2, series[0].ChildNodes.Count);
+            Assert.Equal(2, series[2].ChildNodes.Count);
+            Assert.IsType<TransducerNs.CheckDetails>(device.LibControl);
+        }
+
+        [Fact]
+        public void ManometerFixesDialReadingAndShowsContactCheck()
+        {
+            var device = (ManometerNs.IndustrialManometer)mMain.GetLibrary(new ManometerNs.PluginInfo());
+            device.LoadFromXml("<data><step>10</step><divisionCount>100</divisionCount><loads>" + Series(true, 0, 50, 100).DocumentElement.InnerXml
+                + "</loads><presets><dataset><preset1><id>0</id><value>40</value></preset1></dataset></presets></data>");
+            SetCommon(device, 1.5);
+            device.CheckData.ConditionInfo.CheckMethod = CheckMethod.ByChecking;
+            var input = new CheckingTestMeter(mMain, Variable.PressureId, HartUnits.kilopascals);
+            device.CheckStateData = Stand(input, null);
+            device.CheckStateData.ContactTester = new CheckingTestContacts();
+            var fixedPoints = new List<PointFixedEventArgs>();
+            device.PointFixed += (s, e) => fixedPoints.Add(e);
+            Control control = ShowCheck(device);
+            Assert.Contains(control.Controls.Cast<Control>(), c => c is ManometerNs.ElectricContactsControl);
+
+            device.GotoCheckPoint(new LoadPoint(50, HartUnits.kilopascals), false);
+            Store(device, input, 49.8, false);
+            Call(control, "OnClick", Field<Timer>(control, "timerUpdate"), EventArgs.Empty);
+            Call(control, "OnScaleValueChanged", null, new ScaleMeter.ValueChangeEventArgs(ScaleMeter.ValueChangeEventSource.vcesInternal, 50.5, 50.5));
+            Call(control, "OnClick", Field<Button>(control, "bFixPoint"), EventArgs.Empty);
+            DataRow row = device.TablePoints.Rows[1];
+            Assert.Equal(50.5, (double)row["scaleValue"]);
+            Assert.Equal(0.7, (double)row["error"], 3);
+            Assert.Single(fixedPoints);
+        }
+
+        [Fact]
+        public void StandartManometerBuildsLoadPointsFromGraduationAboveLowerLimit()
+        {
+            var device = (StandartNs.StandartManometer)mMain.GetLibrary(new StandartNs.PluginInfo());
+            device.CheckData.CommonInfo.URV = 200;
+            device.CheckData.CommonInfo.LRV = 100;
+            device.CheckData.CommonInfo.Units = HartUnits.kilopascals;
+            device.LoadFromXml("<data><step>10</step><divisionCount>100</divisionCount><graduationTable><DocumentElement>"
+                + "<graduation><point>0</point><value>0</value></graduation><graduation><point>50</point><value>50.1</value></graduation>"
+                + "<graduation><point>100</point><value>99.9</value></graduation></DocumentElement></graduationTable></data>");
+            XmlNodeList points = device.Pmeas.XmlLoadSeries.SelectNodes("//point");
+            Assert.Equal(3, points.Count);
+            Assert.Equal("150", points[1].InnerText);
+            Assert.True(device.IsDataValid);
+        }
+
+        [Fact]
+        public void StandartManometerErrorIsInDivisionsAgainstGraduation()
+        {
+            var device = (StandartNs.StandartManometer)mMain.GetLibrary(new StandartNs.PluginInfo());
+            SetCommon(device, 0.4);
+            device.CheckData.ConditionInfo.Temperature = 20;
+            device.CheckData.ConditionInfo.TemperatureNormal = 20;
+            device.LoadFromXml("<data><step>10</step><divisionCount>100</divisionCount><graduationTable><DocumentElement>"
+                + "<graduation><point>0</point><value>0</value></graduation><graduation><point>50</point><value>50.2</value></graduation>"
+                + "<graduation><point>100</point><value>100</value></graduation></DocumentElement></graduationTable></data>");
+            var input = new CheckingTestMeter(mMain, Variable.PressureId, HartUnits.kilopascals);
+            device.CheckStateData = Stand(input, null);
+            var fixedPoints = new List<PointFixedEventArgs>();
+            device.PointFixed += (s, e) => fixedPoints.Add(e);
+            Control control = ShowCheck(device);
+            device.GotoCheckPoint(new LoadPoint(50, HartUnits.kilopascals), false);
+            Store(device, input, 50, false);
+            Call(control, "OnClick", Field<Timer>(control, "timerUpdate"), EventArgs.Empty);
+            Field<NumericUpDown>(control, "tbScaleValue").Value = 50;
+            Call(control, "OnClick", Field<Button>(control, "bFixPoint"), EventArgs.Empty);
+            DataRow row = device.TablePoints.Rows[1];
+            Assert.Equal(50.0, (double)row["standartValue"]);
+            Assert.Equal(0.2, (double)row["error"], 3);
+            Assert.Single(fixedPoints);
+        }
+
+        [Fact]
+        public void RelayRecordsContactSwitchingAndFixesEachPoint()
+        {
+            var device = (RelayNs.PressureRelay)mMain.GetLibrary(new RelayNs.PluginInfo());
+            device.LoadFromXml("<data><type>industrial</type><loads>" + Series(true, 0, 100).DocumentElement.InnerXml + "</loads></data>");
+            SetCommon(device, 1);
+            device.ContactChannel1 = "contacts : 1";
+            var input = new CheckingTestMeter(mMain, Variable.PressureId, HartUnits.kilopascals);
+            var contacts = new CheckingTestContacts();
+            device.CheckStateData = Stand(input, null);
+            device.CheckStateData.ContactTester = contacts;
+            var controller = (CheckingTestController)device.CheckStateData.InputSignalController;
+            var fixedPoints = new List<PointFixedEventArgs>();
+            device.PointFixed += (s, e) => fixedPoints.Add(e);
+            Control control = ShowCheck(device);
+            Timer timer = Field<Timer>(control, "timerUpdate");
+
+            // Давление растёт к 100 кПа, контакт 1 замыкается при 99.2 кПа.
+            controller.IsReady = false;
+            device.GotoCheckPoint(new LoadPoint(100, HartUnits.kilopascals), false);
+            Store(device, input, 99.2, false);
+            contacts.States[1] = true;
+            Call(control, "OnClick", timer, EventArgs.Empty);
+            Assert.Empty(fixedPoints);
+            controller.IsReady = true;
+            Call(control, "OnClick", timer, EventArgs.Empty);
+            DataRow row = device.TableContactPoints1.Rows[1];
+            Assert.Equal(99.2, (double)row["pressureUp"]);
+            Assert.Equal(-0.8, (double)row["errorUp"], 3);
+            Assert.Single(fixedPoints);
+            Assert.Equal(100, fixedPoints[0].Point.Value);
+        }
+
+        [Fact]
+        public void RadarComputesDistanceErrorAndChecksVariationAgainstItsLimit()
+        {
+            var device = (RadarNs.Radar)new RadarNs.PluginInfo().GetPluginInstance(mMain);
+            SetCommon(device, 0.5);
+            device.CheckData.CommonInfo.Units = HartUnits.meters;
+            device.CheckData.CommonInfo.URV = 10;
+            device.Dmeas.XmlLoadSeries = Series(HartUnits.meters, true, 0, 5, 10);
+            var input = new CheckingTestMeter(mMain, Variable.DistanceId, HartUnits.meters);
+            var output = new CheckingTestMeter(mMain, Variable.CurrentId, HartUnits.milliamperes);
+            device.CheckStateData = Stand(input, output);
+            Control control = ShowCheck(device);
+            Timer timer = Field<Timer>(control, "timerUpdate");
+            Button fix = Field<Button>(control, "bFixPoint");
+
+            // 5 м по эталону; 12.16 мА на прямом ходе (5.1 м), 11.84 мА на обратном (4.9 м).
+            device.GotoCheckPoint(new LoadPoint(5, HartUnits.meters), false);
+            Store(device, input, 5, false);
+            Store(device, output, 12.16, true);
+            Call(control, "OnClick", timer, EventArgs.Empty);
+            Call(control, "OnClick", fix, EventArgs.Empty);
+            device.GotoCheckPoint(new LoadPoint(5, HartUnits.meters), true);
+            Store(device, output, 11.84, true);
+            Call(control, "OnClick", timer, EventArgs.Empty);
+            Call(control, "OnClick", fix, EventArgs.Empty);
+            Assert.Equal(0.1, (double)device.TablePoints.Rows[1]["error"], 4);
+            Assert.Equal(0.2, (double)device.TablePoints.Rows[3]["variation"], 4);
+            // Вариация 0.2 м в пределе 0.55 м, хотя больше погрешности 0.1 м.
+            DataGridView grid = Field<DataGridView>(control, "dgvPoints");
+            Assert.Equal(string.Empty, grid.Rows[3].Cells["variation"].ErrorText);
+        }
+
+        [Fact]
+        public void PneumaticTransducerComputesOutputErrorAndUnsignedVariation()
+        {
+            var device = (PneumaticNs.PneumaticOutputTransduserLib)new PneumaticNs.PluginInfo().GetPluginInstance(mMain);
+            SetCommon(device, 1);
+            device.PressureVariable.XmlLoadSeries = Series(true, 0, 50, 100);
+            var input = new CheckingTestMeter(mMain, Variable.PressureId, HartUnits.kilopascals);
+            var output = new CheckingTestMeter(mMain, Variable.PressureId, HartUnits.kilopascals);
+            device.CheckStateData = Stand(input, output);
+            var fixedPoints = new List<PointFixedEventArgs>();
+            device.PointFixed += (s, e) => fixedPoints.Add(e);
+            Control control = ShowCheck(device);
+            Button fix = Field<Button>(control, "bFixPoint");
+
+            // 50 кПа на входе даёт расчётные 60 кПа на выходе (20..100); измерено 60.4 и 59.8.
+            device.GotoCheckPoint(new LoadPoint(50, HartUnits.kilopascals), false);
+            Store(device, input, 50, false);
+            Store(device, output, 60.4, true);
+            Call(control, "bFixPoint_Click", fix, EventArgs.Empty);
+            device.GotoCheckPoint(new LoadPoint(50, HartUnits.kilopascals), true);
+            Store(device, output, 59.8, true);
+            Call(control, "bFixPoint_Click", fix, EventArgs.Empty);
+            Assert.Equal(-0.5, (double)device.PointsDataTable.Rows[1]["error"], 3);
+            Assert.Equal(0.75, (double)device.PointsDataTable.Rows[3]["variation"], 3);
+            Assert.Equal(2, fixedPoints.Count);
+        }
+
+        [Fact]
+        public void StandardResistorMeasuresCurrentWithChosenVoltmeter()
+        {
+            var resistor = (ServiceApplication.Devices.StandardResistor.StandardResistor)new ServiceApplication.Devices.StandardResistor.PluginInfo().GetPluginInstance(mMain);
+            var voltmeter = new CheckingTestMeter(mMain, Variable.VoltageId, HartUnits.volts);
+            voltmeter.InstanceName = "Вольтметр для меры";
+            ObjectsContainer.Instance.Add(voltmeter);
+            try
+            {
+                resistor.Resistance = 250;
+                resistor.Accuracy = 0.01;
+                resistor.ElectricMeasurer = voltmeter.InstanceName;
+                voltmeter.Var.SubValues["Value"].Value = 3;
+                Assert.True(resistor.GetValue(Variable.CurrentId));
+                Assert.Equal(12, resistor.GetVariable(Variable.CurrentId).SubValues["Value"].Value, 6);
+                double accuracy;
+                var descriptions = new List<string>();
+                Assert.True(resistor.GetAccuracy(Variable.CurrentId, out accuracy, descriptions));
+                Assert.Equal(0.03, accuracy, 6);
+                Assert.True(resistor.Connect());
+            }
+            finally
+            {
+                ObjectsContainer.Instance.Remove(voltmeter);
+            }
+        }
+    }
+}
