@@ -50,6 +50,9 @@ namespace ServiceApplication.Devices.IndustrialManometer
             // Only the columns added below are shown, in this order.
             dgvPresets1.AutoGenerateColumns = false;
             dgvPresets2.AutoGenerateColumns = false;
+            // Mono не может подобрать ширину колонок AllCells, пока есть строка для новой записи:
+            // она включается после добавления колонок.
+            dgvPresets1.AllowUserToAddRows = dgvPresets2.AllowUserToAddRows = false;
             // создадим колонки
             DataGridViewTextBoxColumn col = new DataGridViewTextBoxColumn();
 
@@ -113,6 +116,7 @@ namespace ServiceApplication.Devices.IndustrialManometer
             // The grids edit the manometer's tables directly. This control does not own them.
             dgvPresets1.DataSource = mLibObject.TableContactPoints1;
             dgvPresets2.DataSource = mLibObject.TableContactPoints2;
+            dgvPresets1.AllowUserToAddRows = dgvPresets2.AllowUserToAddRows = true;
 
 
             // Rows are created only for an empty table. This way, readings already recorded

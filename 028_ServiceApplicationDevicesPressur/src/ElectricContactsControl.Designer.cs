@@ -81,6 +81,9 @@ namespace ServiceApplication.Devices.PressureRelay
 
 			dgvPresets1.AutoGenerateColumns = false;
 			dgvPresets2.AutoGenerateColumns = false;
+			// Mono не может подобрать ширину колонок AllCells, пока есть строка для новой записи:
+			// она включается после добавления колонок.
+			dgvPresets1.AllowUserToAddRows = dgvPresets2.AllowUserToAddRows = false;
 
 			DataGridViewTextBoxColumn column = new DataGridViewTextBoxColumn();
 			column.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
@@ -138,6 +141,7 @@ namespace ServiceApplication.Devices.PressureRelay
 
 			dgvPresets1.DataSource = mLibObject.TableContactPoints1;
 			dgvPresets2.DataSource = mLibObject.TableContactPoints2;
+			dgvPresets1.AllowUserToAddRows = dgvPresets2.AllowUserToAddRows = true;
 
 			if (mLibObject.TableContactPoints1.Rows.Count == 0)
 			{

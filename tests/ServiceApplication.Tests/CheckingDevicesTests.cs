@@ -163,7 +163,7 @@ namespace ServiceApplication.Tests
 
         private static void Call(object obj, string method, params object[] args)
         {
-            obj.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(obj, args);
+            obj.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Invoke(obj, args);
         }
 
         private static void Store(ICheckingDevice device, CheckingTestMeter meter, double value, bool signal)
@@ -433,8 +433,7 @@ namespace ServiceApplication.Tests
         {
             var resistor = (ServiceApplication.Devices.StandardResistor.StandardResistor)new ServiceApplication.Devices.StandardResistor.PluginInfo().GetPluginInstance(mMain);
             var voltmeter = new CheckingTestMeter(mMain, Variable.VoltageId, HartUnits.volts);
-            voltmeter.InstanceName = "Вольтметр для меры";
-            ObjectsContainer.Instance.Add(voltmeter);
+            ObjectsContainer.Instance.Add("Вольтметр для меры", voltmeter);
             try
             {
                 resistor.Resistance = 250;
