@@ -93,6 +93,7 @@ namespace ServiceApplication.Tests
             mForm = new FormMain();
             mMain = new MainControl(mForm);
             mScreen = new Form();
+            mScreen.Size = new System.Drawing.Size(1000, 800);
         }
 
         public void Dispose()
