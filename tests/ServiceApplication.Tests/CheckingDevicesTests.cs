@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using System.Xml;
 using ServiceApplication.Check.Common;
 using ServiceApplication.Core;
+using ServiceApplication.Core.DB;
 using ServiceApplication.Core.Plugins;
 using ServiceApplication.Types;
 using Xunit;
@@ -82,11 +83,15 @@ namespace ServiceApplication.Tests
         public bool Read() { return true; }
     }
 
+    [Collection("Database")]
     public class CheckingDevicesTests : IDisposable
     {
         private readonly FormMain mForm;
         private readonly MainControl mMain;
         private readonly Form mScreen;
+        private readonly string mDatabaseFile = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "checking-" + Guid.NewGuid().ToString("N") + ".db");
+        private string mSavedDatabaseFile;
+        private bool mDatabaseUsed;
 
         public CheckingDevicesTests()
         {
@@ -96,10 +101,46 @@ namespace ServiceApplication.Tests
             mScreen.Size = new System.Drawing.Size(1000, 800);
         }
 
+        // База поверок - своя на тест; слой SQLite программа находит в своей папке.
+        private void UseDatabase()
+        {
+            mDatabaseUsed = true;
+            var list = (List<IPluginInfo>)typeof(Plugins).GetField("mPluginsInfo", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Plugins.Instance);
+            if (!Plugins.Instance.Contains(new ServiceApplication.DB.SQLite.PluginInfo().Guid))
+                list.Add(new ServiceApplication.DB.SQLite.PluginInfo());
+            mSavedDatabaseFile = SavedContainer<ServiceApplication.DB.SQLite.Options>.Instance.DatabaseFile;
+            SavedContainer<ServiceApplication.DB.SQLite.Options>.Instance.DatabaseFile = mDatabaseFile;
+            string error;
+            Assert.True(Database.Instance.ConnectionTest(out error), error);
+        }
+
         public void Dispose()
         {
             mScreen.Dispose();
             mForm.Dispose();
+            if (!mDatabaseUsed)
+                return;
+            SavedContainer<ServiceApplication.DB.SQLite.Options>.Instance.DatabaseFile = mSavedDatabaseFile;
+            System.Data.SQLite.SQLiteConnection.ClearAllPools();
+            try { System.IO.File.Delete(mDatabaseFile); } catch (System.IO.IOException) { }
+        }
+
+        private static DataTable Query(string sql)
+        {
+            object client = new object();
+            DataSet data = new DataSet();
+            Assert.True(Database.Instance.Open(client));
+            try { Assert.True(Database.Instance.GetTable(sql, data, "t")); }
+            finally { Database.Instance.Close(client); }
+            return data.Tables["t"];
+        }
+
+        private static void Execute(string sql)
+        {
+            object client = new object();
+            Assert.True(Database.Instance.Open(client));
+            try { Assert.True(Database.Instance.ExecuteNonQuery(sql)); }
+            finally { Database.Instance.Close(client); }
         }
 
         private static string Units(HartUnits units)
@@ -249,6 +290,32 @@ namespace ServiceApplication.Tests
         }
 
         [Fact]
+        public void TransducerSavesTheCheckAndItsLoadSeries()
+        {
+            UseDatabase();
+            var device = (TransducerNs.Transducer)mMain.GetLibrary(new TransducerNs.PluginInfo());
+            SetCommon(device, 1);
+            device.CheckData.CommonInfo.CheckIntervalYears = 1;
+            device.Pmeas.XmlLoadSeries = Series(false, 0, 100);
+            Execute(string.Format("insert into check_devices (deviceId, typeId, infoCustom) values ('{0}', '{1}', '{2}')",
+                device.CheckData.CommonInfo.DeviceId, device.PluginInfo.Guid, device.SaveToXml()));
+            device.TablePoints.Rows.Add(0, 0.0, 4.0, 0.0, 4.01, 0.0625, 0.0);
+            device.TablePoints.Rows.Add(1, 100.0, 20.0, 100.0, 20.3, 1.875, 0.0);
+            device.InitFinalCheck();
+            device.SaveCheck();
+
+            DataTable checks = Query(string.Format("select * from check_checks where deviceId = '{0}'", device.CheckData.CommonInfo.DeviceId));
+            Assert.Single(checks.Rows);
+            Assert.Equal(0L, Convert.ToInt64(checks.Rows[0]["successful"]));
+            Assert.Contains("Погрешность превышает допустимые пределы.", device.CheckData.ResultsInfo.Comment);
+            Assert.Contains("<error>1.875</error>", Convert.ToString(checks.Rows[0]["pointsTable"]));
+            string info = Convert.ToString(Query(string.Format("select infoCustom from check_devices where deviceId = '{0}'", device.CheckData.CommonInfo.DeviceId)).Rows[0][0]);
+            var restored = (TransducerNs.Transducer)new TransducerNs.PluginInfo().GetPluginInstance(mMain);
+            restored.LoadFromXml(info);
+            Assert.Equal(2, restored.Pmeas.XmlLoadSeries.SelectNodes("//point").Count);
+        }
+
+        [Fact]
         public void TransducerReportHasPointsTableAndChart()
         {
             var device = (TransducerNs.Transducer)mMain.GetLibrary(new TransducerNs.PluginInfo());
@@ -314,6 +381,7 @@ namespace ServiceApplication.Tests
         [Fact]
         public void StandartManometerErrorIsInDivisionsAgainstGraduation()
         {
+            UseDatabase();
             var device = (StandartNs.StandartManometer)mMain.GetLibrary(new StandartNs.PluginInfo());
             SetCommon(device, 0.4);
             device.CheckData.ConditionInfo.Temperature = 20;
