@@ -78,6 +78,8 @@ namespace ServiceApplication.Devices.Transducer
         {
             mPluginInfo = new PluginInfo();
             mPmeas = new Variable(Variable.PressureId, "Pmeas", "Давление", new HartUnits[] { HartUnits.kilopascals, HartUnits.pascals });
+            // Выход по умолчанию - ток 4..20 мА (как у уровнемера, 031).
+            SignalType = TransducerSignalType.Current;
             mFirstSignalValue = 4;
             mLastSignalValue = 20;
             mResistance = 270;
