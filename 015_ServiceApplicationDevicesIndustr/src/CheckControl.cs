@@ -204,7 +204,7 @@ namespace ServiceApplication.Devices.IndustrialManometer {
                             TimeStartReady = DateTime.Now;
                         }
 
-                        if(mLibObject.State == ServiceApplication.Check.Common.CurrentCheckState.Final &&
+                        if(mLibObject.State == ServiceApplication.Check.Common.CurrentCheckState.ReadData &&
                                 mLibObject.CheckStateData.InputSignalController.Enum != null) {
                             TimeSpan ts = (DateTime.Now - TimeStartReady);
                             if(ts > TimeSpan.FromSeconds(mLibObject.CheckStateData.ReadyDelay)) {

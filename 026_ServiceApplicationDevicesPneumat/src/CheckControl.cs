@@ -39,8 +39,8 @@ namespace ServiceApplication.Devices.PneumaticOutputTransduser
             get
             {
                 // The check counts as complete when no row is left without an error value, or when
-                // the state is None (set when the check is stopped); an empty table also counts as complete.
-                return LibObject.PointsDataTable.Select("error is null").Length == 0 || LibObject.State == CurrentCheckState.None;
+                // the state is Completed (set when the check is stopped); an empty table also counts as complete.
+                return LibObject.PointsDataTable.Select("error is null").Length == 0 || LibObject.State == CurrentCheckState.Completed;
             }
         }
         private Queue<MetrologyCalculator> StoredMetrologyCalculators { get; set; }
@@ -272,7 +272,7 @@ namespace ServiceApplication.Devices.PneumaticOutputTransduser
         {
             lock (this.ReadyDelayInformationLocker)
             {
-                if (LibObject.CheckStateData.InputSignalController.Enum != null && LibObject.State == CurrentCheckState.Final)
+                if (LibObject.CheckStateData.InputSignalController.Enum != null && LibObject.State == CurrentCheckState.ReadData)
                 {
                     TimeSpan timeSpan = DateTime.Now - this.DelayViewStartTime;
                     if (timeSpan > TimeSpan.FromSeconds(LibObject.CheckStateData.ReadyDelay))
@@ -467,7 +467,7 @@ namespace ServiceApplication.Devices.PneumaticOutputTransduser
                                 pointsViewTable["variation", row.Index].ErrorText = string.Empty;
                                 // Clearing a row during a running check leaves the state
                                 // unchanged; otherwise the check returns to NotCompleted.
-                                if (LibObject.State != CurrentCheckState.Final)
+                                if (LibObject.State != CurrentCheckState.ReadData)
                                 {
                                     LibObject.State = CurrentCheckState.NotCompleted;
                                 }

@@ -311,7 +311,7 @@ namespace ServiceApplication.Devices.PressureRelay
 					{
 						mTimeStartReady = DateTime.Now;
 					}
-					if (mPendingPoint != null && mLibObject.State == CurrentCheckState.Final && mLibObject.CheckStateData.InputSignalController.Ready &&
+					if (mPendingPoint != null && mLibObject.State == CurrentCheckState.ReadData && mLibObject.CheckStateData.InputSignalController.Ready &&
 						DateTime.Now - mTimeStartReady > TimeSpan.FromSeconds(mLibObject.CheckStateData.ReadyDelay))
 					{
 						LoadPoint point = mPendingPoint;

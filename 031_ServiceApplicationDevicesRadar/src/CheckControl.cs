@@ -247,7 +247,7 @@ namespace ServiceApplication.Devices.Radar
                             GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToString(this.mLibObject.CheckData.CommonInfo.Units),
                             this.mError);
                     }
-                    if (this.mLibObject.State == CurrentCheckState.Final)
+                    if (this.mLibObject.State == CurrentCheckState.ReadData)
                     {
                         TimeSpan ts = DateTime.Now - this.TimeStartReady;
                         if (ts > TimeSpan.FromSeconds(this.mLibObject.CheckStateData.ReadyDelay))
@@ -459,9 +459,9 @@ namespace ServiceApplication.Devices.Radar
                                 this.dgvPoints["error", row.Index].ErrorText = string.Empty;
                                 this.dgvPoints["variation", row.Index].ErrorText = string.Empty;
                                 // Clearing a row returns the check to NotCompleted unless the state
-                                // is Final. Any failure on a row is swallowed so that the
+                                // is ReadData. Any failure on a row is swallowed so that the
                                 // remaining selected rows are still cleared.
-                                if (this.mLibObject.State != CurrentCheckState.Final)
+                                if (this.mLibObject.State != CurrentCheckState.ReadData)
                                 {
                                     this.mLibObject.State = CurrentCheckState.NotCompleted;
                                 }

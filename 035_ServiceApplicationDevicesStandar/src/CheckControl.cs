@@ -307,7 +307,7 @@ namespace ServiceApplication.Devices.StandartManometer
                         {
                             TimeStartReady = DateTime.Now;
                         }
-                        if ((mLibObject.CheckStateData.InputSignalController.Enum != null) && (mLibObject.State == CurrentCheckState.Final))
+                        if ((mLibObject.CheckStateData.InputSignalController.Enum != null) && (mLibObject.State == CurrentCheckState.ReadData))
                         {
                             TimeSpan timeSpan = DateTime.Now - TimeStartReady;
                             if (timeSpan > TimeSpan.FromSeconds(mLibObject.CheckStateData.ReadyDelay))

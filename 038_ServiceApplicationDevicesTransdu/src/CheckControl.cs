@@ -748,7 +748,7 @@ namespace ServiceApplication.Devices.Transducer
                         TimeStartReady = DateTime.Now;
                     }
 
-                    if (this.mLibObject.CheckStateData.InputSignalController.Enum != null && this.mLibObject.State == CurrentCheckState.Final)
+                    if (this.mLibObject.CheckStateData.InputSignalController.Enum != null && this.mLibObject.State == CurrentCheckState.ReadData)
                     {
                         TimeSpan TimeDelta = DateTime.Now - TimeStartReady;
                         if (TimeDelta > TimeSpan.FromSeconds(this.mLibObject.CheckStateData.ReadyDelay))
@@ -1045,7 +1045,7 @@ namespace ServiceApplication.Devices.Transducer
 
                                 // A check that is not in progress loses its result state after a
                                 // clear. During the final check the state is left as it is.
-                                if (this.mLibObject.State != CurrentCheckState.Final)
+                                if (this.mLibObject.State != CurrentCheckState.ReadData)
                                 {
                                     this.mLibObject.State = CurrentCheckState.NotCompleted;
                                 }

@@ -188,7 +188,7 @@ namespace ServiceApplication.Tests
         // Экран поверки прибора на форме, как его показывает FinalCheck.
         private Control ShowCheck(ICheckingDevice device)
         {
-            device.State = CurrentCheckState.Final;
+            device.State = CurrentCheckState.ReadData;
             device.InitFinalCheck();
             Control control = device.GetCheckControl();
             control.Dock = DockStyle.Fill;
