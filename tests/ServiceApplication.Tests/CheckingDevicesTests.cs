@@ -316,6 +316,53 @@ namespace ServiceApplication.Tests
         }
 
         [Fact]
+        public void TransducerReadsHartPvAndWarnsWhenItsRangeDiffers()
+        {
+            // Датчик HART на псевдотерминале (stubs/HartSimulator) за HART-модемом 012; 0..100 кПа, 50 кПа.
+            string link = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "hart-" + Guid.NewGuid().ToString("N"));
+            string root = System.IO.Path.GetFullPath(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(GetType().Assembly.Location), "..", "..", ".."));
+            var sim = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("python3",
+                string.Format("{0} --link {1} --pressure 50", System.IO.Path.Combine(root, "stubs", "HartSimulator", "hart_sim.py"), link)) { UseShellExecute = false });
+            var modem = (ServiceApplication.Devices.HartModem.HartModem)new ServiceApplication.Devices.HartModem.PluginInfo().GetPluginInstance(mMain);
+            var warnings = new List<string>();
+            var answerer = new Timer { Interval = 200 };
+            answerer.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+                    if (f != mForm && f != mScreen) { warnings.Add(f.Text); f.Close(); }
+            };
+            try
+            {
+                for (int i = 0; i < 50 && !System.IO.File.Exists(link); i++)
+                    System.Threading.Thread.Sleep(100);
+                modem.PortName = link;
+                ObjectsContainer.Instance.Add("HART-модем проверки датчика", modem);
+                var device = (TransducerNs.Transducer)mMain.GetLibrary(new TransducerNs.PluginInfo());
+                SetCommon(device, 0.5);
+                device.HartCommunicator = modem.InstanceName;
+                device.HartLongId = "3007001234";
+                Assert.True(device.Connect());
+                Assert.True(device.GetValue(Variable.PressureId));
+                Assert.Equal(50.0, device.GetVariable(Variable.PressureId).SubValues["Value"].Value, 3);
+
+                answerer.Start();
+                device.InitFinalCheck();
+                Assert.Empty(warnings);
+                device.CheckData.CommonInfo.URV = 160;
+                device.InitFinalCheck();
+                Assert.Equal(new[] { "Несоответсвие диапазонов" }, warnings);
+            }
+            finally
+            {
+                answerer.Dispose();
+                ObjectsContainer.Instance.Remove(modem);
+                modem.Disconnect();
+                sim.Kill();
+                sim.WaitForExit(5000);
+            }
+        }
+
+        [Fact]
         public void TransducerReportHasPointsTableAndChart()
         {
             var device = (TransducerNs.Transducer)mMain.GetLibrary(new TransducerNs.PluginInfo());
