@@ -39,8 +39,8 @@ namespace ServiceApplication.Devices.PneumaticOutputTransduser
             get
             {
                 // The check counts as complete when no row is left without an error value, or when
-                // the state is Stop; an empty table also counts as complete.
-                return LibObject.PointsDataTable.Select("error is null").Length == 0 || LibObject.State == CurrentCheckState.Stop;
+                // the state is Completed (set when the check is stopped); an empty table also counts as complete.
+                return LibObject.PointsDataTable.Select("error is null").Length == 0 || LibObject.State == CurrentCheckState.Completed;
             }
         }
         private Queue<MetrologyCalculator> StoredMetrologyCalculators { get; set; }
@@ -67,8 +67,8 @@ namespace ServiceApplication.Devices.PneumaticOutputTransduser
             InitPointsViewTable();
             lPressureMeasured.Text = LibObject.Units;
             lPressureTransducer.Text = LibObject.Units;
-            bSetInputZero.Enabled = (LibObject.CheckStateData.InputSignalMeasurer.Abilities & Abilities.SelfZero) == Abilities.SelfZero;
-            bSetOutputZero.Enabled = (LibObject.CheckStateData.OutputSignalMeasurer.Abilities & Abilities.SelfZero) == Abilities.SelfZero;
+            bSetInputZero.Enabled = (LibObject.CheckStateData.InputSignalMeasurer.Abilities & DeviceAbilities.Zero) == DeviceAbilities.Zero;
+            bSetOutputZero.Enabled = (LibObject.CheckStateData.OutputSignalMeasurer.Abilities & DeviceAbilities.Zero) == DeviceAbilities.Zero;
             this.PreviousInputSignalLoadPoint = 0;
             this.DelayViewStartTime = DateTime.Now;
             this.StoredMetrologyCalculators = new Queue<MetrologyCalculator>();
@@ -93,17 +93,16 @@ namespace ServiceApplication.Devices.PneumaticOutputTransduser
             pointsViewTable.AutoGenerateColumns = false;
             DataViewColumnFactory columnFactory = new ReadOnlyDataViewColumnFactoryDecorator(new SortableDataViewColumnFactoryDecorator(new DataViewColumnFactory(), DataGridViewColumnSortMode.NotSortable));
             pointsViewTable.Columns.AddRange(new DataGridViewColumn[] {
-                                               columnFactory.GetDataGridViewColumn(CreatingColumnTypes.PointName, null),
-                                               columnFactory.GetDataGridViewColumn(CreatingColumnTypes.StandartValueName,
+                                               columnFactory.GetDataGridViewColumn(CreatingColumnTypes.PointValue, null),
+                                               columnFactory.GetDataGridViewColumn(CreatingColumnTypes.StandartValue,
                                                                                  GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToString(LibObject.CheckData.CommonInfo.Units)),
                                                columnFactory.GetDataGridViewColumn(CreatingColumnTypes.StandartSignal,
                                                                                  GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToString(LibObject.CheckData.CommonInfo.Units)),
-                                               columnFactory.GetDataGridViewColumn(CreatingColumnTypes.ElectricValue,
+                                               columnFactory.GetDataGridViewColumn(CreatingColumnTypes.OutputValue,
                                                                                  GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToString(LibObject.CheckData.CommonInfo.Units)),
-                                               columnFactory.GetDataGridViewColumn(CreatingColumnTypes.ErrorValue,
+                                               columnFactory.GetDataGridViewColumn(CreatingColumnTypes.Error,
                                                                                  GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToString(LibObject.CheckData.CommonInfo.Units)),
-                                               columnFactory.GetDataGridViewColumn(CreatingColumnTypes.InputSignalPercentUrvName, "%"),
-                                               columnFactory.GetDataGridViewColumn(CreatingColumnTypes.VariationName, "%")
+                                               columnFactory.GetDataGridViewColumn(CreatingColumnTypes.Variation, "%")
                                            });
             this.pointsViewTable.DataSource = LibObject.PointsDataTable;
         }
@@ -168,11 +167,11 @@ namespace ServiceApplication.Devices.PneumaticOutputTransduser
             // Differences within StabilityDifference in either direction count as no movement.
             if (signalValue - previousSignalValue < -LibObject.StabilityDifference)
             {
-                return SignalDirectionTracker.Direction.Downwards;
+                return SignalDirectionTracker.Direction.Down;
             }
             if (signalValue - previousSignalValue > LibObject.StabilityDifference)
             {
-                return SignalDirectionTracker.Direction.Upwards;
+                return SignalDirectionTracker.Direction.Up;
             }
             return SignalDirectionTracker.Direction.None;
         }
@@ -180,13 +179,13 @@ namespace ServiceApplication.Devices.PneumaticOutputTransduser
         {
             switch (inputSignalDirection)
             {
-                case SignalDirectionTracker.Direction.Upwards:
+                case SignalDirectionTracker.Direction.Up:
                     {
                         this.InputSignalWasNotChangedCount = 0;
                         this.lMeasuredValues.Image = Resources.arrow_up;
                         break;
                     }
-                case SignalDirectionTracker.Direction.Downwards:
+                case SignalDirectionTracker.Direction.Down:
                     {
                         this.InputSignalWasNotChangedCount = 0;
                         this.lMeasuredValues.Image = Resources.arrow_down;
@@ -227,8 +226,8 @@ namespace ServiceApplication.Devices.PneumaticOutputTransduser
                                            convertedOutputSignalLoadPoint.Value,                                                    
                                            LibObject.CheckData.CommonInfo.URV,
                                            LibObject.CheckData.CommonInfo.LRV,
-                                           UnitsConvertor.Convert(LibObject.OutputUrv, HartUnits.MilliOhm, LibObject.CheckData.CommonInfo.Units),
-                                           UnitsConvertor.Convert(LibObject.OutputLrv, HartUnits.MilliOhm, LibObject.CheckData.CommonInfo.Units));                
+                                           UnitsConvertor.Convert(LibObject.OutputUrv, HartUnits.kilopascals, LibObject.CheckData.CommonInfo.Units),
+                                           UnitsConvertor.Convert(LibObject.OutputLrv, HartUnits.kilopascals, LibObject.CheckData.CommonInfo.Units));                
         }
         private bool GetIsPointFixingEnabled(DataRowView dataRowView)
         {
@@ -273,7 +272,7 @@ namespace ServiceApplication.Devices.PneumaticOutputTransduser
         {
             lock (this.ReadyDelayInformationLocker)
             {
-                if (LibObject.CheckStateData.InputSignalController.Enum != null && LibObject.State == CurrentCheckState.Plaing)
+                if (LibObject.CheckStateData.InputSignalController.Enum != null && LibObject.State == CurrentCheckState.ReadData)
                 {
                     TimeSpan timeSpan = DateTime.Now - this.DelayViewStartTime;
                     if (timeSpan > TimeSpan.FromSeconds(LibObject.CheckStateData.ReadyDelay))
@@ -281,7 +280,7 @@ namespace ServiceApplication.Devices.PneumaticOutputTransduser
                         // Automatic fixing needs both the autocheck setting and a controller that
                         // can control itself; otherwise the button is only enabled for the
                         // operator.
-                        bool isAutoCheck = LibObject.CheckStateData.Autocheck && (LibObject.CheckStateData.InputSignalController.Abilities & Abilities.SelfControl) == Abilities.SelfControl;
+                        bool isAutoCheck = LibObject.CheckStateData.Autocheck && (LibObject.CheckStateData.InputSignalController.Abilities & DeviceAbilities.ComputerControlled) == DeviceAbilities.ComputerControlled;
                         if (isAutoCheck)
                         {
                             // Stops this routine once the delay has run out in auto mode so the
@@ -467,10 +466,10 @@ namespace ServiceApplication.Devices.PneumaticOutputTransduser
                                 pointsViewTable["error", row.Index].ErrorText = string.Empty;
                                 pointsViewTable["variation", row.Index].ErrorText = string.Empty;
                                 // Clearing a row during a running check leaves the state
-                                // unchanged; otherwise the check returns to Ready.
-                                if (LibObject.State != CurrentCheckState.Plaing)
+                                // unchanged; otherwise the check returns to NotCompleted.
+                                if (LibObject.State != CurrentCheckState.ReadData)
                                 {
-                                    LibObject.State = CurrentCheckState.Ready;
+                                    LibObject.State = CurrentCheckState.NotCompleted;
                                 }
                             }
                             catch
@@ -513,13 +512,13 @@ namespace ServiceApplication.Devices.PneumaticOutputTransduser
                                  // give two matches, and rows[1] is the later (return) row because
                                  // rows are added forward first.
                                  DataRow[] rows = LibObject.PointsDataTable.Select(string.Format("point = '{0}'", (double)dataRow["point"]));
-                                 if (rows.Length == 2 && rows[1] == dataRow)
+                                 if (rows.Length == 2 && rows[1] == dataRow && rows[0]["error"] != DBNull.Value)
                                  {
-                                     // Variation is the forward point's fixed error minus the
-                                     // return point's current error; e.g. forward error 0.120 and
-                                     // return error 0.050 give 0.070. The forward row must already
-                                     // be fixed, or the cast of a null error fails.
-                                     dataRow["variation"] = (double)rows[0]["error"] - metrologyCalculator.ComputeRelativeAccuracy();
+                                     // Variation is the absolute difference of the forward point's
+                                     // fixed error and the return point's current error; e.g.
+                                     // forward error 0.120 and return error 0.050 give 0.070. An
+                                     // unfixed forward point leaves the variation at zero below.
+                                     dataRow["variation"] = Math.Abs((double)rows[0]["error"] - metrologyCalculator.ComputeRelativeAccuracy());
                                  }
                                  else 
                                  {
