@@ -79,7 +79,7 @@ namespace ServiceApplication.Devices.PACE5000
                 mWorker.DoWork += mWorkerFunction;
                 mWorker.RunWorkerCompleted += mWorkCompleted;
                 
-                mDeviceAbilities = DeviceAbilities.Device | DeviceAbilities.Controller;
+                mDeviceAbilities = DeviceAbilities.ComputerControlled;
                 
                 mAccuracyPressure = SavedContainer<Classes.Options.Options>.Instance.Device.AccuracyPressure;
                 mDescriptionFormat = SavedContainer<Classes.Options.Options>.Instance.Device.DescriptionFormat;
@@ -317,8 +317,8 @@ namespace ServiceApplication.Devices.PACE5000
         [LocalDisplayName(typeof(Properties.Resources), "FirstSubrangeOnly")]
         public BooleanType FirstSubrangeOnly2
         {
-            get { return mFirstSubrangeOnly ? BooleanType.True : BooleanType.False; }
-            set { mFirstSubrangeOnly = value == BooleanType.True; }
+            get { return mFirstSubrangeOnly ? BooleanType.Yes : BooleanType.No; }
+            set { mFirstSubrangeOnly = value == BooleanType.Yes; }
         }
 
         [LocalDisplayName(typeof(Properties.Resources), "AccuracyPressure")]
@@ -910,7 +910,7 @@ namespace ServiceApplication.Devices.PACE5000
             {
                 mControllerOptions = value;
                 if (mDataDisplayControl != null)
-                    ((mDataDisplayControl as ExternalControls.DataDisplayControl)).ManualControlHidden = (mControllerOptions & SignalControllerOptions.ManualControlDisabled) == SignalControllerOptions.ManualControlDisabled;
+                    ((mDataDisplayControl as ExternalControls.DataDisplayControl)).ManualControlHidden = (mControllerOptions & SignalControllerOptions.ManualControlHidden) == SignalControllerOptions.ManualControlHidden;
             }
         }
 
@@ -971,7 +971,7 @@ namespace ServiceApplication.Devices.PACE5000
         /// </summary>
         public override ExchangeResult Connect()
         {
-            ExchangeResult exchangeResult = ExchangeResult.With(ExchangeResult.Codes.Gen_FAILED);
+            ExchangeResult exchangeResult = ExchangeResult.With(ExchangeResult.Codes.Failed);
 
             if (String.IsNullOrEmpty(mPortName))
                 return exchangeResult;
@@ -983,7 +983,7 @@ namespace ServiceApplication.Devices.PACE5000
                 {
                     Statuses.Instance.SetMessage(string.Format("{0}: Подключение на порту {1}...",mInstanceName, mPortName));
                     exchangeResult = mDriver.Connect();
-                    if (exchangeResult.Code == ExchangeResult.Codes.Gen_OK)
+                    if (exchangeResult.Code == ExchangeResult.Codes.Success)
                     {
                         Statuses.Instance.SetMessage(string.Format("{0}: Подключение на порту {1} произведено",mInstanceName,  mPortName));
                     }
@@ -1010,7 +1010,7 @@ namespace ServiceApplication.Devices.PACE5000
                     {
                         mConnected = false;
                         Statuses.Instance.SetMessage(String.Format("{0}: Нет ответа от прибора", mInstanceName));
-                       exchangeResult = ExchangeResult.With(ExchangeResult.Codes.Gen_FAILED);
+                       exchangeResult = ExchangeResult.With(ExchangeResult.Codes.Failed);
                     }
                 }
                 catch (Exception ex)
@@ -1036,11 +1036,11 @@ namespace ServiceApplication.Devices.PACE5000
         /// </summary>
         public override ExchangeResult Disconnect()
         {
-            ExchangeResult exchangeResult = ExchangeResult.With(ExchangeResult.Codes.Gen_FAILED);
+            ExchangeResult exchangeResult = ExchangeResult.With(ExchangeResult.Codes.Failed);
 
             if (!IsConnected)
             {
-                exchangeResult = ExchangeResult.With(ExchangeResult.Codes.Gen_OK);
+                exchangeResult = ExchangeResult.With(ExchangeResult.Codes.Success);
                 return exchangeResult;
             }
 
@@ -1052,7 +1052,7 @@ namespace ServiceApplication.Devices.PACE5000
                     PerformVent();
                     mDriver.SetLocal();
                     mDriver.Disconnect();
-                    exchangeResult = ExchangeResult.With(ExchangeResult.Codes.Gen_OK);
+                    exchangeResult = ExchangeResult.With(ExchangeResult.Codes.Success);
                     Statuses.Instance.SetMessage(String.Format("{0}: Порт отключён", mInstanceName));
                 }
                 catch (Exception ex)
@@ -1240,12 +1240,12 @@ namespace ServiceApplication.Devices.PACE5000
         /// </summary>
         public DatabaseResult SaveDataBlock()
         {
-            DatabaseResult retVal = DatabaseResult.With(DatabaseResult.Codes.Gen_FAILED);
+            DatabaseResult retVal = DatabaseResult.With(DatabaseResult.Codes.Failed);
             string str = string.Empty;
             if (CalibrationData != null)
             {
                 CalibrationData.Save();
-                retVal = DatabaseResult.With(DatabaseResult.Codes.Gen_OK);
+                retVal = DatabaseResult.With(DatabaseResult.Codes.Success);
             }
             else
             {
@@ -1260,31 +1260,31 @@ namespace ServiceApplication.Devices.PACE5000
 
         public DatabaseResult ReadIds(XmlNode node)
         {
-            DatabaseResult retVal = DatabaseResult.With(DatabaseResult.Codes.Gen_FAILED);
+            DatabaseResult retVal = DatabaseResult.With(DatabaseResult.Codes.Failed);
             try
             {
                 CalibrationData.ReadIds(node);
-                retVal = DatabaseResult.With(DatabaseResult.Codes.Gen_OK);
+                retVal = DatabaseResult.With(DatabaseResult.Codes.Success);
             }
             catch (Exception er)
             {
                 EventLogger.Instance.Log(er);
-                retVal = DatabaseResult.With(DatabaseResult.Codes.Gen_FAILED);
+                retVal = DatabaseResult.With(DatabaseResult.Codes.Failed);
             }
             return retVal;
         }
 
         public DatabaseResult WriteIds(XmlNode node)
         {
-            DatabaseResult retVal = DatabaseResult.With(DatabaseResult.Codes.Gen_FAILED);
+            DatabaseResult retVal = DatabaseResult.With(DatabaseResult.Codes.Failed);
             try
             {
                 CalibrationData.WriteIds(node);
-                retVal = DatabaseResult.With(DatabaseResult.Codes.Gen_OK);
+                retVal = DatabaseResult.With(DatabaseResult.Codes.Success);
             }
             catch (Exception er)
             {
-                retVal = DatabaseResult.With(DatabaseResult.Codes.Gen_FAILED);
+                retVal = DatabaseResult.With(DatabaseResult.Codes.Failed);
                 EventLogger.Instance.Log(er);
             }
             return retVal;

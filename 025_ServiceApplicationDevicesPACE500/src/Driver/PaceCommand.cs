@@ -42,6 +42,15 @@ namespace ServiceApplication.Devices.PACE5000.Driver
         }
 
         /// <summary>
+        /// The query form of a command is its header with "?" (e.g. ":SENS:PRES?"); commands that
+        /// have no query form (REM, LOC) keep this default.
+        /// </summary>
+        public override string GetQuery()
+        {
+            return mShortCode + "?" + '\n';
+        }
+
+        /// <summary>
         /// Each char becomes one byte; Convert.ToByte throws OverflowException for any char above
         /// 255, so queries must stay in the single-byte range.
         /// </summary>

@@ -32,7 +32,7 @@ namespace ServiceApplication.Devices.PACE5000.Driver
         {
             bool success = false;
             Point = 0;
-            Units = HartUnits.NotUsed;
+            Units = HartUnits.Not_Used;
             Mode = PressureMode.GageAuto;
 
             try
@@ -93,63 +93,63 @@ namespace ServiceApplication.Devices.PACE5000.Driver
             str = str.ToLower();
             bool success = true;
             coeff = 1.0;
-            units = HartUnits.NotUsed;
+            units = HartUnits.Not_Used;
 
             // Order matters since matching is by substring: mbar before bar, hpa and mpa and kpa
             // before pa, mmh2o before mh2o.
-            if (str.Contains("atm")) units = HartUnits.Atm;
-            else if (str.Contains("mbar")) units = HartUnits.Mbar;
-            else if (str.Contains("bar")) units = HartUnits.Bar;
-            else if (str.Contains("mpa")) units = HartUnits.UserMpa;
-            else if (str.Contains("kpa")) units = HartUnits.Kpa;
+            if (str.Contains("atm")) units = HartUnits.atmospheres;
+            else if (str.Contains("mbar")) units = HartUnits.millibars;
+            else if (str.Contains("bar")) units = HartUnits.bars;
+            else if (str.Contains("mpa")) units = HartUnits.megapascals;
+            else if (str.Contains("kpa")) units = HartUnits.kilopascals;
             else if (str.Contains("hpa"))
             {
-                units = HartUnits.Pa;
+                units = HartUnits.pascals;
                 coeff = 100.0;
             }
-            else if (str.Contains("pa")) units = HartUnits.Pa;
+            else if (str.Contains("pa")) units = HartUnits.pascals;
             else if (str.Contains("cmh2o"))
             {
-                units = HartUnits.Mmh2o68;
+                units = HartUnits.millimeters_of_water_per_68_degress_F;
                 coeff = 10.0;
             }
             else if (str.Contains("cmhg"))
             {
-                units = HartUnits.Mmhg;
+                units = HartUnits.millimeters_of_mercury_per_0_degress_C;
                 coeff = 10.0;
             }
-            else if (str.Contains("fth2o")) units = HartUnits.FtH2O68;
-            else if (str.Contains("fth2o4")) units = HartUnits.NotUsed;
-            else if (str.Contains("inh2o")) units = HartUnits.InchesH2O68;
-            else if (str.Contains("inh2o4")) units = HartUnits.UserInchH2O;
-            else if (str.Contains("inh2o60")) units = HartUnits.UserInchH2Osign;
-            else if (str.Contains("inhg")) units = HartUnits.InchesHg;
-            else if (str.Contains("kg/cm2")) units = HartUnits.Kgcm2;
+            else if (str.Contains("fth2o")) units = HartUnits.feet_of_water_per_68_degress_F;
+            else if (str.Contains("fth2o4")) units = HartUnits.Not_Used;
+            else if (str.Contains("inh2o")) units = HartUnits.inches_of_water_per_68_degress_F;
+            else if (str.Contains("inh2o4")) units = HartUnits.inches_of_water_per_4_degress_C;
+            else if (str.Contains("inh2o60")) units = HartUnits.inches_of_water_per_60_degress_F;
+            else if (str.Contains("inhg")) units = HartUnits.inches_of_mercury_per_0_degrees_C;
+            else if (str.Contains("kg/cm2")) units = HartUnits.kilograms_per_square_centimeter;
             else if (str.Contains("kg/m2"))
             {
                 // Maps to Kgcm2 with the factor 10000 as written.
-                units = HartUnits.Kgcm2;
+                units = HartUnits.kilograms_per_square_centimeter;
                 coeff = 10000.0;
             }
             else if (str.Contains("lb/ft2"))
             {
-                units = HartUnits.Psi;
+                units = HartUnits.pounds_per_square_inch;
                 coeff = 144.0;
             }
-            else if (str.Contains("mmh2o")) units = HartUnits.Mmh2o68;
-            else if (str.Contains("mmhg")) units = HartUnits.Mmhg;
+            else if (str.Contains("mmh2o")) units = HartUnits.millimeters_of_water_per_68_degress_F;
+            else if (str.Contains("mmhg")) units = HartUnits.millimeters_of_mercury_per_0_degress_C;
             else if (str.Contains("mh2o"))
             {
-                units = HartUnits.Mmh2o68;
+                units = HartUnits.millimeters_of_water_per_68_degress_F;
                 coeff = 1000.0;
             }
             else if (str.Contains("mhg"))
             {
-                units = HartUnits.Mmhg;
+                units = HartUnits.millimeters_of_mercury_per_0_degress_C;
                 coeff = 1000.0;
             }
-            else if (str.Contains("psi")) units = HartUnits.Psi;
-            else if (str.Contains("torr")) units = HartUnits.Torr;
+            else if (str.Contains("psi")) units = HartUnits.pounds_per_square_inch;
+            else if (str.Contains("torr")) units = HartUnits.torr;
             else
             {
                 success = false;
@@ -187,23 +187,23 @@ namespace ServiceApplication.Devices.PACE5000.Driver
 			String str = String.Empty;
 			switch(Units)
 			{
-				case HartUnits.Atm: str = "atm"; break;
-				case HartUnits.Bar: str = "bar"; break;
-				case HartUnits.Kpa: str = "kpa"; break;
-				case HartUnits.UserMpa: str = "mpa"; break;
-				case HartUnits.Pa: str = "pa"; break;
-				case HartUnits.Mbar: str = "mbar"; break;
-				case HartUnits.Mmhg: str = "mmhg"; break;
-				case HartUnits.MmH2o:
-				case HartUnits.Mmh2o68: str = "mmh2o"; break;
-				case HartUnits.Psi: str = "psi"; break;
-				case HartUnits.InchesHg: str = "inhg"; break;
-				case HartUnits.InchesH2O68: str = "inh2o"; break;
-				case HartUnits.Kgcm2: str = "kcm2"; break;
-				case HartUnits.Torr: str = "torr"; break;
+				case HartUnits.atmospheres: str = "atm"; break;
+				case HartUnits.bars: str = "bar"; break;
+				case HartUnits.kilopascals: str = "kpa"; break;
+				case HartUnits.megapascals: str = "mpa"; break;
+				case HartUnits.pascals: str = "pa"; break;
+				case HartUnits.millibars: str = "mbar"; break;
+				case HartUnits.millimeters_of_mercury_per_0_degress_C: str = "mmhg"; break;
+				case HartUnits.millimeters_of_water_per_4_degress_C:
+				case HartUnits.millimeters_of_water_per_68_degress_F: str = "mmh2o"; break;
+				case HartUnits.pounds_per_square_inch: str = "psi"; break;
+				case HartUnits.inches_of_mercury_per_0_degrees_C: str = "inhg"; break;
+				case HartUnits.inches_of_water_per_68_degress_F: str = "inh2o"; break;
+				case HartUnits.kilograms_per_square_centimeter: str = "kcm2"; break;
+				case HartUnits.torr: str = "torr"; break;
 
-				case HartUnits.FtH2O68:
-				case HartUnits.UserInchH2O: 
+				case HartUnits.feet_of_water_per_68_degress_F:
+				case HartUnits.inches_of_water_per_4_degress_C: 
 				default:
 					throw new Exception("Pace5000: использование единиц, не поддерживаемых прибором");
 			}

@@ -315,7 +315,7 @@ namespace ServiceApplication.Devices.PACE5000.Driver
 
         public ErrorInfo Connect()
 		{
-			ErrorInfo result = ErrorInfo.With(ErrorInfo.Codes.ExecutionFailed);
+			ErrorInfo result = ErrorInfo.With(ErrorInfo.Codes.Failed);
 
             try
             {
@@ -334,7 +334,7 @@ namespace ServiceApplication.Devices.PACE5000.Driver
             catch (Exception ex)
             {
                 EventLogger.Instance.Log(ex);
-                result = ErrorInfo.With(ErrorInfo.Codes.ExecutionFailed);
+                result = ErrorInfo.With(ErrorInfo.Codes.Failed);
             }
 
 			return result;
@@ -342,7 +342,7 @@ namespace ServiceApplication.Devices.PACE5000.Driver
 
         public ErrorInfo Disconnect()
 		{
-			ErrorInfo result = ErrorInfo.With(ErrorInfo.Codes.ExecutionFailed);
+			ErrorInfo result = ErrorInfo.With(ErrorInfo.Codes.Failed);
 
             try
             {

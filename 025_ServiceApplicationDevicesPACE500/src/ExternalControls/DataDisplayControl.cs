@@ -56,7 +56,7 @@ namespace ServiceApplication.Devices.PACE5000.ExternalControls
 
 			timerGraphicUpdate.Start();
 			// All three fields share one LoadPoint instance until ShowPoint replaces them.
-			mSelLrv = mSelUrv = mSelValue = new LoadPoint(0, HartUnits.Kpa);
+			mSelLrv = mSelUrv = mSelValue = new LoadPoint(0, HartUnits.kilopascals);
 			mSelChanged = false;
 			mChangeStrokeEnabled = true;
 			try 
@@ -149,7 +149,7 @@ namespace ServiceApplication.Devices.PACE5000.ExternalControls
 				// Notifies only when the next point was set up and no programmatic stroke sync is
 				// in progress.
 				if(mLibObject.SetupNextPoint() && mChangeStrokeEnabled) {
-					mLibObject.CallPointSelected(PointSelectedSource.DataDisplay, mReverseStroke);
+					mLibObject.CallPointSelected(PointSelectedSource.User, mReverseStroke);
 				}
 			}
 		}
@@ -175,7 +175,7 @@ namespace ServiceApplication.Devices.PACE5000.ExternalControls
 					else 
 						mLibObject.Enum.MoveTo(mReverseStroke, ltv1.SelectedNode.Parent.Index, ltv1.SelectedNode.Index);
 
-					mLibObject.CallPointSelected(PointSelectedSource.DataDisplay, mReverseStroke);
+					mLibObject.CallPointSelected(PointSelectedSource.User, mReverseStroke);
 				}
 			}
 		}

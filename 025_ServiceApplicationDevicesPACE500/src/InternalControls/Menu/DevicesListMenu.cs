@@ -6,6 +6,7 @@ using ServiceApplication.Core.Plugins;
 using ServiceApplication.Types;
 using ServiceApplication.Core;
 using ServiceApplication.Devices.PACE5000.Classes.Options;
+using Options = ServiceApplication.Devices.PACE5000.Classes.Options.Options;
 
 namespace ServiceApplication.Devices.PACE5000.InternalControls.Menu
 {
