@@ -199,7 +199,7 @@ namespace ServiceApplication.Devices.PACE5000.Driver
 				case HartUnits.pounds_per_square_inch: str = "psi"; break;
 				case HartUnits.inches_of_mercury_per_0_degrees_C: str = "inhg"; break;
 				case HartUnits.inches_of_water_per_68_degress_F: str = "inh2o"; break;
-				case HartUnits.kilograms_per_square_centimeter: str = "kcm2"; break;
+				case HartUnits.kilograms_per_square_centimeter: str = "kg/cm2"; break;
 				case HartUnits.torr: str = "torr"; break;
 
 				case HartUnits.feet_of_water_per_68_degress_F:

@@ -874,13 +874,51 @@ namespace ServiceApplication.Devices.PACE5000.Driver
 
 		public CommandStatus IncreaseSlowly(bool Enabled)
 		{
-            throw new Exception("Not implemented");
+            return ChangeSlowly(Enabled, true);
         }
 
 		public CommandStatus DecreaseSlowly(bool enabled)
 		{
-            throw new Exception("Not implemented");	
+            return ChangeSlowly(enabled, false);
 		}
+
+        private SlewMode mSlewModeBeforeSlowly;
+
+        /// <summary>
+        /// Медленное изменение давления: линейный режим (скорость задана SetSlewRate) и уставка на
+        /// верх диапазона прибора при росте или на ноль при спаде. Выключение - уставка на текущее
+        /// давление и прежний режим изменения.
+        /// </summary>
+        private CommandStatus ChangeSlowly(bool enabled, bool increase)
+        {
+            CommandStatus result;
+            LoadPoint pressure;
+            if (enabled)
+            {
+                result = GetSlewMode(out mSlewModeBeforeSlowly);
+                if (result != CommandStatus.Ok)
+                    return result;
+                SetSlewMode(SlewMode.Linear);
+
+                double range;
+                HartUnits rangeUnits;
+                PressureMode rangeMode;
+                result = GetRange(out range, out rangeUnits, out rangeMode);
+                if (result != CommandStatus.Ok)
+                    return result;
+                result = GetPressure(out pressure);
+                if (result != CommandStatus.Ok)
+                    return result;
+
+                double target = increase ? UnitsConvertor.Convert(range, rangeUnits, pressure.Units) : 0;
+                return ExchangeCommand(new SOUR(target));
+            }
+
+            result = GetPressure(out pressure);
+            if (result == CommandStatus.Ok)
+                ExchangeCommand(new SOUR(pressure.Value));
+            return SetSlewMode(mSlewModeBeforeSlowly);
+        }
 
 		public CommandStatus GetAtm(out LoadPoint barometerValue)
 		{
