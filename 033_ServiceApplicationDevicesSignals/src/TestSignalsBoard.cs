@@ -15,6 +15,7 @@ using ServiceApplication.Devices.SignalsBoard.Classes;
 using ServiceApplication.Devices.SignalsBoard.Classes.Options;
 using ServiceApplication.Devices.SignalsBoard.ExternalControls;
 using ServiceApplication.Devices.SignalsBoard.InternalControls;
+using Options = ServiceApplication.Devices.SignalsBoard.Classes.Options.Options;
 
 
 namespace ServiceApplication.Devices.SignalsBoard
@@ -69,12 +70,12 @@ namespace ServiceApplication.Devices.SignalsBoard
 
                 // Each variable gets a "Point" sub-value marked virtual; SetupNextPoint takes the
                 // value to output from this sub-value.
-                Current = new Variable(Variable.CurrentId, "Current", "Ток", HartUnits.mA);
+                Current = new Variable(Variable.CurrentId, "Current", "Ток", new HartUnits[] { HartUnits.milliamperes });
                 Current.SubValues["Value"].Parameters.Add("format", "#,0.#####");
                 SubValue subValue = Current.AddSubValue("Point");
                 subValue.Parameters.Add("virtual", true);
 
-                Voltage = new Variable(Variable.VoltageId, "Voltage", "Напряжение", HartUnits.V);
+                Voltage = new Variable(Variable.VoltageId, "Voltage", "Напряжение", new HartUnits[] { HartUnits.volts });
                 Voltage.SubValues["Value"].Parameters.Add("format", "#,0.#####");
                 subValue = Voltage.AddSubValue("Point");
                 subValue.Parameters.Add("virtual", true);
@@ -102,7 +103,7 @@ namespace ServiceApplication.Devices.SignalsBoard
                 if (string.IsNullOrEmpty(mDescriptionFormat))
                     mDescriptionFormat = string.Format("{0} № {{0}} Погр. по давл. {{1}}, {{2}}...{{3}}", mPluginInfo.Name);
 
-                mDeviceAbilities = DeviceAbilities.IControllerVariabled | DeviceAbilities.IControllerSaved;
+                mDeviceAbilities = DeviceAbilities.ComputerControlled;
 
                 // The voltage generator is the starting mode, so the point enumerator walks the
                 // voltage points unless the mode is changed first.
@@ -150,7 +151,7 @@ namespace ServiceApplication.Devices.SignalsBoard
         #region Сворйства
 
         [LocalDisplayName(typeof(Properties.Resources), "CommunicationPortName")]
-        [PortListOptionsAttribute(PortListOptions.PortList | PortListOptions.ClearIfNotConnected)]
+        [PortListOptionsAttribute(PortListOptions.Port)]
         [TypeConverter(typeof(PortListTypeConverter))]
         public string PortName
         {
@@ -369,9 +370,9 @@ namespace ServiceApplication.Devices.SignalsBoard
                         // anything.
                         if (UInt64.TryParse(s.Replace("-", ""), System.Globalization.NumberStyles.HexNumber, System.Globalization.CultureInfo.InvariantCulture, out intSerial))
                         {
-                            var info = (DriverUartInfoAnswerUnlock)Driver.Exchange(new DriverUartInfoRequestUnlock(intSerial));
+                            var info = Driver.Exchange(new DriverUartInfoRequestUnlock(intSerial)) as DriverUartInfoAnswerUnlock;
 
-                            if (info.Status == 0)
+                            if (info != null && info.Status == 0)
                             {
                                 // A zero status with guest level means the board answered but did
                                 // not accept the code, so the search goes on with the next code.
@@ -410,9 +411,9 @@ namespace ServiceApplication.Devices.SignalsBoard
 
                             if (UInt64.TryParse(retStr.Replace("-", ""), System.Globalization.NumberStyles.HexNumber, System.Globalization.CultureInfo.InvariantCulture, out intSerial))
                             {
-                                var info = (DriverUartInfoAnswerUnlock)Driver.Exchange(new DriverUartInfoRequestUnlock(intSerial));
+                                var info = Driver.Exchange(new DriverUartInfoRequestUnlock(intSerial)) as DriverUartInfoAnswerUnlock;
 
-                                if (info.Status == 0)
+                                if (info != null && info.Status == 0)
                                 {
                                     if (info.Level != AccessLevel.Guest)
                                     {
@@ -474,11 +475,11 @@ namespace ServiceApplication.Devices.SignalsBoard
                 // request.
                 if (UInt64.TryParse(value.Replace("-", ""), System.Globalization.NumberStyles.HexNumber, System.Globalization.CultureInfo.InvariantCulture, out intSerial))
                 {
-                    var info = (DriverUartInfoAnswerUnlock)Driver.Exchange(new DriverUartInfoRequestUnlock(intSerial));
+                    var info = Driver.Exchange(new DriverUartInfoRequestUnlock(intSerial)) as DriverUartInfoAnswerUnlock;
 
                     // Success needs both a zero status and a non-guest level; on any other answer
                     // the board info is reset to guest with an empty code.
-                    if (info.Status == 0 && info.Level != AccessLevel.Guest)
+                    if (info != null && info.Status == 0 && info.Level != AccessLevel.Guest)
                     {
                         result = ExchangeResult.With(ExchangeResult.Codes.Success);
                         access = info.Level;
@@ -826,14 +827,14 @@ namespace ServiceApplication.Devices.SignalsBoard
             // Units choose the generator: mA goes to the current generator, V to the voltage
             // generator, and any other unit sends nothing. True is returned in every case,
             // including when the lock was not obtained.
-            if (value.Units == HartUnits.mA && Driver.Wait(5000, mInstanceName))
+            if (value.Units == HartUnits.milliamperes && Driver.Wait(5000, mInstanceName))
             {
                 var ans = Driver.Exchange(new DriverUartIGenRequestSetValue(Convert.ToSingle(value.Value))) as DriverUartIGenAnswerSetValue;
 
                 Driver.Release();
             }
 
-            if (value.Units == HartUnits.V && Driver.Wait(5000, mInstanceName))
+            if (value.Units == HartUnits.volts && Driver.Wait(5000, mInstanceName))
             {
                 var ans = Driver.Exchange(new DriverUartUGenRequestSetValue(Convert.ToSingle(value.Value))) as DriverUartUGenAnswerSetValue;
 
@@ -1010,7 +1011,7 @@ namespace ServiceApplication.Devices.SignalsBoard
         /// <returns></returns>
         public DatabaseResult SaveDataBlock()
         {
-            DatabaseResult result = DatabaseResult.With(DatabaseResult.Codes.Unsuccess);
+            DatabaseResult result = DatabaseResult.With(DatabaseResult.Codes.Failed);
             string error = string.Empty;
 
             if (mDeviceSetupBlock != null)
@@ -1053,7 +1054,7 @@ namespace ServiceApplication.Devices.SignalsBoard
 
         public DatabaseResult ReadIds(XmlNode node)
         {
-            DatabaseResult result = DatabaseResult.With(DatabaseResult.Codes.Unsuccess);
+            DatabaseResult result = DatabaseResult.With(DatabaseResult.Codes.Failed);
 
             try
             {
@@ -1072,7 +1073,7 @@ namespace ServiceApplication.Devices.SignalsBoard
             catch (Exception ex)
             {
                 EventLogger.Instance.Log(ex);
-                result = DatabaseResult.With(DatabaseResult.Codes.Unsuccess);
+                result = DatabaseResult.With(DatabaseResult.Codes.Failed);
             }
 
             return result;
@@ -1080,7 +1081,7 @@ namespace ServiceApplication.Devices.SignalsBoard
 
         public DatabaseResult WriteIds(XmlNode node)
         {
-            DatabaseResult result = DatabaseResult.With(DatabaseResult.Codes.Unsuccess);
+            DatabaseResult result = DatabaseResult.With(DatabaseResult.Codes.Failed);
 
             try
             {
@@ -1104,7 +1105,7 @@ namespace ServiceApplication.Devices.SignalsBoard
             }
             catch (Exception ex)
             {
-                result = DatabaseResult.With(DatabaseResult.Codes.Unsuccess);
+                result = DatabaseResult.With(DatabaseResult.Codes.Failed);
                 EventLogger.Instance.Log(ex);
             }
 

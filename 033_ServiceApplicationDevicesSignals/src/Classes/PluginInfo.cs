@@ -79,7 +79,7 @@ namespace ServiceApplication.Devices.SignalsBoard.Classes
 
         public SortingGroup Sorting
         {
-            get { return SortingGroup.TwoPole; }
+            get { return SortingGroup.Device; }
         }
 
 

@@ -168,7 +168,7 @@ namespace ServiceApplication.Devices.SignalsBoard.InternalControls
                 switch (mode)
                 {
                     case DeviceMode.SignalsBoard:
-                        ExchangeResult res = ExchangeResult.With(ExchangeResult.Codes.OK);
+                        ExchangeResult res = ExchangeResult.With(ExchangeResult.Codes.Success);
                         res = mLibObject.Connect();
                         if (res && mLibObject.InitializeInformation()) {
                             mWorker.EnqueueSyncMethod(ReadInfoCompleted);
@@ -301,7 +301,7 @@ namespace ServiceApplication.Devices.SignalsBoard.InternalControls
         {
             // The measuring, generating and setup modes appear only for a recognised board with at
             // least MonitoringAndControl access. The error log is always offered.
-            if (mode == DeviceMode.SignalsBoard && mLibObject.BlockInfo.Access >= DeviceAccessMode.MonitoringAndControl) {
+            if (mode == DeviceMode.SignalsBoard && mLibObject.BlockInfo.Access >= AccessLevel.User) {
                 AddMenuItem(Resources.icon_monitoring, "Iизм", "Отображение тока", "imeas");
                 AddMenuItem(Resources.icon_monitoring, "Uизм", "Отображение напряжения", "umeas");
                 AddMenuItem(Resources.icon_generation, "Iген", "Воспроизведение тока", "igen");

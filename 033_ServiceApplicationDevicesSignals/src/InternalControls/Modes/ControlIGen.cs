@@ -5,6 +5,7 @@ using ServiceApplication.Devices.SignalsBoard.Classes.Options;
 using ServiceApplication.Core;
 using ServiceApplication.Core.Plugins;
 using ServiceApplication.Types;
+using Options = ServiceApplication.Devices.SignalsBoard.Classes.Options.Options;
 
 namespace ServiceApplication.Devices.SignalsBoard.InternalControls.Modes
 {
@@ -259,7 +260,7 @@ namespace ServiceApplication.Devices.SignalsBoard.InternalControls.Modes
             bool ok = false;
             double value = 0.0;
             // The read-back value is always shown in mA; the answer is not asked for its unit.
-            HartUnits units = HartUnits.mA;
+            HartUnits units = HartUnits.milliamperes;
 
             //Получаем значение
             if (mLibObject.Driver.Wait(500, mLibObject.InstanceName))

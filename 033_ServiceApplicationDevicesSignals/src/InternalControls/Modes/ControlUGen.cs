@@ -5,6 +5,7 @@ using ServiceApplication.Core.Plugins;
 using ServiceApplication.Devices.SignalsBoard.Classes;
 using ServiceApplication.Devices.SignalsBoard.Classes.Options;
 using ServiceApplication.Types;
+using Options = ServiceApplication.Devices.SignalsBoard.Classes.Options.Options;
 
 namespace ServiceApplication.Devices.SignalsBoard.InternalControls.Modes
 {
@@ -48,7 +49,7 @@ namespace ServiceApplication.Devices.SignalsBoard.InternalControls.Modes
         private void mWorkerIdle()
         {
             double value = 0;
-            HartUnits units = HartUnits.V;
+            HartUnits units = HartUnits.volts;
             bool valueReady = false;
             // A short 500 ms wait keeps a busy driver from stalling polling; a missed poll just
             // leaves the old label.
