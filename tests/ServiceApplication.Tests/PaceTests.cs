@@ -24,14 +24,20 @@ namespace ServiceApplication.Tests
         private readonly Process mProcess;
         public readonly string Link;
 
-        public SerialSimulator(string script, string args)
+        /// <summary>
+        /// linkBase: where socat puts the pty link; the board's port check lists only /dev/ttyUSB*
+        /// names, so its tests pass "/dev/ttyUSB".
+        /// </summary>
+        public SerialSimulator(string script, string args, string linkBase = null)
         {
             Assert.True(File.ReadAllText("/proc/self/maps").Contains("libptyshim"),
                 "run the tests with LD_PRELOAD=<repo>/stubs/PtyShim/libptyshim.so (make -C stubs/PtyShim)");
             string dir = Path.GetDirectoryName(typeof(SerialSimulator).Assembly.Location);
             while (!Directory.Exists(Path.Combine(dir, "stubs", "SerialSimulators")))
                 dir = Path.GetDirectoryName(dir);
-            Link = Path.Combine(Path.GetTempPath(), Path.GetFileNameWithoutExtension(script) + "-" + Guid.NewGuid().ToString("N").Substring(0, 8));
+            Link = linkBase != null
+                ? linkBase + new Random().Next(300, 900)
+                : Path.Combine(Path.GetTempPath(), Path.GetFileNameWithoutExtension(script) + "-" + Guid.NewGuid().ToString("N").Substring(0, 8));
             var psi = new ProcessStartInfo("python3", Path.Combine(dir, "stubs", "SerialSimulators", script) + " --link " + Link + " " + args);
             psi.UseShellExecute = false;
             mProcess = Process.Start(psi);
@@ -53,9 +59,15 @@ namespace ServiceApplication.Tests
         private readonly Form mForm = new Form();
         private readonly System.Windows.Forms.Timer mCloser = new System.Windows.Forms.Timer { Interval = 200 };
         public readonly List<string> Messages = new List<string>();
+        /// <summary>
+        /// What the access-code dialog gets typed; null presses "Отмена".
+        /// </summary>
+        public string Code;
 
         public DeviceHost()
         {
+            // With a handle, dialogs asked for from a worker thread come to the test thread.
+            IntPtr handle = mForm.Handle;
             Win = new Win32Window(mForm);
             DialogInvoker = new DialogInvoker(mForm);
             mCloser.Tick += delegate
@@ -63,6 +75,14 @@ namespace ServiceApplication.Tests
                 foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
                 {
                     if (f == mForm || !f.Visible) continue;
+                    if (f is FormSerialCode)
+                    {
+                        Messages.Add(f.Text);
+                        if (Code != null)
+                            All(f).OfType<MaskedTextBox>().Single().Text = Code;
+                        All(f).OfType<Button>().Single(b => b.Text == (Code != null ? "OK" : "Отмена")).PerformClick();
+                        continue;
+                    }
                     FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
                     Messages.Add(f.Text + ": " + (text == null ? "" : text.GetValue(f)));
                     f.Close();

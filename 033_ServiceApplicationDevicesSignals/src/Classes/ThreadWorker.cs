@@ -40,6 +40,10 @@ namespace ServiceApplication.Devices.SignalsBoard.Classes
 
         public void Dispose()
         {
+            // A closed mode screen is disposed by the host and again by the menu; the second call
+            // has no loop left to wait for.
+            if (NeedStop)
+                return;
             mTimer.Stop();
             
             mStopperEvent.Reset();

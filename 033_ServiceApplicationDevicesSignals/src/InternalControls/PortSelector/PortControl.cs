@@ -100,9 +100,12 @@ namespace ServiceApplication.Devices.SignalsBoard.InternalControls.PortSelector
             cbPort.Items.Clear();
             foreach (PortName port in ports)
                 cbPort.Items.Add(port);
-            if (selected != null)
-                SetPortName(selected.FullName);
-            else if (cbPort.Items.Count > 0)
+            foreach (PortName port in ports)
+            {
+                if (selected != null && port.FullName == selected.FullName)
+                    cbPort.SelectedItem = port;
+            }
+            if (cbPort.SelectedItem == null && cbPort.Items.Count > 0)
                 cbPort.SelectedIndex = 0;
         }
 
@@ -165,7 +168,6 @@ namespace ServiceApplication.Devices.SignalsBoard.InternalControls.PortSelector
         #region Component Designer generated code
 
         private GroupBox gbPort;
-        private TableLayoutPanel tlpPort;
         private Label lPort;
         private ComboBox cbPort;
         private Button bUpdate;
@@ -182,7 +184,6 @@ namespace ServiceApplication.Devices.SignalsBoard.InternalControls.PortSelector
         private void InitializeComponent()
         {
             this.gbPort = new System.Windows.Forms.GroupBox();
-            this.tlpPort = new System.Windows.Forms.TableLayoutPanel();
             this.lPort = new System.Windows.Forms.Label();
             this.cbPort = new System.Windows.Forms.ComboBox();
             this.bUpdate = new System.Windows.Forms.Button();
@@ -196,81 +197,77 @@ namespace ServiceApplication.Devices.SignalsBoard.InternalControls.PortSelector
             this.cbStopBits = new System.Windows.Forms.ComboBox();
             this.bConnect = new System.Windows.Forms.Button();
             this.gbPort.SuspendLayout();
-            this.tlpPort.SuspendLayout();
             this.SuspendLayout();
             // 
             // gbPort
             // 
-            this.gbPort.Controls.Add(this.tlpPort);
-            this.gbPort.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.gbPort.Controls.Add(this.lPort);
+            this.gbPort.Controls.Add(this.cbPort);
+            this.gbPort.Controls.Add(this.bUpdate);
+            this.gbPort.Controls.Add(this.lAddress);
+            this.gbPort.Controls.Add(this.cbAddress);
+            this.gbPort.Controls.Add(this.lBaudRate);
+            this.gbPort.Controls.Add(this.cbBaudRate);
+            this.gbPort.Controls.Add(this.lParity);
+            this.gbPort.Controls.Add(this.cbParity);
+            this.gbPort.Controls.Add(this.lStopBits);
+            this.gbPort.Controls.Add(this.cbStopBits);
+            this.gbPort.Controls.Add(this.bConnect);
+            this.gbPort.Location = new System.Drawing.Point(3, 3);
+            this.gbPort.Size = new System.Drawing.Size(414, 154);
             this.gbPort.Name = "gbPort";
             this.gbPort.Text = "Подключение";
             // 
-            // tlpPort
-            // 
-            this.tlpPort.ColumnCount = 3;
-            this.tlpPort.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle());
-            this.tlpPort.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 100F));
-            this.tlpPort.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle());
-            this.tlpPort.Controls.Add(this.lPort, 0, 0);
-            this.tlpPort.Controls.Add(this.cbPort, 1, 0);
-            this.tlpPort.Controls.Add(this.bUpdate, 2, 0);
-            this.tlpPort.Controls.Add(this.lAddress, 0, 1);
-            this.tlpPort.Controls.Add(this.cbAddress, 1, 1);
-            this.tlpPort.Controls.Add(this.lBaudRate, 0, 2);
-            this.tlpPort.Controls.Add(this.cbBaudRate, 1, 2);
-            this.tlpPort.Controls.Add(this.lParity, 0, 3);
-            this.tlpPort.Controls.Add(this.cbParity, 1, 3);
-            this.tlpPort.Controls.Add(this.lStopBits, 0, 4);
-            this.tlpPort.Controls.Add(this.cbStopBits, 1, 4);
-            this.tlpPort.Controls.Add(this.bConnect, 2, 4);
-            this.tlpPort.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.tlpPort.Name = "tlpPort";
-            this.tlpPort.RowCount = 5;
-            // 
             // labels
             // 
-            this.lPort.Anchor = System.Windows.Forms.AnchorStyles.Left;
             this.lPort.AutoSize = true;
+            this.lPort.Location = new System.Drawing.Point(6, 22);
             this.lPort.Text = "Порт:";
-            this.lAddress.Anchor = System.Windows.Forms.AnchorStyles.Left;
             this.lAddress.AutoSize = true;
+            this.lAddress.Location = new System.Drawing.Point(6, 49);
             this.lAddress.Text = "Адрес:";
-            this.lBaudRate.Anchor = System.Windows.Forms.AnchorStyles.Left;
             this.lBaudRate.AutoSize = true;
+            this.lBaudRate.Location = new System.Drawing.Point(6, 76);
             this.lBaudRate.Text = "Скорость:";
-            this.lParity.Anchor = System.Windows.Forms.AnchorStyles.Left;
             this.lParity.AutoSize = true;
+            this.lParity.Location = new System.Drawing.Point(6, 103);
             this.lParity.Text = "Чётность:";
-            this.lStopBits.Anchor = System.Windows.Forms.AnchorStyles.Left;
             this.lStopBits.AutoSize = true;
+            this.lStopBits.Location = new System.Drawing.Point(6, 130);
             this.lStopBits.Text = "Стоп-биты:";
             // 
             // combo boxes
             // 
-            this.cbPort.Dock = System.Windows.Forms.DockStyle.Fill;
             this.cbPort.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.cbPort.Location = new System.Drawing.Point(80, 19);
             this.cbPort.Name = "cbPort";
-            this.cbAddress.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.cbPort.Size = new System.Drawing.Size(226, 21);
             this.cbAddress.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.cbAddress.Location = new System.Drawing.Point(80, 46);
             this.cbAddress.Name = "cbAddress";
-            this.cbBaudRate.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.cbAddress.Size = new System.Drawing.Size(226, 21);
             this.cbBaudRate.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.cbBaudRate.Location = new System.Drawing.Point(80, 73);
             this.cbBaudRate.Name = "cbBaudRate";
-            this.cbParity.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.cbBaudRate.Size = new System.Drawing.Size(226, 21);
             this.cbParity.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.cbParity.Location = new System.Drawing.Point(80, 100);
             this.cbParity.Name = "cbParity";
-            this.cbStopBits.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.cbParity.Size = new System.Drawing.Size(226, 21);
             this.cbStopBits.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.cbStopBits.Location = new System.Drawing.Point(80, 127);
             this.cbStopBits.Name = "cbStopBits";
+            this.cbStopBits.Size = new System.Drawing.Size(226, 21);
             // 
             // buttons
             // 
+            this.bUpdate.Location = new System.Drawing.Point(312, 18);
             this.bUpdate.Name = "bUpdate";
             this.bUpdate.Size = new System.Drawing.Size(98, 23);
             this.bUpdate.Text = "Обновить";
             this.bUpdate.UseVisualStyleBackColor = true;
             this.bUpdate.Click += new System.EventHandler(this.bUpdate_Click);
+            this.bConnect.Location = new System.Drawing.Point(312, 126);
             this.bConnect.Name = "bConnect";
             this.bConnect.Size = new System.Drawing.Size(98, 23);
             this.bConnect.Text = "Подключить";
@@ -279,12 +276,13 @@ namespace ServiceApplication.Devices.SignalsBoard.InternalControls.PortSelector
             // 
             // PortControl
             // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.Controls.Add(this.gbPort);
             this.Name = "PortControl";
-            this.Size = new System.Drawing.Size(420, 170);
-            this.tlpPort.ResumeLayout(false);
-            this.tlpPort.PerformLayout();
+            this.Size = new System.Drawing.Size(420, 160);
             this.gbPort.ResumeLayout(false);
+            this.gbPort.PerformLayout();
             this.ResumeLayout(false);
         }
 

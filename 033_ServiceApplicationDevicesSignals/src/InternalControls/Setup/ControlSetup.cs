@@ -88,7 +88,6 @@ namespace ServiceApplication.Devices.SignalsBoard.InternalControls.Setup
         #region Component Designer generated code
 
         private GroupBox gbSetup;
-        private TableLayoutPanel tlpSetup;
         private Label lSerial;
         private NumericUpDown numSerial;
         private Button bSerial;
@@ -103,7 +102,6 @@ namespace ServiceApplication.Devices.SignalsBoard.InternalControls.Setup
         private void InitializeComponent()
         {
             this.gbSetup = new System.Windows.Forms.GroupBox();
-            this.tlpSetup = new System.Windows.Forms.TableLayoutPanel();
             this.lSerial = new System.Windows.Forms.Label();
             this.numSerial = new System.Windows.Forms.NumericUpDown();
             this.bSerial = new System.Windows.Forms.Button();
@@ -117,76 +115,70 @@ namespace ServiceApplication.Devices.SignalsBoard.InternalControls.Setup
             ((System.ComponentModel.ISupportInitialize)(this.numSerial)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.numAccuracy)).BeginInit();
             this.gbSetup.SuspendLayout();
-            this.tlpSetup.SuspendLayout();
             this.SuspendLayout();
             // 
             // gbSetup
             // 
-            this.gbSetup.Controls.Add(this.tlpSetup);
+            this.gbSetup.Controls.Add(this.lSerial);
+            this.gbSetup.Controls.Add(this.numSerial);
+            this.gbSetup.Controls.Add(this.bSerial);
+            this.gbSetup.Controls.Add(this.lAccuracy);
+            this.gbSetup.Controls.Add(this.numAccuracy);
+            this.gbSetup.Controls.Add(this.bAccuracy);
+            this.gbSetup.Controls.Add(this.lCalibration);
+            this.gbSetup.Controls.Add(this.dtpCalibration);
+            this.gbSetup.Controls.Add(this.bCalibration);
+            this.gbSetup.Controls.Add(this.lResult);
             this.gbSetup.Location = new System.Drawing.Point(3, 3);
             this.gbSetup.Name = "gbSetup";
-            this.gbSetup.Size = new System.Drawing.Size(460, 150);
+            this.gbSetup.Size = new System.Drawing.Size(460, 140);
             this.gbSetup.Text = "Настройка калибратора";
-            // 
-            // tlpSetup
-            // 
-            this.tlpSetup.ColumnCount = 3;
-            this.tlpSetup.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle());
-            this.tlpSetup.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 100F));
-            this.tlpSetup.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle());
-            this.tlpSetup.Controls.Add(this.lSerial, 0, 0);
-            this.tlpSetup.Controls.Add(this.numSerial, 1, 0);
-            this.tlpSetup.Controls.Add(this.bSerial, 2, 0);
-            this.tlpSetup.Controls.Add(this.lAccuracy, 0, 1);
-            this.tlpSetup.Controls.Add(this.numAccuracy, 1, 1);
-            this.tlpSetup.Controls.Add(this.bAccuracy, 2, 1);
-            this.tlpSetup.Controls.Add(this.lCalibration, 0, 2);
-            this.tlpSetup.Controls.Add(this.dtpCalibration, 1, 2);
-            this.tlpSetup.Controls.Add(this.bCalibration, 2, 2);
-            this.tlpSetup.Controls.Add(this.lResult, 0, 3);
-            this.tlpSetup.SetColumnSpan(this.lResult, 3);
-            this.tlpSetup.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.tlpSetup.Name = "tlpSetup";
-            this.tlpSetup.RowCount = 4;
             // 
             // labels
             // 
-            this.lSerial.Anchor = System.Windows.Forms.AnchorStyles.Left;
             this.lSerial.AutoSize = true;
+            this.lSerial.Location = new System.Drawing.Point(6, 24);
             this.lSerial.Text = "Заводской номер:";
-            this.lAccuracy.Anchor = System.Windows.Forms.AnchorStyles.Left;
             this.lAccuracy.AutoSize = true;
+            this.lAccuracy.Location = new System.Drawing.Point(6, 53);
             this.lAccuracy.Text = "Код точности:";
-            this.lCalibration.Anchor = System.Windows.Forms.AnchorStyles.Left;
             this.lCalibration.AutoSize = true;
+            this.lCalibration.Location = new System.Drawing.Point(6, 82);
             this.lCalibration.Text = "Дата калибровки:";
             this.lResult.AutoSize = true;
+            this.lResult.Location = new System.Drawing.Point(6, 112);
             this.lResult.Name = "lResult";
             this.lResult.Text = string.Empty;
             // 
             // values
             // 
-            this.numSerial.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.numSerial.Location = new System.Drawing.Point(130, 21);
             this.numSerial.Maximum = int.MaxValue;
             this.numSerial.Name = "numSerial";
-            this.numAccuracy.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.numSerial.Size = new System.Drawing.Size(200, 20);
+            this.numAccuracy.Location = new System.Drawing.Point(130, 50);
             this.numAccuracy.Maximum = 255;
             this.numAccuracy.Name = "numAccuracy";
-            this.dtpCalibration.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.dtpCalibration.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
+            this.numAccuracy.Size = new System.Drawing.Size(200, 20);
             this.dtpCalibration.CustomFormat = "yyyy-MM-dd HH:mm:ss";
+            this.dtpCalibration.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
+            this.dtpCalibration.Location = new System.Drawing.Point(130, 79);
             this.dtpCalibration.Name = "dtpCalibration";
+            this.dtpCalibration.Size = new System.Drawing.Size(200, 20);
             // 
             // buttons
             // 
+            this.bSerial.Location = new System.Drawing.Point(350, 19);
             this.bSerial.Name = "bSerial";
             this.bSerial.Size = new System.Drawing.Size(98, 23);
             this.bSerial.Text = "Записать";
             this.bSerial.Click += new System.EventHandler(this.bSerial_Click);
+            this.bAccuracy.Location = new System.Drawing.Point(350, 48);
             this.bAccuracy.Name = "bAccuracy";
             this.bAccuracy.Size = new System.Drawing.Size(98, 23);
             this.bAccuracy.Text = "Записать";
             this.bAccuracy.Click += new System.EventHandler(this.bAccuracy_Click);
+            this.bCalibration.Location = new System.Drawing.Point(350, 77);
             this.bCalibration.Name = "bCalibration";
             this.bCalibration.Size = new System.Drawing.Size(98, 23);
             this.bCalibration.Text = "Записать";
@@ -194,15 +186,16 @@ namespace ServiceApplication.Devices.SignalsBoard.InternalControls.Setup
             // 
             // ControlSetup
             // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.BackColor = System.Drawing.Color.Transparent;
             this.Controls.Add(this.gbSetup);
             this.Name = "ControlSetup";
             this.Size = new System.Drawing.Size(657, 496);
             ((System.ComponentModel.ISupportInitialize)(this.numSerial)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.numAccuracy)).EndInit();
-            this.tlpSetup.ResumeLayout(false);
-            this.tlpSetup.PerformLayout();
             this.gbSetup.ResumeLayout(false);
+            this.gbSetup.PerformLayout();
             this.ResumeLayout(false);
         }
 
