@@ -790,7 +790,29 @@ namespace ServiceApplication.Devices.PACE5000
 
         public bool Ready
         {
-            get { return mDriver.Ready; }
+            get { return mReadyEnabled && mDriver.Ready; }
+        }
+
+        private bool mReadyEnabled = true;
+
+        /// <summary>
+        /// The check disables readiness while it moves to the next point; the driver's own ready
+        /// flag is kept.
+        /// </summary>
+        public void SetReady(bool isReadyEnabled)
+        {
+            SetReady(isReadyEnabled, true);
+        }
+
+        /// <summary>
+        /// With isReadyKept false the driver forgets its readiness: it is ready again only after
+        /// the next set point and its wait.
+        /// </summary>
+        public void SetReady(bool isReadyEnabled, bool isReadyKept)
+        {
+            mReadyEnabled = isReadyEnabled;
+            if (!isReadyKept)
+                mDriver.ResetReady();
         }
 
         /// <summary>
@@ -922,7 +944,7 @@ namespace ServiceApplication.Devices.PACE5000
         {
             Guid guid = Guid.NewGuid();
             bool retValue = false;
-            if (mDriver.GetReady() == PACE5000.Driver.CommandStatus.Ok && mDriver.Ready)
+            if (mReadyEnabled && mDriver.GetReady() == PACE5000.Driver.CommandStatus.Ok && mDriver.Ready)
                 retValue = true;
             // The pressure is read even when not ready, so the ramp thread's wait loop also
             // updates the display every 50 ms.

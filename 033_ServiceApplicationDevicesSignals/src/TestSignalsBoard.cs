@@ -856,9 +856,25 @@ namespace ServiceApplication.Devices.SignalsBoard
         { }
 
         public bool GetReady()
-        { return true; }
+        { return mReadyEnabled; }
 
-        public bool Ready { get { return true; } }
+        public bool Ready { get { return mReadyEnabled; } }
+
+        bool mReadyEnabled = true;
+
+        /// <summary>
+        /// The board's output is there as soon as it is set, so there is no earlier readiness to
+        /// keep or forget; only the check's enable counts.
+        /// </summary>
+        public void SetReady(bool isReadyEnabled)
+        {
+            mReadyEnabled = isReadyEnabled;
+        }
+
+        public void SetReady(bool isReadyEnabled, bool isReadyKept)
+        {
+            mReadyEnabled = isReadyEnabled;
+        }
         #endregion
         #region SignalController
 

@@ -209,6 +209,11 @@ namespace ServiceApplication.Tests
                     Assert.False(pace.GetReady());
                     DeviceHost.Pump(5200);
                     Assert.True(pace.GetReady());
+                    // The check holds readiness off while it moves on; kept readiness comes back.
+                    pace.SetReady(false);
+                    Assert.False(pace.GetReady());
+                    pace.SetReady(true);
+                    Assert.True(pace.Ready);
                     Assert.Equal(100, Measure(pace), 3);
                     Assert.Equal(HartUnits.kilopascals, pace.Vars.Pstandard.UsedUnits);
 

@@ -242,7 +242,11 @@ namespace ServiceApplication.Tests
                     var output = new List<float>();
                     while (board.GotoNextPoint())
                     {
+                        board.SetReady(false, false);
+                        Assert.False(board.GetReady());
                         Assert.True(board.SetupNextPoint());
+                        board.SetReady(true);
+                        Assert.True(board.Ready);
                         output.Add(Ask<DriverUartIGenAnswerGetCurrent>(board, new DriverUartIGenRequestGetCurrent()).Value);
                     }
                     Assert.Equal(new[] { 4f, 12f, 20f }, output);
