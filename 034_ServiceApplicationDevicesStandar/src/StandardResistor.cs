@@ -8,7 +8,8 @@ using ServiceApplication.Core.Logger;
 using ServiceApplication.Core.Plugins;
 using ServiceApplication.Types;
 using ServiceApplication.Devices.StandardResistor.Classes;
-using ServiceApplication.Devices.PACE5000.Classes;
+using CalibrationDataBlock = ServiceApplication.Devices.PACE5000.Classes.CalibrationDataBlock;
+using CalibrationDataBlockUpdateEventArgs = ServiceApplication.Devices.PACE5000.Classes.CalibrationDataBlockUpdateEventArgs;
 namespace ServiceApplication.Devices.StandardResistor
 {
     /// <summary>

@@ -68,6 +68,8 @@ namespace ServiceApplication.Tests
         public Variable SetupPointValue { get { return mVar; } }
         public bool GotoNextPoint() { return false; }
         public void Abort() { Aborted = true; }
+        public void SetReady(bool isReadyEnabled) { }
+        public void SetReady(bool isReadyEnabled, bool isReadyKept) { }
         public RangesEnumerator Enum { get { return mEnum; } }
         public event EventHandler<PointSelectedEventArgs> PointSelected { add { } remove { } }
         public bool SetRange(Guid varId, LoadPoint urv, LoadPoint lrv) { return true; }
@@ -125,14 +127,15 @@ namespace ServiceApplication.Tests
             try { System.IO.File.Delete(mDatabaseFile); } catch (System.IO.IOException) { }
         }
 
-        private static DataTable Query(string sql)
+        private static DataTable Query(string table, string sql)
         {
             object client = new object();
             DataSet data = new DataSet();
+            data.Tables.Add(Database.Instance.GetTableTemplate(table));
             Assert.True(Database.Instance.Open(client));
-            try { Assert.True(Database.Instance.GetTable(sql, data, "t")); }
+            try { Assert.True(Database.Instance.GetTable(sql, data, table)); }
             finally { Database.Instance.Close(client); }
-            return data.Tables["t"];
+            return data.Tables[table];
         }
 
         private static void Execute(string sql)
@@ -304,12 +307,12 @@ namespace ServiceApplication.Tests
             device.InitFinalCheck();
             device.SaveCheck();
 
-            DataTable checks = Query(string.Format("select * from check_checks where deviceId = '{0}'", device.CheckData.CommonInfo.DeviceId));
+            DataTable checks = Query("check_checks", string.Format("select * from check_checks where deviceId = '{0}'", device.CheckData.CommonInfo.DeviceId));
             Assert.Single(checks.Rows);
             Assert.Equal(0L, Convert.ToInt64(checks.Rows[0]["successful"]));
             Assert.Contains("Погрешность превышает допустимые пределы.", device.CheckData.ResultsInfo.Comment);
             Assert.Contains("<error>1.875</error>", Convert.ToString(checks.Rows[0]["pointsTable"]));
-            string info = Convert.ToString(Query(string.Format("select infoCustom from check_devices where deviceId = '{0}'", device.CheckData.CommonInfo.DeviceId)).Rows[0][0]);
+            string info = Convert.ToString(Query("check_devices", string.Format("select * from check_devices where deviceId = '{0}'", device.CheckData.CommonInfo.DeviceId)).Rows[0]["infoCustom"]);
             var restored = (TransducerNs.Transducer)new TransducerNs.PluginInfo().GetPluginInstance(mMain);
             restored.LoadFromXml(info);
             Assert.Equal(2, restored.Pmeas.XmlLoadSeries.SelectNodes("//point").Count);
