@@ -318,8 +318,8 @@ namespace ServiceApplication.Devices.Agilent34401A
 
                 mHostWindow = hostWindow;
 
-                mVoltageDC = new Variable(Variable.VoltageId, "VoltageDC", "Напряжение", HartUnits.Volt);
-                mCurrentDC = new Variable(Variable.CurrentId, "CurrentDC", "Ток", HartUnits.MilliAmpere);
+                mVoltageDC = new Variable(Variable.VoltageId, "VoltageDC", "Напряжение", new[] { HartUnits.volts });
+                mCurrentDC = new Variable(Variable.CurrentId, "CurrentDC", "Ток", new[] { HartUnits.milliamperes });
 
                 mVariables = new List<Variable>();
                 mVariables.Add(mVoltageDC);
@@ -354,10 +354,10 @@ namespace ServiceApplication.Devices.Agilent34401A
                 mAccuracyCurrent = SavedContainer<Options>.Instance.AccuracyCurrent;
                 mAccuracyVoltage = SavedContainer<Options>.Instance.AccuracyVoltage;
 
-                mCurrentLrv = new LoadPoint(0, HartUnits.MilliAmpere);
-                mCurrentLrv = new LoadPoint(20, HartUnits.MilliAmpere);
-                mVoltageLrv = new LoadPoint(0, HartUnits.Volt);
-                mVoltageLrv = new LoadPoint(1, HartUnits.Volt);
+                mCurrentLrv = new LoadPoint(0, HartUnits.milliamperes);
+                mCurrentLrv = new LoadPoint(20, HartUnits.milliamperes);
+                mVoltageLrv = new LoadPoint(0, HartUnits.volts);
+                mVoltageLrv = new LoadPoint(1, HartUnits.volts);
 
                 mRange = SavedContainer<Options>.Instance.Range;
                 mResolution = SavedContainer<Options>.Instance.Resolution;
@@ -405,7 +405,7 @@ namespace ServiceApplication.Devices.Agilent34401A
         public override ExchangeResult Connect()
         {
             // Default value
-            ExchangeResult connectResult = ExchangeResult.With(ExchangeResult.Codes.Error);
+            ExchangeResult connectResult = ExchangeResult.With(ExchangeResult.Codes.Failed);
 
             try
             {
@@ -450,7 +450,7 @@ namespace ServiceApplication.Devices.Agilent34401A
         /// </summary>
         public override ExchangeResult Disconnect()
         {
-            ExchangeResult disResult = ExchangeResult.With(ExchangeResult.Codes.Error);
+            ExchangeResult disResult = ExchangeResult.With(ExchangeResult.Codes.Failed);
 
             try
             {
@@ -504,7 +504,7 @@ namespace ServiceApplication.Devices.Agilent34401A
         /// <returns></returns>
         public DatabaseResult SaveDataBlock()
         {
-            DatabaseResult resultValue = DatabaseResult.With(DatabaseResult.Codes.Error);
+            DatabaseResult resultValue = DatabaseResult.With(DatabaseResult.Codes.Failed);
 
             string errorMessage = string.Empty;
 
@@ -570,7 +570,7 @@ namespace ServiceApplication.Devices.Agilent34401A
         /// <returns>true on success</returns>
         public DatabaseResult ReadIds(XmlNode node)
         {
-            DatabaseResult result = DatabaseResult.With(DatabaseResult.Codes.Error);
+            DatabaseResult result = DatabaseResult.With(DatabaseResult.Codes.Failed);
             try
             {
                 // A missing or empty attribute leaves the current id unchanged. A malformed GUID
@@ -587,7 +587,7 @@ namespace ServiceApplication.Devices.Agilent34401A
             catch (Exception ex)
             {
                 EventLogger.Instance.Log(ex);
-                result = DatabaseResult.With(DatabaseResult.Codes.Error);
+                result = DatabaseResult.With(DatabaseResult.Codes.Failed);
             }
 
             return result;
@@ -600,7 +600,7 @@ namespace ServiceApplication.Devices.Agilent34401A
         /// <returns>true on success</returns>
         public DatabaseResult WriteIds(XmlNode node)
         {
-            DatabaseResult saveResult = DatabaseResult.With(DatabaseResult.Codes.Error);
+            DatabaseResult saveResult = DatabaseResult.With(DatabaseResult.Codes.Failed);
 
             try
             {
@@ -620,7 +620,7 @@ namespace ServiceApplication.Devices.Agilent34401A
             }
             catch (Exception ex)
             {
-                saveResult = DatabaseResult.With(DatabaseResult.Codes.Error);
+                saveResult = DatabaseResult.With(DatabaseResult.Codes.Failed);
                 EventLogger.Instance.Log(ex);
             }
             return saveResult;
@@ -781,16 +781,16 @@ namespace ServiceApplication.Devices.Agilent34401A
             {
                 switch (unit)
                 {
-                    case 1: result = new LoadPoint(value, HartUnits.KiloPascal); break;
-                    case 2: result = new LoadPoint(value, HartUnits.MegaPascal); break;
-                    case 3: result = new LoadPoint(value, HartUnits.Pascal); break;
-                    case 4: result = new LoadPoint(value, HartUnits.Bar); break;
-                    case 5: result = new LoadPoint(value, HartUnits.MilliBar); break;
-                    case 6: result = new LoadPoint(value, HartUnits.MilliMeterOfMercury); break;
-                    case 7: result = new LoadPoint(value, HartUnits.MilliMeterOfWaterColumn); break;
-                    case 8: result = new LoadPoint(value, HartUnits.KilogramPerSquareCentimeter); break;
-                    case 9: result = new LoadPoint(value, HartUnits.MilliMeterOfWaterColumn); break;
-                    default: result = new LoadPoint(0, HartUnits.KiloPascal); break;
+                    case 1: result = new LoadPoint(value, HartUnits.kilopascals); break;
+                    case 2: result = new LoadPoint(value, HartUnits.megapascals); break;
+                    case 3: result = new LoadPoint(value, HartUnits.pascals); break;
+                    case 4: result = new LoadPoint(value, HartUnits.bars); break;
+                    case 5: result = new LoadPoint(value, HartUnits.millibars); break;
+                    case 6: result = new LoadPoint(value, HartUnits.millimeters_of_mercury_per_0_degress_C); break;
+                    case 7: result = new LoadPoint(value, HartUnits.millimeters_of_water_per_68_degress_F); break;
+                    case 8: result = new LoadPoint(value, HartUnits.kilograms_per_square_centimeter); break;
+                    case 9: result = new LoadPoint(value, HartUnits.millimeters_of_water_per_68_degress_F); break;
+                    default: result = new LoadPoint(0, HartUnits.kilopascals); break;
                 }
             }
             catch { }
@@ -809,17 +809,17 @@ namespace ServiceApplication.Devices.Agilent34401A
             {
                 switch (valueUnit.Units)
                 {
-                    case HartUnits.KiloPascal: value = valueUnit.Value; unit = 1; break;
-                    case HartUnits.MegaPascal: value = valueUnit.Value; unit = 2; break;
-                    case HartUnits.Pascal: value = valueUnit.Value; unit = 3; break;
-                    case HartUnits.Bar: value = valueUnit.Value; unit = 4; break;
-                    case HartUnits.MilliBar: value = valueUnit.Value; unit = 5; break;
-                    case HartUnits.MilliMeterOfMercury: value = valueUnit.Value; unit = 6; break;
-                    case HartUnits.KilogramPerSquareCentimeter: value = valueUnit.Value; unit = 8; break;
-                    case HartUnits.MilliMeterOfWaterColumn: value = valueUnit.Value; unit = 9; break;
-                    case HartUnits.PoundPerSquareInch:
-                    case HartUnits.GramPerSquareCentimeter:
-                    case HartUnits.InchOfWaterColumn:
+                    case HartUnits.kilopascals: value = valueUnit.Value; unit = 1; break;
+                    case HartUnits.megapascals: value = valueUnit.Value; unit = 2; break;
+                    case HartUnits.pascals: value = valueUnit.Value; unit = 3; break;
+                    case HartUnits.bars: value = valueUnit.Value; unit = 4; break;
+                    case HartUnits.millibars: value = valueUnit.Value; unit = 5; break;
+                    case HartUnits.millimeters_of_mercury_per_0_degress_C: value = valueUnit.Value; unit = 6; break;
+                    case HartUnits.kilograms_per_square_centimeter: value = valueUnit.Value; unit = 8; break;
+                    case HartUnits.millimeters_of_water_per_68_degress_F: value = valueUnit.Value; unit = 9; break;
+                    case HartUnits.pounds_per_square_inch:
+                    case HartUnits.grams_per_square_centimeter:
+                    case HartUnits.inches_of_water_per_68_degress_F:
                     default: value = 0; unit = 1; break;
                 }
             }

@@ -65,6 +65,7 @@ namespace ServiceApplication.Devices.Agilent34401A
 					// The handler is attached after Open and detached in Disconnect, so each
 					// connect adds it exactly once.
 					mPort.DataReceived += mPort_DataReceived;
+					MonoSerialEvents.DataReceivedPump.Start(mPort);
 					result = true;
 				}
 			}

@@ -81,7 +81,7 @@ namespace ServiceApplication.Devices.Agilent34401A
 		{
 			get
 			{
-				return SortingGroup.DataBlockDevices;
+				return SortingGroup.Device;
 			}
 		}
 		#endregion
