@@ -153,8 +153,8 @@ namespace ServiceApplication.SerialNumbers
 			{
 				ToolStripMenuItem item = sender as ToolStripMenuItem;
 				// Rows are added only when the menu was opened from the Add button, not from the
-				// grid's context menu.
-				if (cmsDeviceAddMenu.SourceControl == bAdd)
+				// grid's context menu (Mono leaves SourceControl empty for the button's Show).
+				if (cmsDeviceAddMenu.SourceControl != dgvCodes)
 				{
 					IPluginInfo info = item.Tag as IPluginInfo;
 					if(info!=null)
@@ -180,9 +180,9 @@ namespace ServiceApplication.SerialNumbers
 
 		private void MainLibInterface_Load(object sender, EventArgs e)
 		{
-			// Looks up "guid" by name, which is only present when at least one protected device
-			// plugin was found.
-			dgvCodes.Columns["guid"].AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
+			// "guid" is only present when at least one protected device plugin was found.
+			if (dgvCodes.Columns.Contains("guid"))
+				dgvCodes.Columns["guid"].AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
 			dgvCodes.Columns["date"].AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
 			dgvCodes.Columns["number"].AutoSizeMode =
 				DataGridViewAutoSizeColumnMode.AllCells;
