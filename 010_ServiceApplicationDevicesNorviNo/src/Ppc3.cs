@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Globalization;
 using System.IO.Ports;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -14,6 +15,7 @@ using ServiceApplication.Devices.NorviNo.Classes;
 using ServiceApplication.Devices.NorviNo.Driver;
 using ServiceApplication.Devices.NorviNo.ExternalControls.Calibration;
 using ServiceApplication.Devices.NorviNo.InternalControls;
+using ServiceApplication.Devices.PACE5000.Classes;
 using ServiceApplication.Types;
 using Options = ServiceApplication.Devices.NorviNo.Classes.Options;
 
@@ -133,7 +135,7 @@ namespace ServiceApplication.Devices.NorviNo
 
                 mExistsRPTs = new List<RPTInfo>();
 
-                mDeviceAbilities = DeviceAbilities.MeasureCommon | DeviceAbilities.Control;
+                mDeviceAbilities = DeviceAbilities.MeasureCommon | DeviceAbilities.ComputerControlled;
 
 
                 mStabilityLimit = SavedContainer<Options.Options>.Instance.Device.StabilityLimit;
@@ -161,7 +163,7 @@ namespace ServiceApplication.Devices.NorviNo
 
         public override ExchangeResult Connect()
         {
-            ExchangeResult retval = ExchangeResult.With(ExchangeResult.Codes.OtherError);
+            ExchangeResult retval = ExchangeResult.With(ExchangeResult.Codes.Failed);
             try
             {
                 if (!String.IsNullOrEmpty(mPortName))
@@ -179,7 +181,7 @@ namespace ServiceApplication.Devices.NorviNo
                         }
                         else
                         {
-                            retval = ExchangeResult.With(ExchangeResult.Codes.OtherError);
+                            retval = ExchangeResult.With(ExchangeResult.Codes.Failed);
                             Statuses.Instance.SetMessage(String.Format("{0}: Подключение на порту {1} не удалось", mInstanceName, mPortName));
                         }
                         mLockSem.Release();
@@ -199,7 +201,7 @@ namespace ServiceApplication.Devices.NorviNo
 
         public override ExchangeResult Disconnect()
         {
-            ExchangeResult retval = ExchangeResult.With(ExchangeResult.Codes.OtherError);
+            ExchangeResult retval = ExchangeResult.With(ExchangeResult.Codes.Failed);
             try
             {
                 // When not connected this returns Success without touching the semaphore.
@@ -263,7 +265,7 @@ namespace ServiceApplication.Devices.NorviNo
 
         public DatabaseResult SaveDataBlock()
         {
-            var retval = DatabaseResult.With(DatabaseResult.Codes.OtherError);
+            var retval = DatabaseResult.With(DatabaseResult.Codes.Failed);
             var log = String.Empty;
 
 
@@ -286,7 +288,7 @@ namespace ServiceApplication.Devices.NorviNo
 
         public DatabaseResult ReadIds(XmlNode node)
         {
-            var retval = DatabaseResult.With(DatabaseResult.Codes.OtherError);
+            var retval = DatabaseResult.With(DatabaseResult.Codes.Failed);
             try
             {
                 CalibrationData.ReadIds(node);
@@ -295,14 +297,14 @@ namespace ServiceApplication.Devices.NorviNo
             catch (Exception ex)
             {
                 EventLogger.Instance.Log(ex);
-                retval = DatabaseResult.With(DatabaseResult.Codes.OtherError);
+                retval = DatabaseResult.With(DatabaseResult.Codes.Failed);
             }
             return retval;
         }
 
         public DatabaseResult WriteIds(XmlNode node)
         {
-            var retval = DatabaseResult.With(DatabaseResult.Codes.OtherError);
+            var retval = DatabaseResult.With(DatabaseResult.Codes.Failed);
             try
             {
                 CalibrationData.WriteIds(node);
@@ -310,7 +312,7 @@ namespace ServiceApplication.Devices.NorviNo
             }
             catch (Exception ex)
             {
-                retval = DatabaseResult.With(DatabaseResult.Codes.OtherError);
+                retval = DatabaseResult.With(DatabaseResult.Codes.Failed);
                 EventLogger.Instance.Log(ex);
             }
             return retval;
@@ -545,7 +547,7 @@ namespace ServiceApplication.Devices.NorviNo
             {
                 mControllerOptions = value;
                 var ctrl = (mDataDisplayControl as DataDisplayControl);
-                if (ctrl != null) ctrl.ManualControlHidden = (mControllerOptions & SignalControllerOptions.HideManualControl) == SignalControllerOptions.HideManualControl;
+                if (ctrl != null) ctrl.ManualControlHidden = (mControllerOptions & SignalControllerOptions.ManualControlHidden) == SignalControllerOptions.ManualControlHidden;
             }
         }
 
@@ -572,8 +574,8 @@ namespace ServiceApplication.Devices.NorviNo
             if (varId == Vars.Pstandard.VarId)
             {
                 var lrv1 = UnitsConvertor.Convert(urv, lrv.Units);
-                var urv2 = UnitsConvertor.Convert(urv, HartUnits.Kilopascal);
-                var lrv2 = UnitsConvertor.Convert(lrv, HartUnits.Kilopascal);
+                var urv2 = UnitsConvertor.Convert(urv, HartUnits.kilopascals);
+                var lrv2 = UnitsConvertor.Convert(lrv, HartUnits.kilopascals);
 
                 RPTLocator location1;
                 RPTLocator location2;
@@ -606,8 +608,8 @@ namespace ServiceApplication.Devices.NorviNo
         [LocalDisplayName(typeof(Properties.Resources), "FirstSubrangeOnly")]
         public BooleanType FirstSubrangeOnly2
         {
-            get { return mFirstSubrangeOnly ? BooleanType.True : BooleanType.False; }
-            set { mFirstSubrangeOnly = (value == BooleanType.True); }
+            get { return mFirstSubrangeOnly ? BooleanType.Yes : BooleanType.No; }
+            set { mFirstSubrangeOnly = (value == BooleanType.Yes); }
         }
 
 
@@ -951,7 +953,7 @@ namespace ServiceApplication.Devices.NorviNo
         {
             // This waits up to 5 s. On timeout nothing is read and the method returns false. The
             // value is stored even when the reading is not stable, but true is returned only for
-            // an Ok response with a stable reading.
+            // a received reply with a stable reading.
             LoadPoint p;
             var isStable = false;
             var res = CommandStatus.CommonError;
@@ -970,7 +972,7 @@ namespace ServiceApplication.Devices.NorviNo
                 mLockSem.Release();
             }
 
-            return res == CommandStatus.Ok ? isStable : false;
+            return res == CommandStatus.ResponseReceived ? isStable : false;
         }
 
         /// <summary>
@@ -1049,7 +1051,7 @@ namespace ServiceApplication.Devices.NorviNo
             var arangeLabel = String.Empty;
 
             arangeUrv = 0;
-            arangeUnits = HartUnits.Kilopascal;
+            arangeUnits = HartUnits.kilopascals;
             arangeMode = PressureMode.None;
             arangeLocation = RPTLocator.None;
 
@@ -1100,17 +1102,17 @@ namespace ServiceApplication.Devices.NorviNo
                 // be compared with the sensor table.
                 if (mSetupPointValue != null)
                 {
-                    r1 = UnitsConvertor.Convert(mSetupPointValue.SubValues["LRV"].Value, mSetupPointValue.UsedUnits, HartUnits.Kilopascal);
-                    r2 = UnitsConvertor.Convert(mSetupPointValue.SubValues["URV"].Value, mSetupPointValue.UsedUnits, HartUnits.Kilopascal);
-                    rp = UnitsConvertor.Convert(mSetupPointValue.SubValues["Point"].Value, mSetupPointValue.UsedUnits, HartUnits.Kilopascal);
+                    r1 = UnitsConvertor.Convert(mSetupPointValue.SubValues["LRV"].Value, mSetupPointValue.UsedUnits, HartUnits.kilopascals);
+                    r2 = UnitsConvertor.Convert(mSetupPointValue.SubValues["URV"].Value, mSetupPointValue.UsedUnits, HartUnits.kilopascals);
+                    rp = UnitsConvertor.Convert(mSetupPointValue.SubValues["Point"].Value, mSetupPointValue.UsedUnits, HartUnits.kilopascals);
                 }
                 else
                 {
-                    r1 = UnitsConvertor.Convert(lrv.Value, lrv.Units, HartUnits.Kilopascal);
-                    r2 = UnitsConvertor.Convert(urv.Value, urv.Units, HartUnits.Kilopascal);
-                    rp = UnitsConvertor.Convert(value.Value, value.Units, HartUnits.Kilopascal);
+                    r1 = UnitsConvertor.Convert(lrv.Value, lrv.Units, HartUnits.kilopascals);
+                    r2 = UnitsConvertor.Convert(urv.Value, urv.Units, HartUnits.kilopascals);
+                    rp = UnitsConvertor.Convert(value.Value, value.Units, HartUnits.kilopascals);
                 }
-                arangeUrv = UnitsConvertor.Convert(arangeUrv, arangeUnits, HartUnits.Kilopascal);
+                arangeUrv = UnitsConvertor.Convert(arangeUrv, arangeUnits, HartUnits.kilopascals);
 
 
                 var ok = false;
@@ -1338,7 +1340,7 @@ namespace ServiceApplication.Devices.NorviNo
                         else
                         {
                             res = mPpc3.SetUnits(Vars.Pstandard.UsedUnits);
-                            if (res == CommandStatus.Ok)
+                            if (res == CommandStatus.ResponseReceived)
                             {
                                 retval = true;
                             }
@@ -1644,7 +1646,7 @@ namespace ServiceApplication.Devices.NorviNo
             //Удаляем все узлы, находящиеся в этом разделе
             unode.RemoveAll();
 
-            var pnode = unode[Vars.Pstandard.Name];
+            XmlNode pnode = unode[Vars.Pstandard.Name];
             if (pnode == null)
             {
                 pnode = unode.AppendChild(unode.OwnerDocument.CreateElement(Vars.Pstandard.Name));
@@ -1652,7 +1654,7 @@ namespace ServiceApplication.Devices.NorviNo
             Vars.Pstandard.SaveToXmlNode(pnode);
 
 
-            var ptNode = unode["pressureType"];
+            XmlNode ptNode = unode["pressureType"];
             if (ptNode == null)
             {
                 ptNode = unode.AppendChild(unode.OwnerDocument.CreateElement("pressureType"));
@@ -1660,14 +1662,14 @@ namespace ServiceApplication.Devices.NorviNo
             ptNode.InnerText = GlobalEnumConverter.Conv(typeof(PressureType)).ConvertToInvariantString(mPressureType);
 
 
-            var ctNode = unode["controlType"];
+            XmlNode ctNode = unode["controlType"];
             if (ctNode == null)
             {
                 ctNode = unode.AppendChild(unode.OwnerDocument.CreateElement("controlType"));
             }
             ctNode.InnerText = GlobalEnumConverter.Conv(typeof(ControlType)).ConvertToInvariantString(mControlType);
 
-            var firstSubrangeOnlyNode = unode["firstSubrangeOnly"];
+            XmlNode firstSubrangeOnlyNode = unode["firstSubrangeOnly"];
             if (firstSubrangeOnlyNode == null)
             {
                 firstSubrangeOnlyNode = unode.AppendChild(unode.OwnerDocument.CreateElement("firstSubrangeOnly"));
@@ -1675,7 +1677,7 @@ namespace ServiceApplication.Devices.NorviNo
             firstSubrangeOnlyNode.InnerText = Convert.ToString(mFirstSubrangeOnly, CultureInfo.InvariantCulture);
 
 
-            var protNode = unode["port"];
+            XmlNode protNode = unode["port"];
             if (protNode == null)
             {
                 protNode = unode.AppendChild(unode.OwnerDocument.CreateElement("port"));
@@ -1683,7 +1685,7 @@ namespace ServiceApplication.Devices.NorviNo
             protNode.InnerText = mPortName;
 
 
-            var readyWaitNode = unode["readyWait"];
+            XmlNode readyWaitNode = unode["readyWait"];
             if (readyWaitNode == null)
             {
                 readyWaitNode = unode.AppendChild(unode.OwnerDocument.CreateElement("readyWait"));
@@ -1691,7 +1693,7 @@ namespace ServiceApplication.Devices.NorviNo
             readyWaitNode.InnerText = Convert.ToString(mReadyWaitSeconds, CultureInfo.InvariantCulture);
 
 
-            var stabNode = unode["stability"];
+            XmlNode stabNode = unode["stability"];
             if (stabNode == null)
             {
                 stabNode = unode.AppendChild(unode.OwnerDocument.CreateElement("stability"));
@@ -1699,7 +1701,7 @@ namespace ServiceApplication.Devices.NorviNo
             stabNode.InnerText = Convert.ToString(mStabilityLimit, CultureInfo.InvariantCulture);
 
 
-            var holdNode = unode["hold"];
+            XmlNode holdNode = unode["hold"];
             if (holdNode == null)
             {
                 holdNode = unode.AppendChild(unode.OwnerDocument.CreateElement("hold"));
@@ -1729,34 +1731,34 @@ namespace ServiceApplication.Devices.NorviNo
                 switch (mes)
                 {
                     case 1:
-                        retval = new LoadPoint(value, HartUnits.Kilopascal);
+                        retval = new LoadPoint(value, HartUnits.kilopascals);
                         break;
                     case 2:
-                        retval = new LoadPoint(value, HartUnits.Bar);
+                        retval = new LoadPoint(value, HartUnits.bars);
                         break;
                     case 3:
-                        retval = new LoadPoint(value, HartUnits.Pascal);
+                        retval = new LoadPoint(value, HartUnits.pascals);
                         break;
                     case 4:
-                        retval = new LoadPoint(value, HartUnits.Torr);
+                        retval = new LoadPoint(value, HartUnits.torr);
                         break;
                     case 5:
-                        retval = new LoadPoint(value, HartUnits.InchWaterC20);
+                        retval = new LoadPoint(value, HartUnits.inches_of_water_per_68_degress_F);
                         break;
                     case 6:
-                        retval = new LoadPoint(value, HartUnits.InchHg);
+                        retval = new LoadPoint(value, HartUnits.inches_of_mercury_per_0_degrees_C);
                         break;
                     case 7:
-                        retval = new LoadPoint(value, HartUnits.MillibarAbsolute);
+                        retval = new LoadPoint(value, HartUnits.millibars);
                         break;
                     case 8:
-                        retval = new LoadPoint(value, HartUnits.Psi);
+                        retval = new LoadPoint(value, HartUnits.pounds_per_square_inch);
                         break;
                     case 9:
-                        retval = new LoadPoint(value, HartUnits.MillibarAbsolute);
+                        retval = new LoadPoint(value, HartUnits.millibars);
                         break;
                     default:
-                        retval = new LoadPoint(0.0, HartUnits.Kilopascal);
+                        retval = new LoadPoint(0.0, HartUnits.kilopascals);
                         break;
                 }
             }
@@ -1779,35 +1781,35 @@ namespace ServiceApplication.Devices.NorviNo
             {
                 switch (valueUnit.Units)
                 {
-                    case HartUnits.Kilopascal:
+                    case HartUnits.kilopascals:
                         value = valueUnit.Value;
                         unit = 1;
                         break;
-                    case HartUnits.Bar:
+                    case HartUnits.bars:
                         value = valueUnit.Value;
                         unit = 2;
                         break;
-                    case HartUnits.Pascal:
+                    case HartUnits.pascals:
                         value = valueUnit.Value;
                         unit = 3;
                         break;
-                    case HartUnits.Torr:
+                    case HartUnits.torr:
                         value = valueUnit.Value;
                         unit = 4;
                         break;
-                    case HartUnits.InchWaterC20:
+                    case HartUnits.inches_of_water_per_68_degress_F:
                         value = valueUnit.Value;
                         unit = 5;
                         break;
-                    case HartUnits.InchHg:
+                    case HartUnits.inches_of_mercury_per_0_degrees_C:
                         value = valueUnit.Value;
                         unit = 6;
                         break;
-                    case HartUnits.Psi:
+                    case HartUnits.pounds_per_square_inch:
                         value = valueUnit.Value;
                         unit = 8;
                         break;
-                    case HartUnits.MillibarAbsolute:
+                    case HartUnits.millibars:
                         value = valueUnit.Value;
                         unit = 9;
                         break;
@@ -2354,7 +2356,7 @@ namespace ServiceApplication.Devices.NorviNo
                         else
                         {
                             res = mPpc3.SetUnits(unitsNew);
-                            if (res == CommandStatus.Ok)
+                            if (res == CommandStatus.ResponseReceived)
                             {
                                 retval = true;
                             }

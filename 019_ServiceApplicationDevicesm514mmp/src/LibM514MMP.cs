@@ -90,8 +90,7 @@ namespace ServiceApplication.Devices.m514mmp
         public Variables Vars { get; private set; }
 
         /// <summary>
-        /// Refreshed from VoltageRange on every voltage read, so SetRange's assignment here does
-        /// not reach the device.
+        /// Refreshed from VoltageRange on every voltage read; SetRange sets that property.
         /// </summary>
         private bool mVoltageMax;                                       // Диапазон измерения напряжения;
         private bool mCurrentMax;                                       // Диапазон измерения тока;
@@ -201,10 +200,10 @@ namespace ServiceApplication.Devices.m514mmp
                 mSerialNumber = "1";
                 mAccuracyCurrent = SavedContainer<Classes.Options.Options>.Instance.Device.AccuracyCurrent;
                 mAccuracyVoltage = SavedContainer<Classes.Options.Options>.Instance.Device.AccuracyVoltage;
-                mCurrentLrv = new LoadPoint(4, HartUnits.Ampere);
-                mCurrentUrv = new LoadPoint(20, HartUnits.Ampere);
-                mVoltageLrv = new LoadPoint(0, HartUnits.Volts);
-                mVoltageUrv = new LoadPoint(1, HartUnits.Volts);
+                mCurrentLrv = new LoadPoint(4, HartUnits.milliamperes);
+                mCurrentUrv = new LoadPoint(20, HartUnits.milliamperes);
+                mVoltageLrv = new LoadPoint(0, HartUnits.volts);
+                mVoltageUrv = new LoadPoint(1, HartUnits.volts);
                 mDescriptionFormat = SavedContainer<Classes.Options.Options>.Instance.Device.DescriptionFormat;
 
                 // The plugin name is inserted now; the doubled braces survive as {0} serial
@@ -237,7 +236,7 @@ namespace ServiceApplication.Devices.m514mmp
         {
             // Stays ConnectionError when the port name is empty, the lock is not taken, or an
             // exception is logged.
-            var result = ExchangeResult.With(ExchangeResult.Codes.ConnectionError);
+            var result = ExchangeResult.With(ExchangeResult.Codes.Failed);
             try
             {
                 if (!string.IsNullOrEmpty(mPortName))
@@ -251,7 +250,7 @@ namespace ServiceApplication.Devices.m514mmp
                             // port alone does not count as a connection.
                             if (mDevice.SelectChannel(1) == CommandStatus.Ok)
                             {
-                                result = ExchangeResult.With(ExchangeResult.Codes.Ok);
+                                result = ExchangeResult.With(ExchangeResult.Codes.Success);
                             }
                             else
                             {
@@ -283,7 +282,7 @@ namespace ServiceApplication.Devices.m514mmp
         /// <returns></returns>
         public override ExchangeResult Disconnect()
         {
-            var result = ExchangeResult.With(ExchangeResult.Codes.ConnectionError);
+            var result = ExchangeResult.With(ExchangeResult.Codes.Failed);
             try
             {
                 // Already disconnected counts as success and needs no lock.
@@ -293,7 +292,7 @@ namespace ServiceApplication.Devices.m514mmp
                     {
                         Statuses.Instance.SetMessage(string.Format("{0}: Отключение порта", mInstanceName));
                         mDevice.Disconnect();
-                        result = ExchangeResult.With(ExchangeResult.Codes.Ok);
+                        result = ExchangeResult.With(ExchangeResult.Codes.Success);
                         mLocker.Release();
                     }
                     else
@@ -301,7 +300,7 @@ namespace ServiceApplication.Devices.m514mmp
                 }
                 else
                 {
-                    result = ExchangeResult.With(ExchangeResult.Codes.Ok);
+                    result = ExchangeResult.With(ExchangeResult.Codes.Success);
                 }
             }
             catch (Exception ex)
@@ -575,16 +574,16 @@ namespace ServiceApplication.Devices.m514mmp
             {
                 switch (unit)
                 {
-                    case 1: result = new LoadPoint(value, HartUnits.KiloPascals); break;
-                    case 2: result = new LoadPoint(value, HartUnits.MegaPascals); break;
-                    case 3: result = new LoadPoint(value, HartUnits.Pascals); break;
-                    case 4: result = new LoadPoint(value, HartUnits.Bars); break;
-                    case 5: result = new LoadPoint(value, HartUnits.Millibars); break;
-                    case 6: result = new LoadPoint(value, HartUnits.MillimetersHg); break;
-                    case 7: result = new LoadPoint(value, HartUnits.MillimetersH2O4C); break;
-                    case 8: result = new LoadPoint(value, HartUnits.KgfPerSquareCm); break;
-                    case 9: result = new LoadPoint(value, HartUnits.MillimetersH2O4C); break;
-                    default: result = new LoadPoint(0, HartUnits.KiloPascals); break;
+                    case 1: result = new LoadPoint(value, HartUnits.kilopascals); break;
+                    case 2: result = new LoadPoint(value, HartUnits.megapascals); break;
+                    case 3: result = new LoadPoint(value, HartUnits.pascals); break;
+                    case 4: result = new LoadPoint(value, HartUnits.bars); break;
+                    case 5: result = new LoadPoint(value, HartUnits.millibars); break;
+                    case 6: result = new LoadPoint(value, HartUnits.millimeters_of_mercury_per_0_degress_C); break;
+                    case 7: result = new LoadPoint(value, HartUnits.millimeters_of_water_per_4_degress_C); break;
+                    case 8: result = new LoadPoint(value, HartUnits.kilograms_per_square_centimeter); break;
+                    case 9: result = new LoadPoint(value, HartUnits.millimeters_of_water_per_4_degress_C); break;
+                    default: result = new LoadPoint(0, HartUnits.kilopascals); break;
                 }
             }
             catch { }
@@ -604,14 +603,14 @@ namespace ServiceApplication.Devices.m514mmp
                 // A null valueUnit throws here, and the catch leaves value 0 and unit 1.
                 switch (valueUnit.Units)
                 {
-                    case HartUnits.KiloPascals: value = valueUnit.Value; unit = 1; break;
-                    case HartUnits.MegaPascals: value = valueUnit.Value; unit = 2; break;
-                    case HartUnits.Pascals: value = valueUnit.Value; unit = 3; break;
-                    case HartUnits.Bars: value = valueUnit.Value; unit = 4; break;
-                    case HartUnits.Millibars: value = valueUnit.Value; unit = 5; break;
-                    case HartUnits.MillimetersHg: value = valueUnit.Value; unit = 6; break;
-                    case HartUnits.KgfPerSquareCm: value = valueUnit.Value; unit = 8; break;
-                    case HartUnits.MillimetersH2O4C: value = valueUnit.Value; unit = 9; break;
+                    case HartUnits.kilopascals: value = valueUnit.Value; unit = 1; break;
+                    case HartUnits.megapascals: value = valueUnit.Value; unit = 2; break;
+                    case HartUnits.pascals: value = valueUnit.Value; unit = 3; break;
+                    case HartUnits.bars: value = valueUnit.Value; unit = 4; break;
+                    case HartUnits.millibars: value = valueUnit.Value; unit = 5; break;
+                    case HartUnits.millimeters_of_mercury_per_0_degress_C: value = valueUnit.Value; unit = 6; break;
+                    case HartUnits.kilograms_per_square_centimeter: value = valueUnit.Value; unit = 8; break;
+                    case HartUnits.millimeters_of_water_per_4_degress_C: value = valueUnit.Value; unit = 9; break;
                     default: value = 0; unit = 1; break;
                 }
             }
@@ -664,8 +663,8 @@ namespace ServiceApplication.Devices.m514mmp
 
                     if (var == Vars.Voltage)
                     {
-                        // The range comes from the VoltageRange property on each read, so the flag
-                        // set by SetRange is replaced here.
+                        // The range comes from the VoltageRange property on each read, which
+                        // SetRange also sets.
                         mVoltageMax = (VoltageRange == VoltageRangeType.Max);
                         double val;
                         if (mDevice.GetVoltage(mVoltageMax, out val) == CommandStatus.Ok)
@@ -788,10 +787,10 @@ namespace ServiceApplication.Devices.m514mmp
 
                     if (lrv.Value >= 4 && urv.Value >= 4 && lrv.Value <= 20 && urv.Value <= 20)
                     {
-                        mCurrentMax = false;
+                        CurrentRange = CurrentRangeType.Min;
                     }
                     else
-                        mCurrentMax = true;
+                        CurrentRange = CurrentRangeType.Max;
                 }
             }
             
@@ -808,10 +807,10 @@ namespace ServiceApplication.Devices.m514mmp
 
                     if (lrv.Value >= 0 && urv.Value >= 0 && lrv.Value <= 0.2 && urv.Value <= 0.2)
                     {
-                        mVoltageMax = false;
+                        VoltageRange = VoltageRangeType.Min;
                     }
                     else
-                        mVoltageMax = true;
+                        VoltageRange = VoltageRangeType.Max;
                 }
             }
 
@@ -876,11 +875,11 @@ namespace ServiceApplication.Devices.m514mmp
         /// </summary>
         public ExchangeResult Select(int channel)
         {
-            var result = ExchangeResult.With(ExchangeResult.Codes.ConnectionError);
+            var result = ExchangeResult.With(ExchangeResult.Codes.Failed);
             if (mDevice.SelectChannel(channel) == CommandStatus.Ok)
             {
                 mChannel = channel;
-                result = ExchangeResult.With(ExchangeResult.Codes.Ok);
+                result = ExchangeResult.With(ExchangeResult.Codes.Success);
             }
             return result;
         }

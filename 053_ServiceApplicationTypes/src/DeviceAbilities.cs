@@ -18,6 +18,18 @@ namespace ServiceApplication.Types
         /// A new ability must take the next free bit, 0x00000004, or it will overlap an existing
         /// one.
         /// </summary>
-        ComputerControlled = 0x00000002
+        ComputerControlled = 0x00000002,
+        /// <summary>
+        /// Values can be read in the background while the device is in use (Agilent 34401A).
+        /// </summary>
+        SupportBackgroundRead = 0x00000010,
+        /// <summary>
+        /// Measures its common variable itself (PPC pressure controller).
+        /// </summary>
+        MeasureCommon = 0x00000020,
+        /// <summary>
+        /// The current loop is loaded by the device's own input (m514 multimeter).
+        /// </summary>
+        IsOwnCurrentLoaded = 0x00000040
     }
 }

@@ -46,7 +46,7 @@ namespace ServiceApplication.Devices.NorviNo.Classes {
 			get { return "Приборы"; }
 		}
 		public SortingGroup Sorting {
-			get { return SortingGroup.ADV_control; }
+			get { return SortingGroup.Device; }
 		}
 		#endregion
 	}	

@@ -5,7 +5,11 @@ namespace ServiceApplication.Devices.NorviNo.Classes {
     public enum RPTMode {
         Absolute = 0,
         Gauge = 1,
-        NegativeGauge = 2
+        NegativeGauge = 2,
+        /// <summary>
+        /// Sensor with both a gauge and an absolute range (RPTInfo prints both).
+        /// </summary>
+        Both = 3
     }
 
     /// <summary>

@@ -163,6 +163,7 @@ namespace ServiceApplication.Devices.NorviNo.Driver
         mPort.Parity = parity;
 
         mPort.Open();
+        MonoSerialEvents.DataReceivedPump.Start(mPort);
 
         string strIndeterminate;
         // The time query doubles as a link check. A reply counts as a device only if, after
@@ -310,7 +311,7 @@ namespace ServiceApplication.Devices.NorviNo.Driver
 
     /// <summary>
     /// Matching is by substring, so order matters. "MPa", "kPa" and "hPa" must be tested before
-    /// "Pa", or they would all map to Pa. hPa has no HartUnits value and is returned as Pa with
+    /// "Pa", or they would all map to Pa, and "mbar" before "bar". hPa has no HartUnits value and is returned as Pa with
     /// coeff 100, for example 1013.25 hPa becomes 101325 Pa after the caller multiplies.
     /// </summary>
     private bool ParseUnits(string str, out HartUnits units, out double coeff)
@@ -321,32 +322,36 @@ namespace ServiceApplication.Devices.NorviNo.Driver
 
       if (str.Contains("MPa"))
       {
-        units = HartUnits.MPa;
+        units = HartUnits.megapascals;
       }
       else if (str.Contains("kPa"))
       {
-        units = HartUnits.kPa;
+        units = HartUnits.kilopascals;
       }
       else if (str.Contains("hPa"))
       {
-        units = HartUnits.Pa;
+        units = HartUnits.pascals;
         coeff = 100.0;
       }
       else if (str.Contains("Pa"))
       {
-        units = HartUnits.Pa;
+        units = HartUnits.pascals;
+      }
+      else if (str.Contains("mbar"))
+      {
+        units = HartUnits.millibars;
       }
       else if (str.Contains("bar"))
       {
-        units = HartUnits.bar;
+        units = HartUnits.bars;
       }
       else if (str.Contains("kcm2"))
       {
-        units = HartUnits.kgf_cm2;
+        units = HartUnits.kilograms_per_square_centimeter;
       }
       else if (str.Contains("mmHg"))
       {
-        units = HartUnits.mmHg;
+        units = HartUnits.millimeters_of_mercury_per_0_degress_C;
       }
       else
       {
@@ -389,54 +394,54 @@ namespace ServiceApplication.Devices.NorviNo.Driver
 
       switch (units)
       {
-        case HartUnits.kPa:
+        case HartUnits.kilopascals:
           strUnits = "kPa";
           break;
 
-        case HartUnits.MPa:
+        case HartUnits.megapascals:
           strUnits = "MPa";
           break;
 
-        case HartUnits.Pa:
+        case HartUnits.pascals:
           strUnits = "Pa";
           break;
 
-        case HartUnits.mbar:
+        case HartUnits.millibars:
           strUnits = "mbar";
           break;
 
-        case HartUnits.bar:
+        case HartUnits.bars:
           strUnits = "bar";
           break;
 
-        case HartUnits.mmHg:
+        case HartUnits.millimeters_of_mercury_per_0_degress_C:
           strUnits = "mmHg";
           break;
 
-        case HartUnits.mmH2O:
-        case HartUnits.mmH2O_4C:
+        case HartUnits.millimeters_of_water_per_68_degress_F:
+        case HartUnits.millimeters_of_water_per_4_degress_C:
           strUnits = "mmWa";
           break;
 
-        case HartUnits.psi:
+        case HartUnits.pounds_per_square_inch:
           strUnits = "psi";
           break;
 
-        case HartUnits.inHg:
+        case HartUnits.inches_of_mercury_per_0_degrees_C:
           strUnits = "inHg";
           break;
 
-        case HartUnits.inH2O:
-        case HartUnits.inH2O_60F:
-        case HartUnits.inH2O_68F:
+        case HartUnits.inches_of_water_per_4_degress_C:
+        case HartUnits.inches_of_water_per_60_degress_F:
+        case HartUnits.inches_of_water_per_68_degress_F:
           strUnits = "inWa";
           break;
 
-        case HartUnits.kgf_cm2:
+        case HartUnits.kilograms_per_square_centimeter:
           strUnits = "kcm2";
           break;
 
-        case HartUnits.Torr:
+        case HartUnits.torr:
           strUnits = "Torr";
           break;
       }
@@ -721,7 +726,7 @@ namespace ServiceApplication.Devices.NorviNo.Driver
     {
       urv = 0.0;
       // Defaults returned when the exchange fails; rescmd then carries the failure status.
-      units = HartUnits.Pa;
+      units = HartUnits.pascals;
       mode = PressureMode.None;
       rpt = RPTLocator.Auto;
       raw = string.Empty;
@@ -1567,7 +1572,7 @@ namespace ServiceApplication.Devices.NorviNo.Driver
       cmd = String.Format("mmode={0}", value >= 0.0 ? "G" : "N");
       // An absolute request always sends "mmode=A". Otherwise the sign of the value picks gauge
       // for zero and above, or negative gauge.
-      if (pressureType==PressureType.AbsoluteIndependedMode)
+      if (pressureType==PressureType.Absolute)
       {
         cmd = "mmode=A";
       }

@@ -77,7 +77,7 @@ namespace ServiceApplication.Devices.m514mmp.Classes
         public List<string> Tags
         {
             // A new list is returned on each call, so changes a caller makes to it are not kept.
-            get { return new List<string>(new string[] { "startpage item", "device", "measuring device" }); }
+            get { return new List<string>(new string[] { "startpage item", "device", "measuring device", "switch" }); }
         }
 
         public string Group
@@ -87,7 +87,7 @@ namespace ServiceApplication.Devices.m514mmp.Classes
 
         public SortingGroup Sorting
         {
-            get { return SortingGroup.WorkingWithSelroren514MMP; }
+            get { return SortingGroup.SelrorenDevice; }
         }
     }
 }

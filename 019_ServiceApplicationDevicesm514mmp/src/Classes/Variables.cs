@@ -28,14 +28,14 @@ namespace ServiceApplication.Devices.m514mmp.Classes
 		{
 			// Several variables share one VarId (Res and Res3, the four temperatures), so lookup
 			// by id alone cannot tell them apart.
-			Voltage = new Variable(Variable.VoltageId, "Volt", "Напряжение", new[] { HartUnits.Volts });
-			Res = new Variable(Variable.ResistanceId, "Res", "Сопротивление", new[] { HartUnits.Ohms });
-			Res3 = new Variable(Variable.ResistanceId, "Res3", "Сопротивление по 3-х пр.", new[] { HartUnits.Ohms });
-			Current = new Variable(Variable.CurrentId, "Curr", "Ток 0-20", new[] { HartUnits.Ampere });
-			TCouple = new Variable(Variable.TemperatureId, "TCouple", "t° термопары", new[] { HartUnits.DegreeCelsius });
-			TRes = new Variable(Variable.TemperatureId, "TRes", "t° терм.сопр.", new[] { HartUnits.DegreeCelsius });
-			TRes3 = new Variable(Variable.TemperatureId, "TRes3", "t° терм.сопр. по 3-х пр.", new[] { HartUnits.DegreeCelsius });
-			TCJ = new Variable(Variable.TemperatureId, "TCJ", "t° холод.спая", new[] { HartUnits.DegreeCelsius });
+			Voltage = new Variable(Variable.VoltageId, "Volt", "Напряжение", new[] { HartUnits.volts });
+			Res = new Variable(Variable.ResistanceId, "Res", "Сопротивление", new[] { HartUnits.ohms });
+			Res3 = new Variable(Variable.ResistanceId, "Res3", "Сопротивление по 3-х пр.", new[] { HartUnits.ohms });
+			Current = new Variable(Variable.CurrentId, "Curr", "Ток 0-20", new[] { HartUnits.milliamperes });
+			TCouple = new Variable(Variable.TemperatureId, "TCouple", "t° термопары", new[] { HartUnits.Celsius });
+			TRes = new Variable(Variable.TemperatureId, "TRes", "t° терм.сопр.", new[] { HartUnits.Celsius });
+			TRes3 = new Variable(Variable.TemperatureId, "TRes3", "t° терм.сопр. по 3-х пр.", new[] { HartUnits.Celsius });
+			TCJ = new Variable(Variable.TemperatureId, "TCJ", "t° холод.спая", new[] { HartUnits.Celsius });
 		}
 	}
 }

@@ -85,6 +85,7 @@ namespace ServiceApplication.Devices.m514mmp.Driver
                     mPort.Open();
                     // Добавление обработчика события
                     mPort.DataReceived += new SerialDataReceivedEventHandler(mPort_DataReceived);
+                    MonoSerialEvents.DataReceivedPump.Start(mPort);
                     // Set only after Open and the handler subscription both succeed.
                     ret = true;
                 }

@@ -9,12 +9,11 @@ using MChart2;
 using ServiceApplication.Core;
 using ServiceApplication.Core.Logger;
 using ServiceApplication.Core.Plugins;
-using ServiceApplication.Core.SupportControls;
-using ServiceApplication.Core.SupportControls.DataGridViewColorable;
 using ServiceApplication.Devices.m514mmp.Classes.Options;
 using ServiceApplication.Devices.m514mmp.Driver;
 using ServiceApplication.Devices.m514mmp.InternalControls.ChannelSettings;
 using ServiceApplication.Types;
+using Options = ServiceApplication.Devices.m514mmp.Classes.Options.Options;
 using System.IO;
 
 namespace ServiceApplication.Devices.m514mmp.InternalControls.Measuring
@@ -269,16 +268,16 @@ namespace ServiceApplication.Devices.m514mmp.InternalControls.Measuring
                                 info = "Нет";
                                 break;
                             case SignalType.Volt:
-                                // VoltRanges true selects the 0...0,2 V range, false the 0...1 V
-                                // range, as the label below shows.
+                                // VoltRanges true selects the 0...1 V range (VOLT? MAX), false the
+                                // 0...0,2 V range, as the label below shows.
                                 CommandStatus res = mLibObject.Driver.GetVoltage(SavedContainer<Options>.Instance.Channels.VoltRanges[mChannel], out fvalue);
                                 if (res == CommandStatus.Ok)
                                 {
                                     mMonitorReadedValue = fvalue;
                                     mMonitorReadedValueChanged = true;
-                                    mMonitorReadedUnits = HartUnits.Volts;
+                                    mMonitorReadedUnits = HartUnits.volts;
 
-                                    info = string.Format("Напряжение {0}, В", SavedContainer<Options>.Instance.Channels.VoltRanges[mChannel] ? "0...0,2" : "0...1");
+                                    info = string.Format("Напряжение {0}, В", SavedContainer<Options>.Instance.Channels.VoltRanges[mChannel] ? "0...1" : "0...0,2");
                                     a = fvalue;
 
                                     if (mConvertEnabled)
@@ -298,7 +297,7 @@ namespace ServiceApplication.Devices.m514mmp.InternalControls.Measuring
                                 {
                                     mMonitorReadedValue = fvalue;
                                     mMonitorReadedValueChanged = true;
-                                    mMonitorReadedUnits = HartUnits.Ohm;
+                                    mMonitorReadedUnits = HartUnits.ohms;
 
                                     // The format arguments are swapped on purpose: {1} is the
                                     // wiring text and {0} the range.
@@ -325,7 +324,7 @@ namespace ServiceApplication.Devices.m514mmp.InternalControls.Measuring
                                 {
                                     mMonitorReadedValue = fvalue;
                                     mMonitorReadedValueChanged = true;
-                                    mMonitorReadedUnits = HartUnits.Amperes;
+                                    mMonitorReadedUnits = HartUnits.milliamperes;
 
                                     info = string.Format("Ток {0}, мА", SavedContainer<Options>.Instance.Channels.CurrRanges[mChannel] ? "0...20" : "4...20");
                                     a = fvalue;
