@@ -398,9 +398,9 @@ namespace ServiceApplication.Devices.DistoD8.MetrologyPart
 						var distancePart2 = str.Substring(7, 4).TrimStart('0');
 
 						var d1 = !string.IsNullOrEmpty(distancePart1) ? Convert.ToDouble(distancePart1) : 0d;
-						// Only leading zeros are trimmed, so the fractional divisor is ten to the
-						// length of what remains: "3450" gives 3450 / 10^4 = 0.345.
-						var d2 = !string.IsNullOrEmpty(distancePart2) ? Convert.ToDouble(distancePart2) / Math.Pow(10, distancePart2.Length) : 0d;
+						// The fraction field has four digits whatever leading zeros were trimmed, so
+						// the divisor is 10^4: "0345" gives 345 / 10^4 = 0.0345.
+						var d2 = !string.IsNullOrEmpty(distancePart2) ? Convert.ToDouble(distancePart2) / Math.Pow(10, 4) : 0d;
 						Distance = d1 + d2;
 						return true;
 					}
