@@ -181,6 +181,8 @@ class Ppc:
                     self.ramp = (1 if low == "is?" else -1) if on else 0
                     if on:
                         self.vent = False
+                    else:
+                        self.target = self.p       # the ramp ends: hold where it stopped
             if low == "vent?":
                 return "1" if self.vent else "0"
             return "1" if self.ramp == (1 if low == "is?" else -1) else "0"

@@ -10,13 +10,13 @@ namespace ServiceApplication.Devices.m514mmp.Classes.Options
     public class Options : MarshalByRefObject
     {
         /// <summary>
-        /// Setters are private: the four groups are fixed at construction and never null
-        /// afterwards.
+        /// The four groups are made at construction and never null afterwards; the setters are
+        /// public so that SavedContainer (XmlSerializer) can write and read them.
         /// </summary>
-        public MonitoringOptions Monitoring { get; private set; }
-        public ConnectionOptions Connection { get; private set; }
-        public ChannelsOptions Channels { get; private set; }
-        public DeviceOptions Device { get; private set; }
+        public MonitoringOptions Monitoring { get; set; }
+        public ConnectionOptions Connection { get; set; }
+        public ChannelsOptions Channels { get; set; }
+        public DeviceOptions Device { get; set; }
 
         public Options()
         {
