@@ -131,6 +131,8 @@ namespace ServiceApplication.Tests.Serial
                 Assert.Equal(12.5, meter.CurrentDC.SubValues["Value"].Value, 9);
                 // GetLastValue repeats the current request.
                 Assert.True(meter.GetLastValue());
+                Control panel = meter.GetDataOperationControl();
+                Assert.True(SerialHost.Until(() => SerialHost.Shows(panel, "U = 0.512000") && SerialHost.Shows(panel, "I = 12.5000"), 3000));
 
                 var lines = new List<string>();
                 Assert.True(meter.GetAccuracy(Variable.VoltageId, out double accuracy, lines));
@@ -189,6 +191,9 @@ namespace ServiceApplication.Tests.Serial
                 Assert.Equal("1234567", ppc.SerialNumber);
                 Assert.Equal(3, ppc.RPTsInfo.Length);
                 ppc.HoldLimit = 1;
+                // The panel the check shows for its pressure controller.
+                Control panel = ppc.GetDataOperationControl();
+                panel.CreateControl();
 
                 var kPa = HartUnits.kilopascals;
                 var watch = Stopwatch.StartNew();
@@ -201,6 +206,7 @@ namespace ServiceApplication.Tests.Serial
                 Assert.True(watch.Elapsed >= TimeSpan.FromSeconds(5), "ready before ReadyWaitSeconds");
                 Assert.True(ppc.GetValue(Variable.PressureId));
                 Assert.Equal(50, ppc.Pstandard.SubValues["Value"].Value, 1);
+                Assert.True(SerialHost.Until(() => SerialHost.Shows(panel, "100 kPa, G, IH") && SerialHost.Shows(panel, "Ready "), 3000));
 
                 ppc.Vent(true);
                 ppc.Abort();

@@ -64,7 +64,7 @@ namespace ServiceApplication.Devices.m514mmp.InternalControls
             for (int i = 0; i < 8; i++)
             {
                 tlpSummary.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 25F));
-                mSummary[i] = new Label { Text = string.Format("{0}: ---", i + 1), AutoSize = true };
+                mSummary[i] = new Label { Text = string.Format("{0}: ---", i + 1), Dock = DockStyle.Fill, AutoEllipsis = true };
                 tlpSummary.Controls.Add(mSummary[i], i % 4, i / 4);
             }
 
