@@ -57,6 +57,11 @@ namespace ServiceApplication.Devices.NorviNo
 
         private int mReadyWaitSeconds;
 
+        /// <summary>
+        /// Готовность, разрешённая проверкой (SetReady).
+        /// </summary>
+        private bool mReadyEnabled = true;
+
         private string mId;
         private string mVersion;
 
@@ -135,7 +140,7 @@ namespace ServiceApplication.Devices.NorviNo
 
                 mExistsRPTs = new List<RPTInfo>();
 
-                mDeviceAbilities = DeviceAbilities.MeasureCommon | DeviceAbilities.ComputerControlled;
+                mDeviceAbilities = DeviceAbilities.MeasureCommon | DeviceAbilities.Controller;
 
 
                 mStabilityLimit = SavedContainer<Options.Options>.Instance.Device.StabilityLimit;
@@ -398,7 +403,7 @@ namespace ServiceApplication.Devices.NorviNo
             var retval = false;
             var res = mPpc3.GetReady();
             if (res == CommandStatus.ResponseReceived)
-                retval = mPpc3.Ready;
+                retval = mReadyEnabled && mPpc3.Ready;
 
             GetPressure();
 
@@ -407,7 +412,23 @@ namespace ServiceApplication.Devices.NorviNo
 
         public bool Ready
         {
-            get { return mPpc3.Ready; }
+            get { return mReadyEnabled && mPpc3.Ready; }
+        }
+
+        public void SetReady(bool isReadyEnabled)
+        {
+            SetReady(isReadyEnabled, true);
+        }
+
+        /// <summary>
+        /// При isReadyKept = false прежняя готовность забывается: прибор снова должен сообщать
+        /// готовность не меньше ReadyWaitSeconds.
+        /// </summary>
+        public void SetReady(bool isReadyEnabled, bool isReadyKept)
+        {
+            mReadyEnabled = isReadyEnabled;
+            if (!isReadyKept)
+                mPpc3.ResetReady();
         }
 
         public bool GetValue(Guid varId)

@@ -19,6 +19,8 @@ namespace ServiceApplication.Types
         /// one.
         /// </summary>
         ComputerControlled = 0x00000002,
+        Controller = 0x00000004,
+        Modbus = 0x00000008,
         /// <summary>
         /// Values can be read in the background while the device is in use (Agilent 34401A).
         /// </summary>
