@@ -36,6 +36,7 @@ namespace ServiceApplication.Devices.NorviNo.InternalControls
         private Button bAbort;
         private Label lPressure;
         private Timer timerPressure;
+        private double mPoint;
 
         public MainLibInterface(IHostWindow hostWindow, Ppc3 libObject)
         {
@@ -77,7 +78,7 @@ namespace ServiceApplication.Devices.NorviNo.InternalControls
             numPoint = new NumericUpDown { Location = new Point(6, 20), Size = new Size(100, 20), DecimalPlaces = 3, Minimum = -100000, Maximum = 100000 };
             lUnits = new Label { Location = new Point(112, 22), Size = new Size(90, 20) };
             bSet = new Button { Text = "Задать", Location = new Point(206, 19), Size = new Size(64, 23) };
-            bSet.Click += (s, e) => StartWork("set");
+            bSet.Click += (s, e) => { mPoint = Convert.ToDouble(numPoint.Value); StartWork("set"); };
             bVent = new Button { Text = "Сброс", Location = new Point(276, 19), Size = new Size(64, 23) };
             bVent.Click += (s, e) => StartWork("vent");
             bAbort = new Button { Text = "Стоп", Location = new Point(346, 19), Size = new Size(64, 23) };
@@ -138,8 +139,8 @@ namespace ServiceApplication.Devices.NorviNo.InternalControls
                     mLibObject.Disconnect();
                     break;
                 case "set":
-                    double point = Convert.ToDouble(numPoint.Value);
-                    mLibObject.SetValue(new LoadPoint(Math.Max(point, 0), p.UsedUnits), new LoadPoint(Math.Min(point, 0), p.UsedUnits), new LoadPoint(point, p.UsedUnits));
+                    // Диапазон точки - от нуля до неё (вверх или вниз).
+                    mLibObject.SetValue(new LoadPoint(Math.Max(mPoint, 0), p.UsedUnits), new LoadPoint(Math.Min(mPoint, 0), p.UsedUnits), new LoadPoint(mPoint, p.UsedUnits));
                     break;
                 case "vent":
                     mLibObject.Vent(true);
