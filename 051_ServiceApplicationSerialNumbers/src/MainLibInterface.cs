@@ -60,6 +60,7 @@ namespace ServiceApplication.SerialNumbers
 				cmbColumn.DisplayStyle = DataGridViewComboBoxDisplayStyle.Nothing;
 				cmbColumn.ValueMember = "guid";
 				dgvCodes.Columns.Add(cmbColumn);
+				dgvCodes.CellFormatting += dgvCodes_CellFormatting;
 			}
 
 			DataGridViewTextBoxColumn textColumn = new DataGridViewTextBoxColumn();
@@ -133,6 +134,22 @@ namespace ServiceApplication.SerialNumbers
 					}
 					else
 						e.Cancel = true;
+				}
+			}
+		}
+
+		private void dgvCodes_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
+		{
+			// Mono's combo cell shows the stored Guid instead of the model name it stands for.
+			if (dgvCodes.Columns[e.ColumnIndex].Name == "guid" && e.Value is Guid)
+			{
+				foreach (IPluginInfo info in mDevicesInfo)
+				{
+					if (info.Guid == (Guid)e.Value)
+					{
+						e.Value = info.Name;
+						e.FormattingApplied = true;
+					}
 				}
 			}
 		}

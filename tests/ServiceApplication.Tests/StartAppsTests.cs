@@ -216,11 +216,13 @@ namespace ServiceApplication.Tests
                     var serials = Field<SerialNumbersList>(page, "mSerials");
                     var grid = Field<DataGridView>(page, "dgvCodes");
 
-                    // "Добавить" → the model's menu item adds a row for it.
-                    Field<ContextMenuStrip>(page, "cmsDeviceAddMenu").Items.Cast<ToolStripItem>()
-                        .First(i => i.Text == device.Name).PerformClick();
+                    // "Добавить" → the model's menu item adds a row for it, shown by the model's name.
+                    ToolStripItem add = Field<ContextMenuStrip>(page, "cmsDeviceAddMenu").Items.Cast<ToolStripItem>()
+                        .First(i => i.Text == device.Name);
+                    add.PerformClick();
                     DataRow row = Assert.Single(serials.TableCodes.Rows.Cast<DataRow>());
                     Assert.Equal(device.Guid, (Guid)row["guid"]);
+                    Assert.Equal(device.Name, grid[grid.Columns["guid"].Index, 0].FormattedValue);
                     row["number"] = "SN-42";
                     row["code"] = "1234-5678";
 
@@ -231,6 +233,13 @@ namespace ServiceApplication.Tests
                     begin.Invoke(page, new object[] { grid, args });
                     Assert.False(args.Cancel);
                     Assert.Equal(device.Mask, ((DataGridViewMaskedTextBoxCell)grid[code, 0]).Mask);
+
+                    // "Удалить" deletes the selected rows.
+                    add.PerformClick();
+                    grid.ClearSelection();
+                    grid.Rows[1].Selected = true;
+                    Field<Button>(page, "bDelete").PerformClick();
+                    Assert.Single(serials.TableCodes.Rows.Cast<DataRow>().Where(r => r.RowState != DataRowState.Deleted));
 
                     // Closing the page saves the table.
                     form.Controls.Remove(page);
