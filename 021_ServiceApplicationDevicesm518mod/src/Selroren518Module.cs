@@ -12,6 +12,7 @@ using ServiceApplication.Core.Plugins;
 using ServiceApplication.Types;
 using ServiceApplication.Devices.m518module.Classes;
 using ServiceApplication.Devices.m518module.Classes.Options;
+using Options = ServiceApplication.Devices.m518module.Classes.Options.Options;
 
 namespace ServiceApplication.Devices.m518module {
     [TypeConverter(typeof(PropertyFilterConverter))]
@@ -128,14 +129,14 @@ namespace ServiceApplication.Devices.m518module {
                 mPossiblePgains = "4 5 6 7";
                 mCalibrationMode = true;
                 mCheckIgnore = false;
-                mDesiredLrv = new LoadPoint(0, HartUnits.mBar);
-                mDesiredUrv = new LoadPoint(0, HartUnits.mBar);
+                mDesiredLrv = new LoadPoint(0, HartUnits.millibars);
+                mDesiredUrv = new LoadPoint(0, HartUnits.millibars);
                 mAddress = SavedContainer<Options>.Instance.Connection.Address;
                 mDescriptionFormat = SavedContainer<Options>.Instance.DescriptionFormat;
                 if (String.IsNullOrEmpty(mDescriptionFormat)) {
                     mDescriptionFormat = string.Format("{0} № {{0}} Погр. по давл. {{1}}, {{2}}...{{3}}", mPluginInfo.Name);
                 }
-                mDeviceAbilities = DeviceAbilities.GraphicsAdd;
+                mDeviceAbilities = DeviceAbilities.ComputerControlled;
                 mAutoSearchAddress = false;
                 mModuleCode = null;
             } catch (Exception ex) {
@@ -170,7 +171,7 @@ namespace ServiceApplication.Devices.m518module {
         /// </summary>
         /// <returns></returns>
         public override ExchangeResult Connect() {
-            ExchangeResult ret = ExchangeResult.With(ExchangeResult.Codes.Error);
+            ExchangeResult ret = ExchangeResult.With(ExchangeResult.Codes.Failed);
             if (!Driver.IsOpen) {
                 ret = OpenPort();
                 string text = string.Empty;
@@ -188,8 +189,11 @@ namespace ServiceApplication.Devices.m518module {
                 if ((bool)ret) {
                     ret = CheckCodes();
                 }
+                if (!(bool)ret) {
+                    Disconnect();
+                }
             } else {
-                ret = ExchangeResult.With(ExchangeResult.Codes.Ok);
+                ret = ExchangeResult.With(ExchangeResult.Codes.Success);
             }
             return ret;
         }
@@ -217,13 +221,13 @@ namespace ServiceApplication.Devices.m518module {
         /// </summary>
         /// <returns></returns>
         private ExchangeResult OpenPort() {
-            ExchangeResult ret = ExchangeResult.With(ExchangeResult.Codes.Error);
+            ExchangeResult ret = ExchangeResult.With(ExchangeResult.Codes.Failed);
             if (SerialPorts.IsSerialPortPresent(mPortName)) {
                 Driver.Channel = 0;
                 Driver.Address = mAddress;
                 ret = Driver.Open(SerialPorts.ExtractComPortName(mPortName));
             } else {
-                ret = ExchangeResult.With(ExchangeResult.Codes.Error);
+                ret = ExchangeResult.With(ExchangeResult.Codes.Failed);
                 MessageBox.Show(mHostWindow.Win, string.Format("Указанный порт \"{0}\" не обнаружен в системе.", mPortName),
                                          "Ошибка", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
@@ -241,9 +245,9 @@ namespace ServiceApplication.Devices.m518module {
                     }
                 }
                 if (addressFound) {
-                    ret = ExchangeResult.With(ExchangeResult.Codes.Ok);
+                    ret = ExchangeResult.With(ExchangeResult.Codes.Success);
                 } else {
-                    ret = ExchangeResult.With(ExchangeResult.Codes.Error);
+                    ret = ExchangeResult.With(ExchangeResult.Codes.Failed);
                 }
             }
             return ret;
@@ -252,7 +256,7 @@ namespace ServiceApplication.Devices.m518module {
         /// проверка серийного кода
         /// </summary>
         private ExchangeResult CheckCodes() {
-            ExchangeResult ret = ExchangeResult.With(ExchangeResult.Codes.Error);
+            ExchangeResult ret = ExchangeResult.With(ExchangeResult.Codes.Failed);
             string hash = GetHash();
             string hashOld = GetHashOld();
             hash = hash.Replace("-", "");
@@ -260,26 +264,26 @@ namespace ServiceApplication.Devices.m518module {
             SerialNumbersList list = new SerialNumbersList(mHostWindow);
             list.Load();
             string[] keys = list.GetKeys(mPluginInfo.Guid);
-            ret = ExchangeResult.With(ExchangeResult.Codes.Warning);
+            ret = ExchangeResult.With(ExchangeResult.Codes.AccessRestricted);
             bool addKeyToList = false;
             if (mCheckIgnore) {
-                ret = ExchangeResult.With(ExchangeResult.Codes.Ok);
+                ret = ExchangeResult.With(ExchangeResult.Codes.Success);
                 mValidSerialKey = GetHash();
             }
-            while (ret.Code == ExchangeResult.Codes.Warning) {
+            while (ret.Code == ExchangeResult.Codes.AccessRestricted) {
                 foreach (string keyStr in keys) {
                     string keyStr2 = keyStr.Replace("-", "");
                     if (hash == keyStr2) {
-                        ret = ExchangeResult.With(ExchangeResult.Codes.Ok);
+                        ret = ExchangeResult.With(ExchangeResult.Codes.Success);
                         mValidSerialKey = hash;
                         break;
                     } else if (hashOld == keyStr2) {
-                        ret = ExchangeResult.With(ExchangeResult.Codes.Ok);
+                        ret = ExchangeResult.With(ExchangeResult.Codes.Success);
                         mValidSerialKey = hashOld;
                         break;
                     }
                 }
-                if (ret.Code == ExchangeResult.Codes.Warning) {
+                if (ret.Code == ExchangeResult.Codes.AccessRestricted) {
                     object keyWord;
                     DialogResult dResult = mHostWindow.DialogInvoker.ShowDialog(typeof(Types.FormSerialCode), new QuerySerialCodeData((mPluginInfo as Classes.PluginInfo).Mask), out keyWord);
                     if (dResult == DialogResult.Cancel) {
@@ -290,12 +294,12 @@ namespace ServiceApplication.Devices.m518module {
                         if (hash == keyStrCorrected || hashOld == keyStrCorrected) {
                             addKeyToList = true;
                             mValidSerialKey = keyStr;
-                            ret = ExchangeResult.With(ExchangeResult.Codes.Ok);
+                            ret = ExchangeResult.With(ExchangeResult.Codes.Success);
                         }
                     }
                 }
             }
-            if (ret.Code == ExchangeResult.Codes.Ok) {
+            if (ret.Code == ExchangeResult.Codes.Success) {
                 if (addKeyToList) {
                     list.AddSerial(mPluginInfo.Guid, mPluginInfo.Name, mValidSerialKey, DevInfo.SerialNumber);
                     list.Save();
@@ -308,11 +312,11 @@ namespace ServiceApplication.Devices.m518module {
         /// </summary>
         /// <returns></returns>
         public override ExchangeResult Disconnect() {
-            ExchangeResult ret = ExchangeResult.With(ExchangeResult.Codes.Error);
+            ExchangeResult ret = ExchangeResult.With(ExchangeResult.Codes.Failed);
             if (Driver.IsOpen) {
                 ret = Driver.Close();
             } else {
-                ret = ExchangeResult.With(ExchangeResult.Codes.Ok);
+                ret = ExchangeResult.With(ExchangeResult.Codes.Success);
             }
             return ret;
         }
@@ -359,7 +363,7 @@ namespace ServiceApplication.Devices.m518module {
         /// </summary>
         /// <returns></returns>
         public override bool InitializeInformation() {
-            ExchangeResult ret = ExchangeResult.With(ExchangeResult.Codes.Error);
+            ExchangeResult ret = ExchangeResult.With(ExchangeResult.Codes.Failed);
             int steps = 7;
             int stepCount = 0;
             Statuses.Instance.Show(stepCount++, steps, string.Format("{0}: Считывание данных модуля", mInstanceName), mStatusId);
@@ -435,7 +439,7 @@ namespace ServiceApplication.Devices.m518module {
         /// </summary>
         /// <returns></returns>
         public DatabaseResult SaveDataBlock() {
-            DatabaseResult ret = DatabaseResult.With(DatabaseResult.Codes.Error);
+            DatabaseResult ret = DatabaseResult.With(DatabaseResult.Codes.Failed);
             string message = string.Empty;
             if (CalibrationData != null) {
                 CalibrationData.Save();
@@ -455,13 +459,13 @@ namespace ServiceApplication.Devices.m518module {
         /// <param name="node"></param>
         /// <returns></returns>
         public DatabaseResult ReadIds(System.Xml.XmlNode node) {
-            DatabaseResult ret = DatabaseResult.With(DatabaseResult.Codes.Error);
+            DatabaseResult ret = DatabaseResult.With(DatabaseResult.Codes.Failed);
             try {
                 CalibrationData.ReadIds(node);
                 ret = DatabaseResult.With(DatabaseResult.Codes.Success);
             } catch (Exception ex) {
                 EventLogger.Instance.Log(ex);
-                ret = DatabaseResult.With(DatabaseResult.Codes.Error);
+                ret = DatabaseResult.With(DatabaseResult.Codes.Failed);
             }
             return ret;
         }
@@ -471,12 +475,12 @@ namespace ServiceApplication.Devices.m518module {
         /// <param name="node"></param>
         /// <returns></returns>
         public DatabaseResult WriteIds(System.Xml.XmlNode node) {
-            DatabaseResult ret = DatabaseResult.With(DatabaseResult.Codes.Error);
+            DatabaseResult ret = DatabaseResult.With(DatabaseResult.Codes.Failed);
             try {
                 CalibrationData.WriteIds(node);
                 ret = DatabaseResult.With(DatabaseResult.Codes.Success);
             } catch (Exception ex) {
-                ret = DatabaseResult.With(DatabaseResult.Codes.Error);
+                ret = DatabaseResult.With(DatabaseResult.Codes.Failed);
                 EventLogger.Instance.Log(ex);
             }
             return ret;
@@ -623,7 +627,7 @@ namespace ServiceApplication.Devices.m518module {
         /// </summary>
         [LocalDisplayName(typeof(Properties.Resources), "CommunicationPortName")]
         [TypeConverter(typeof(PortListTypeConverter))]
-        [PortListOptions(PortListOptions.Auto | PortListOptions.Serial)]
+        [PortListOptions(PortListOptions.Port)]
         public string PortName {
             get { return mPortName; }
             set {
@@ -730,16 +734,16 @@ namespace ServiceApplication.Devices.m518module {
         public BooleanType CalMode2 {
             get {
                 if (mCalibrationMode) {
-                    return BooleanType.True;
+                    return BooleanType.Yes;
                 } else {
-                    return BooleanType.False;
+                    return BooleanType.No;
                 }
             }
             set {
-                if (value == BooleanType.True) {
+                if (value == BooleanType.Yes) {
                     mCalibrationMode = true;
                 }
-                if (value == BooleanType.False) {
+                if (value == BooleanType.No) {
                     mCalibrationMode = false;
                 }
             }
@@ -752,7 +756,7 @@ namespace ServiceApplication.Devices.m518module {
         public Driver.Driver518 Driver { get; private set; }
 
         public bool ReadFullModuleMemory() {
-            ExchangeResult ret = ExchangeResult.With(ExchangeResult.Codes.Error);
+            ExchangeResult ret = ExchangeResult.With(ExchangeResult.Codes.Failed);
             mModuleName = "unknown";
             try {
                 int steps = 8;
@@ -1490,31 +1494,31 @@ namespace ServiceApplication.Devices.m518module {
         public static byte HartUnitsTo518(HartUnits units) {
             byte ret = 0;
             switch (units) {
-                case HartUnits.mBar:
+                case HartUnits.millibars:
                     ret = 0;
                     break;
-                case HartUnits.Pa:
+                case HartUnits.pascals:
                     ret = 1;
                     break;
-                case HartUnits.mmW_at4C:
+                case HartUnits.millimeters_of_water_per_4_degress_C:
                     ret = 2;
                     break;
-                case HartUnits.mmHg:
+                case HartUnits.torr:
                     ret = 3;
                     break;
-                case HartUnits.mmHg_at4C:
+                case HartUnits.millimeters_of_mercury_per_0_degress_C:
                     ret = 4;
                     break;
-                case HartUnits.InH2O_68F:
+                case HartUnits.inches_of_water_per_68_degress_F:
                     ret = 5;
                     break;
-                case HartUnits.KPa:
+                case HartUnits.kilopascals:
                     ret = 6;
                     break;
-                case HartUnits.Kgs_cm2:
+                case HartUnits.kilograms_per_square_centimeter:
                     ret = 8;
                     break;
-                case HartUnits.InH2O:
+                case HartUnits.inches_of_water_per_4_degress_C:
                     ret = 9;
                     break;
 
@@ -1523,37 +1527,37 @@ namespace ServiceApplication.Devices.m518module {
         }
 
         public static HartUnits Units518ToHart(int units) {
-            HartUnits ret = HartUnits.mBar;
+            HartUnits ret = HartUnits.millibars;
             switch (units) {
                 case 0:
-                    ret = HartUnits.mBar;
+                    ret = HartUnits.millibars;
                     break;
                 case 1:
-                    ret = HartUnits.Pa;
+                    ret = HartUnits.pascals;
                     break;
                 case 2:
-                    ret = HartUnits.mmW_at4C;
+                    ret = HartUnits.millimeters_of_water_per_4_degress_C;
                     break;
                 case 3:
-                    ret = HartUnits.mmHg;
+                    ret = HartUnits.torr;
                     break;
                 case 4:
-                    ret = HartUnits.mmHg_at4C;
+                    ret = HartUnits.millimeters_of_mercury_per_0_degress_C;
                     break;
                 case 5:
-                    ret = HartUnits.InH2O_68F;
+                    ret = HartUnits.inches_of_water_per_68_degress_F;
                     break;
                 case 6:
-                    ret = HartUnits.KPa;
+                    ret = HartUnits.kilopascals;
                     break;
                 case 7:
-                    ret = HartUnits.InH2O_68F;
+                    ret = HartUnits.inches_of_water_per_68_degress_F;
                     break;
                 case 8:
-                    ret = HartUnits.Kgs_cm2;
+                    ret = HartUnits.kilograms_per_square_centimeter;
                     break;
                 case 9:
-                    ret = HartUnits.InH2O;
+                    ret = HartUnits.inches_of_water_per_4_degress_C;
                     break;
             }
             return ret;
@@ -1569,34 +1573,34 @@ namespace ServiceApplication.Devices.m518module {
             LoadPoint ret = null;
             switch (unit) {
                 case 1:
-                    ret = new LoadPoint(value, HartUnits.mBar);
+                    ret = new LoadPoint(value, HartUnits.millibars);
                     break;
                 case 2:
-                    ret = new LoadPoint(value, HartUnits.Pa);
+                    ret = new LoadPoint(value, HartUnits.pascals);
                     break;
                 case 3:
-                    ret = new LoadPoint(value, HartUnits.mmW_at4C);
+                    ret = new LoadPoint(value, HartUnits.millimeters_of_water_per_4_degress_C);
                     break;
                 case 4:
-                    ret = new LoadPoint(value, HartUnits.mmHg);
+                    ret = new LoadPoint(value, HartUnits.torr);
                     break;
                 case 5:
-                    ret = new LoadPoint(value, HartUnits.mmHg_at4C);
+                    ret = new LoadPoint(value, HartUnits.millimeters_of_mercury_per_0_degress_C);
                     break;
                 case 6:
-                    ret = new LoadPoint(value, HartUnits.Kgs_cm2);
+                    ret = new LoadPoint(value, HartUnits.kilograms_per_square_centimeter);
                     break;
                 case 7:
-                    ret = new LoadPoint(value, HartUnits.InH2O_at4C);
+                    ret = new LoadPoint(value, HartUnits.inches_of_water_per_4_degress_C);
                     break;
                 case 8:
-                    ret = new LoadPoint(value, HartUnits.KPa);
+                    ret = new LoadPoint(value, HartUnits.kilopascals);
                     break;
                 case 9:
-                    ret = new LoadPoint(value, HartUnits.InH2O_at4C);
+                    ret = new LoadPoint(value, HartUnits.inches_of_water_per_4_degress_C);
                     break;
                 default:
-                    ret = new LoadPoint(0, HartUnits.mBar);
+                    ret = new LoadPoint(0, HartUnits.millibars);
                     break;
             }
             return ret;
@@ -1612,35 +1616,35 @@ namespace ServiceApplication.Devices.m518module {
             value = 0;
             unit = 1;
             switch (valueUnit.Units) {
-                case HartUnits.mBar:
+                case HartUnits.millibars:
                     value = valueUnit.Value;
                     unit = 1;
                     break;
-                case HartUnits.Pa:
+                case HartUnits.pascals:
                     value = valueUnit.Value;
                     unit = 2;
                     break;
-                case HartUnits.mmW_at4C:
+                case HartUnits.millimeters_of_water_per_4_degress_C:
                     value = valueUnit.Value;
                     unit = 3;
                     break;
-                case HartUnits.mmHg:
+                case HartUnits.torr:
                     value = valueUnit.Value;
                     unit = 4;
                     break;
-                case HartUnits.mmHg_at4C:
+                case HartUnits.millimeters_of_mercury_per_0_degress_C:
                     value = valueUnit.Value;
                     unit = 5;
                     break;
-                case HartUnits.Kgs_cm2:
+                case HartUnits.kilograms_per_square_centimeter:
                     value = valueUnit.Value;
                     unit = 6;
                     break;
-                case HartUnits.KPa:
+                case HartUnits.kilopascals:
                     value = valueUnit.Value;
                     unit = 8;
                     break;
-                case HartUnits.InH2O_at4C:
+                case HartUnits.inches_of_water_per_4_degress_C:
                     value = valueUnit.Value;
                     unit = 9;
                     break;
@@ -1664,7 +1668,7 @@ namespace ServiceApplication.Devices.m518module {
         /// </summary>
         /// <returns></returns>
         private ExchangeResult GetDeviceValue(Variable var, bool getCodes, int cycleCount) {
-            ExchangeResult ret = ExchangeResult.With(ExchangeResult.Codes.Error);
+            ExchangeResult ret = ExchangeResult.With(ExchangeResult.Codes.Failed);
             Vars.Pmeas.Damping = mDamping;
             if (IsConnected) {
                 Sleep(50);
@@ -1678,10 +1682,10 @@ namespace ServiceApplication.Devices.m518module {
                         for (int i = 0; i < cycleCount; i++) {
                             Driver.Driver518AnswerGetAdcCodes data = Driver.Exchange(new Driver.Driver518RequestGetAdcCodes()) as Driver.Driver518AnswerGetAdcCodes;
                             if ((bool)data) {
-                                ret = ExchangeResult.With(ExchangeResult.Codes.Ok);
+                                ret = ExchangeResult.With(ExchangeResult.Codes.Success);
                                 if (float.IsNaN((float)data.PressureCode) || float.IsNaN((float)data.TemperatureCode) ||
                                     float.IsInfinity((float)data.PressureCode) || float.IsInfinity((float)data.TemperatureCode)) {
-                                    ret = ExchangeResult.With(ExchangeResult.Codes.Error);
+                                    ret = ExchangeResult.With(ExchangeResult.Codes.Failed);
                                 }
                                 if ((bool)ret) {
                                     pressureCodes.Add(data.PressureCode);
@@ -1703,9 +1707,9 @@ namespace ServiceApplication.Devices.m518module {
                                 sum += temperatureCodes[i];
                             }
                             Vars.Pmeas.SubValues["Tcode"].Value = Math.Round(sum / temperatureCodes.Count, 0);
-                            ret = ExchangeResult.With(ExchangeResult.Codes.Ok);
+                            ret = ExchangeResult.With(ExchangeResult.Codes.Success);
                         } else {
-                            ret = ExchangeResult.With(ExchangeResult.Codes.Error);
+                            ret = ExchangeResult.With(ExchangeResult.Codes.Failed);
                         }
                         mGetDeviceValueCodeTime = DateTime.Now;
                     }
@@ -1717,10 +1721,10 @@ namespace ServiceApplication.Devices.m518module {
                             for (int i = 0; i < cycleCount; i++) {
                                 Driver.Driver518AnswerGetAdxlCodes data = Driver.Exchange(new Driver.Driver518RequestGetAdxlCodes()) as Driver.Driver518AnswerGetAdxlCodes;
                                 if ((bool)data) {
-                                    ret = ExchangeResult.With(ExchangeResult.Codes.Ok);
+                                    ret = ExchangeResult.With(ExchangeResult.Codes.Success);
                                     if (float.IsNaN(data.Xcode) || float.IsNaN(data.Ycode) || float.IsNaN(data.Zcode) ||
                                         float.IsInfinity(data.Xcode) || float.IsInfinity(data.Ycode) || float.IsInfinity(data.Zcode)) {
-                                        ret = ExchangeResult.With(ExchangeResult.Codes.Error);
+                                        ret = ExchangeResult.With(ExchangeResult.Codes.Failed);
                                     }
                                     if ((bool)ret) {
                                         Vars.Pangle.SubValues["Xcode"].Value = data.Xcode;
@@ -1746,7 +1750,7 @@ namespace ServiceApplication.Devices.m518module {
                             Vars.Pangle.SubValues["Zcode"].Value = z;
                             Vars.Pangle.SubValues["Value"].Value = c;
                         } else {
-                            ret = ExchangeResult.With(ExchangeResult.Codes.Ok);
+                            ret = ExchangeResult.With(ExchangeResult.Codes.Success);
                         }
                         
                     }    
@@ -1761,13 +1765,13 @@ namespace ServiceApplication.Devices.m518module {
                                     Vars.Pmeas.SubValues["Value"].Value = data.Value;
                                     okCount++;
                                     sum += data.Value;
-                                    ret = ExchangeResult.With(ExchangeResult.Codes.Ok);
+                                    ret = ExchangeResult.With(ExchangeResult.Codes.Success);
                                 } else {
-                                    ret = ExchangeResult.With(ExchangeResult.Codes.Error);
+                                    ret = ExchangeResult.With(ExchangeResult.Codes.Failed);
                                 }
                             } else {
                                 CallConnectionLost(null);
-                                ret = ExchangeResult.With(ExchangeResult.Codes.Error);
+                                ret = ExchangeResult.With(ExchangeResult.Codes.Failed);
                             }
                             if (cycleCount > 1) {
                                 Sleep(100);
@@ -1785,7 +1789,7 @@ namespace ServiceApplication.Devices.m518module {
         }
 
         public ExchangeResult MemoryRead(Classes.DataBytes dataBytes, int block, int start, int length) {
-            ExchangeResult result = ExchangeResult.With(ExchangeResult.Codes.Error);
+            ExchangeResult result = ExchangeResult.With(ExchangeResult.Codes.Failed);
             for (int i = 0; (i * 16) < length; ++i) {
                 if (start + i * 16 >= 256) {
                     break;
@@ -1796,7 +1800,7 @@ namespace ServiceApplication.Devices.m518module {
                         dataBytes.Bytes[i * 16 + j + start] = data.Data[j];
                     }
                     Sleep(50);
-                    result = ExchangeResult.With(ExchangeResult.Codes.Ok);
+                    result = ExchangeResult.With(ExchangeResult.Codes.Success);
                 } else {
                     CallConnectionLost(null);
                     break;
@@ -1813,7 +1817,7 @@ namespace ServiceApplication.Devices.m518module {
         /// <param name="size"></param>
         /// <returns></returns>
         public ExchangeResult MemoryWrite(Classes.DataBytes dataBytes, int block, int start, int size) {
-            ExchangeResult result = ExchangeResult.With(ExchangeResult.Codes.Error);
+            ExchangeResult result = ExchangeResult.With(ExchangeResult.Codes.Failed);
             byte[] arr = new byte[8];
             int pos = 0;
             for (int i = 0; i < size; ++i) {
@@ -1828,7 +1832,7 @@ namespace ServiceApplication.Devices.m518module {
                     if ((bool)data) {
                         Sleep(50);
                         pos = 0;
-                        result = ExchangeResult.With(ExchangeResult.Codes.Ok);
+                        result = ExchangeResult.With(ExchangeResult.Codes.Success);
                     } else {
                         CallConnectionLost(null);
                         break;
@@ -1839,12 +1843,12 @@ namespace ServiceApplication.Devices.m518module {
         }
 
         public ExchangeResult MemoryReload() {
-            ExchangeResult ret = ExchangeResult.With(ExchangeResult.Codes.Error);
+            ExchangeResult ret = ExchangeResult.With(ExchangeResult.Codes.Failed);
             Statuses.Instance.Show(50, 100, String.Format("{0}: Перезагрузка памяти...", mInstanceName), mStatusId);
             Sleep(200);
             Driver.Driver518AnswerRestart data = Driver.Exchange(new Driver.Driver518RequestRestart()) as Driver.Driver518AnswerRestart;
             if ((bool)data) {
-                ret = ExchangeResult.With(ExchangeResult.Codes.Ok);
+                ret = ExchangeResult.With(ExchangeResult.Codes.Success);
             } else {
                 CallConnectionLost(null);
             }
@@ -1853,19 +1857,19 @@ namespace ServiceApplication.Devices.m518module {
         }
 
         public ExchangeResult ChecksumRead(out uint checksum) {
-            ExchangeResult ret = ExchangeResult.With(ExchangeResult.Codes.Error);
+            ExchangeResult ret = ExchangeResult.With(ExchangeResult.Codes.Failed);
             checksum = 0;
             Driver.Driver518AnswerGetChecksum data = Driver.Exchange(new Driver.Driver518RequestGetChecksum()) as Driver.Driver518AnswerGetChecksum;
             if ((bool)data) {
-                ret = ExchangeResult.With(ExchangeResult.Codes.Ok);
+                ret = ExchangeResult.With(ExchangeResult.Codes.Success);
             } else {
-                ret = ExchangeResult.With(ExchangeResult.Codes.Error);
+                ret = ExchangeResult.With(ExchangeResult.Codes.Failed);
             }
             return ret;
         }
 
         private ExchangeResult SetGains(byte gainP, byte gainT) {
-            ExchangeResult result = ExchangeResult.With(ExchangeResult.Codes.Error);
+            ExchangeResult result = ExchangeResult.With(ExchangeResult.Codes.Failed);
             bool rewrite = false;
             System.Threading.Thread.Sleep(300);
             byte gainPOld, gainTOld;
@@ -1876,7 +1880,7 @@ namespace ServiceApplication.Devices.m518module {
                 Statuses.Instance.SetMessage(String.Format("{0}: Установка коэффициентов: p={1}, t={2}", mInstanceName, gainP, gainT), mStatusId);
                 Driver.Driver518AnswerSetMemory data = Driver.Exchange(new Driver.Driver518RequestSetMemory(index, 132, new byte[] { gainP })) as Driver.Driver518AnswerSetMemory;
                 if ((bool)data) {
-                    result = ExchangeResult.With(ExchangeResult.Codes.Ok);
+                    result = ExchangeResult.With(ExchangeResult.Codes.Success);
                 } else {
                     CallConnectionLost(null);
                 }
@@ -1887,7 +1891,7 @@ namespace ServiceApplication.Devices.m518module {
                 Statuses.Instance.SetMessage(String.Format("{0}: Установка коэффициентов: p={1}, t={2}", mInstanceName, gainP, gainT), mStatusId);
                 Driver.Driver518AnswerSetMemory data = Driver.Exchange(new Driver.Driver518RequestSetMemory(7, 29, new byte[] { gainT })) as Driver.Driver518AnswerSetMemory;
                 if ((bool)data) {
-                    result = ExchangeResult.With(ExchangeResult.Codes.Ok);
+                    result = ExchangeResult.With(ExchangeResult.Codes.Success);
                 } else {
                     CallConnectionLost(null);
                 }
@@ -1903,7 +1907,7 @@ namespace ServiceApplication.Devices.m518module {
         }
 
         private ExchangeResult GetGains(out int index, out byte gainP, out byte gainT) {
-            ExchangeResult result = ExchangeResult.With(ExchangeResult.Codes.Error);
+            ExchangeResult result = ExchangeResult.With(ExchangeResult.Codes.Failed);
             gainP = 0; gainT = 0; index = 255;
             Sleep(500);
             Driver.Driver518AnswerGetRangeInfo infoData = Driver.Exchange(new Driver.Driver518RequestGetRangeInfo(255)) as Driver.Driver518AnswerGetRangeInfo;
@@ -1917,13 +1921,13 @@ namespace ServiceApplication.Devices.m518module {
                     dataGainP = Driver.Exchange(new Driver.Driver518RequestGetMemory(7, 29, 1)) as Driver.Driver518AnswerGetMemory;
                     if ((bool)dataGainP) {
                         gainT = dataGainP.Data[0];
-                        result = ExchangeResult.With(ExchangeResult.Codes.Ok);
+                        result = ExchangeResult.With(ExchangeResult.Codes.Success);
                     }
                 } else {
                     CallConnectionLost(null);
                 }
             } else {
-                if (result.Code == ExchangeResult.Codes.Error) {
+                if (result.Code == ExchangeResult.Codes.Failed) {
                     CallConnectionLost(null);
                 }
             }
@@ -1932,7 +1936,7 @@ namespace ServiceApplication.Devices.m518module {
         }
 
         public ExchangeResult GetGainsOfRange(int index, out int gainP, out int gainT) {
-            ExchangeResult result = ExchangeResult.With(ExchangeResult.Codes.Error);
+            ExchangeResult result = ExchangeResult.With(ExchangeResult.Codes.Failed);
             bool connectionLost = false;
             gainP = 0; gainT = 0;
             Sleep(100);
@@ -1940,11 +1944,11 @@ namespace ServiceApplication.Devices.m518module {
                 index = 255;
                 Driver.Driver518AnswerGetRangeInfo infoData = Driver.Exchange(new Driver.Driver518RequestGetRangeInfo(index)) as Driver.Driver518AnswerGetRangeInfo;
                 if ((bool)infoData) {
-                    result = ExchangeResult.With(ExchangeResult.Codes.Ok);
+                    result = ExchangeResult.With(ExchangeResult.Codes.Success);
                     index = infoData.RangeIndex;
                 }
             } else {
-                result = ExchangeResult.With(ExchangeResult.Codes.Ok);
+                result = ExchangeResult.With(ExchangeResult.Codes.Success);
             }
             if ((bool)result) {
                 Sleep(100);
@@ -1955,15 +1959,15 @@ namespace ServiceApplication.Devices.m518module {
                     dataGainP = Driver.Exchange(new Driver.Driver518RequestGetMemory(7, 29, 1)) as Driver.Driver518AnswerGetMemory;
                     if ((bool)dataGainP) {
                         gainT = dataGainP.Data[0];
-                        result = ExchangeResult.With(ExchangeResult.Codes.Ok);
+                        result = ExchangeResult.With(ExchangeResult.Codes.Success);
                     }
                 } else {
-                    if (result.Code == ExchangeResult.Codes.Error) {
+                    if (result.Code == ExchangeResult.Codes.Failed) {
                         connectionLost = true;
                     }
                 }
             } else {
-                if (result.Code == ExchangeResult.Codes.Error) {
+                if (result.Code == ExchangeResult.Codes.Failed) {
                     connectionLost = true;
                 }
             }
@@ -1975,7 +1979,7 @@ namespace ServiceApplication.Devices.m518module {
         }
 
         public ExchangeResult SetGainsForRange(int index, int gainP, int gainT) {
-            ExchangeResult result = ExchangeResult.With(ExchangeResult.Codes.Error);
+            ExchangeResult result = ExchangeResult.With(ExchangeResult.Codes.Failed);
             int gainPOld, gainTOld;
             result = GetGainsOfRange(index, out gainPOld, out gainTOld);
             if (gainP != gainPOld) {
@@ -1983,7 +1987,7 @@ namespace ServiceApplication.Devices.m518module {
                 Statuses.Instance.SetMessage(String.Format("{0}: Установка коэффициентов: p={1}, t={2}", mInstanceName, gainP, gainT), mStatusId);
                 Driver.Driver518AnswerSetMemory data = Driver.Exchange(new Driver.Driver518RequestSetMemory(index, 132, new byte[] { Convert.ToByte(gainP) })) as Driver.Driver518AnswerSetMemory;
                 if ((bool)data) {
-                    result = ExchangeResult.With(ExchangeResult.Codes.Ok);
+                    result = ExchangeResult.With(ExchangeResult.Codes.Success);
                 } else {
                     CallConnectionLost(null);
                 }
@@ -1993,7 +1997,7 @@ namespace ServiceApplication.Devices.m518module {
                 Statuses.Instance.SetMessage(String.Format("{0}: Установка коэффициентов: p={1}, t={2}", mInstanceName, gainP, gainT), mStatusId);
                 Driver.Driver518AnswerSetMemory data = Driver.Exchange(new Driver.Driver518RequestSetMemory(7, 29, new byte[] { Convert.ToByte(gainT) })) as Driver.Driver518AnswerSetMemory;
                 if ((bool)data) {
-                    result = ExchangeResult.With(ExchangeResult.Codes.Ok);
+                    result = ExchangeResult.With(ExchangeResult.Codes.Success);
                 } else {
                     CallConnectionLost(null);
                 }
@@ -2303,8 +2307,8 @@ namespace ServiceApplication.Devices.m518module {
         public bool SetRange(Guid varId, LoadPoint urv, LoadPoint lrv) {
             bool ret = false;
             if (varId == Vars.Pmeas.VarId) {
-                mDesiredUrv = UnitsConvertor.Convert(urv, HartUnits.mBar);
-                mDesiredLrv = UnitsConvertor.Convert(lrv, HartUnits.mBar);
+                mDesiredUrv = UnitsConvertor.Convert(urv, HartUnits.millibars);
+                mDesiredLrv = UnitsConvertor.Convert(lrv, HartUnits.millibars);
                 double lRv, uRv;
                 int subrangeIndex = Classes.Ranges518.FindRangeFromEeprom(mDesiredUrv.Value, mDesiredLrv.Value, 0, Memory.Range0, Memory.Range1,
                                                                Memory.Range2, Memory.Range3, Memory.Range4,
@@ -2313,8 +2317,8 @@ namespace ServiceApplication.Devices.m518module {
                     if (SelectPressureRange(subrangeIndex)) {
                         subrangeIndex = Classes.Ranges518.FindRangeFromList(Subranges, mDesiredUrv.Value, mDesiredLrv.Value, 0, out lRv, out uRv);
                         string message = string.Format("{0}: Выбран диапазон {1}...{2}", mInstanceName, lRv, uRv);
-                        mFoundUrv = new LoadPoint(uRv, HartUnits.mBar);
-                        mFoundLrv = new LoadPoint(lRv, HartUnits.mBar);
+                        mFoundUrv = new LoadPoint(uRv, HartUnits.millibars);
+                        mFoundLrv = new LoadPoint(lRv, HartUnits.millibars);
                         Statuses.Instance.SetMessage(message, mStatusId);
                         ret = true;
                     }

@@ -21,6 +21,11 @@ namespace ServiceApplication.Devices.m518module.Classes
         [LocalDescription(typeof (Resources), "DeviceTypeCapacitiveWithBasicCoefficients")]
         CapacitiveWithBasicCoefficients,
         [LocalDescription(typeof (Resources), "DeviceTypeTensometricWithAccelerometerLinear")]
-        TensometricWithAccelerometerLinear
+        TensometricWithAccelerometerLinear,
+        /// <summary>
+        /// Недеформационный (гидростатический) датчик: без выбора поддиапазона и обнуления всех.
+        /// </summary>
+        [LocalDescription(typeof (Resources), "DeviceTypeNotDeformational")]
+        NotDeformational
     }
 }

@@ -87,7 +87,7 @@ namespace ServiceApplication.Devices.m518module.Classes
         /// <summary>
         /// Плагин является объектом для запуска на экране приложения
         /// </summary>
-        public SortingGroup Sorting { get { return SortingGroup.DEVICE; } }
+        public SortingGroup Sorting { get { return SortingGroup.Device; } }
 
         /// <summary>
         /// Any call to this method throws, so the host must not rely on it for code checks.

@@ -14,7 +14,7 @@ namespace ServiceApplication.Devices.m518module.Classes
         /// Takes subranges[0] as the starting type, so an empty array throws. The array is kept by
         /// reference, not copied.
         /// </summary>
-        public Range518(Subrange518[] subranges)
+        public Range518(params Subrange518[] subranges)
         {
             this.mType = subranges[0].Type;
             // Start values are set so the first subrange always replaces both; the result is the

@@ -7,10 +7,7 @@ using System.Globalization;
 
 using ServiceApplication.Core;
 using ServiceApplication.Types;
-using ServiceApplication.Utilities;
 
-using ServiceApplication.Forms.m518module;
-using ServiceApplication.Forms.m518module.Dialogs;
 
 
 #endregion
@@ -87,14 +84,14 @@ namespace ServiceApplication.Devices.m518module.Classes
                                                                                         new Range518(
                                                                                                             new Subrange518( 0,    0.4     , RangeType.Absolute), 
                                                                                                             new Subrange518( 0,    0.63     , RangeType.Absolute),
-                                                                                                            new Subrange518(-0.63, 0.63     , RangeType.Differential))
+                                                                                                            new Subrange518(-0.63, 0.63     , RangeType.GageVacuum))
                                                                                      }),
                                         new Code518("D6.3K",   12,     new Range518[] { 
                                                                                         new Range518(
-                                                                                                            new Subrange518(-1.25, 1.25     , RangeType.Differential), 
-                                                                                                            new Subrange518(-2,    2     , RangeType.Differential),  
-                                                                                                            new Subrange518(-3.15, 3.15     , RangeType.Differential),  
-                                                                                                            new Subrange518(-6.3,  6.3      , RangeType.Differential),  
+                                                                                                            new Subrange518(-1.25, 1.25     , RangeType.GageVacuum), 
+                                                                                                            new Subrange518(-2,    2     , RangeType.GageVacuum),  
+                                                                                                            new Subrange518(-3.15, 3.15     , RangeType.GageVacuum),  
+                                                                                                            new Subrange518(-6.3,  6.3      , RangeType.GageVacuum),  
                                                                                                             new Subrange518( 0,    1        , RangeType.Absolute),  
                                                                                                             new Subrange518( 0,    1.6      , RangeType.Absolute),  
                                                                                                             new Subrange518( 0,    2.5      , RangeType.Absolute),  
@@ -103,13 +100,13 @@ namespace ServiceApplication.Devices.m518module.Classes
                                                                                      }),
                                         new Code518("D63K",   120,    new Range518[] { 
                                                                                         new Range518(
-                                                                                                            new Subrange518(-12.5, 12.5     , RangeType.Differential), 
-                                                                                                            new Subrange518(-20,   20       , RangeType.Differential),  
-                                                                                                            new Subrange518(-31.5, 31.5     , RangeType.Differential),  
-                                                                                                            new Subrange518(-63,   63       , RangeType.Differential),  
-                                                                                                            new Subrange518(-63,   0        , RangeType.Positive),  
-                                                                                                            new Subrange518(-40,   0        , RangeType.Positive),  
-                                                                                                            new Subrange518(-25,   0        , RangeType.Positive),  
+                                                                                                            new Subrange518(-12.5, 12.5     , RangeType.GageVacuum), 
+                                                                                                            new Subrange518(-20,   20       , RangeType.GageVacuum),  
+                                                                                                            new Subrange518(-31.5, 31.5     , RangeType.GageVacuum),  
+                                                                                                            new Subrange518(-63,   63       , RangeType.GageVacuum),  
+                                                                                                            new Subrange518(-63,   0        , RangeType.Vacuum),  
+                                                                                                            new Subrange518(-40,   0        , RangeType.Vacuum),  
+                                                                                                            new Subrange518(-25,   0        , RangeType.Vacuum),  
                                                                                                             new Subrange518(0,     10       , RangeType.Absolute),  
                                                                                                             new Subrange518(0,     16       , RangeType.Absolute),  
                                                                                                             new Subrange518(0,     25       , RangeType.Absolute),  
@@ -118,10 +115,10 @@ namespace ServiceApplication.Devices.m518module.Classes
                                                                                      }),
                                         new Code518("D160K",   220,    new Range518[] {
                                                                                         new Range518(
-                                                                                                            new Subrange518(-100,   0        , RangeType.Positive), 
-                                                                                                            new Subrange518(-50,    50       , RangeType.Differential),  
-                                                                                                            new Subrange518(-100,   60       , RangeType.Differential),  
-                                                                                                            new Subrange518(-100,   150      , RangeType.Differential)),
+                                                                                                            new Subrange518(-100,   0        , RangeType.Vacuum), 
+                                                                                                            new Subrange518(-50,    50       , RangeType.GageVacuum),  
+                                                                                                            new Subrange518(-100,   60       , RangeType.GageVacuum),  
+                                                                                                            new Subrange518(-100,   150      , RangeType.GageVacuum)),
                                                                                         new Range518(
                                                                                                             new Subrange518(0,      40       , RangeType.Absolute),  
                                                                                                             new Subrange518(0,      100      , RangeType.Absolute),  
@@ -130,9 +127,9 @@ namespace ServiceApplication.Devices.m518module.Classes
                                                                                     }),
                                         new Code518("D1M",     1400,    new Range518[] { 
                                                                                         new Range518(
-                                                                                                            new Subrange518(-100,   300      , RangeType.Differential), 
-                                                                                                            new Subrange518(-100,   530      , RangeType.Differential),  
-                                                                                                            new Subrange518(-100,   900      , RangeType.Differential)),
+                                                                                                            new Subrange518(-100,   300      , RangeType.GageVacuum), 
+                                                                                                            new Subrange518(-100,   530      , RangeType.GageVacuum),  
+                                                                                                            new Subrange518(-100,   900      , RangeType.GageVacuum)),
                                                                                         new Range518(
                                                                                                             new Subrange518(0,      250      , RangeType.Absolute),  
                                                                                                             new Subrange518(0,      400      , RangeType.Absolute),  
@@ -141,33 +138,33 @@ namespace ServiceApplication.Devices.m518module.Classes
                                                                                      }),
                                         new Code518("D2.5M",   3500,    new Range518[] {
                                                                                         new Range518(
-                                                                                                            new Subrange518(-100,   1500     , RangeType.Differential), 
-                                                                                                            new Subrange518(-100,   2400     , RangeType.Differential)),
+                                                                                                            new Subrange518(-100,   1500     , RangeType.GageVacuum), 
+                                                                                                            new Subrange518(-100,   2400     , RangeType.GageVacuum)),
                                                                                         new Range518(
                                                                                                             new Subrange518(0,      1600     , RangeType.Absolute),  
                                                                                                             new Subrange518(0,      2500     , RangeType.Absolute))  
                                                                                      }),
                                         new Code518("A160K",   220,    new Range518[] { 
                                                                                         new Range518(
-                                                                                                            new Subrange518(0,      25       , RangeType.AbsolutePressure), 
-                                                                                                            new Subrange518(0,      40       , RangeType.AbsolutePressure),  
-                                                                                                            new Subrange518(0,      60       , RangeType.AbsolutePressure),  
-                                                                                                            new Subrange518(0,      100      , RangeType.AbsolutePressure),  
-                                                                                                            new Subrange518(0,      160      , RangeType.AbsolutePressure))  
+                                                                                                            new Subrange518(0,      25       , RangeType.Absolute), 
+                                                                                                            new Subrange518(0,      40       , RangeType.Absolute),  
+                                                                                                            new Subrange518(0,      60       , RangeType.Absolute),  
+                                                                                                            new Subrange518(0,      100      , RangeType.Absolute),  
+                                                                                                            new Subrange518(0,      160      , RangeType.Absolute))  
                                                                                      }),
                                         new Code518("A1M",     1400,    new Range518[] { 
                                                                                         new Range518(
-                                                                                                            new Subrange518(0,      250      , RangeType.AbsolutePressure), 
-                                                                                                            new Subrange518(0,      400      , RangeType.AbsolutePressure),  
-                                                                                                            new Subrange518(0,      600      , RangeType.AbsolutePressure),  
-                                                                                                            new Subrange518(0,      1000     , RangeType.AbsolutePressure))  
+                                                                                                            new Subrange518(0,      250      , RangeType.Absolute), 
+                                                                                                            new Subrange518(0,      400      , RangeType.Absolute),  
+                                                                                                            new Subrange518(0,      600      , RangeType.Absolute),  
+                                                                                                            new Subrange518(0,      1000     , RangeType.Absolute))  
                                                                                      }),
                                         new Code518("A6M",     8000,    new Range518[] { 
                                                                                         new Range518(
-                                                                                                            new Subrange518(0,      1600     , RangeType.AbsolutePressure), 
-                                                                                                            new Subrange518(0,      2500     , RangeType.AbsolutePressure),  
-                                                                                                            new Subrange518(0,      4000     , RangeType.AbsolutePressure),  
-                                                                                                            new Subrange518(0,      6000     , RangeType.AbsolutePressure)) 
+                                                                                                            new Subrange518(0,      1600     , RangeType.Absolute), 
+                                                                                                            new Subrange518(0,      2500     , RangeType.Absolute),  
+                                                                                                            new Subrange518(0,      4000     , RangeType.Absolute),  
+                                                                                                            new Subrange518(0,      6000     , RangeType.Absolute)) 
                                                                                      })
  
                                     };
@@ -373,15 +370,15 @@ namespace ServiceApplication.Devices.m518module.Classes
             // The range objects are read only when the count reaches them, so unused trailing
             // ranges may be null.
             if (info.RangesCount > 0)
-                subranges.Add(new Subrange518(range0.LRV, range0.URV, (ModuleType518)info.ModuleType == ModuleType518.SLAVE));
+                subranges.Add(new Subrange518(range0.LRV, range0.URV, (ModuleType)info.ModuleType == ModuleType.Absolute));
             if (info.RangesCount > 1)
-                subranges.Add(new Subrange518(range1.LRV, range1.URV, (ModuleType518)info.ModuleType == ModuleType518.SLAVE));
+                subranges.Add(new Subrange518(range1.LRV, range1.URV, (ModuleType)info.ModuleType == ModuleType.Absolute));
             if (info.RangesCount > 2)
-                subranges.Add(new Subrange518(range2.LRV, range2.URV, (ModuleType518)info.ModuleType == ModuleType518.SLAVE));
+                subranges.Add(new Subrange518(range2.LRV, range2.URV, (ModuleType)info.ModuleType == ModuleType.Absolute));
             if (info.RangesCount > 3)
-                subranges.Add(new Subrange518(range3.LRV, range3.URV, (ModuleType518)info.ModuleType == ModuleType518.SLAVE));
+                subranges.Add(new Subrange518(range3.LRV, range3.URV, (ModuleType)info.ModuleType == ModuleType.Absolute));
             if (info.RangesCount > 4)
-                subranges.Add(new Subrange518(range4.LRV, range4.URV, (ModuleType518)info.ModuleType == ModuleType518.SLAVE));
+                subranges.Add(new Subrange518(range4.LRV, range4.URV, (ModuleType)info.ModuleType == ModuleType.Absolute));
 
             result = FindRangeFromList(subranges.ToArray(), userUrv, userLrv, units, out resultLrv, out resultUrv);
 
@@ -403,7 +400,7 @@ namespace ServiceApplication.Devices.m518module.Classes
             // Every child node is read, including comments or whitespace nodes if the XmlNode
             // keeps them, so the node is expected to contain only range elements.
             foreach (XmlNode child in nodeRange.ChildNodes)
-                subranges.Add(new Subrange518(Convert.ToDouble(child.Attributes["lrv"].Value, CultureInfo.InvariantCulture), Convert.ToDouble(child.Attributes["urv"].Value, CultureInfo.InvariantCulture), (ModuleType518)info.ModuleType == ModuleType518.SLAVE));
+                subranges.Add(new Subrange518(Convert.ToDouble(child.Attributes["lrv"].Value, CultureInfo.InvariantCulture), Convert.ToDouble(child.Attributes["urv"].Value, CultureInfo.InvariantCulture), (ModuleType)info.ModuleType == ModuleType.Absolute));
             
             result = FindRangeFromList(subranges.ToArray(), userUrv, userLrv, units, out resultLrv, out resultUrv);
 

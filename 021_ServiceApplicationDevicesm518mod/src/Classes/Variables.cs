@@ -16,7 +16,7 @@ namespace ServiceApplication.Devices.m518module.Classes
                 Variable.PressureId,
                 "Pmeas",
                 "Давление",
-                HartUnits.InH2O);
+                new HartUnits[] { HartUnits.inches_of_water_per_4_degress_C });
 
             // Range, point and coefficients are marked virtual, while Pcode and Tcode get an
             // integer format.
@@ -43,7 +43,7 @@ namespace ServiceApplication.Devices.m518module.Classes
                 Variable.AngleId,
                 "Pangle",
                 "Давление/угол",
-                HartUnits.InH2O);
+                new HartUnits[] { HartUnits.inches_of_water_per_4_degress_C });
 
             // Point is added without parameters, unlike Pmeas.
             Pangle.AddSubValue("Point");

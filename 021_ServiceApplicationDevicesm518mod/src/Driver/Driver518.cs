@@ -214,7 +214,7 @@ namespace ServiceApplication.Devices.m518module.Driver
         }
         public Core.ExchangeResult Open(string portName)
         {
-            Core.ExchangeResult result = Core.ExchangeResult.With(Core.ExchangeResult.Codes.Bad);
+            Core.ExchangeResult result = Core.ExchangeResult.With(Core.ExchangeResult.Codes.Failed);
             try
             {
                 try
@@ -228,13 +228,13 @@ namespace ServiceApplication.Devices.m518module.Driver
                     {
                         Types.SerialPorts.Instance.SetReadTimeOut(portId, mWaitTimeout);
                         mPortId = portId;
-                        result = Core.ExchangeResult.With(Core.ExchangeResult.Codes.Ok);
+                        result = Core.ExchangeResult.With(Core.ExchangeResult.Codes.Success);
                     }
                 }
                 catch (System.Exception e)
                 {
                     Core.Logger.EventLogger.Instance.Log(e);
-                    result = Core.ExchangeResult.With(Core.ExchangeResult.Codes.Bad);
+                    result = Core.ExchangeResult.With(Core.ExchangeResult.Codes.Failed);
                 }
             }
             finally
@@ -245,7 +245,7 @@ namespace ServiceApplication.Devices.m518module.Driver
         }
         public Core.ExchangeResult Close()
         {
-            Core.ExchangeResult result = Core.ExchangeResult.With(Core.ExchangeResult.Codes.Bad);
+            Core.ExchangeResult result = Core.ExchangeResult.With(Core.ExchangeResult.Codes.Failed);
             try
             {
                 try
@@ -255,12 +255,12 @@ namespace ServiceApplication.Devices.m518module.Driver
                     {
                         if (Types.SerialPorts.Instance.Close(mPortId))
                         {
-                            result = Core.ExchangeResult.With(Core.ExchangeResult.Codes.Ok);
+                            result = Core.ExchangeResult.With(Core.ExchangeResult.Codes.Success);
                         }
                     }
                     else
                     {
-                        result = Core.ExchangeResult.With(Core.ExchangeResult.Codes.Ok);
+                        result = Core.ExchangeResult.With(Core.ExchangeResult.Codes.Success);
                     }
                 }
                 catch (System.IO.IOException)
@@ -268,12 +268,12 @@ namespace ServiceApplication.Devices.m518module.Driver
                     // An IO fault while closing drops the stored port id, so IsOpen then checks
                     // port 0.
                     mPortId = 0;
-                    result = Core.ExchangeResult.With(Core.ExchangeResult.Codes.Bad);
+                    result = Core.ExchangeResult.With(Core.ExchangeResult.Codes.Failed);
                 }
                 catch (System.Exception e)
                 {
                     Core.Logger.EventLogger.Instance.Log(e);
-                    result = Core.ExchangeResult.With(Core.ExchangeResult.Codes.Bad);
+                    result = Core.ExchangeResult.With(Core.ExchangeResult.Codes.Failed);
                 }
             }
             finally

@@ -56,14 +56,14 @@ namespace ServiceApplication.Devices.m518module.Driver
                     // without clearing the value.
                     if ((PressureCode < 10) || (PressureCode > 16777206)) // SPV 133
                     {
-                        DeviceStatus |= Devices.DeviceStatus.WRONG_PRESMEAS_MODE;
+                        DeviceStatus |= DeviceStatus.PCodeErr;
                     }
 
                     // The temperature code uses the same 10..16777206 window and sets its own
                     // fault flag.
                     if ((TemperatureCode < 10) || (TemperatureCode > 16777206)) // SPV 143
                     {
-                        DeviceStatus |= Devices.DeviceStatus.WRONG_TMEAS_MODE;
+                        DeviceStatus |= DeviceStatus.TCodeErr;
                     }
                 }
                 else

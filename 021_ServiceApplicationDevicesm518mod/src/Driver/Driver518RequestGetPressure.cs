@@ -55,7 +55,7 @@ namespace ServiceApplication.Devices.m518module.Driver
                     // status flag so callers can reject it.
                     if (Single.IsInfinity(Value) || Single.IsNaN(Value)) // Проверим на корректность данных
                     {
-                        DeviceStatus |= Devices.DeviceStatus.MANUFACTURE;
+                        DeviceStatus |= DeviceStatus.Malfunction;
                     }
                 }
                 else

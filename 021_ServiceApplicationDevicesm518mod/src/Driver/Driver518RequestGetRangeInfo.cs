@@ -11,7 +11,7 @@ namespace ServiceApplication.Devices.m518module.Driver
     {
         public Driver518RequestGetRangeInfo()
         {
-            Command = ServiceApplication.Core.ModuleCommands.GetRangeInfo;
+            Command = ModuleCommands.GetRangeInfo;
             TimeOut = 200;
             // 0xFF asks the module for the range that is currently selected rather than one by
             // index.
@@ -20,7 +20,7 @@ namespace ServiceApplication.Devices.m518module.Driver
 
         public Driver518RequestGetRangeInfo(Int32 index)
         {
-            Command = ServiceApplication.Core.ModuleCommands.GetRangeInfo;
+            Command = ModuleCommands.GetRangeInfo;
             TimeOut = 200;
             // Only indexes 0 to 4 are sent as they are; any other value, including negatives,
             // falls back to 0xFF, the currently selected range.

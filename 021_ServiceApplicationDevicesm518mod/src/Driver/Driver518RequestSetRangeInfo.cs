@@ -11,7 +11,7 @@ namespace ServiceApplication.Devices.m518module.Driver
     {
         public Driver518RequestSetRangeIndex(Int32 index)
         {
-            Command = ServiceApplication.Core.ModuleCommands.SetRangeIndex;
+            Command = ModuleCommands.SetRangeIndex;
             TimeOut = 200;
             // Convert.ToByte throws OverflowException for an index outside 0..255; no other range
             // check is done here.

@@ -5,6 +5,7 @@ using ServiceApplication.Types;
 using ServiceApplication.Core;
 using ServiceApplication.Devices.m518module.Driver;
 using ServiceApplication.Devices.m518module.Classes.Options;
+using Options = ServiceApplication.Devices.m518module.Classes.Options.Options;
 using ServiceApplication.Core.Logger;
 // Графики https://code.google.com/p/mchart/
 
@@ -233,10 +234,10 @@ namespace ServiceApplication.Devices.m518module.InternalControls.Adc
         void OnMonitorStartStopClick(object sender, EventArgs e)
         {
             // Если есть что стопить, то стопим
-            if (mMonitor.State != MonitorWorker.States.Ready)
+            if (mMonitor.State != MonitorWorker.States.Idle)
                 mMonitor.Stop();
             // Если готов, можем запустить
-            if (mMonitor.State == MonitorWorker.States.Ready)
+            if (mMonitor.State == MonitorWorker.States.Idle)
             {
                 // Сначала очищаем серии
                 mSerieMonP.Clear();
@@ -257,7 +258,7 @@ namespace ServiceApplication.Devices.m518module.InternalControls.Adc
             // Заполняем
             foreach (var item in mLibObject.Subranges)
                 cbMonitoringSubranges.Items.Add(string.Format("{0}...{1} {2}", Math.Round(item.PressureLow, 5), Math.Round(item.PressureHigh, 5),
-                    GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToString(HartUnits.kPa)));
+                    GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToString(HartUnits.kilopascals)));
             // Если есть, то выбираем первый
             if (cbMonitoringSubranges.Items.Count > 0)
                 cbMonitoringSubranges.SelectedIndex = 0;
@@ -322,7 +323,7 @@ namespace ServiceApplication.Devices.m518module.InternalControls.Adc
         private void timerMonitor_Tick(object sender, EventArgs e)
         {
             // Ничего не делаем, если находимся вне мониторинга
-            if (mMonitor.State != MonitorWorker.States.Started) return;
+            if (mMonitor.State != MonitorWorker.States.Run) return;
             // Если порт закрыт, останавливаем
             if (!mLibObject.Driver.IsOpen)
             {
@@ -585,8 +586,8 @@ namespace ServiceApplication.Devices.m518module.InternalControls.Adc
             // 
             // mChartMonP
             // 
-            this.mChartMonP.AxisTypeX = MChart2.AxisValueType.Int;
-            this.mChartMonP.AxisTypeY = MChart2.AxisValueType.Int;
+            this.mChartMonP.AxisTypeX = MChart2.AxisValueType.Double;
+            this.mChartMonP.AxisTypeY = MChart2.AxisValueType.Double;
             this.mChartMonP.BackColor = System.Drawing.Color.Transparent;
             this.mChartMonP.Dock = System.Windows.Forms.DockStyle.Fill;
             this.mChartMonP.Location = new System.Drawing.Point(0, 0);
@@ -624,8 +625,8 @@ namespace ServiceApplication.Devices.m518module.InternalControls.Adc
             // 
             // mChartMonT
             // 
-            this.mChartMonT.AxisTypeX = MChart2.AxisValueType.Int;
-            this.mChartMonT.AxisTypeY = MChart2.AxisValueType.Int;
+            this.mChartMonT.AxisTypeX = MChart2.AxisValueType.Double;
+            this.mChartMonT.AxisTypeY = MChart2.AxisValueType.Double;
             this.mChartMonT.BackColor = System.Drawing.Color.Transparent;
             this.mChartMonT.Dock = System.Windows.Forms.DockStyle.Fill;
             this.mChartMonT.Location = new System.Drawing.Point(0, 0);

@@ -132,8 +132,8 @@ namespace ServiceApplication.Devices.m518module.InternalControls.Adxl
             // 
             // mChartMonXYZ
             // 
-            this.mChartMonXYZ.AxisTypeX = MChart2.AxisValueType.Number;
-            this.mChartMonXYZ.AxisTypeY = MChart2.AxisValueType.Number;
+            this.mChartMonXYZ.AxisTypeX = MChart2.AxisValueType.Double;
+            this.mChartMonXYZ.AxisTypeY = MChart2.AxisValueType.Double;
             this.mChartMonXYZ.BackColor = System.Drawing.Color.Transparent;
             this.mChartMonXYZ.Dock = System.Windows.Forms.DockStyle.Fill;
             this.mChartMonXYZ.Location = new System.Drawing.Point(0, 0);
@@ -171,8 +171,8 @@ namespace ServiceApplication.Devices.m518module.InternalControls.Adxl
             // 
             // mChartMonCorrection
             // 
-            this.mChartMonCorrection.AxisTypeX = MChart2.AxisValueType.Number;
-            this.mChartMonCorrection.AxisTypeY = MChart2.AxisValueType.Number;
+            this.mChartMonCorrection.AxisTypeX = MChart2.AxisValueType.Double;
+            this.mChartMonCorrection.AxisTypeY = MChart2.AxisValueType.Double;
             this.mChartMonCorrection.BackColor = System.Drawing.Color.Transparent;
             this.mChartMonCorrection.Dock = System.Windows.Forms.DockStyle.Fill;
             this.mChartMonCorrection.Location = new System.Drawing.Point(0, 0);

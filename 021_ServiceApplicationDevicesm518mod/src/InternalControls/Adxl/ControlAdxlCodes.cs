@@ -5,15 +5,10 @@ using System.Windows.Forms;
 using MChart2;
 using ServiceApplication.Core;
 using ServiceApplication.Core.Logger;
-using ServiceApplication.Core.Thread;
-using ServiceApplication.Core.Utils;
 using ServiceApplication.Devices.m518module.Driver;
-using ServiceApplication.Devices.m518module.InternalControls.Memory;
 using ServiceApplication.Types;
-using ServiceApplication.Types.Interfaces;
-using ServiceApplication.Types.PAngle.Results;
 using ServiceApplication.Devices.m518module.Classes.Options;
-using ServiceApplication.Types.PressureDivice;
+using Options = ServiceApplication.Devices.m518module.Classes.Options.Options;
 
 
 namespace ServiceApplication.Devices.m518module.InternalControls.Adxl
@@ -40,14 +35,14 @@ namespace ServiceApplication.Devices.m518module.InternalControls.Adxl
             this.mChartMonXYZ.AddSerie(this.mSerieMonY);
             this.mChartMonXYZ.AddSerie(this.mSerieMonZ);
             this.mChartMonXYZ.ShowLegend = true;
-            this.mChartMonXYZ.AxisTypeX = AxisValueType.Timestamp;
+            this.mChartMonXYZ.AxisTypeX = AxisValueType.DateTime;
             this.mChartMonXYZ.AxisY.Format = "{0:F1}";
 
             this.mSerieMonCorrection = new ChartSerie(Color.Blue, 1.0f, TimeSpan.FromSeconds(30));
             this.mSerieMonCorrection.Legend = "Correction";
             this.mChartMonCorrection.AddSerie(this.mSerieMonCorrection);
             this.mChartMonCorrection.ShowLegend = true;
-            this.mChartMonCorrection.AxisTypeX = AxisValueType.Timestamp;
+            this.mChartMonCorrection.AxisTypeX = AxisValueType.DateTime;
 
             // Every series uses the saved window instead of the 30 seconds passed to the
             // constructor, keeping the charts in step with the spin box.
@@ -91,7 +86,7 @@ namespace ServiceApplication.Devices.m518module.InternalControls.Adxl
                 // Reads the CustomInfo block before polling starts, because the tick handler takes
                 // ZMin and ZMax from it to compute the angle.
                 this.mLibObject.MemoryRead(this.mLibObject.Memory.CustomInfo, 5, 32, 8);
-                Statuses.Instance.Show(MessageChannels.Application, StatusTypes.Message, "Мониторинг запущен");
+                Statuses.Instance.SetMessage("Мониторинг запущен", this.mLibObject.StatusId);
             }
             else
             {
@@ -128,7 +123,7 @@ namespace ServiceApplication.Devices.m518module.InternalControls.Adxl
 
         private void mMonitor_Stopped(object sender, EventArgs e)
         {
-            Statuses.Instance.Show(MessageChannels.Common, StatusTypes.Message, "Мониторинг остановлен", this.mLibObject.StatusId);
+            Statuses.Instance.SetMessage("Мониторинг остановлен", this.mLibObject.StatusId);
         }
 
         private void mMonitor_StoppedSync(object sender, EventArgs e)
@@ -154,7 +149,7 @@ namespace ServiceApplication.Devices.m518module.InternalControls.Adxl
         /// </summary>
         private void OnMonitorStartStopClick(object sender, EventArgs e)
         {
-            if (this.mMonitor.State != MonitorWorker.States.Stoped)
+            if (this.mMonitor.State != MonitorWorker.States.Idle)
             {
                 this.mMonitor.Stop();
             }
@@ -162,7 +157,7 @@ namespace ServiceApplication.Devices.m518module.InternalControls.Adxl
             // worker a second time.
             if 
             (
-                this.mMonitor.State == MonitorWorker.States.Stoped
+                this.mMonitor.State == MonitorWorker.States.Idle
             )
             {
                 this.mSerieMonCorrection.Clear();
@@ -194,7 +189,7 @@ namespace ServiceApplication.Devices.m518module.InternalControls.Adxl
         /// </summary>
         private void timerMonitor_Tick(object sender, EventArgs e)
         {
-            if (this.mMonitor.State == MonitorWorker.States.Started)
+            if (this.mMonitor.State == MonitorWorker.States.Run)
             {
                 // Midpoint of the calibrated Z range, e.g. ZMin 100 and ZMax 300 give 200;
                 // normZcode then maps ZMin..ZMax onto -1..1, so a Zcode of 250 gives 0.5. If ZMax

@@ -1,6 +1,7 @@
 using ServiceApplication.Core;
 using ServiceApplication.Core.Plugins;
 using ServiceApplication.Devices.m518module.Classes.Options;
+using Options = ServiceApplication.Devices.m518module.Classes.Options.Options;
 using ServiceApplication.Devices.m518module.Driver;
 using ServiceApplication.Types;
 using System;
@@ -87,7 +88,7 @@ namespace ServiceApplication.Devices.m518module.InternalControls.HermeticTest
 			mLibObject = libObject;
 			mSerieMon = new MChart2.ChartSerie(System.Drawing.Color.Blue, 1, new TimeSpan(0, 0, 30));
 			mChartMon.AddSerie(mSerieMon);
-			mChartMon.AxisTypeX = MChart2.AxisValueType.Time;
+			mChartMon.AxisTypeX = MChart2.AxisValueType.DateTime;
 			// This replaces the 30 s window given to the series above with the saved display
 			// interval in seconds.
 			mSerieMon.LimitTime = new TimeSpan(0, 0, SavedContainer<Options>.Instance.HermTest.TimeDisplay);
@@ -101,14 +102,14 @@ namespace ServiceApplication.Devices.m518module.InternalControls.HermeticTest
 			// Value, or the value would be rounded to the designer's default places.
 			numHermLimit.DecimalPlaces = SavedContainer<Options>.Instance.HermTest.DecimalDigits;
 			numHermLimit.Value = Convert.ToDecimal(SavedContainer<Options>.Instance.HermTest.Limit);
-			mMonitorReadedUnits = HartUnits.kPa;
+			mMonitorReadedUnits = HartUnits.kilopascals;
 			mMonitor = new MonitorWorker();
 			mMonitor.DoWork += new EventHandler(mMonitor_DoWork);
 			mMonitor.Started += new EventHandler(mMonitor_Started);
 			mMonitor.Stopped += new EventHandler(mMonitor_Stopped);
 			mMonitor.StartedSync += new EventHandler(mMonitor_StartedSync);
 			mMonitor.StoppedSync += new EventHandler(mMonitor_StoppedSync);
-			mMonitor.StartMode = MonitorWorker.Modes.Off;
+			mMonitor.StartMode = MonitorWorker.Modes.Manual;
 			FillRangesList();
 			// The timer runs for the whole life of the control and only refreshes the screen while
 			// the monitor state is Working.
@@ -140,7 +141,7 @@ namespace ServiceApplication.Devices.m518module.InternalControls.HermeticTest
 				cbSubrange.Items.Add(string.Format("{0}...{1} {2}",
 					Math.Round(item.PressureLow, SavedContainer<Options>.Instance.HermTest.DecimalDigits),
 					Math.Round(item.PressureHigh, SavedContainer<Options>.Instance.HermTest.DecimalDigits),
-					GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToString(HartUnits.kPa)));
+					GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToString(HartUnits.kilopascals)));
 			}
 			if (cbSubrange.Items.Count > 0)
 			{
@@ -185,7 +186,7 @@ namespace ServiceApplication.Devices.m518module.InternalControls.HermeticTest
 		/// </summary>
 		private void timerMonitor_Tick(object sender, EventArgs e)
 		{
-			if (mMonitor.State == MonitorWorker.States.Working)
+			if (mMonitor.State == MonitorWorker.States.Run)
 			{
 				bMonitoringStartStop.Text = "Остановить";
 				// This is negative once the end time has passed. Only the hour, minute and second
@@ -220,7 +221,7 @@ namespace ServiceApplication.Devices.m518module.InternalControls.HermeticTest
 				}
 
 				var strInfo = string.Format("Оставшееся время: {1:D2}:{2:D2}:{3:D2}\nИсходное давление: {4:F" + digits + "} {0}\nТекущее давление: {5:F" + digits + "} {0}\nСкорость изменения: {6:F" + digits + "} {0}/мин.",
-					   GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToString(HartUnits.kPa),
+					   GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToString(HartUnits.kilopascals),
 					   tsRemain.Hours, tsRemain.Minutes, tsRemain.Seconds,
 					   Math.Round(mPressureStartValue, SavedContainer<Options>.Instance.HermTest.DecimalDigits),
 					   Math.Round(mPressureCurrentValue, SavedContainer<Options>.Instance.HermTest.DecimalDigits), Math.Round(dPv, SavedContainer<Options>.Instance.HermTest.DecimalDigits));
@@ -255,7 +256,7 @@ namespace ServiceApplication.Devices.m518module.InternalControls.HermeticTest
 		private void mMonitor_Stopped(object sender, EventArgs e)
 		{
 			// Returning to Off lets the next start re-enter StartedSync with fresh settings.
-			mMonitor.StartMode = MonitorWorker.Modes.Off;
+			mMonitor.StartMode = MonitorWorker.Modes.Manual;
 		}
 		private void mMonitor_Started(object sender, EventArgs e)
 		{
@@ -265,15 +266,15 @@ namespace ServiceApplication.Devices.m518module.InternalControls.HermeticTest
 			mMonitor.TimeEnd = DateTime.Now.AddSeconds(dtpTestInterval.Value.Second).AddMinutes(dtpTestInterval.Value.Minute).AddHours(dtpTestInterval.Value.Hour);
 			// OneTime mode is set after the start and end times, so the timer never sees a Working
 			// state without them.
-			mMonitor.StartMode = MonitorWorker.Modes.OneTime;
+			mMonitor.StartMode = MonitorWorker.Modes.Timer;
 		}
 		private void mMonitor_DoWork(object sender, EventArgs e)
 		{
 			try
 			{
 				// Readings are always treated as kPa, and NoUnit falls back to kPa.
-				if (mMonitorReadedUnits == HartUnits.NoUnit)
-					mMonitorReadedUnits = HartUnits.kPa;
+				if (mMonitorReadedUnits == HartUnits.None)
+					mMonitorReadedUnits = HartUnits.kilopascals;
 
 				var Answ = mLibObject.Driver.Exchange(new Driver518RequestGetPressure()) as Driver518AnswerGetPressure;
 
@@ -314,7 +315,7 @@ namespace ServiceApplication.Devices.m518module.InternalControls.HermeticTest
 			{
 				mThreadMonitor.Join();
 			}
-			Statuses.Instance.Show(StatusValues.Ready, StatusType.Device, "Тест остановлен", mLibObject.StatusId);
+			Statuses.Instance.SetMessage("Тест остановлен", mLibObject.StatusId);
 
 			mThreadMonitor = null;
 			// These re-enable the controls locked in StartedSync. The limit control is never
@@ -328,7 +329,7 @@ namespace ServiceApplication.Devices.m518module.InternalControls.HermeticTest
 		private void mMonitor_StartedSync(object sender, EventArgs e)
 		{
 			bMonitoringStartStop.Text = "Остановить";
-			mMonitorReadedUnits = HartUnits.kPa;
+			mMonitorReadedUnits = HartUnits.kilopascals;
 			// These reload the saved precision and display interval before those controls are
 			// locked for the run.
 			numDigits.Value = SavedContainer<Options>.Instance.HermTest.DecimalDigits;
@@ -353,7 +354,7 @@ namespace ServiceApplication.Devices.m518module.InternalControls.HermeticTest
 					MessageBox.Show(mLibObject.HostWindow.Win, "Поддиапазон не установлен");
 					return;
 				}
-				Statuses.Instance.Show(StatusValues.Ready, StatusType.Device, "Тест запущен", mLibObject.StatusId);
+				Statuses.Instance.SetMessage("Тест запущен", mLibObject.StatusId);
 
 				mRangeUrv = mLibObject.Subranges[mRangeIndex].PressureHigh;
 				mRangeLrv = mLibObject.Subranges[mRangeIndex].PressureLow;
@@ -375,13 +376,13 @@ namespace ServiceApplication.Devices.m518module.InternalControls.HermeticTest
 		/// <param name="e"></param>
 		private void OnMonitorStartStopClick(object sender, EventArgs e)
 		{
-			if (mMonitor.State != MonitorWorker.States.Off)
+			if (mMonitor.State != MonitorWorker.States.Idle)
 			{
 				mMonitor.Stop();
 			}
 
 			// State is checked again after Stop, and the series is cleared before each start.
-			if (mMonitor.State == MonitorWorker.States.Off)
+			if (mMonitor.State == MonitorWorker.States.Idle)
 			{
 				mSerieMon.Clear();
 				mMonitor.Start();
@@ -588,8 +589,8 @@ namespace ServiceApplication.Devices.m518module.InternalControls.HermeticTest
 			// mChartMon
 			// 
 			this.mChartMon.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
-			this.mChartMon.AxisTypeX = MChart2.AxisValueType.Value;
-			this.mChartMon.AxisTypeY = MChart2.AxisValueType.Value;
+			this.mChartMon.AxisTypeX = MChart2.AxisValueType.Double;
+			this.mChartMon.AxisTypeY = MChart2.AxisValueType.Double;
 			this.mChartMon.BackColor = System.Drawing.Color.Transparent;
 			this.mChartMon.Location = new System.Drawing.Point(240, 15);
 			this.mChartMon.Margin = new System.Windows.Forms.Padding(15);

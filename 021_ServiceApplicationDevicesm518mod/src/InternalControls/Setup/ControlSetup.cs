@@ -5,15 +5,14 @@ using System.Windows.Forms;
 using System.Threading;
 
 using ServiceApplication.Core;
-using ServiceApplication.Core.Statable;
 using ServiceApplication.Core.Logger;
 using ServiceApplication.Types;
 using ServiceApplication.Types.Classes;
-using ServiceApplication.Utilities;
 using ServiceApplication.Core.Plugins;
 using ServiceApplication.Devices.m518module.Classes;
 using ServiceApplication.Devices.m518module.Driver;
 using ServiceApplication.Devices.m518module.Classes.Options;
+using Options = ServiceApplication.Devices.m518module.Classes.Options.Options;
 
 namespace ServiceApplication.Devices.m518module.InternalControls.Setup {
     [ToolboxItem(false)]
@@ -313,8 +312,8 @@ namespace ServiceApplication.Devices.m518module.InternalControls.Setup {
             // 
             this.mChartMon.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
             | System.Windows.Forms.AnchorStyles.Right)));
-            this.mChartMon.AxisTypeX = MChart2.AxisValueType.Integer;
-            this.mChartMon.AxisTypeY = MChart2.AxisValueType.Integer;
+            this.mChartMon.AxisTypeX = MChart2.AxisValueType.Double;
+            this.mChartMon.AxisTypeY = MChart2.AxisValueType.Double;
             this.mChartMon.BackColor = System.Drawing.Color.Transparent;
             this.mChartMon.Location = new System.Drawing.Point(240, 50);
             this.mChartMon.Margin = new System.Windows.Forms.Padding(15);
@@ -366,8 +365,8 @@ namespace ServiceApplication.Devices.m518module.InternalControls.Setup {
             mLibObject.Vars.Pmeas.Damping = SavedContainer<Options>.Instance.Setup.Damping;
             numDamping.Value = SavedContainer<Options>.Instance.Setup.Damping;
 
-            mMonitorWantedUnits = HartUnits.kPa;
-            mMonitorReadedUnits = HartUnits.kPa;
+            mMonitorWantedUnits = HartUnits.kilopascals;
+            mMonitorReadedUnits = HartUnits.kilopascals;
             mResetZeroAndScale = false;
             mResetZeroAndScaleCompleted = false;
 
@@ -406,7 +405,7 @@ namespace ServiceApplication.Devices.m518module.InternalControls.Setup {
         /// combo box so the range cannot change while operations run.
         /// </summary>
         private void mMonitor_StartedSync(object sender, EventArgs e) {
-            mMonitorReadedUnits = HartUnits.kPa;
+            mMonitorReadedUnits = HartUnits.kilopascals;
 
             mRangeIndex = cbSubrange.SelectedIndex;
             mRangeUrv = mLibObject.Subranges[cbSubrange.SelectedIndex].PressureHigh;
@@ -450,7 +449,7 @@ namespace ServiceApplication.Devices.m518module.InternalControls.Setup {
 
             // Zeroing all ranges is offered only for devices other than the non-deformational
             // type, which also skips virtual range selection on start.
-            if(mLibObject.Memory.ModuleInfo.DeviceType != Enums518.DevType.NotDeformational) {
+            if((Classes.DeviceType)mLibObject.Memory.ModuleInfo.DeviceType != Classes.DeviceType.NotDeformational) {
                 bSetZeroAll.Enabled = true;
             }
 
@@ -470,7 +469,7 @@ namespace ServiceApplication.Devices.m518module.InternalControls.Setup {
             }
 
             if(ok) {
-                if(mLibObject.Memory.ModuleInfo.DeviceType == Enums518.DevType.NotDeformational) {
+                if((Classes.DeviceType)mLibObject.Memory.ModuleInfo.DeviceType == Classes.DeviceType.NotDeformational) {
                     ok = true;
                 }
                 else {
@@ -490,7 +489,7 @@ namespace ServiceApplication.Devices.m518module.InternalControls.Setup {
 
             // A reading unit of None would break unit conversion in the timer, so kPa is assumed.
             if(mMonitorReadedUnits == HartUnits.None) {
-                mMonitorReadedUnits = HartUnits.kPa;
+                mMonitorReadedUnits = HartUnits.kilopascals;
             }
         }
 
@@ -663,11 +662,11 @@ namespace ServiceApplication.Devices.m518module.InternalControls.Setup {
         /// effect synchronously.
         /// </summary>
         private void OnMonitorStartStopClick(object sender, EventArgs e) {
-            if(mMonitor.State != MonitorWorker.States.Stop) {
+            if(mMonitor.State != MonitorWorker.States.Idle) {
                 mMonitor.Stop();
             }
 
-            if(mMonitor.State == MonitorWorker.States.Stop) {
+            if(mMonitor.State == MonitorWorker.States.Idle) {
                 mSerieMon.Clear();
                 mMonitor.Start();
             }
@@ -685,7 +684,7 @@ namespace ServiceApplication.Devices.m518module.InternalControls.Setup {
                 cbSubrange.Items.Add(string.Format("{0}...{1} {2}",
                     Math.Round(range.PressureLow, SavedContainer<Options>.Instance.Setup.DecimalDigits),
                     Math.Round(range.PressureHigh, SavedContainer<Options>.Instance.Setup.DecimalDigits),
-                    Types.GlobalEnumConverter.Conv(typeof(Types.HartUnits)).ConvertToString(HartUnits.kPa)));
+                    Types.GlobalEnumConverter.Conv(typeof(Types.HartUnits)).ConvertToString(HartUnits.kilopascals)));
             }
 
             if(cbSubrange.Items.Count > 0) {
@@ -756,7 +755,7 @@ namespace ServiceApplication.Devices.m518module.InternalControls.Setup {
         /// monitoring when the driver port has closed.
         /// </summary>
         private void timerMonitor_Tick(object sender, EventArgs e) {
-            if(mMonitor.State == Types.MonitorWorker.States.Work) {
+            if(mMonitor.State == Types.MonitorWorker.States.Run) {
                 if(!mLibObject.Driver.IsOpen) {
                     mMonitor.Stop();
                 }

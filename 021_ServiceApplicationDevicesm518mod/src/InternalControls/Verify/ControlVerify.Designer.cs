@@ -418,8 +418,8 @@ namespace ServiceApplication.Devices.m518module.InternalControls.Verify
             // 
             this.mChartMon.Anchor = ( (System.Windows.Forms.AnchorStyles)( ( ( System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left )
             | System.Windows.Forms.AnchorStyles.Right ) ) );
-            this.mChartMon.AxisTypeX = MChart2.AxisValueType.Numerical;
-            this.mChartMon.AxisTypeY = MChart2.AxisValueType.Numerical;
+            this.mChartMon.AxisTypeX = MChart2.AxisValueType.Double;
+            this.mChartMon.AxisTypeY = MChart2.AxisValueType.Double;
             this.mChartMon.BackColor = System.Drawing.Color.Transparent;
             this.mChartMon.Location = new System.Drawing.Point( 240, 50 );
             this.mChartMon.Margin = new System.Windows.Forms.Padding( 15 );

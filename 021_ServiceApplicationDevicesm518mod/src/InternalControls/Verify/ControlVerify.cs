@@ -10,6 +10,7 @@ using ServiceApplication.Core;
 using ServiceApplication.Core.Logger;
 using ServiceApplication.Devices.m518module.Classes;
 using ServiceApplication.Devices.m518module.Classes.Options;
+using Options = ServiceApplication.Devices.m518module.Classes.Options.Options;
 using ServiceApplication.Devices.m518module.Driver;
 using ServiceApplication.Types;
 
@@ -47,7 +48,7 @@ namespace ServiceApplication.Devices.m518module.InternalControls.Verify
 
 			mSerieMon = new MChart2.ChartSerie( System.Drawing.Color.Blue, 1, TimeSpan.FromSeconds( 30 ) );
 			mChartMon.AddSerie( mSerieMon );
-			mChartMon.AxisTypeX = MChart2.AxisValueType.Time;
+			mChartMon.AxisTypeX = MChart2.AxisValueType.DateTime;
 
 			#endregion
 
@@ -129,8 +130,8 @@ namespace ServiceApplication.Devices.m518module.InternalControls.Verify
 			mLibObject.Vars.Pmeas.Damping = SavedContainer<Options>.Instance.Verify.Damping;
 			numDamping.Value = SavedContainer<Options>.Instance.Verify.Damping;
 
-			mMonitorWantedUnits = HartUnits.Kpa;
-			mMonitorReadedUnits = HartUnits.Kpa;
+			mMonitorWantedUnits = HartUnits.kilopascals;
+			mMonitorReadedUnits = HartUnits.kilopascals;
 
 			mMonitor = new MonitorWorker();
 			mMonitor.StoppedSync += new EventHandler( mMonitor_StoppedSync );
@@ -157,7 +158,7 @@ namespace ServiceApplication.Devices.m518module.InternalControls.Verify
 
 			// Readings arrive in kPa, and the range limits shown in SelectMode are in kPa too. All
 			// conversion goes from kPa into the chosen units.
-			mMonitorReadedUnits = HartUnits.Kpa;
+			mMonitorReadedUnits = HartUnits.kilopascals;
 			mMonitorWantedUnits = (HartUnits) cbMonitoringMeasPUnits.SelectedItem;
 			mRangeIndex = cbSubrange.SelectedIndex;
 			mRangeUrv = mLibObject.Subranges[mRangeIndex].PressureHigh;
@@ -168,7 +169,7 @@ namespace ServiceApplication.Devices.m518module.InternalControls.Verify
 			bZero.Enabled = true;
 			// Hydrostatic modules skip range selection in Started, so zero-all is never offered
 			// for them.
-			if (mLibObject.Memory.ModuleInfo.DeviceType != ModuleType518.Hydrostatic) {
+			if ((Classes.DeviceType)mLibObject.Memory.ModuleInfo.DeviceType != Classes.DeviceType.NotDeformational) {
 				bZeroAll.Enabled = true;
 			}
 
@@ -179,7 +180,7 @@ namespace ServiceApplication.Devices.m518module.InternalControls.Verify
 		{
 			bool result = true;
 			if (mMonitorReadedUnits == HartUnits.None) {
-				mMonitorReadedUnits = HartUnits.Kpa;
+				mMonitorReadedUnits = HartUnits.kilopascals;
 			}
 			if (!mLibObject.IsConnected) {
 				result = mLibObject.Connect();
@@ -187,7 +188,7 @@ namespace ServiceApplication.Devices.m518module.InternalControls.Verify
 			if (result) {
 				// Hydrostatic modules have no pressure range to select, so the virtual selection
 				// is skipped.
-				if (mLibObject.Memory.ModuleInfo.DeviceType == ModuleType518.Hydrostatic) {
+				if ((Classes.DeviceType)mLibObject.Memory.ModuleInfo.DeviceType == Classes.DeviceType.NotDeformational) {
 					result = true;
 				} else {
 					result = mLibObject.SelectPressureRangeVirtual( mRangeIndex );
@@ -283,10 +284,10 @@ namespace ServiceApplication.Devices.m518module.InternalControls.Verify
 		{
 			// One button both stops and starts. After Stop(), the state is checked again, so the
 			// second if restarts only if Stop() left the worker stopped.
-			if (mMonitor.State != MonitorWorker.States.Stopped) {
+			if (mMonitor.State != MonitorWorker.States.Idle) {
 				mMonitor.Stop();
 			}
-			if (mMonitor.State == MonitorWorker.States.Stopped) {
+			if (mMonitor.State == MonitorWorker.States.Idle) {
 				mSerieMon.Clear();
 				mMonitor.Start();
 			}
@@ -299,7 +300,7 @@ namespace ServiceApplication.Devices.m518module.InternalControls.Verify
 				cbSubrange.Items.Add( string.Format( "{0}...{1} {2}",
 														Math.Round( range.PressureLow, SavedContainer<Options>.Instance.Verify.DecimalDigits ),
 														Math.Round( range.PressureHigh, SavedContainer<Options>.Instance.Verify.DecimalDigits ),
-														GlobalEnumConverter.Conv( typeof (HartUnits) ).ConvertToString( HartUnits.Kpa ) ) );
+														GlobalEnumConverter.Conv( typeof (HartUnits) ).ConvertToString( HartUnits.kilopascals ) ) );
 			}
 			if (cbSubrange.Items.Count > 0) {
 				cbSubrange.SelectedIndex = 0;
@@ -596,7 +597,7 @@ namespace ServiceApplication.Devices.m518module.InternalControls.Verify
 
 		private void timerMonitor_Tick( object sender, EventArgs e )
 		{
-			if (mMonitor.State == MonitorWorker.States.Started) {
+			if (mMonitor.State == MonitorWorker.States.Run) {
 				// If the driver port has closed, monitoring is stopped. The value read last is
 				// still shown and plotted on this tick.
 				if (!mLibObject.Driver.IsOpen) {
