@@ -2307,8 +2307,8 @@ namespace ServiceApplication.Devices.m518module {
         public bool SetRange(Guid varId, LoadPoint urv, LoadPoint lrv) {
             bool ret = false;
             if (varId == Vars.Pmeas.VarId) {
-                mDesiredUrv = UnitsConvertor.Convert(urv, HartUnits.millibars);
-                mDesiredLrv = UnitsConvertor.Convert(lrv, HartUnits.millibars);
+                mDesiredUrv = UnitsConvertor.Convert(urv, Units518ToHart(Memory.ModuleInfo.ModuleUnits));
+                mDesiredLrv = UnitsConvertor.Convert(lrv, Units518ToHart(Memory.ModuleInfo.ModuleUnits));
                 double lRv, uRv;
                 int subrangeIndex = Classes.Ranges518.FindRangeFromEeprom(mDesiredUrv.Value, mDesiredLrv.Value, 0, Memory.Range0, Memory.Range1,
                                                                Memory.Range2, Memory.Range3, Memory.Range4,
@@ -2317,8 +2317,8 @@ namespace ServiceApplication.Devices.m518module {
                     if (SelectPressureRange(subrangeIndex)) {
                         subrangeIndex = Classes.Ranges518.FindRangeFromList(Subranges, mDesiredUrv.Value, mDesiredLrv.Value, 0, out lRv, out uRv);
                         string message = string.Format("{0}: Выбран диапазон {1}...{2}", mInstanceName, lRv, uRv);
-                        mFoundUrv = new LoadPoint(uRv, HartUnits.millibars);
-                        mFoundLrv = new LoadPoint(lRv, HartUnits.millibars);
+                        mFoundUrv = new LoadPoint(uRv, Units518ToHart(Memory.ModuleInfo.ModuleUnits));
+                        mFoundLrv = new LoadPoint(lRv, Units518ToHart(Memory.ModuleInfo.ModuleUnits));
                         Statuses.Instance.SetMessage(message, mStatusId);
                         ret = true;
                     }
