@@ -12,7 +12,6 @@ using ServiceApplication.Core.Plugins;
 using ServiceApplication.Devices.m518module.Classes;
 using ServiceApplication.Devices.m530.Driver;
 using ServiceApplication.Core.Logger;
-using ServiceApplication.Devices.m530.Functions;
 
 namespace ServiceApplication.Devices.m530
 {

@@ -13,7 +13,6 @@ using ServiceApplication.Devices.m530.InternalControls;
 using ServiceApplication.Devices.m518module.Classes;
 using ServiceApplication.Core.Logger;
 using ServiceApplication.Devices.m530.Properties;
-using ServiceApplication.Devices.m530.Functions;
 
 namespace ServiceApplication.Devices.m530
 {
@@ -30,16 +29,16 @@ namespace ServiceApplication.Devices.m530
 			{
 				switch(unit)
 				{
-					case 1:	res = new LoadPoint(value, HartUnits.kPa); break;
-					case 2:	res = new LoadPoint(value, HartUnits.mbar); break;
-					case 3:	res = new LoadPoint(value, HartUnits.mmBar); break;// mm H2O
-					case 4:	res = new LoadPoint(value, HartUnits.psi); break;
-					case 5:	res = new LoadPoint(value, HartUnits.inH2O); break;// inH20
-					case 6:	res = new LoadPoint(value, HartUnits.mmHg); break;// mmHg
-					case 7:	res = new LoadPoint(value, HartUnits.at); break;
-					case 8:	res = new LoadPoint(value, HartUnits.bar); break;
-					case 9:	res = new LoadPoint(value, HartUnits.at); break;// psig	
-					default:res = new LoadPoint(0.0, HartUnits.kPa); break;
+					case 1:	res = new LoadPoint(value, HartUnits.kilopascals); break;
+					case 2:	res = new LoadPoint(value, HartUnits.millibars); break;
+					case 3:	res = new LoadPoint(value, HartUnits.millimeters_of_water_per_4_degress_C); break;// mm H2O
+					case 4:	res = new LoadPoint(value, HartUnits.pounds_per_square_inch); break;
+					case 5:	res = new LoadPoint(value, HartUnits.inches_of_water_per_4_degress_C); break;// inH20
+					case 6:	res = new LoadPoint(value, HartUnits.millimeters_of_mercury_per_0_degress_C); break;// mmHg
+					case 7:	res = new LoadPoint(value, HartUnits.kilograms_per_square_centimeter); break;
+					case 8:	res = new LoadPoint(value, HartUnits.bars); break;
+					case 9:	res = new LoadPoint(value, HartUnits.kilograms_per_square_centimeter); break;// psig	
+					default:res = new LoadPoint(0.0, HartUnits.kilopascals); break;
 				}
 			}
 			catch
@@ -61,16 +60,15 @@ namespace ServiceApplication.Devices.m530
 			{
 				switch(valueUnit.Units)
 				{
-					case HartUnits.kPa:		value = valueUnit.Value; unit = 1; break;
-					case HartUnits.mbar:	value = valueUnit.Value; unit = 2; break;
-					case HartUnits.mmBar:	value = valueUnit.Value; unit = 3; break;// mm H2O
-					case HartUnits.psi:		value = valueUnit.Value; unit = 4; break;
-					case HartUnits.inH2O:	value = valueUnit.Value; unit = 5; break;// inH20
-					case HartUnits.mmHg:	value = valueUnit.Value; unit = 6; break;// mmHg
-					case HartUnits.bar:		value = valueUnit.Value; unit = 8; break;
-					case HartUnits.at:		value = valueUnit.Value; unit = 9; break;// psig	
-					case HartUnits.psig:
-					case HartUnits.InHg:
+					case HartUnits.kilopascals:		value = valueUnit.Value; unit = 1; break;
+					case HartUnits.millibars:	value = valueUnit.Value; unit = 2; break;
+					case HartUnits.millimeters_of_water_per_4_degress_C:	value = valueUnit.Value; unit = 3; break;// mm H2O
+					case HartUnits.pounds_per_square_inch:		value = valueUnit.Value; unit = 4; break;
+					case HartUnits.inches_of_water_per_4_degress_C:	value = valueUnit.Value; unit = 5; break;// inH20
+					case HartUnits.millimeters_of_mercury_per_0_degress_C:	value = valueUnit.Value; unit = 6; break;// mmHg
+					case HartUnits.bars:		value = valueUnit.Value; unit = 8; break;
+					case HartUnits.kilograms_per_square_centimeter:		value = valueUnit.Value; unit = 9; break;// psig	
+					case HartUnits.inches_of_mercury_per_0_degrees_C:
 					default:				value = 0.0; unit = 1; break;
 				}
 			}
@@ -136,7 +134,7 @@ namespace ServiceApplication.Devices.m530
 							// callers test for Ok.
 							if(result == CommandStatus.ResponseReceived)
 							{
-								valueRes = new LoadPoint(deviation, HartUnits.kPa);
+								valueRes = new LoadPoint(deviation, HartUnits.kilopascals);
 								valueRes = UnitsConvertor.Convert(valueRes, Vars.Pstandard.UsedUnits);
 
 								Vars.Pstandard.SubValues["Value"].Value = valueRes.Value;

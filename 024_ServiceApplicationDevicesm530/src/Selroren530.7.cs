@@ -15,7 +15,6 @@ using ServiceApplication.Devices.m530.InternalControls;
 using ServiceApplication.Devices.m518module.Classes;
 using ServiceApplication.Core.Logger;
 using ServiceApplication.Devices.m530.Properties;
-using ServiceApplication.Devices.m530.Functions;
 using ServiceApplication.Devices.m530.ExternalControls.Calibration;
 
 namespace ServiceApplication.Devices.m530
@@ -44,9 +43,9 @@ namespace ServiceApplication.Devices.m530
 					LoadPoint value;
 					double app;
 					result = mDevice.GetPressure(out app);
-					value = new LoadPoint(app, HartUnits.kPa);
-					// The kPa reading is stored without conversion to UsedUnits, unlike
-					// GetDeviceValue.
+					value = new LoadPoint(app, HartUnits.kilopascals);
+					// The kPa reading is stored in UsedUnits, the units of the point last set.
+					value = UnitsConvertor.Convert(value, Vars.Pstandard.UsedUnits);
 					Vars.Pstandard.SubValues["Value"].Value = value.Value;
 				}
 				catch(Exception e)
@@ -80,7 +79,7 @@ namespace ServiceApplication.Devices.m530
 				{
 					Core.Statuses.Instance.SetMessage(string.Format("{0}: Установка давления {1} {2}", mInstanceName, value.Value, GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToString(value.Units)));
 					
-					LoadPoint inputPressureInternal = UnitsConvertor.Convert(value, HartUnits.kPa);
+					LoadPoint inputPressureInternal = UnitsConvertor.Convert(value, HartUnits.kilopascals);
 
 					result = SetRangeIfNeed(lrv, urv, value); 
 
@@ -138,7 +137,7 @@ namespace ServiceApplication.Devices.m530
 
 			deviceUpper = 0.0;
 			deviceLower = 0.0;
-			deviceHartUnits = HartUnits.kPa;
+			deviceHartUnits = HartUnits.kilopascals;
 			result = CommandStatus.CommonError;
 
 			int count = 0;
@@ -167,19 +166,19 @@ namespace ServiceApplication.Devices.m530
 				// and urv passed in.
 				if(mSetupPointValue != null)
 				{
-					userLower = UnitsConvertor.Convert(mSetupPointValue.SubValues["LRV"].Value, mSetupPointValue.UsedUnits, HartUnits.kPa);
-					userUpper = UnitsConvertor.Convert(mSetupPointValue.SubValues["URV"].Value, mSetupPointValue.UsedUnits, HartUnits.kPa);
-					double point = UnitsConvertor.Convert(mSetupPointValue.SubValues["Point"].Value, mSetupPointValue.UsedUnits, HartUnits.kPa);
+					userLower = UnitsConvertor.Convert(mSetupPointValue.SubValues["LRV"].Value, mSetupPointValue.UsedUnits, HartUnits.kilopascals);
+					userUpper = UnitsConvertor.Convert(mSetupPointValue.SubValues["URV"].Value, mSetupPointValue.UsedUnits, HartUnits.kilopascals);
+					double point = UnitsConvertor.Convert(mSetupPointValue.SubValues["Point"].Value, mSetupPointValue.UsedUnits, HartUnits.kilopascals);
 				}
 				else
 				{
-					userLower = UnitsConvertor.Convert(lrv.Value, lrv.Units, HartUnits.kPa);
-					userUpper = UnitsConvertor.Convert(urv.Value, urv.Units, HartUnits.kPa);
-					double point = UnitsConvertor.Convert(value.Value, value.Units, HartUnits.kPa);
+					userLower = UnitsConvertor.Convert(lrv.Value, lrv.Units, HartUnits.kilopascals);
+					userUpper = UnitsConvertor.Convert(urv.Value, urv.Units, HartUnits.kilopascals);
+					double point = UnitsConvertor.Convert(value.Value, value.Units, HartUnits.kilopascals);
 				}
 
 
-				deviceUpper = UnitsConvertor.Convert(deviceUpper, deviceHartUnits, HartUnits.kPa);
+				deviceUpper = UnitsConvertor.Convert(deviceUpper, deviceHartUnits, HartUnits.kilopascals);
 
 
 

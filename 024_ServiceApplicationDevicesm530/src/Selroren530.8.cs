@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using ServiceApplication.Types;
 using ServiceApplication.Devices.m530.Classes;
 using ServiceApplication.Devices.m530.Classes.Options;
+using Options = ServiceApplication.Devices.m530.Classes.Options.Options;
 using ServiceApplication.Devices.m530.Driver;
 using ServiceApplication.Core;
 using ServiceApplication.Core.Plugins;

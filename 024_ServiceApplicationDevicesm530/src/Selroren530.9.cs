@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 
@@ -34,6 +35,40 @@ namespace ServiceApplication.Devices.m530
 		/// <param name="e"></param>
 		private void mWorkerFunction(object sender, DoWorkEventArgs e)
 		{
+			string valueName = Convert.ToString(e.Argument);
+			string result = string.Empty;
+			// Чтение серийного номера: подключение при необходимости, запрос, отключение
+			if(valueName == "read serial number")
+			{
+				bool connected = IsConnected;
+				try
+				{
+					if(connected || (bool)Connect())
+					{
+						string serialNumber;
+						if(mLockSem.WaitOne(5000, false))
+						{
+							if(mDevice.GetSerialNumber(out serialNumber) == CommandStatus.Ok)
+							{
+								result = string.Format("{0} {1}", valueName, serialNumber);
+							}
+							mLockSem.Release();
+						}
+					}
+				}
+				catch(Exception ex)
+				{
+					EventLogger.Instance.Log(ex);
+				}
+				finally
+				{
+					if(!connected)
+					{
+						Disconnect();
+					}
+				}
+			}
+			e.Result = result;
 		}
 
 		/// <summary>
@@ -43,6 +78,16 @@ namespace ServiceApplication.Devices.m530
 		/// <param name="e"></param>
 		private void mWorkCompleted(object sender, RunWorkerCompletedEventArgs e)
 		{
+			string result = Convert.ToString(e.Result);
+			if(result.StartsWith("read serial number "))
+			{
+				string sn = result.Replace("read serial number ", "");
+				if(MessageBox.Show(mHostWindow.Win, string.Format("Считан серийный номер {0}. Применить?", sn),
+				                   "Смена серийного номера", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+				{
+					SerialNumber = sn;
+				}
+			}
 		}
 	}
 }

@@ -10,6 +10,7 @@ using System.Threading;
 using ServiceApplication.Types;
 using ServiceApplication.Devices.m530.Classes;
 using ServiceApplication.Devices.m530.Classes.Options;
+using Options = ServiceApplication.Devices.m530.Classes.Options.Options;
 using ServiceApplication.Devices.m530.Driver;
 using ServiceApplication.Core;
 using ServiceApplication.Core.Plugins;
@@ -17,7 +18,6 @@ using ServiceApplication.Devices.m530.InternalControls;
 using ServiceApplication.Devices.m518module.Classes;
 using ServiceApplication.Core.Logger;
 using ServiceApplication.Devices.m530.Properties;
-using ServiceApplication.Devices.m530.Functions;
 using ServiceApplication.Devices.m530.ExternalControls.Calibration;
 using ServiceApplication.Devices.m518module;
 
@@ -45,7 +45,7 @@ namespace ServiceApplication.Devices.m530
 
 		"StabilityLimit", 
 	})]
-	public partial class Selroren530 : DeviceBase, IDeviceMeasuring
+	public partial class Selroren530 : DeviceBase, IDeviceMeasuring, IDeviceController, IDeviceSaved
 	{
         // Holds the device info and setup blocks; its load and save events are routed to
         // mCalibrationData_Load and mCalibrationData_Save.
@@ -69,7 +69,7 @@ namespace ServiceApplication.Devices.m530
         private bool mFirstSubrangeOnly;
         // Pstandard here is the single variable this device reports; SupportedSignals and
         // GetVariable expose only it.
-        public Variables Vars { get; private set; }
+        public Classes.Variables Vars { get; private set; }
 
         private bool mReady;
 
@@ -152,8 +152,8 @@ namespace ServiceApplication.Devices.m530
 
 
                 CalibrationData = new CalibrationDataBlock(mPluginInfo, false);
-                CalibrationData.OnLoadData += new EventHandler<m530.Classes.CalibrationDataBlockUpdateEventArgs>(mCalibrationData_Load);
-                CalibrationData.OnSaveData += new EventHandler<m530.Classes.CalibrationDataBlockUpdateEventArgs>(mCalibrationData_Save);
+                CalibrationData.OnLoadData += new EventHandler<m518module.Classes.CalibrationDataBlockUpdateEventArgs>(mCalibrationData_Load);
+                CalibrationData.OnSaveData += new EventHandler<m518module.Classes.CalibrationDataBlockUpdateEventArgs>(mCalibrationData_Save);
 
                 // Port, speed and the wait and stability settings start from the shared saved
                 // options; mCalibrationData_Load can override them later.
@@ -186,7 +186,7 @@ namespace ServiceApplication.Devices.m530
 					mDescriptionFormat = string.Format("{0} № {{0}} КТ {{1}}", mPluginInfo.Name);
 				}
 
-                mDeviceAbilities = DeviceAbilities.Generator | DeviceAbilities.Measurer;
+                mDeviceAbilities = DeviceAbilities.ComputerControlled;
                 mStabilityLimit = Core.SavedContainer<Options>.Instance.Device.StabilityLimit;
 
                 //---
@@ -208,7 +208,7 @@ namespace ServiceApplication.Devices.m530
 		}
         void mDevice_PressureMeasured(object sender, EventArgs e)
         {
-            Vars.Pstandard.SubValues["Value"].Value = mDevice.PressureValue;
+            Vars.Pstandard.SubValues["Value"].Value = UnitsConvertor.Convert(mDevice.PressureValue, HartUnits.kilopascals, Vars.Pstandard.UsedUnits);
         }
 
 		/// <summary>
@@ -217,7 +217,7 @@ namespace ServiceApplication.Devices.m530
 		/// <returns></returns>
 		public override ExchangeResult Connect()
 		{
-			ExchangeResult exchangeResult = ExchangeResult.With(ExchangeResult.Codes.CommonError);
+			ExchangeResult exchangeResult = ExchangeResult.With(ExchangeResult.Codes.Failed);
 			try
 			{
 				if(!string.IsNullOrEmpty(mPortName))
@@ -231,12 +231,12 @@ namespace ServiceApplication.Devices.m530
 						mDevice.ReadyWaitSeconds = mReadyWaitSeconds;
 						if (mDevice.Connect(ServiceApplication.Types.SerialPorts.ExtractComPortName(mPortName), mPortSpeed))
 						{
-							exchangeResult = ExchangeResult.With(ExchangeResult.Codes.Ok);
+							exchangeResult = ExchangeResult.With(ExchangeResult.Codes.Success);
 							Core.Statuses.Instance.SetMessage(string.Format("{0}: Подключение на порту {1} произведено", mInstanceName, mPortName));
 						}
 						else
 						{
-							exchangeResult = ExchangeResult.With(ExchangeResult.Codes.CommonError);
+							exchangeResult = ExchangeResult.With(ExchangeResult.Codes.Failed);
 							Core.Statuses.Instance.SetMessage(string.Format("{0}: Подключение на порту {1} не удалось", mInstanceName, mPortName));
 						}
 						// Release is skipped if Connect throws, and later WaitOne calls then block
@@ -262,7 +262,7 @@ namespace ServiceApplication.Devices.m530
 		/// <returns></returns>
 		public override ExchangeResult Disconnect()
 		{
-			ExchangeResult exchangeResult = ExchangeResult.With(ExchangeResult.Codes.CommonError);
+			ExchangeResult exchangeResult = ExchangeResult.With(ExchangeResult.Codes.Failed);
 			try
 			{
 				// When the port is not open this counts as success and no exchange is made.
@@ -272,7 +272,7 @@ namespace ServiceApplication.Devices.m530
 					{
 						Core.Statuses.Instance.SetMessage(string.Format("{0}: Отключение порта", mInstanceName));
 						mDevice.Disconnect();//приступаем к освобождению компорта
-						exchangeResult = ExchangeResult.With(ExchangeResult.Codes.Ok);
+						exchangeResult = ExchangeResult.With(ExchangeResult.Codes.Success);
 
 						Core.Statuses.Instance.SetMessage(string.Format("{0}: Порт отключён", mInstanceName));
 						mLockSem.Release();
@@ -284,7 +284,7 @@ namespace ServiceApplication.Devices.m530
 				}
 				else
 				{
-					exchangeResult = ExchangeResult.With(ExchangeResult.Codes.Ok);
+					exchangeResult = ExchangeResult.With(ExchangeResult.Codes.Success);
 				}
 			}
 			catch(Exception e)
@@ -360,7 +360,7 @@ namespace ServiceApplication.Devices.m530
 		/// <returns></returns>
 		public DatabaseResult SaveDataBlock()
 		{
-			DatabaseResult result = DatabaseResult.With(DatabaseResult.Codes.CommonError);
+			DatabaseResult result = DatabaseResult.With(DatabaseResult.Codes.Failed);
 
 			String errors = string.Empty;
 
@@ -387,17 +387,17 @@ namespace ServiceApplication.Devices.m530
         /// <returns></returns>
         public DatabaseResult ReadIds(XmlNode node)
         {
-            DatabaseResult result = DatabaseResult.With(DatabaseResult.Codes.CommonError);
+            DatabaseResult result = DatabaseResult.With(DatabaseResult.Codes.Failed);
             try
             {
                 CalibrationData.ReadIds(node);
                 
-                result = DatabaseResult.With(DatabaseResult.Codes.Ok);
+                result = DatabaseResult.With(DatabaseResult.Codes.Success);
             }
             catch (Exception e)
             {
                 EventLogger.Instance.Log(e);
-                result = DatabaseResult.With(DatabaseResult.Codes.CommonError);
+                result = DatabaseResult.With(DatabaseResult.Codes.Failed);
             }
             return result;
         }
@@ -408,15 +408,15 @@ namespace ServiceApplication.Devices.m530
         /// <returns></returns>
         public DatabaseResult WriteIds(XmlNode node)
         {
-            DatabaseResult result = DatabaseResult.With(DatabaseResult.Codes.CommonError);
+            DatabaseResult result = DatabaseResult.With(DatabaseResult.Codes.Failed);
             try
             {
                 CalibrationData.WriteIds(node);
-                result = DatabaseResult.With(DatabaseResult.Codes.Ok);
+                result = DatabaseResult.With(DatabaseResult.Codes.Success);
             }
             catch (Exception e)
             {
-                result = DatabaseResult.With(DatabaseResult.Codes.CommonError);
+                result = DatabaseResult.With(DatabaseResult.Codes.Failed);
                 EventLogger.Instance.Log(e);
             }
             return result;
@@ -623,8 +623,8 @@ namespace ServiceApplication.Devices.m530
 
 						// Bounds are converted to kPa because the device subranges returned by
 						// GetRanges are compared in kPa.
-						urv = UnitsConvertor.Convert(urv, units, HartUnits.kPa);
-						lrv = UnitsConvertor.Convert(lrv, units, HartUnits.kPa);
+						urv = UnitsConvertor.Convert(urv, units, HartUnits.kilopascals);
+						lrv = UnitsConvertor.Convert(lrv, units, HartUnits.kilopascals);
 
 						double narrowesUpper, narrowesLower;
 						int app = Ranges518.FindRangeFromList(subranges.ToArray(), urv, lrv, 0, out narrowesUpper, out narrowesLower);
@@ -691,7 +691,7 @@ namespace ServiceApplication.Devices.m530
 				mControllerOptions = value;
 				if(mDataDisplayControl != null)
 				{
-					(mDataDisplayControl as DataDisplayControl).ManualControlHidden = (mControllerOptions & SignalControllerOptions.ManualInput) == SignalControllerOptions.ManualInput;
+					(mDataDisplayControl as DataDisplayControl).ManualControlHidden = (mControllerOptions & SignalControllerOptions.ManualControlHidden) == SignalControllerOptions.ManualControlHidden;
 				}
 			}
 		}
@@ -752,8 +752,8 @@ namespace ServiceApplication.Devices.m530
                     // This result is overwritten at once by the next line; only the kPa
                     // conversions are used.
                     LoadPoint temp = UnitsConvertor.Convert(urv, lrv.Units);
-                    temp = UnitsConvertor.Convert(urv, HartUnits.kPa);
-                    LoadPoint temp2 = UnitsConvertor.Convert(lrv, HartUnits.kPa);
+                    temp = UnitsConvertor.Convert(urv, HartUnits.kilopascals);
+                    LoadPoint temp2 = UnitsConvertor.Convert(lrv, HartUnits.kilopascals);
 
 
                     List<double> userUpper, userLower;

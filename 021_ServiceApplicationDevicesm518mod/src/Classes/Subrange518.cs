@@ -56,6 +56,14 @@ namespace ServiceApplication.Devices.m518module.Classes
         }
 
         /// <summary>
+        /// Поддиапазон из таблицы поддиапазонов задатчика 530: верхний предел, затем нижний.
+        /// </summary>
+        public Subrange518(double pressureHigh, double pressureLow)
+            : this(pressureLow, pressureHigh, false)
+        {
+        }
+
+        /// <summary>
         /// Нижний предел поддиапазона
         /// </summary>
         public double PressureLow

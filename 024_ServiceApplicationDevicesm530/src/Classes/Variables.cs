@@ -1,0 +1,35 @@
+using System.Xml;
+using ServiceApplication.Types;
+
+namespace ServiceApplication.Devices.m530.Classes
+{
+    /// <summary>
+    /// Переменная задатчика: давление Pstandard (Value - измеренное, Point - заданная точка,
+    /// LRV/URV - границы поддиапазона при обходе точек), как у 042 Vozdukh.
+    /// </summary>
+    public class Variables
+    {
+        public Variables()
+        {
+            // Единицы прибора (InternalUnitsToHart), кПа первыми: в них кодированы диапазоны.
+            Pstandard = new Variable(Variable.PressureId, "Pstandard", "Давление", new HartUnits[] {
+                HartUnits.kilopascals,
+                HartUnits.millibars,
+                HartUnits.millimeters_of_water_per_4_degress_C,
+                HartUnits.pounds_per_square_inch,
+                HartUnits.inches_of_water_per_4_degress_C,
+                HartUnits.millimeters_of_mercury_per_0_degress_C,
+                HartUnits.kilograms_per_square_centimeter,
+                HartUnits.bars });
+
+            Pstandard.AddSubValue("Point");
+            Pstandard.AddSubValue("LRV").Parameters.Add("virtual", true);
+            Pstandard.AddSubValue("URV").Parameters.Add("virtual", true);
+
+            Pstandard.XmlLoadSeries = new XmlDocument();
+            Pstandard.XmlLoadSeries.LoadXml(@"<?xml version=""1.0"" encoding=""utf-8""?><xmldata><range value=""160"" urv=""160"" lrv=""0"" comment=""template"" back=""False"" units=""kilopascals""><subrange urv=""160"" lrv=""0""><point>0</point></subrange></range></xmldata>");
+        }
+
+        public Variable Pstandard { get; set; }
+    }
+}
