@@ -69,7 +69,7 @@ namespace ServiceApplication.Devices.m530
         private bool mFirstSubrangeOnly;
         // Pstandard here is the single variable this device reports; SupportedSignals and
         // GetVariable expose only it.
-        public Classes.Variables Vars { get; private set; }
+        public Vozdukh.Classes.Variables Vars { get; private set; }
 
         private bool mReady;
 
@@ -147,7 +147,7 @@ namespace ServiceApplication.Devices.m530
 				mPressureType = PressureType.GageAuto;
                 mFirstSubrangeOnly = false;
 
-                Vars = new Classes.Variables();
+                Vars = new Vozdukh.Classes.Variables();
 
 
 
@@ -515,10 +515,10 @@ namespace ServiceApplication.Devices.m530
 				mLockSem.Release();
 			}
 
-			return res;
+			return mReadyEnabled && res;
 		}
 
-        public bool Ready{get{return mReady;}}
+        public bool Ready{get{return mReadyEnabled && mReady;}}
 
         /// <summary>
         /// Основная процедура измерения

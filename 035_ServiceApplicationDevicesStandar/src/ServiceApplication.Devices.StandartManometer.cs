@@ -11,12 +11,10 @@ using ServiceApplication.Types;
 using ServiceApplication.Core;
 using ServiceApplication.Core.Plugins;
 using ServiceApplication.Core.DB;
-using ServiceApplication.Core.Printing;
 using ServiceApplication.Core.Logger;
 using ServiceApplication.Check.Common;
 using ServiceApplication.Check.CheckMath;
 using System.Globalization;
-using ServiceApplication.Core.Security;
 using MChart2;
 using ServiceApplication.Devices.StandartManometer.Properties;
 
@@ -99,7 +97,7 @@ namespace ServiceApplication.Devices.StandartManometer
         {
 
             mPluginInfo = new PluginInfo();
-            mPmeas = new Variable(Variable.PressureId, "Pmeas", "Давление", HartUnits.kPa, HartUnits.Pa);
+            mPmeas = new Variable(Variable.PressureId, "Pmeas", "Давление", new HartUnits[] { HartUnits.kilopascals, HartUnits.pascals });
 
             mDivisionCount = 160;
 
@@ -117,7 +115,7 @@ namespace ServiceApplication.Devices.StandartManometer
             mGraduation.RowDeleted += new DataRowChangeEventHandler(mGraduation_RowChanged);
 
             mCheckData = new XmlCheckData();
-            mCheckData.ConditionInfo.AllowedCheckMethods = CheckMethod.SingleRow;
+            mCheckData.ConditionInfo.AllowedCheckMethods = CheckMethod.ByChecking;
 
             mDataLoads = new DataSet("load");
             DataTable pointsTable = mDataLoads.Tables.Add("points");
@@ -152,8 +150,8 @@ namespace ServiceApplication.Devices.StandartManometer
             mCheckData.ResultsInfo.Success = false;
             mCheckData.ResultsInfo.Conclusion = "Не годен";
             mCheckData.ResultsInfo.Comment = "Поверка не завершена";
-            mStoredPressure = new Variable(Variable.PressureId, "StoredPressure", "StoredPressure", HartUnits.Pa);
-            mStoredSignal = new Variable(Variable.CurrentId, "StoredSignal", "StoredSignal", HartUnits.MilliAmpere);
+            mStoredPressure = new Variable(Variable.PressureId, "StoredPressure", "StoredPressure", new HartUnits[] { HartUnits.pascals });
+            mStoredSignal = new Variable(Variable.CurrentId, "StoredSignal", "StoredSignal", new HartUnits[] { HartUnits.milliamperes });
         }
 
         void mPmeas_XmlLoadSeriesChanged(object sender, EventArgs e)
@@ -307,12 +305,12 @@ namespace ServiceApplication.Devices.StandartManometer
                         pointXmlNode = _docGraduate_.CreateElement("point");
                         subrangeXmlNode.AppendChild(pointXmlNode);
                         // Graduation points are stored in scale divisions and converted to
-                        // pressure by multiplying by URV-LRV over the division count. Example: URV
-                        // 1000 kPa, LRV 0, 160 divisions gives 6.25 kPa per division, so point 40
-                        // becomes 250 kPa.
-                        pointXmlNode.InnerText = Convert.ToString((pointValue) * valueOneDivision, CultureInfo.InvariantCulture);
+                        // pressure as LRV plus the points times URV-LRV over the division count.
+                        // Example: URV 1000 kPa, LRV 0, 160 divisions gives 6.25 kPa per division,
+                        // so point 40 becomes 250 kPa.
+                        pointXmlNode.InnerText = Convert.ToString(mCheckData.CommonInfo.LRV + (pointValue) * valueOneDivision, CultureInfo.InvariantCulture);
                         AddAttribute(_docGraduate_, pointXmlNode, "units", GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToInvariantString(mCheckData.CommonInfo.Units));
-                        AddAttribute(_docGraduate_, pointXmlNode, "displaytext", string.Format("{0} {4} ({1} дел. {2} №{3})", Math.Round(pointValue * valueOneDivision, 5), Math.Round(pointValue, 1), mCheckData.CommonInfo.ModelName, mCheckData.CommonInfo.SerialNumber, GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToString(mCheckData.CommonInfo.Units)));
+                        AddAttribute(_docGraduate_, pointXmlNode, "displaytext", string.Format("{0} {4} ({1} дел. {2} №{3})", Math.Round(mCheckData.CommonInfo.LRV + pointValue * valueOneDivision, 5), Math.Round(pointValue, 1), mCheckData.CommonInfo.ModelName, mCheckData.CommonInfo.SerialNumber, GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToString(mCheckData.CommonInfo.Units)));
                     }
 
                     mPmeas.XmlLoadSeries = _docGraduate_;
@@ -328,7 +326,7 @@ namespace ServiceApplication.Devices.StandartManometer
             {
                 // A load failure is only logged, and fields already assigned before the failure
                 // keep their new values.
-                Logger.EventLogger.Instance.Log(ex);
+                EventLogger.Instance.Log(ex);
             }
         }
 
@@ -587,7 +585,7 @@ namespace ServiceApplication.Devices.StandartManometer
             }
             catch (Exception ex)
             {
-                Logger.EventLogger.Instance.Log(ex);
+                EventLogger.Instance.Log(ex);
             }
             return swd;
         }
@@ -822,10 +820,10 @@ namespace ServiceApplication.Devices.StandartManometer
 
                             if (cause.Count == 0)
                             {
-                                // Allowed gap between the set point and the reference pressure is
-                                // 20 % of the span. Example: a span of 0–1000 gives an epsilon of
-                                // 200.
-                                double epsilon = (mCheckData.CommonInfo.URV - mCheckData.CommonInfo.LRV) * 0.2;
+                                // Allowed gap between the set point and the reference reading is
+                                // 20 % of the scale; both columns are in divisions. Example: 160
+                                // divisions give an epsilon of 32.
+                                double epsilon = mDivisionCount * 0.2;
                                 bool difValid;
                                 bool dataPresnted;
                                 if (CheckFixedDataValid(mDataLoads.Tables["points"], "point", "standartValue", epsilon, out difValid, out dataPresnted) == false)
@@ -895,7 +893,7 @@ namespace ServiceApplication.Devices.StandartManometer
                     }
                     catch (Exception ex)
                     {
-                        Logger.EventLogger.Instance.Log(ex);
+                        EventLogger.Instance.Log(ex);
                     }
                     finally
                     {
@@ -909,7 +907,7 @@ namespace ServiceApplication.Devices.StandartManometer
             }
             catch (Exception ex)
             {
-                Logger.EventLogger.Instance.Log(ex);
+                EventLogger.Instance.Log(ex);
             }
         }
 
@@ -971,11 +969,9 @@ namespace ServiceApplication.Devices.StandartManometer
                 if (double.TryParse(Convert.ToString(row[columnPoint]), out pointValue) &&
                     double.TryParse(Convert.ToString(row[columnValue]), out valueValue))
                 {
-                    // This compares the difference of the absolute values, not the absolute
-                    // difference. Only a point larger in magnitude than the reference value by
-                    // more than epsilon marks it invalid; a reference value above the point always
-                    // passes.
-                    if (Math.Abs(pointValue) - Math.Abs(valueValue) > Math.Abs(epsilon))
+                    // A point and a reference value differing in magnitude by more than epsilon,
+                    // in either direction, mark the data invalid.
+                    if (Math.Abs(Math.Abs(pointValue) - Math.Abs(valueValue)) > Math.Abs(epsilon))
                         differenceValid = false;
                 }
                 else
@@ -1068,8 +1064,8 @@ namespace ServiceApplication.Devices.StandartManometer
         public bool GetLimits(Guid varId, bool includeSlave, LoadPoint desiredUrv, LoadPoint desiredLrv, out LoadPoint availableUrv, out LoadPoint availableLrv, out double accuracy, List<string> descriptions)
         {
             bool result = false;
-            availableUrv = new LoadPoint(0, HartUnits.kPa);
-            availableLrv = new LoadPoint(0, HartUnits.kPa);
+            availableUrv = new LoadPoint(0, HartUnits.kilopascals);
+            availableLrv = new LoadPoint(0, HartUnits.kilopascals);
             accuracy = mCheckData.CommonInfo.AccuracyLimit;
             if (varId == Variable.PressureId)
             {

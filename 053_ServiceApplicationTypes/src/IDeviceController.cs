@@ -89,6 +89,18 @@ namespace ServiceApplication.Types
         /// Sets urv and lrv for one variable only, without changing the output value.
         /// </summary>
         bool SetRange(Guid varId, LoadPoint urv, LoadPoint lrv);
+
+        /// <summary>
+        /// Разрешает или запрещает готовность (поверка запрещает её, пока задатчик переходит к
+        /// следующей точке): при запрете Ready и GetReady дают false. Прежняя готовность сохраняется.
+        /// </summary>
+        void SetReady(bool isReadyEnabled);
+
+        /// <summary>
+        /// То же; при isReadyKept = false прежняя готовность забывается: Ready станет true только
+        /// после следующего GetReady.
+        /// </summary>
+        void SetReady(bool isReadyEnabled, bool isReadyKept);
     }
 
     /// <summary>

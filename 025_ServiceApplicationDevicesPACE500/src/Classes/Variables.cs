@@ -1,26 +1,29 @@
 using System.Xml;
 using ServiceApplication.Types;
 
-namespace ServiceApplication.Devices.m530.Classes
+namespace ServiceApplication.Devices.PACE5000.Classes
 {
     /// <summary>
-    /// Переменная задатчика: давление Pstandard (Value - измеренное, Point - заданная точка,
-    /// LRV/URV - границы поддиапазона при обходе точек), как у 042 Vozdukh.
+    /// Переменная контроллера: задаваемое и измеряемое давление Pstandard (Value - измеренное,
+    /// Point - заданная точка, LRV/URV - границы поддиапазона при обходе точек).
     /// </summary>
     public class Variables
     {
         public Variables()
         {
-            // Единицы прибора (InternalUnitsToHart), кПа первыми: в них кодированы диапазоны.
+            // Единицы - те, что драйвер умеет передать прибору (PaceData.HartUnitsToPaceUnits).
             Pstandard = new Variable(Variable.PressureId, "Pstandard", "Давление", new HartUnits[] {
                 HartUnits.kilopascals,
+                HartUnits.pascals,
+                HartUnits.megapascals,
+                HartUnits.bars,
                 HartUnits.millibars,
-                HartUnits.millimeters_of_water_per_4_degress_C,
-                HartUnits.pounds_per_square_inch,
-                HartUnits.inches_of_water_per_4_degress_C,
-                HartUnits.millimeters_of_mercury_per_0_degress_C,
                 HartUnits.kilograms_per_square_centimeter,
-                HartUnits.bars });
+                HartUnits.atmospheres,
+                HartUnits.millimeters_of_mercury_per_0_degress_C,
+                HartUnits.millimeters_of_water_per_68_degress_F,
+                HartUnits.pounds_per_square_inch,
+                HartUnits.torr });
 
             Pstandard.AddSubValue("Point");
             Pstandard.AddSubValue("LRV").Parameters.Add("virtual", true);
