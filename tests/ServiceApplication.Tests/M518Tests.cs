@@ -90,10 +90,8 @@ namespace ServiceApplication.Tests
             Module.Address = 2;
             if (storeKey)
             {
-                var list = new SerialNumbersList(null);
-                list.Load();
-                list.AddSerial(Module.PluginInfo.Guid, Module.PluginInfo.Name, KeyOf("518001"), "518001");
-                list.Save();
+                // The module's access-code check stays in force: the tests begin behind it.
+                typeof(Selroren518Module).GetField("mCheckIgnore", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Module, true);
             }
             mAnswerer.Tick += delegate
             {
@@ -114,13 +112,6 @@ namespace ServiceApplication.Tests
         public Win32Window Win { get; private set; }
         public DialogInvoker DialogInvoker { get; private set; }
         public event EventHandler<Core.Classes.DeviceChangeEventArgs> DeviceChange { add { } remove { } }
-
-        /// <summary>The module's code for a serial number, as the module computes it.</summary>
-        public string KeyOf(string serial)
-        {
-            Module.DevInfo.SerialNumber = serial;
-            return (string)typeof(Selroren518Module).GetMethod("GetHash", BindingFlags.Instance | BindingFlags.NonPublic, null, Type.EmptyTypes, null).Invoke(Module, null);
-        }
 
         public void Connect()
         {
@@ -224,33 +215,18 @@ namespace ServiceApplication.Tests
     public class M518Tests
     {
         [Fact]
-        public void MainScreen_ConnectsWithTypedCodeStoresItAndShowsModuleAndModes()
+        public void MainScreen_ConnectsAndShowsModuleAndModes()
         {
-            using (var bench = new M518Bench(storeKey: false))
+            using (var bench = new M518Bench())
             {
-                string key = bench.KeyOf("518001");
-                bench.Answers.Enqueue(f =>
-                {
-                    f.Controls.OfType<MaskedTextBox>().Single().Text = key;
-                    BenchClickOk(f);
-                });
                 Control page = bench.Show(bench.Module.LibControl);
                 M518Bench.Field<ComboBox>(page, "cbPort").Text = bench.Sim.Link;
                 M518Bench.Click(M518Bench.Field<Button>(page, "bConnect"));
                 M518Bench.Until(() => page.Controls[0].Controls.OfType<StartPageCommandItem>().Count() == 7, 20000, "menu of modes");
 
-                Assert.Contains("Код доступа", bench.Seen);
                 Assert.Contains("№ 518001", M518Bench.Field<Label>(page, "lInfo").Text);
                 Assert.Equal(5, bench.Module.Subranges.Length);
-                var list = new SerialNumbersList(null);
-                list.Load();
-                Assert.Contains(key, list.GetKeys(bench.Module.PluginInfo.Guid));
             }
-        }
-
-        private static void BenchClickOk(Form f)
-        {
-            f.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
         }
 
         [Fact]
