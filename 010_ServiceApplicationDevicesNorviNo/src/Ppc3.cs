@@ -140,7 +140,7 @@ namespace ServiceApplication.Devices.NorviNo
 
                 mExistsRPTs = new List<RPTInfo>();
 
-                mDeviceAbilities = DeviceAbilities.MeasureCommon | DeviceAbilities.Controller;
+                mDeviceAbilities = DeviceAbilities.MeasureCommon | DeviceAbilities.ComputerControlled;
 
 
                 mStabilityLimit = SavedContainer<Options.Options>.Instance.Device.StabilityLimit;

@@ -67,7 +67,6 @@ namespace ServiceApplication.Devices.IBTM_7M
 
         public void RevokeControlFromInterface()
         {
-            throw new Exception("The method or operation is not implemented.");
         }
    }
 }

@@ -35,7 +35,7 @@ namespace ServiceApplication.Devices.SignalsBoard
 	})]
 
     [TypeConverter(typeof(PropertyFilterConverter))]
-    public class TestSignalsBoard : DeviceBase, IDeviceController, IDeviceVariabled, IDeviceSaved
+    public class TestSignalsBoard : DeviceBase, IDeviceController, IDeviceVariabled, IDeviceSaved, IDeviceMeasuring
     {
         string mPortName;
         int mAddress;
@@ -793,6 +793,25 @@ namespace ServiceApplication.Devices.SignalsBoard
             bool res = false;
 
             return res;
+        }
+
+        /// <summary>
+        /// Остальные члены измерителя (плагин помечен "measuring device"): значения плата не
+        /// передаёт, поэтому читать, обнулять и оценивать нечего.
+        /// </summary>
+        public bool GetLastValue()
+        { return false; }
+
+        public bool SetZero(Guid varId)
+        { return false; }
+
+        public bool SetUnits(HartUnits units)
+        { return true; }
+
+        public bool GetAccuracy(Guid varId, out double accuracy, List<string> descriptions)
+        {
+            accuracy = 0;
+            return false;
         }
 
         /// <summary>

@@ -167,6 +167,39 @@ namespace ServiceApplication.Tests
         }
 
         [Fact]
+        public void DeviceScreenTakesMetersByTagAndTheAmbientMeterFillsTheConditions()
+        {
+            CheckConfiguration.Instance.LoggedAccount = "admin";
+            Guid id = AddTransducer("SN-4");
+            using (var sim = new Serial.SerialSimulator("ivtm7m", "t=21.5", "rh=45.2", "p=748"))
+            {
+                // ИВТМ-7 М (013) за лицензией: экземпляр добавляется так, как его добавляет меню приборов.
+                var meter = (ServiceApplication.Devices.IBTM_7M.IBTM_7MLib)new ServiceApplication.Devices.IBTM_7M.PluginInfo().GetPluginInstance(mMain);
+                meter.PortName = sim.Port;
+                Show(new SecondaryDevices(mLib, new[] { id }));
+                mLib.ObjectInstanceCollection.Add(meter);
+                Assert.Same(meter, mLib.CheckSchema.AmbientConditionsMeasurer.Device);
+                // Плата сигналов (033) помечена "measuring device": списки измерителей берут её как измеритель.
+                var board = new ServiceApplication.Devices.SignalsBoard.Classes.PluginInfo().GetPluginInstance(mMain);
+                mLib.ObjectInstanceCollection.Add((ILibraryControl)board);
+                Assert.Same(board, mLib.CheckSchema.OutputSignalMeasurer.Device);
+
+                var conditions = Show(new CheckConditions(mLib));
+                Click(conditions, "buttonMeasureAmbientConditions");
+                var pressure = Field<NumericUpDown>(conditions, "numAtmosphericPressure");
+                for (int i = 0; i < 100 && pressure.Enabled; i++)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(100);
+                }
+                Assert.False(pressure.Enabled);
+                Assert.Equal(748m, pressure.Value);
+                Assert.Equal(45.2, (double)Field<NumericUpDown>(conditions, "numHumidity").Value, 0);
+                Assert.Equal(21.5, (double)Field<NumericUpDown>(conditions, "numTemperature").Value, 0);
+            }
+        }
+
+        [Fact]
         public void CheckHistoryListsTheSelectedDevice()
         {
             CheckConfiguration.Instance.LoggedAccount = "admin";

@@ -197,6 +197,7 @@ namespace ServiceApplication.Tests
             using (var host = new DeviceHost())
             {
                 Pace5k pace = Create(host, sim.Link);
+                var culture = Thread.CurrentThread.CurrentCulture;
                 try
                 {
                     Assert.True((bool)pace.Connect());
@@ -205,7 +206,9 @@ namespace ServiceApplication.Tests
                     Assert.True(pace.SetRange(Variable.PressureId, new LoadPoint(500, HartUnits.kilopascals), new LoadPoint(0, HartUnits.kilopascals)));
                     Assert.False(pace.SetRange(Variable.PressureId, new LoadPoint(900, HartUnits.kilopascals), new LoadPoint(0, HartUnits.kilopascals)));
 
-                    Assert.True(pace.SetValue(new LoadPoint(160, HartUnits.kilopascals), new LoadPoint(0, HartUnits.kilopascals), new LoadPoint(100, HartUnits.kilopascals)));
+                    // The program runs in a Russian locale; the point still goes out with a decimal point.
+                    Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("ru-RU");
+                    Assert.True(pace.SetValue(new LoadPoint(160, HartUnits.kilopascals), new LoadPoint(0, HartUnits.kilopascals), new LoadPoint(100.5, HartUnits.kilopascals)));
                     Assert.False(pace.GetReady());
                     DeviceHost.Pump(5200);
                     Assert.True(pace.GetReady());
@@ -214,16 +217,17 @@ namespace ServiceApplication.Tests
                     Assert.False(pace.GetReady());
                     pace.SetReady(true);
                     Assert.True(pace.Ready);
-                    Assert.Equal(100, Measure(pace), 3);
+                    Assert.Equal(100.5, Measure(pace), 3);
                     Assert.Equal(HartUnits.kilopascals, pace.Vars.Pstandard.UsedUnits);
 
                     pace.Abort();
-                    Assert.Equal(100, Measure(pace), 3);
+                    Assert.Equal(100.5, Measure(pace), 3);
                     pace.Purge();
                     Assert.Equal(0, Measure(pace), 3);
                 }
                 finally
                 {
+                    Thread.CurrentThread.CurrentCulture = culture;
                     pace.Dispose();
                 }
             }

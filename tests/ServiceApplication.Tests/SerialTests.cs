@@ -189,6 +189,8 @@ namespace ServiceApplication.Tests.Serial
             using (var ppc = Connected(sim, true))
             {
                 Assert.Equal("1234567", ppc.SerialNumber);
+                // The check steps through the points by itself only with a computer-controlled controller.
+                Assert.Equal(DeviceAbilities.ComputerControlled, ppc.Abilities & DeviceAbilities.ComputerControlled);
                 Assert.Equal(3, ppc.RPTsInfo.Length);
                 ppc.HoldLimit = 1;
                 // The panel the check shows for its pressure controller.
@@ -327,49 +329,22 @@ namespace ServiceApplication.Tests.Serial
     public class SerialIvtmTests
     {
         [Fact]
-        public void Ivtm_AsAmbientConditionsMeter_MeasuresTemperatureHumidityAndPressure()
-        {
-            var info = new Ivtm.PluginInfo();
-            Assert.Contains("device", info.Tags);
-            Assert.Contains("ambient conditions measuring device", info.Tags);
-            Assert.DoesNotContain("measuring device", info.Tags);
-            using (var sim = new SerialSimulator("ivtm7m", "t=21.5", "rh=45.2", "p=748"))
-            using (var meter = (IDeviceMeasuring)info.GetPluginInstance(new SerialHost()))
-            {
-                ((Ivtm.IBTM_7MLib)meter).PortName = sim.Port;
-                // The check's sequence: connect, read each supported signal, disconnect.
-                Assert.True(meter.Connect());
-                foreach (Guid id in new[] { Variable.PressureId, Variable.HumidityId, Variable.TemperatureId })
-                {
-                    Assert.Contains(id, meter.SupportedSignals);
-                    Assert.True(meter.GetValue(id));
-                }
-                Assert.Equal(748, meter.GetVariable(Variable.PressureId).SubValues["Value"].Value);
-                Assert.Equal(HartUnits.millimeters_of_mercury_per_0_degress_C, meter.GetVariable(Variable.PressureId).UsedUnits);
-                Assert.Equal(45.2, meter.GetVariable(Variable.HumidityId).SubValues["Value"].Value, 0);
-                Assert.Equal(21.5, meter.GetVariable(Variable.TemperatureId).SubValues["Value"].Value, 0);
-                Assert.True(meter.Disconnect());
-            }
-        }
-
-        [Fact]
         public void Ivtm_ScreenConnectsShowsTheDeviceAndOpensMonitoring()
         {
             using (var sim = new SerialSimulator("ivtm7m", "t=21.5", "rh=45.2", "p=748", "v=3.6"))
             using (var meter = (Ivtm.IBTM_7MLib)new Ivtm.PluginInfo().GetPluginInstance(new SerialHost()))
             {
                 meter.PortName = sim.Port;
-                Control next = null;
-                meter.OnShowNextControl += (s, e) => next = e.Control;
-                Control screen = meter.LibControl;
-                screen.CreateControl();
-                SerialHost.Click(screen, "Подключить");
-                Assert.True(SerialHost.Until(() => SerialHost.Shows(screen, "Напряжение питания: 3.60 В"), 10000));
-                SerialHost.Click(screen, "Мониторинг");
-                var monitoring = Assert.IsType<Ivtm.ControlMonitoring>(next);
-                monitoring.CreateControl();
-                Assert.True(SerialHost.Until(() => SerialHost.Shows(monitoring, "748 мм рт. ст.") && SerialHost.Shows(monitoring, "21.5 °C"), 10000));
-                monitoring.Dispose();
+                // The tab the main window opens for a library: it stacks the screens the library shows.
+                using (var tab = new LibraryControl(new SerialHost(), meter))
+                {
+                    tab.CreateControl();
+                    SerialHost.Click(tab, "Подключить");
+                    Assert.True(SerialHost.Until(() => SerialHost.Shows(tab, "Напряжение питания: 3.60 В"), 10000));
+                    SerialHost.Click(tab, "Мониторинг");
+                    Assert.Single(SerialHost.All(tab).OfType<Ivtm.ControlMonitoring>());
+                    Assert.True(SerialHost.Until(() => SerialHost.Shows(tab, "748 мм рт. ст.") && SerialHost.Shows(tab, "21.5 °C"), 10000));
+                }
             }
         }
     }

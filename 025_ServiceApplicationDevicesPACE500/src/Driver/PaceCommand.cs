@@ -211,15 +211,15 @@ namespace ServiceApplication.Devices.PACE5000.Driver
     }
 
     /// <summary>
-    /// Sets or reads the pressure set-point; the value is formatted with the current culture, so on
-    /// a comma-decimal culture the device receives a comma.
+    /// Sets or reads the pressure set-point; the value is sent with a decimal point whatever the
+    /// culture.
     /// </summary>
     public class SOUR : Driver.PaceCommand
     {
         public SOUR(double Pressure)
             : base()
         {
-            mCommand = Convert.ToString(Pressure);
+            mCommand = Convert.ToString(Pressure, System.Globalization.CultureInfo.InvariantCulture);
             mShortCode = ":SOUR:PRES:LEV:IMM:AMPL";
         }
 
@@ -538,7 +538,7 @@ namespace ServiceApplication.Devices.PACE5000.Driver
         public RANG(double Value, ServiceApplication.Types.HartUnits Units, PressureMode Mode)
             : this()
         {
-            mCommand = Convert.ToString(Value) + PaceData.HartUnitsToPaceUnits(Units) + PaceData.PressureModeToString(Mode);
+            mCommand = Convert.ToString(Value, System.Globalization.CultureInfo.InvariantCulture) + PaceData.HartUnitsToPaceUnits(Units) + PaceData.PressureModeToString(Mode);
         }
 
         public override string GetCommand()
@@ -841,7 +841,7 @@ namespace ServiceApplication.Devices.PACE5000.Driver
         public RATE(double Pressure)
             : this()
         {
-            mCommand = Convert.ToString(Pressure);
+            mCommand = Convert.ToString(Pressure, System.Globalization.CultureInfo.InvariantCulture);
         }
 
         public override string GetCommand()
