@@ -96,7 +96,7 @@ namespace ServiceApplication.Tests
             Assert.True(Database.Instance.Open(client));
             Assert.True(Database.Instance.ExecuteNonQuery("update check_vocabulary set textValue = 'Азот' where textValue = 'Воздух'"));
             Database.Instance.Close(client);
-            Assert.Equal(1L, Scalar("select count(*) from accounts_log where query like 'update check_vocabulary%' and name = 'Поверка СИД'"));
+            Assert.Equal(1L, Scalar(string.Format("select count(*) from accounts_log where query like 'update check_vocabulary%' and name = '{0}'", Database.Instance.LoggedName)));
             Assert.True(Database.Instance.ConnectionTest(out error), error);
             Assert.Equal(11L, Scalar("select count(*) from check_vocabulary"));
         }

@@ -579,7 +579,7 @@ namespace ServiceApplication.Devices.m518module.InternalControls.Verify
 
 										// Закрываем XmlWriter
 										writer.Close();
-										System.Diagnostics.Process.Start( sfd.FileName );
+										ServiceApplication.Core.AppOptions.OpenWithShell( sfd.FileName );
 									} catch (Exception ex) {
 										EventLogger.Instance.Log( ex );
 									}
