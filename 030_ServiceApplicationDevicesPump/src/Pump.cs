@@ -592,7 +592,7 @@ namespace ServiceApplication.Devices.Pump
             }
             sub.InnerText = Convert.ToString (mFirstSubrangeOnly, System.Globalization.CultureInfo.InvariantCulture);
 
-            XmlNode pumpNode = node ["pump"];
+            XmlNode pumpNode = node ["pumpType"];
             if (pumpNode == null)
             {
                 pumpNode = node.AppendChild (node.OwnerDocument.CreateElement ("pumpType"));

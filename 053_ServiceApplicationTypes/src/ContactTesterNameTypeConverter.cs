@@ -8,8 +8,8 @@ namespace ServiceApplication.Types
 	/// <summary>
 	/// Список каналов контроля контактов для сетки свойств: "имя экземпляра : канал" для объектов
 	/// контейнера с тегом "contact tester" (разбирается SerialPorts.ExtractSwitchAndChannel).
-	/// Коммутатор (ISwitch) даёт каналы 0..Count-1, как в PortListTypeConverter; иной
-	/// IContactTester - контакты 1 и 2 (нумерация IContactTester.GetState).
+	/// Коммутатор (ISwitch) даёт каналы 1..Count, иной IContactTester - контакты 1 и 2
+	/// (нумерация IContactTester.GetState; канал 0 приборы не опрашивают).
 	/// </summary>
 	public class ContactTesterNameTypeConverter : StringConverter
 	{
@@ -31,7 +31,7 @@ namespace ServiceApplication.Types
 			{
 				if (obj is ISwitch)
 				{
-					for (int i = 0; i < (obj as ISwitch).Count; ++i)
+					for (int i = 1; i <= (obj as ISwitch).Count; ++i)
 					{
 						result.Add(string.Format("{0} : {1}", obj.InstanceName, i));
 					}

@@ -277,22 +277,63 @@ namespace ServiceApplication.Tests
         }
 
         [Fact]
-        public void Switch1590_SelectsTheChannelAndReadsTheContacts()
+        public void Switches_InTheCheck_SelectTheTransducersChannelAndReadTheGaugesContacts()
         {
-            var board = new ServiceApplication.Devices.Switch1590.PluginInfo().GetPluginInstance(null);
-            var sw = (ServiceApplication.Devices.Switch1590.Switch1590)board;
-            // Switch channels count from 0, as the check's channel lists give them ("name : 0").
-            Assert.True(sw.Connect());
-            Assert.True(sw.Select(2));
-            Assert.Equal(2, sw.Current);
-            Assert.Equal(2, sw.Status.CurrentChannel);
-            sw.Driver.Contacts[6] = true;
-            Assert.True(sw.Read());
-            Assert.True(sw.GetState(6));
-            Assert.False(sw.GetState(5));
-            Assert.Equal(ExchangeResult.Codes.InvalidArgument, sw.Select(8).Code);
-            sw.Dispose();
-            Assert.False(sw.IsConnected);
+            using (var window = new FormMain())
+            {
+                var host = new MainControl(window);
+                var sw = (ServiceApplication.Devices.Switch1590.Switch1590)new ServiceApplication.Devices.Switch1590.PluginInfo().GetPluginInstance(host);
+                var stand = (ServiceApplication.Devices.switch1583.Switch1583)new ServiceApplication.Devices.switch1583.PluginInfo().GetPluginInstance(host);
+                stand.PortName = "/dev/ttyS9";
+                Assert.True(sw.Connect());
+                Assert.True(stand.Connect());
+
+                // The transducer's meter channel is 1..4 (0 - no switch); the check's switch
+                // selects it before the output signal is measured.
+                var transducer = (ServiceApplication.Devices.Transducer.Transducer)host.GetLibrary(new ServiceApplication.Devices.Transducer.PluginInfo());
+                var state = new ServiceApplication.Check.Common.CheckStateData();
+                state.OutputSignalMeasurer = new CheckingTestMeter(host, Variable.CurrentId, HartUnits.milliamperes);
+                state.Switcher = sw;
+                transducer.CheckStateData = state;
+                transducer.ElectricChannel = 1;
+                Assert.True(transducer.GetValue(Variable.PressureId));
+                Assert.Equal(1, sw.Current);
+                Assert.Equal(0, sw.Status.CurrentChannel);
+                Assert.Equal(ExchangeResult.Codes.InvalidArgument, sw.Select(9).Code);
+
+                stand.Driver.Loads(Driver1583.BoardAddress.Internal)[0] = 12f;
+                state.Switcher = stand;
+                Assert.True(transducer.GetValue(Variable.PressureId));
+                float current;
+                int range;
+                stand.Driver.IntReadMeasI(out current, out range);
+                Assert.Equal(12f, current);
+
+                // A gauge's contact channel is one of the list's "name : n", and 0 is never polled.
+                ObjectsContainer.Instance.Add(sw);
+                try
+                {
+                    var channels = new ContactTesterNameTypeConverter().GetStandardValues(null).Cast<string>()
+                        .Where(c => c.StartsWith(sw.InstanceName + " : ")).ToList();
+                    Assert.Equal(Enumerable.Range(1, 8).Select(n => sw.InstanceName + " : " + n), channels);
+                }
+                finally
+                {
+                    ObjectsContainer.Instance.Objects.Remove(sw);
+                }
+                sw.Driver.Contacts[6] = true;
+                Assert.True(sw.Read());
+                Assert.True(sw.GetState(7));
+                Assert.False(sw.GetState(6));
+                stand.Driver.IntContacts = 0x04;
+                Assert.True(stand.Read());
+                Assert.True(stand.GetState(3));
+                Assert.False(stand.GetState(1));
+
+                sw.Dispose();
+                stand.Dispose();
+                Assert.False(sw.IsConnected);
+            }
         }
     }
 }

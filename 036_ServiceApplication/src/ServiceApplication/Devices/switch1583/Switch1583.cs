@@ -174,17 +174,17 @@ namespace ServiceApplication.Devices.switch1583
         }
 
         /// <summary>
-        /// Подключает гнездо channel (0..4, нумерация каналов коммутаторов - с нуля) платы UseBoard
-        /// к измерителю; плата нумерует гнёзда с 1.
+        /// Подключает гнездо channel (1..5, как канал измерителя поверяемого прибора; 0 у прибора -
+        /// коммутатор не используется) платы UseBoard к измерителю.
         /// </summary>
         public ExchangeResult Select(int channel)
         {
             try
             {
                 if (UseBoard == BoardInUse.External)
-                    mDriver.ExtWriteChannelNumber(channel + 1);
+                    mDriver.ExtWriteChannelNumber(channel);
                 else
-                    mDriver.IntWriteChannelNumber(channel + 1);
+                    mDriver.IntWriteChannelNumber(channel);
                 mChannel = channel;
                 return ExchangeResult.With(ExchangeResult.Codes.Success);
             }
@@ -208,11 +208,12 @@ namespace ServiceApplication.Devices.switch1583
 
         #region IContactTester
         /// <summary>
-        /// Контакт index (0..7) внутренней платы замкнут по последнему чтению.
+        /// Контакт index (1..8; канал 0 у приборов не опрашивается) внутренней платы замкнут по
+        /// последнему чтению.
         /// </summary>
         public bool GetState(int index)
         {
-            return index >= 0 && index < 8 && (mContacts & (1 << index)) != 0;
+            return index >= 1 && index <= 8 && (mContacts & (1 << (index - 1))) != 0;
         }
 
         public bool Read()

@@ -119,13 +119,14 @@ namespace ServiceApplication.Devices.Switch1590
         }
 
         /// <summary>
-        /// Канал 0..7 (нумерация каналов коммутаторов - с нуля) подключается к измерителю.
+        /// Канал 1..8 (как канал измерителя поверяемого прибора; 0 у прибора - коммутатор не
+        /// используется) подключается к измерителю; плата нумерует каналы с 0.
         /// </summary>
         public ExchangeResult Select(int channel)
         {
-            if (!IsConnected || channel < 0 || channel >= Count)
+            if (!IsConnected || channel < 1 || channel > Count)
                 return ExchangeResult.With(ExchangeResult.Codes.InvalidArgument);
-            if (mDriver.Execute(Command.SetChannel, (byte)channel, mStatus) != CommandStatus.Success)
+            if (mDriver.Execute(Command.SetChannel, (byte)(channel - 1), mStatus) != CommandStatus.Success)
                 return ExchangeResult.With(ExchangeResult.Codes.Failed);
             mChannel = channel;
             return ExchangeResult.With(ExchangeResult.Codes.Success);
@@ -144,13 +145,14 @@ namespace ServiceApplication.Devices.Switch1590
 
         #region IContactTester
         /// <summary>
-        /// Контакт манометра на канале index (0..7) замкнут по последнему чтению.
+        /// Контакт манометра на канале index (1..8; канал 0 у приборов не опрашивается) замкнут по
+        /// последнему чтению.
         /// </summary>
         public bool GetState(int index)
         {
-            if (index < 0 || index >= Count)
+            if (index < 1 || index > Count)
                 return false;
-            return (mStatus.ChannelsState & (DeviceStatus.Channels)(1 << index)) != 0;
+            return (mStatus.ChannelsState & (DeviceStatus.Channels)(1 << (index - 1))) != 0;
         }
 
         public bool Read()
