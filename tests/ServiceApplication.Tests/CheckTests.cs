@@ -32,6 +32,8 @@ namespace ServiceApplication.Tests
             mMain = new MainControl(mForm);
             mScreen = new Form { Size = new System.Drawing.Size(1000, 800) };
             Register(new ServiceApplication.DB.SQLite.PluginInfo());
+            // Database.Instance may have been made before the layer was in the list.
+            Database.Instance.SelectDriver(new ServiceApplication.DB.SQLite.PluginInfo().Name);
             Register(new ServiceApplication.Devices.Transducer.PluginInfo());
             mSavedDatabaseFile = SavedContainer<ServiceApplication.DB.SQLite.Options>.Instance.DatabaseFile;
             SavedContainer<ServiceApplication.DB.SQLite.Options>.Instance.DatabaseFile = mDatabaseFile;

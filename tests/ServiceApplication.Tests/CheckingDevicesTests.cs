@@ -110,6 +110,8 @@ namespace ServiceApplication.Tests
             var list = (List<IPluginInfo>)typeof(Plugins).GetField("mPluginsInfo", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Plugins.Instance);
             if (!Plugins.Instance.Contains(new ServiceApplication.DB.SQLite.PluginInfo().Guid))
                 list.Add(new ServiceApplication.DB.SQLite.PluginInfo());
+            // Database.Instance may have been made before the layer was in the list.
+            Database.Instance.SelectDriver(new ServiceApplication.DB.SQLite.PluginInfo().Name);
             mSavedDatabaseFile = SavedContainer<ServiceApplication.DB.SQLite.Options>.Instance.DatabaseFile;
             SavedContainer<ServiceApplication.DB.SQLite.Options>.Instance.DatabaseFile = mDatabaseFile;
             string error;

@@ -33,6 +33,8 @@ namespace ServiceApplication.Tests
             var list = (List<IPluginInfo>)typeof(Plugins).GetField("mPluginsInfo", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Plugins.Instance);
             if (!Plugins.Instance.Contains(new ServiceApplication.DB.SQLite.PluginInfo().Guid))
                 list.Add(new ServiceApplication.DB.SQLite.PluginInfo());
+            // Database.Instance may have been made before the layer was in the list.
+            Database.Instance.SelectDriver(new ServiceApplication.DB.SQLite.PluginInfo().Name);
 
             foreach (string name in new[] { typeof(Options).FullName, typeof(DatabaseOptions).FullName })
             {
