@@ -302,9 +302,9 @@ namespace ServiceApplication.Devices.m510
 
                 mSerialNumber = string.Empty;
 
-                mCurrentVariable = new Variable(Variable.CurrentId, "Ток", "Ток", new HartUnits[] { HartUnits.MilliAmper });
-                mVoltageVariable = new Variable(Variable.VoltageId, "Напряжение", "Напряжение", new HartUnits[] { HartUnits.Volt });
-                mResistanceVariable = new Variable(Variable.ResistanceId, "Сопротивление", "Сопротивление", new HartUnits[] { HartUnits.Ohm });
+                mCurrentVariable = new Variable(Variable.CurrentId, "Ток", "Ток", new HartUnits[] { HartUnits.milliamperes });
+                mVoltageVariable = new Variable(Variable.VoltageId, "Напряжение", "Напряжение", new HartUnits[] { HartUnits.volts });
+                mResistanceVariable = new Variable(Variable.ResistanceId, "Сопротивление", "Сопротивление", new HartUnits[] { HartUnits.ohms });
 
                 // All three accuracies start at 0.0075 and can be changed through the property
                 // grid.
@@ -378,12 +378,12 @@ namespace ServiceApplication.Devices.m510
                 }
             }
 
-            return ExchangeResult.With(tempResponse.IsSuccess ? ExchangeResult.Codes.Ok : ExchangeResult.Codes.Error);
+            return ExchangeResult.With(tempResponse.IsSuccess ? ExchangeResult.Codes.Success : ExchangeResult.Codes.Failed);
         }
 
         public ExchangeResult Disconnect()
         {
-            return ExchangeResult.With(mSelroren510PKM.Disconnect().IsSuccess ? ExchangeResult.Codes.Ok : ExchangeResult.Codes.Error);
+            return ExchangeResult.With(mSelroren510PKM.Disconnect().IsSuccess ? ExchangeResult.Codes.Success : ExchangeResult.Codes.Failed);
         }
 
         public bool GetValue(Guid variableGuid)
@@ -533,19 +533,19 @@ namespace ServiceApplication.Devices.m510
                 tempAccuracy = this.CurrentAccuracy;
                 // descriptions must not be null when the Guid is supported, because a line is
                 // appended to it.
-                descriptions.Add(this.CreateAccuracyDescription(this.CurrentAccuracy, HartUnits.MilliAmper));
+                descriptions.Add(this.CreateAccuracyDescription(this.CurrentAccuracy, HartUnits.milliamperes));
             }
 
             if (variableGuid.Equals(Variable.VoltageId))
             {
                 tempAccuracy = this.VoltageAccuracy;
-                descriptions.Add(this.CreateAccuracyDescription(this.VoltageAccuracy, HartUnits.Volt));
+                descriptions.Add(this.CreateAccuracyDescription(this.VoltageAccuracy, HartUnits.volts));
             }
 
             if (variableGuid.Equals(Variable.ResistanceId))
             {
                 tempAccuracy = this.ResistanceAccuracy;
-                descriptions.Add(this.CreateAccuracyDescription(this.ResistanceAccuracy, HartUnits.Ohm));
+                descriptions.Add(this.CreateAccuracyDescription(this.ResistanceAccuracy, HartUnits.ohms));
             }
 
             accuracy = tempAccuracy.GetValueOrDefault();
@@ -569,7 +569,7 @@ namespace ServiceApplication.Devices.m510
                 if ((lowRangeValue.Value >= 0) && (uppRangeValue.Value <= 20))
                 {
                     tempRangeExist = true;
-                    mSelroren510PKM.CurrentSubrange = m510_lib.CurrentSubrangeTypes._0_20mA;
+                    mSelroren510PKM.CurrentSubrange = m510_lib.CurrentSubrangeTypes.mA20;
                 }
 
             if (variableGuid.Equals(Variable.VoltageId))
@@ -577,19 +577,19 @@ namespace ServiceApplication.Devices.m510
                 if ((lowRangeValue.Value >= 0) && (uppRangeValue.Value <= 0.1))
                 {
                     tempRangeExist = true;
-                    mSelroren510PKM.VoltageSubrange = m510_lib.VoltageSubrangeTypes._0_100mV;
+                    mSelroren510PKM.VoltageSubrange = m510_lib.VoltageSubrangeTypes.mV01;
                 }
                 else
                     if ((lowRangeValue.Value >= 0) && (uppRangeValue.Value <= 1))
                     {
                         tempRangeExist = true;
-                        mSelroren510PKM.VoltageSubrange = m510_lib.VoltageSubrangeTypes._0_1V;
+                        mSelroren510PKM.VoltageSubrange = m510_lib.VoltageSubrangeTypes.V1;
                     }
                     else
                         if ((lowRangeValue.Value >= 0) && (uppRangeValue.Value <= 10))
                         {
                             tempRangeExist = true;
-                            mSelroren510PKM.VoltageSubrange = m510_lib.VoltageSubrangeTypes._0_10V;
+                            mSelroren510PKM.VoltageSubrange = m510_lib.VoltageSubrangeTypes.V10;
                         }
             }
 
@@ -600,13 +600,13 @@ namespace ServiceApplication.Devices.m510
                 if ((lowRangeValue.Value >= 0) && (uppRangeValue.Value <= 400))
                 {
                     tempRangeExist = true;
-                    mSelroren510PKM.ResistanceSubrange = m510_lib.ResistanceSubrangeTypes._0_400Ohm;
+                    mSelroren510PKM.ResistanceSubrange = m510_lib.ResistanceSubrangeTypes.Ohm400;
                 }
                 else
                     if ((lowRangeValue.Value >= 0) && (uppRangeValue.Value <= 2000))
                     {
                         tempRangeExist = true;
-                        mSelroren510PKM.ResistanceSubrange = m510_lib.ResistanceSubrangeTypes._0_2000Ohm;
+                        mSelroren510PKM.ResistanceSubrange = m510_lib.ResistanceSubrangeTypes.Ohm2000;
                     }
             }
             return tempRangeExist;
