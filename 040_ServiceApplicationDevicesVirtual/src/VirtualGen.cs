@@ -12,6 +12,9 @@ using ServiceApplication.Devices.VirtualGen.InternalCotrols;
 using ServiceApplication.Devices.VirtualGen.Classes;
 using ServiceApplication.Devices.VirtualGen.Properties;
 using ServiceApplication.Devices.VirtualGen.ExternalControls.Calibration;
+using CalibrationDataBlock = ServiceApplication.Devices.PACE5000.Classes.CalibrationDataBlock;
+using CalibrationDataBlockUpdateEventArgs = ServiceApplication.Devices.PACE5000.Classes.CalibrationDataBlockUpdateEventArgs;
+using Options = ServiceApplication.Devices.VirtualGen.Classes.Options;
 
 namespace ServiceApplication.Devices.VirtualGen
 {
@@ -35,6 +38,7 @@ namespace ServiceApplication.Devices.VirtualGen
 
     private bool mFirstSubrangeOnly;
     private bool mReady;
+    private bool mReadyEnabled;
 
     private Guid mLastMeasuredId;
 
@@ -73,6 +77,7 @@ namespace ServiceApplication.Devices.VirtualGen
       mWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(mWorkCompleted);
 
       mSetupPointValue = null;
+      mReadyEnabled = true;
       mControllerOptions = (SignalControllerOptions)0;
 
       mDescriptionFormat = SavedContainer<Options>.Instance.DescriptionFormat;
@@ -128,7 +133,7 @@ namespace ServiceApplication.Devices.VirtualGen
     {
       // Этот метод уже не активно используется. Данные в БД сохраняем в рамках Call-методов уже в рамках загрузки формы
       // (закрыть, сохранить и т.д.)
-      DatabaseResult result = DatabaseResult.With(DatabaseResult.Codes.CodeReject);
+      DatabaseResult result = DatabaseResult.With(DatabaseResult.Codes.Failed);
       string errorText = string.Empty;
 
       if (CalibrationData != null)
@@ -144,32 +149,32 @@ namespace ServiceApplication.Devices.VirtualGen
 
     public DatabaseResult ReadIds(XmlNode node)
     {
-      DatabaseResult result = DatabaseResult.With(DatabaseResult.Codes.CodeReject);
+      DatabaseResult result = DatabaseResult.With(DatabaseResult.Codes.Failed);
 
       try
       {
         CalibrationData.ReadIds(node);
-        result = DatabaseResult.With(DatabaseResult.Codes.CodeSuccess);
+        result = DatabaseResult.With(DatabaseResult.Codes.Success);
       }
       catch (Exception ex)
       {
         EventLogger.Instance.Log(ex);
-        result = DatabaseResult.With(DatabaseResult.Codes.CodeReject);
+        result = DatabaseResult.With(DatabaseResult.Codes.Failed);
       }
       return result;
     }
 
     public DatabaseResult WriteIds(XmlNode node)
     {
-      DatabaseResult result = DatabaseResult.With(DatabaseResult.Codes.CodeReject);
+      DatabaseResult result = DatabaseResult.With(DatabaseResult.Codes.Failed);
       try
       {
         CalibrationData.WriteIds(node);
-        result = DatabaseResult.With(DatabaseResult.Codes.CodeSuccess);
+        result = DatabaseResult.With(DatabaseResult.Codes.Success);
       }
       catch (Exception ex)
       {
-        result = DatabaseResult.With(DatabaseResult.Codes.CodeReject);
+        result = DatabaseResult.With(DatabaseResult.Codes.Failed);
         EventLogger.Instance.Log(ex);
       }
       return result;
@@ -236,14 +241,14 @@ namespace ServiceApplication.Devices.VirtualGen
       // Unlike SetValue and ChangeValue, this does not check mDataDisplayControl for null, so
       // calling it before the display control exists throws a NullReferenceException.
       mReady = ((DataDisplayControl)mDataDisplayControl).Ready;
-      return mReady;      
+      return mReadyEnabled && mReady;      
     }
 
     public bool Ready
     {
       get
       {
-        return mReady;
+        return mReadyEnabled && mReady;
       }
     }
 
@@ -357,11 +362,27 @@ namespace ServiceApplication.Devices.VirtualGen
       {
         mControllerOptions = value;
         if (mDataDisplayControl != null)
-          ((DataDisplayControl)mDataDisplayControl).ManualControlHidden = ((mControllerOptions & SignalControllerOptions.HideManualControl) == SignalControllerOptions.HideManualControl);
+          ((DataDisplayControl)mDataDisplayControl).ManualControlHidden = ((mControllerOptions & SignalControllerOptions.ManualControlHidden) == SignalControllerOptions.ManualControlHidden);
       }
     }
 
     public RangesEnumerator Enum { get { return mEnum; } }
+
+    /// <summary>
+    /// Разрешение готовности извне (проверкой); при isReadyKept = false готовность,
+    /// подтверждённая оператором раньше, забывается до следующего GetReady.
+    /// </summary>
+    public void SetReady(bool isReadyEnabled)
+    {
+      SetReady(isReadyEnabled, true);
+    }
+
+    public void SetReady(bool isReadyEnabled, bool isReadyKept)
+    {
+      mReadyEnabled = isReadyEnabled;
+      if (!isReadyKept)
+        mReady = false;
+    }
 
     #endregion 
 
