@@ -34,7 +34,7 @@ namespace ServiceApplication.Devices.m502
 
         public SortingGroup Sorting
         {
-            get { return SortingGroup.m502; }
+            get { return SortingGroup.SelrorenDevice; }
         }
 
         public string Name
@@ -81,6 +81,7 @@ namespace ServiceApplication.Devices.m502
                         "startpage item",
                         "device",
                         "measuring device",
+                        "contact tester",
                         "target device",
                         "code protected",
                         "calibration device"});

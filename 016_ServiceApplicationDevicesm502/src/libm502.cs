@@ -19,7 +19,7 @@ namespace ServiceApplication.Devices.m502
 		"DescriptionFormat", "*Pmeas", "*PScale", "*TScale", "*PressureController", "*TemperatureController",
 		"*PressureMeasurer", "*TemperatureMeasurer", "*DeviceRowset", "*Gain", "Damping", "Average", "*Address")]
 	[TypeConverter(typeof(PropertyFilterConverter))]
-	public class LibM502 : DeviceBase, IDeviceMeasuring, IDeviceCommon, IDeviceVariabled, IDeviceSaved, IContactTester
+	public class LibM502 : DeviceBase, IDeviceMeasuring, IDeviceCommon, IDeviceVariabled, IDeviceSaved, IContactTester, IDeviceTargetSaved
 	{
 		private DeviceDataBlock mDeviceInfoBlock;
 		private XmlDataBlock mDeviceSetupBlock;
@@ -47,7 +47,7 @@ namespace ServiceApplication.Devices.m502
 		private string							mDescriptionFormat;
 		private BackgroundWorker bw;
 		private bool[] relayState = new bool[2];
-		private LoadPoint[] relayPressure = new LoadPoint[] { new LoadPoint(0, HartUnits.kPa), new LoadPoint(0, HartUnits.kPa) };
+		private LoadPoint[] relayPressure = new LoadPoint[] { new LoadPoint(0, HartUnits.kilopascals), new LoadPoint(0, HartUnits.kilopascals) };
 		private string cmd = string.Empty;
 
 		public LibM502(IHostWindow hostWindow)
@@ -61,7 +61,7 @@ namespace ServiceApplication.Devices.m502
 				mPressureControllerName = String.Empty;
 				mTemperatureControllerName = String.Empty;
 
-				mPmeas = new Variable(Variable.PressureId, "Pmeas", "Давление", HartUnits.kPa, HartUnits.Pa, HartUnits.MPa);
+				mPmeas = new Variable(Variable.PressureId, "Pmeas", "Давление", new HartUnits[] { HartUnits.kilopascals, HartUnits.pascals, HartUnits.megapascals });
 				var sub = mPmeas.AddSubValue("Point");
 				sub.Parameters.Add("virtual", true);
 				sub = mPmeas.AddSubValue("Pcode");
@@ -276,7 +276,7 @@ namespace ServiceApplication.Devices.m502
 
 		public override ExchangeResult Connect()
 		{
-			ExchangeResult result = ExchangeResult.With(ExchangeResult.Codes.Error);
+			ExchangeResult result = ExchangeResult.With(ExchangeResult.Codes.Failed);
 			if (!IsConnected)
 			{
 				if (mDriverUart.Wait(5000, mInstanceName))
@@ -307,7 +307,7 @@ namespace ServiceApplication.Devices.m502
 							}
 							else
 							{
-								result = ExchangeResult.With(ExchangeResult.Codes.Satisfactorily);
+								result = ExchangeResult.With(ExchangeResult.Codes.Success);
 							}
 						}
 					}
@@ -316,7 +316,7 @@ namespace ServiceApplication.Devices.m502
 						mDriverUart.Port = new SerialPort(SerialPorts.ExtractComPortName(mPortName), 4800, Parity.Odd, 8, StopBits.One);
 						if (mDriverUart.Open())
 						{
-							result = ExchangeResult.With(ExchangeResult.Codes.Satisfactorily);
+							result = ExchangeResult.With(ExchangeResult.Codes.Success);
 						}
 					}
 
@@ -327,7 +327,7 @@ namespace ServiceApplication.Devices.m502
 
 						if (mDriverUart.GetDeviceInfo() != DriverSelroren502.M502Status.ESUCCESS)
 						{
-							result = ExchangeResult.With(ExchangeResult.Codes.Error);
+							result = ExchangeResult.With(ExchangeResult.Codes.Failed);
 						}
 						else
 						{
@@ -362,7 +362,7 @@ namespace ServiceApplication.Devices.m502
 								if (connErr)
 								{
 									mDriverUart.Close();
-									result = ExchangeResult.With(ExchangeResult.Codes.Error);
+									result = ExchangeResult.With(ExchangeResult.Codes.Failed);
 								}
 								else if (loop)
 								{
@@ -374,7 +374,7 @@ namespace ServiceApplication.Devices.m502
 									if (dr == DialogResult.Cancel)
 									{
 										mDriverUart.Close();
-										result = ExchangeResult.With(ExchangeResult.Codes.TerminateFurtherProcessing);
+										result = ExchangeResult.With(ExchangeResult.Codes.AccessRestricted);
 										break;
 									}
 									else if (dr == DialogResult.OK)
@@ -389,18 +389,18 @@ namespace ServiceApplication.Devices.m502
 											serials.AddSerial(mPluginInfo.Guid, mPluginInfo.Name, skey, mDriverUart.DeviceInfo.DevNum.ToString());
 											serials.Save();
 											mSerialKey = skey;
-											result = ExchangeResult.With(ExchangeResult.Codes.Satisfactorily);
+											result = ExchangeResult.With(ExchangeResult.Codes.Success);
 										}
 										if (connErr)
 										{
 											mDriverUart.Close();
-											result = ExchangeResult.With(ExchangeResult.Codes.Error);
+											result = ExchangeResult.With(ExchangeResult.Codes.Failed);
 										}
 									}
 								}
 								else
 								{
-									result = ExchangeResult.With(ExchangeResult.Codes.Satisfactorily);
+									result = ExchangeResult.With(ExchangeResult.Codes.Success);
 								}
 							}
 						}
@@ -411,7 +411,7 @@ namespace ServiceApplication.Devices.m502
 			}
 			else
 			{
-				result = ExchangeResult.With(ExchangeResult.Codes.Satisfactorily);
+				result = ExchangeResult.With(ExchangeResult.Codes.Success);
 			}
 
 			// Any failure, including a cancelled key prompt, shows the driver's last error and
@@ -427,7 +427,7 @@ namespace ServiceApplication.Devices.m502
 
 		public override ExchangeResult Disconnect()
 		{
-			ExchangeResult result = ExchangeResult.With(ExchangeResult.Codes.Error);
+			ExchangeResult result = ExchangeResult.With(ExchangeResult.Codes.Failed);
 			if (IsConnected)
 			{
 				if (mDriverUart.Wait(5000, mInstanceName))
@@ -444,11 +444,11 @@ namespace ServiceApplication.Devices.m502
 						{
 							if (mDriverUart.Close())
 							{
-								result = ExchangeResult.With(ExchangeResult.Codes.Satisfactorily);
+								result = ExchangeResult.With(ExchangeResult.Codes.Success);
 							}
 							else
 							{
-								result = ExchangeResult.With(ExchangeResult.Codes.Error);
+								result = ExchangeResult.With(ExchangeResult.Codes.Failed);
 							}
 							mDriverUart.Port.Dispose();
 							mDriverUart.Port = null;
@@ -456,14 +456,14 @@ namespace ServiceApplication.Devices.m502
 					}
 					catch
 					{
-						result = ExchangeResult.With(ExchangeResult.Codes.Error);
+						result = ExchangeResult.With(ExchangeResult.Codes.Failed);
 					}
 					mDriverUart.Release();
 				}
 			}
 			else
 			{
-				result = ExchangeResult.With(ExchangeResult.Codes.Satisfactorily);
+				result = ExchangeResult.With(ExchangeResult.Codes.Success);
 			}
 
 			return result;
@@ -498,7 +498,13 @@ namespace ServiceApplication.Devices.m502
 
 		protected override Control DataOperationControlCreate()
 		{
-			return new DataDisplayControl(ref mDeviceRowsetBlock, this);
+			DataDisplayControl control = new DataDisplayControl(ref mDeviceRowsetBlock, this);
+			// The data operation buttons are commands handled by OnDataOperationClick.
+			foreach (Control button in control.pButtons.Controls)
+			{
+				button.Click += OnDataOperationClick;
+			}
+			return control;
 		}
 
 		protected override Control MainControlCreate()
@@ -517,7 +523,7 @@ namespace ServiceApplication.Devices.m502
 
 		public DatabaseResult SaveDataBlock()
 		{
-			DatabaseResult result = DatabaseResult.With(DatabaseResult.Codes.Error);
+			DatabaseResult result = DatabaseResult.With(DatabaseResult.Codes.Failed);
 			string error = string.Empty;
 			if (mDeviceSetupBlock != null)
 			{
@@ -662,7 +668,7 @@ namespace ServiceApplication.Devices.m502
 
 		public DatabaseResult ReadIds(XmlNode node)
 		{
-			DatabaseResult result = DatabaseResult.With(DatabaseResult.Codes.Error);
+			DatabaseResult result = DatabaseResult.With(DatabaseResult.Codes.Failed);
 			try
 			{
 				// Empty or missing ids leave the current block ids unchanged. A malformed GUID
@@ -695,19 +701,19 @@ namespace ServiceApplication.Devices.m502
 				{
 					mTemperatureControllerName = node.Attributes["contT"].Value;
 				}
-				result = DatabaseResult.With(DatabaseResult.Codes.Satisfactorily);
+				result = DatabaseResult.With(DatabaseResult.Codes.Success);
 			}
 			catch (Exception ex)
 			{
 				EventLogger.Instance.Log(ex);
-				result = DatabaseResult.With(DatabaseResult.Codes.Error);
+				result = DatabaseResult.With(DatabaseResult.Codes.Failed);
 			}
 			return result;
 		}
 
 		public DatabaseResult WriteIds(XmlNode node)
 		{
-			DatabaseResult result = DatabaseResult.With(DatabaseResult.Codes.Error);
+			DatabaseResult result = DatabaseResult.With(DatabaseResult.Codes.Failed);
 			try
 			{
 				XmlAttribute attr = node.Attributes["deviceId"];
@@ -752,11 +758,11 @@ namespace ServiceApplication.Devices.m502
 					attr = node.Attributes.Append(node.OwnerDocument.CreateAttribute("contP"));
 				}
 				attr.Value = mPressureControllerName;
-				result = DatabaseResult.With(DatabaseResult.Codes.Satisfactorily);
+				result = DatabaseResult.With(DatabaseResult.Codes.Success);
 			}
 			catch (Exception ex)
 			{
-				result = DatabaseResult.With(DatabaseResult.Codes.Error);
+				result = DatabaseResult.With(DatabaseResult.Codes.Failed);
 				EventLogger.Instance.Log(ex);
 			}
 			return result;
@@ -1273,8 +1279,8 @@ namespace ServiceApplication.Devices.m502
 			// Each call appends one row with a new id and the local time, and creates any columns
 			// that are missing.
 			var block = mDeviceRowsetBlock.XmlData;
-			var xmlColumns = block["columns"];
-			var rowset = block["rowset"];
+			XmlNode xmlColumns = block["columns"];
+			XmlNode rowset = block["rowset"];
 			if (rowset == null)
 			{
 				rowset = block.AppendChild(block.OwnerDocument.CreateElement("rowset"));
@@ -1697,28 +1703,28 @@ namespace ServiceApplication.Devices.m502
 			DriverSelroren502.M502Units result = DriverSelroren502.M502Units.kPa;
 			switch (units)
 			{
-				case HartUnits.kPa:
+				case HartUnits.kilopascals:
 					result = DriverSelroren502.M502Units.kPa;
 					break;
-				case HartUnits.MPa:
+				case HartUnits.megapascals:
 					result = DriverSelroren502.M502Units.MPa;
 					break;
-				case HartUnits.Pa:
+				case HartUnits.pascals:
 					result = DriverSelroren502.M502Units.Pa;
 					break;
-				case HartUnits.bar:
+				case HartUnits.bars:
 					result = DriverSelroren502.M502Units.Bar;
 					break;
-				case HartUnits.atma:
+				case HartUnits.atmospheres:
 					result = DriverSelroren502.M502Units.Atm;
 					break;
-				case HartUnits.KGFcm2:
+				case HartUnits.kilograms_per_square_centimeter:
 					result = DriverSelroren502.M502Units.Kgfcm;
 					break;
-				case HartUnits.mmHg0:
+				case HartUnits.millimeters_of_mercury_per_0_degress_C:
 					result = DriverSelroren502.M502Units.mmHg;
 					break;
-				case HartUnits.psi:
+				case HartUnits.pounds_per_square_inch:
 					result = DriverSelroren502.M502Units.Psi;
 					break;
 			}
@@ -1726,35 +1732,35 @@ namespace ServiceApplication.Devices.m502
 		}
 		public static HartUnits Units502ToHart(DriverSelroren502.M502Units units)
 		{
-			HartUnits result = HartUnits.kPa;
+			HartUnits result = HartUnits.kilopascals;
 			switch (units)
 			{
 				case DriverSelroren502.M502Units.kPa:
-					result = HartUnits.kPa;
+					result = HartUnits.kilopascals;
 					break;
 				case DriverSelroren502.M502Units.MPa:
-					result = HartUnits.MPa;
+					result = HartUnits.megapascals;
 					break;
 				case DriverSelroren502.M502Units.Pa:
-					result = HartUnits.Pa;
+					result = HartUnits.pascals;
 					break;
 				case DriverSelroren502.M502Units.Bar:
-					result = HartUnits.bar;
+					result = HartUnits.bars;
 					break;
 				case DriverSelroren502.M502Units.Atm:
-					result = HartUnits.atma;
+					result = HartUnits.atmospheres;
 					break;
 				case DriverSelroren502.M502Units.Kgfcm:
-					result = HartUnits.KGFcm2;
+					result = HartUnits.kilograms_per_square_centimeter;
 					break;
 				case DriverSelroren502.M502Units.mmWa:
-					result = HartUnits.mmH20_20;
+					result = HartUnits.millimeters_of_water_per_68_degress_F;
 					break;
 				case DriverSelroren502.M502Units.mmHg:
-					result = HartUnits.mmHg0;
+					result = HartUnits.millimeters_of_mercury_per_0_degress_C;
 					break;
 				case DriverSelroren502.M502Units.Psi:
-					result = HartUnits.psi;
+					result = HartUnits.pounds_per_square_inch;
 					break;
 			}
 			return result;
@@ -3232,14 +3238,14 @@ namespace ServiceApplication.Devices.m502
 		{
 			// The default is TerminateFurtherProcessing. Only a key the device accepts changes it
 			// to success.
-			ExchangeResult result = ExchangeResult.With(ExchangeResult.Codes.TerminateFurtherProcessing);
+			ExchangeResult result = ExchangeResult.With(ExchangeResult.Codes.AccessRestricted);
 			String[] keys = serials.GetKeys(mPluginInfo.Guid);
 
 			foreach (String key in keys)
 			{
 				if (mDriverUart.Unlock(key.Replace("-", "")))
 				{
-					result = ExchangeResult.With(ExchangeResult.Codes.Satisfactorily);
+					result = ExchangeResult.With(ExchangeResult.Codes.Success);
 					break;
 				}
 			}

@@ -20,6 +20,8 @@ namespace ServiceApplication.Types
         /// </summary>
         ComputerControlled = 0x00000002,
         Controller = 0x00000004,
-        Modbus = 0x00000008
+        Modbus = 0x00000008,
+        ReadVars = 0x00000010,
+        TestRelays = 0x00000020
     }
 }
