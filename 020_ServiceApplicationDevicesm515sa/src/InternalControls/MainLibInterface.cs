@@ -104,7 +104,7 @@ namespace ServiceApplication.Devices.m515sa.InternalControls
             bool moved = true;
             // Starts as a failure so that any path that sets no other result counts as a failed
             // connection.
-            ExchangeResult exres = ExchangeResult.With(ExchangeResult.Codes.ConnectionFailed);
+            ExchangeResult exres = ExchangeResult.With(ExchangeResult.Codes.Failed);
 
             if (value == "read info")
             {
@@ -115,16 +115,16 @@ namespace ServiceApplication.Devices.m515sa.InternalControls
 
                 bool isOpen;
                 Driver.PKDE pkde = mLibObject.Driver.IsPortOpen(out isOpen);
-                if (pkde == Driver.PKDE.SSER_OK)
+                if (pkde == Driver.PKDE.Success)
                 {
                     // An already open port counts as connected, so Connect is skipped.
                     if (!isOpen)
                         exres = mLibObject.Connect();
                     else
-                        exres = ExchangeResult.With(ExchangeResult.Codes.OK);
+                        exres = ExchangeResult.With(ExchangeResult.Codes.Success);
                 }
                 else
-                    exres = ExchangeResult.With(ExchangeResult.Codes.ConnectionFailed);
+                    exres = ExchangeResult.With(ExchangeResult.Codes.Failed);
 
                 if (exres)
                 {
@@ -149,7 +149,7 @@ namespace ServiceApplication.Devices.m515sa.InternalControls
                         mLibObject.Disconnect();
                     }
                 }
-                else if (exres.Code == ExchangeResult.Codes.ConnectionFailed)
+                else if (exres.Code == ExchangeResult.Codes.Failed)
                 {
                     Statuses.Instance.Show(0, 2,
                         string.Format("{0}: Не подключён", mLibObject.InstanceName),
@@ -157,7 +157,7 @@ namespace ServiceApplication.Devices.m515sa.InternalControls
                     result = "connection failed";
                     mLibObject.Disconnect();
                 }
-                else if (exres.Code == ExchangeResult.Codes.InvalidSerial)
+                else if (exres.Code == ExchangeResult.Codes.AccessRestricted)
                 {
                     Statuses.Instance.Show(0, 2,
                         string.Format("{0}: Серийный номер не найден", mLibObject.InstanceName),

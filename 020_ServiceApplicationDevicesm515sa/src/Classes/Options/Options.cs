@@ -19,6 +19,14 @@ namespace ServiceApplication.Devices.m515sa.Classes.Options
         public SetupOptions Setup { get; private set; }
 
         /// <summary>
+        /// The saved options (SavedContainer), the same object ControlSetup uses.
+        /// </summary>
+        public static Options Instance
+        {
+            get { return SavedContainer<Options>.Instance; }
+        }
+
+        /// <summary>
         /// Every section is built eagerly, so no property is ever null after construction.
         /// </summary>
         public Options()

@@ -6,7 +6,7 @@ using System.Globalization;
 using System.Windows.Forms;
 using System.Xml;
 using ServiceApplication.Core.Logger;
-using ServiceApplication.Core.Statuses;
+using ServiceApplication.Core;
 using ServiceApplication.Devices.m515sa.Driver;
 using ServiceApplication.Devices.m515sa.Properties;
 using ServiceApplication.Types;
@@ -115,7 +115,7 @@ namespace ServiceApplication.Devices.m515sa.InternalControls.Archive
 				// The tables and the XML are rebuilt after the read even when it did not return
 				// OK, from whatever arc holds.
 				error = mLibObject.Driver.ReadArchive(ref arc, 14);
-				if (error == PKDE.OK) {
+				if (error == PKDE.Success) {
 					Statuses.Instance.Show(2, 2, "Архив считан успешно", mLibObject.PluginInfo.Guid);
 				}
 				else  {
@@ -150,8 +150,8 @@ namespace ServiceApplication.Devices.m515sa.InternalControls.Archive
 						// Pressures converted from kPa into the page's units are rounded to 5
 						// decimals. Currents are rounded to 4.
 						int uncertaintyDigits = 5;
-						pageRow["pmin"] = Math.Round(UnitsConvertor.Convert(Convert.ToDouble(p.PressureMin), HartUnits.KiloPascal, hartUnits), uncertaintyDigits);
-						pageRow["pmax"] = Math.Round(UnitsConvertor.Convert(Convert.ToDouble(p.PressureMax), HartUnits.KiloPascal, hartUnits), uncertaintyDigits);
+						pageRow["pmin"] = Math.Round(UnitsConvertor.Convert(Convert.ToDouble(p.PressureMin), HartUnits.kilopascals, hartUnits), uncertaintyDigits);
+						pageRow["pmax"] = Math.Round(UnitsConvertor.Convert(Convert.ToDouble(p.PressureMax), HartUnits.kilopascals, hartUnits), uncertaintyDigits);
 						pageRow["imin"] = Math.Round(Convert.ToDouble(p.SignalMin), 4);
 						pageRow["imax"] = Math.Round(Convert.ToDouble(p.SignalMax), 4);
 						mData.Tables["pages"].Rows.Add(pageRow);
@@ -183,7 +183,7 @@ namespace ServiceApplication.Devices.m515sa.InternalControls.Archive
 								DataRow recordRow = mData.Tables["records"].NewRow();
 								recordRow["pageid"] = pageid;
 								recordRow["used"] = Convert.ToBoolean(m.Used);
-								recordRow["p"] = Math.Round(UnitsConvertor.Convert(Convert.ToDouble(m.Pressure), HartUnits.KiloPascal, hartUnits),
+								recordRow["p"] = Math.Round(UnitsConvertor.Convert(Convert.ToDouble(m.Pressure), HartUnits.kilopascals, hartUnits),
 								                            uncertaintyDigits);
 								recordRow["i"] = Math.Round(Convert.ToDouble(m.Signal), 4);
 								recordRow["time"] = Convert.ToDateTime((DateTime)m.Time);
@@ -335,7 +335,7 @@ namespace ServiceApplication.Devices.m515sa.InternalControls.Archive
 								dataN.SetString("/data/specification/units", GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToInvariantString(Selroren515.Units501ToHart(p.Units)));
 								dataN.SetDouble("/data/specification/electricOutput/urv", imax);
 								dataN.SetDouble("/data/specification/electricOutput/lrv", imin);
-								dataN.SetString("/data/specification/electricOutput/units", GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToInvariantString(HartUnits.Milliampers));
+								dataN.SetString("/data/specification/electricOutput/units", GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToInvariantString(HartUnits.milliamperes));
 								
 								dataN.SetGuid("/data/secondaryDevices/pressureMeasurer/pluginId", mLibObject.PluginInfo.Guid);
 								dataN.SetString("/data/secondaryDevices/pressureMeasurer/name", mLibObject.PluginInfo.Name);

@@ -274,8 +274,8 @@ namespace ServiceApplication.Devices.m515sa.InternalControls.Setup
 			// 
 			this.mChartMon.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
 				| System.Windows.Forms.AnchorStyles.Right)));
-			this.mChartMon.AxisTypeX = MChart2.AxisValueType.Numeric;
-			this.mChartMon.AxisTypeY = MChart2.AxisValueType.Numeric;
+			this.mChartMon.AxisTypeX = MChart2.AxisValueType.Double;
+			this.mChartMon.AxisTypeY = MChart2.AxisValueType.Double;
 			this.mChartMon.BackColor = System.Drawing.Color.Transparent;
 			this.mChartMon.Location = new System.Drawing.Point(241, 45);
 			this.mChartMon.Margin = new System.Windows.Forms.Padding(15);

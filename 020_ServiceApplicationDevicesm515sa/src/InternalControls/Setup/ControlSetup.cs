@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using ServiceApplication.Types;
 using MChart2;
 using ServiceApplication.Devices.m515sa.Classes.Options;
+using Options = ServiceApplication.Devices.m515sa.Classes.Options.Options;
 using ServiceApplication.Devices.m515sa.Driver;
 using ServiceApplication.Core;
 using ServiceApplication.Core.Logger;
@@ -46,7 +47,7 @@ namespace ServiceApplication.Devices.m515sa.InternalControls.Setup
 			// инициализация графика
 			mSerieMon = new MChart2.ChartSerie(Color.Blue, 1, TimeSpan.FromSeconds(30));
 			mChartMon.AddSerie(mSerieMon);
-			mChartMon.AxisTypeX = AxisValueType.Time;
+			mChartMon.AxisTypeX = AxisValueType.DateTime;
 			// The chart span comes from the saved TimeDisplay setting and overrides the 30-second
 			// span given at construction.
 			mSerieMon.LimitTime = TimeSpan.FromSeconds(SavedContainer<Options>.Instance.Setup.TimeDisplay);
@@ -60,8 +61,8 @@ namespace ServiceApplication.Devices.m515sa.InternalControls.Setup
 			numDamping.Value = SavedContainer<Options>.Instance.Setup.Damping;
 
 			// единицы измерения
-			mMonitorWantedUnits = HartUnits.KiloPascal;
-			mMonitorReadedUnits = HartUnits.KiloPascal;
+			mMonitorWantedUnits = HartUnits.kilopascals;
+			mMonitorReadedUnits = HartUnits.kilopascals;
 
 			// интервал регистрации
 			dtpMonitoringInterval.Value = DateTime.Now.Date.AddSeconds(SavedContainer<Options>.Instance.Setup.TimeInterval);
@@ -102,7 +103,7 @@ namespace ServiceApplication.Devices.m515sa.InternalControls.Setup
 				cbMonitoringMeasPUnits.Items.Add(unit);
 
 			// выбранные ед.измерения
-			cbMonitoringMeasPUnits.SelectedItem = HartUnits.KiloPascal;
+			cbMonitoringMeasPUnits.SelectedItem = HartUnits.kilopascals;
 
 			EnableControls(DeviceMode.Pmeas, false);
 		}
@@ -127,13 +128,13 @@ namespace ServiceApplication.Devices.m515sa.InternalControls.Setup
 			// RegulateCount is switched on at each start, before any points are added.
 			mSerieMon.RegulateCount = true;
 			this.mMonitoringMode = DeviceMode.Pmeas;
-			this.mMonitorReadedUnits = HartUnits.KiloPascal;
+			this.mMonitorReadedUnits = HartUnits.kilopascals;
 			this.mMonitorWantedUnits = (HartUnits)cbMonitoringMeasPUnits.SelectedItem;
 			// The units and subrange are captured once at start. EnableControls locks both combo
 			// boxes while monitoring runs, so these copies stay in step with the UI.
 			this.mRangeIndex = cbMonitoringSubranges.SelectedIndex;
 			EnableControls(mMonitoringMode, true);
-			Statuses.Instance.Show(Statuses.Status.Ready, 2, "Мониторинг включён", mLibObject.PluginInfo.Guid);
+			Statuses.Instance.Show(2, 2, "Мониторинг включён", mLibObject.PluginInfo.Guid);
 			bMonitoringStartStop.Text = "Остановить";
 		}
 
@@ -150,7 +151,7 @@ namespace ServiceApplication.Devices.m515sa.InternalControls.Setup
 				// The out argument writes mRangeUrv directly. DoWork later passes this field to
 				// MeasurePressure.
 				PKDE result = mLibObject.Driver.GetModuleSubrangeVPI(mRangeIndex, out mRangeUrv);
-				if (result != PKDE.NoErrors)
+				if (result != PKDE.Success)
 				{
 					MessageBox.Show(mLibObject.HostWindow.Win,
 						"Не удалось получить ВПИ выбранного поддиапазона, возможно нет связи с устройством",
@@ -163,8 +164,8 @@ namespace ServiceApplication.Devices.m515sa.InternalControls.Setup
 				{
 					// The subrange is set with the upper limit at the subrange URV and the lower
 					// limit at 0 kPa. mRange is updated only when this succeeds.
-					if (!mLibObject.SetRange(Variable.PressureId, new LoadPoint(mRangeUrv, HartUnits.KiloPascal),
-						new LoadPoint(0.0, HartUnits.KiloPascal)))
+					if (!mLibObject.SetRange(Variable.PressureId, new LoadPoint(mRangeUrv, HartUnits.kilopascals),
+						new LoadPoint(0.0, HartUnits.kilopascals)))
 					{
 						MessageBox.Show(mLibObject.HostWindow.Win,
 							"Не удалось выбрать поддиапазон, возможно нет связи с устройством",
@@ -182,16 +183,16 @@ namespace ServiceApplication.Devices.m515sa.InternalControls.Setup
 			if (mMonitoringMode == DeviceMode.Imeas)
 			{
 				// установка единиц измерения
-				mMonitorReadedUnits = HartUnits.MilliAmper;
-				mMonitorWantedUnits = HartUnits.MilliAmper;
+				mMonitorReadedUnits = HartUnits.milliamperes;
+				mMonitorWantedUnits = HartUnits.milliamperes;
 				// подключение AV-метра
 				bool connected;
 				PKDE resultGetAV = mLibObject.Driver.IsAVMeterConnected(out connected);
-				if (resultGetAV == PKDE.NoErrors)
+				if (resultGetAV == PKDE.Success)
 				{
 					if (!connected)
 						resultGetAV = mLibObject.Driver.ConnectAVMeter();
-					if (resultGetAV != PKDE.NoErrors)
+					if (resultGetAV != PKDE.Success)
 					{
 						MessageBox.Show(mLibObject.HostWindow.Win,
 							"Не удалось подключить AV-метр", mLibObject.InstanceName,
@@ -205,16 +206,16 @@ namespace ServiceApplication.Devices.m515sa.InternalControls.Setup
 			if (mMonitoringMode == DeviceMode.Umeas)
 			{
 				// установка единиц измерения
-				mMonitorReadedUnits = HartUnits.Volt;
-				mMonitorWantedUnits = HartUnits.Volt;
+				mMonitorReadedUnits = HartUnits.volts;
+				mMonitorWantedUnits = HartUnits.volts;
 				// подключение AV-метра
 				bool connected;
 				PKDE resultGetAV = mLibObject.Driver.IsAVMeterConnected(out connected);
-				if (resultGetAV == PKDE.NoErrors)
+				if (resultGetAV == PKDE.Success)
 				{
 					if (!connected)
 						resultGetAV = mLibObject.Driver.ConnectAVMeter();
-					if (resultGetAV != PKDE.NoErrors)
+					if (resultGetAV != PKDE.Success)
 					{
 						MessageBox.Show(mLibObject.HostWindow.Win,
 							"Не удалось подключить AV-метр", mLibObject.InstanceName,
@@ -244,7 +245,7 @@ namespace ServiceApplication.Devices.m515sa.InternalControls.Setup
 					{
 						double val;
 						resultMeasure = mLibObject.Driver.MeasurePressure(mRangeUrv, out val);
-						if (resultMeasure == PKDE.NoErrors)
+						if (resultMeasure == PKDE.Success)
 						{
 							// сохраним результат в переменных
 							mLibObject.Vars.Pmeas.SubValues["Value"].Value = val;
@@ -267,28 +268,28 @@ namespace ServiceApplication.Devices.m515sa.InternalControls.Setup
 				// reset.
 				if (mSetZero)
 				{
-					Statuses.Instance.Show(Statuses.Status.Pending, 2, "Обнуление...", mLibObject.PluginInfo.Guid);
+					Statuses.Instance.Show(1, 2, "Обнуление...", mLibObject.PluginInfo.Guid);
 					mLibObject.SetZero(mZeroValue);
 					mLibObject.Sleep(100);
-					Statuses.Instance.Show(Statuses.Status.Ready, 2, "Обнуление завершено", mLibObject.PluginInfo.Guid);
+					Statuses.Instance.Show(2, 2, "Обнуление завершено", mLibObject.PluginInfo.Guid);
 					mSetZero = false;
 				}
 				if (mSetScale)
 				{
-					Statuses.Instance.Show(Statuses.Status.Pending, 2, "Калибровка...", mLibObject.PluginInfo.Guid);
+					Statuses.Instance.Show(1, 2, "Калибровка...", mLibObject.PluginInfo.Guid);
 					// Calibration pairs the last reading, still in kilopascals as read from the
 					// device, with the reference value the user entered.
 					mLibObject.SetScale(mMonitorReadedValue, mScaleValue);
 					mLibObject.Sleep(100);
-					Statuses.Instance.Show(Statuses.Status.Ready, 2, "Калибровка завершена", mLibObject.PluginInfo.Guid);
+					Statuses.Instance.Show(2, 2, "Калибровка завершена", mLibObject.PluginInfo.Guid);
 					mSetScale = false;
 				}
 				if (mResetScale)
 				{
-					Statuses.Instance.Show(Statuses.Status.Pending, 2, "Сброс корректировки...", mLibObject.PluginInfo.Guid);
+					Statuses.Instance.Show(1, 2, "Сброс корректировки...", mLibObject.PluginInfo.Guid);
 					mLibObject.ResetScale();
 					mLibObject.Sleep(100);
-					Statuses.Instance.Show(Statuses.Status.Ready, 2, "Сброс завершён", mLibObject.PluginInfo.Guid);
+					Statuses.Instance.Show(2, 2, "Сброс завершён", mLibObject.PluginInfo.Guid);
 					mResetScale = false;
 				}
 			}
@@ -316,7 +317,7 @@ namespace ServiceApplication.Devices.m515sa.InternalControls.Setup
 		/// <param name="e">event args</param>
 		private void mMonitor_StoppedSync(object sender, EventArgs e)
 		{
-			Statuses.Instance.Show(Statuses.Status.Ready, 2, "Мониторинг остановлен", mLibObject.PluginInfo.Guid);
+			Statuses.Instance.Show(2, 2, "Мониторинг остановлен", mLibObject.PluginInfo.Guid);
 			// The mode captured at start is used so that the same controls are unlocked that were
 			// locked.
 			EnableControls(this.mMonitoringMode, false);
@@ -326,11 +327,11 @@ namespace ServiceApplication.Devices.m515sa.InternalControls.Setup
 		private void OnMonitorStartStopClick(object sender, EventArgs e)
 		{
 			// остановка потока мониторирования
-			if (mMonitor.State != ServiceApplication.Types.MonitorWorker.States.Stopped)
+			if (mMonitor.State != ServiceApplication.Types.MonitorWorker.States.Idle)
 				mMonitor.Stop();
 
 			// старт потока мониторирования
-			if (mMonitor.State == ServiceApplication.Types.MonitorWorker.States.Stopped)
+			if (mMonitor.State == ServiceApplication.Types.MonitorWorker.States.Idle)
 			{
 				// The chart is cleared so that a new run does not join onto the old trace.
 				mSerieMon.Clear();
@@ -423,7 +424,7 @@ namespace ServiceApplication.Devices.m515sa.InternalControls.Setup
 		private void timerMonitor_Tick(object sender, EventArgs e)
 		{
 			//  если мониторинг запущен, то отобразим значения
-			if (mMonitor.State == MonitorWorker.States.Started)
+			if (mMonitor.State == MonitorWorker.States.Run)
 			{
 				// если выбран режим Pmeas, то производим переформатирование полученного давления
 				// согласно выбранным ед.измерения
