@@ -1381,6 +1381,8 @@ namespace ServiceApplication.Devices.m502
 				mDataDisplayControl.Dispose();
 			}
 			base.Dispose();
+			// The port and description format set on the options are kept for the next start.
+			SavedContainer<Options>.Save();
 			// Disconnect runs after base disposal and uses only the driver fields.
 			Disconnect();
 		}

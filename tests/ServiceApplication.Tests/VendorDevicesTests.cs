@@ -15,11 +15,37 @@ namespace ServiceApplication.Tests
     // gate: each plug-in is created from its own PluginInfo, its driver is the stand-in in stubs/.
     public class VendorDevicesTests
     {
+        // The main window as the libraries see it: dialogs and message boxes belong to a hidden
+        // form; libraries are created as MainControl creates them, the last one shown is kept.
+        private sealed class VendorHost : IHostWindow
+        {
+            public readonly Form Form = new Form();
+            public ILibraryControl Shown;
+            public VendorHost()
+            {
+                Win = new Win32Window(Form);
+                DialogInvoker = new DialogInvoker(Form);
+            }
+            public ILibraryControl GetLibrary(IPluginInfo info) { return info.GetPluginInstance(this) as ILibraryControl; }
+            public void ShowLibrary(IPluginInfo info) { }
+            public void ShowLibrary(ILibraryControl lib) { Shown = lib; }
+            public void BlockNavigation(bool value) { }
+            public Win32Window Win { get; private set; }
+            public DialogInvoker DialogInvoker { get; private set; }
+            public event EventHandler<Core.Classes.DeviceChangeEventArgs> DeviceChange { add { } remove { } }
+        }
+
         private const string M510Key = "ABCDE-12345-FGHIJ-67890-KLMNO";
+        private const string M502Key = "1234-5678-9012-345";
 
         private static T Field<T>(object owner, string name)
         {
             return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+        }
+
+        private static object Call(object owner, string name, params object[] args)
+        {
+            return owner.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(owner, args);
         }
 
         // Runs the test with Serials.xml holding only the given keys and puts the user's file back.
@@ -70,9 +96,8 @@ namespace ServiceApplication.Tests
             Environment.SetEnvironmentVariable("SELROREN510_SIM_RESISTANCE", "1234.5678");
             WithKeys(() =>
             {
-                using (var form = new FormMain())
                 {
-                    var lib = (IDeviceMeasuring)info.GetPluginInstance(new MainControl(form));
+                    var lib = (IDeviceMeasuring)info.GetPluginInstance(new VendorHost());
                     ((Devices.m510.Selroren510PKMLib)lib).PortName = "COM1";
                     Assert.True(lib.Connect());
                     Assert.True(lib.GetValue(Variable.CurrentId));
@@ -93,6 +118,82 @@ namespace ServiceApplication.Tests
                     ((IDisposable)lib).Dispose();
                 }
             }, info.Guid, M510Key);
+        }
+
+        // A fresh simulated m502 on its own port, connected through the plug-in's own PluginInfo.
+        private static Devices.m502.LibM502 M502(IHostWindow host, string port)
+        {
+            var lib = (Devices.m502.LibM502)new Devices.m502.PluginInfo().GetPluginInstance(host);
+            lib.PortName = port;
+            Assert.True(lib.Connect());
+            return lib;
+        }
+
+        [Fact]
+        public void M502_ConnectsWithTheStoredCodeAndReadsDeviceAndModule()
+        {
+            WithKeys(() =>
+            {
+                {
+                    var lib = M502(new VendorHost(), "COM21");
+                    Assert.Equal(M502Key, Call(lib, "GetHash"));
+                    Assert.Equal(502001, lib.Driver.DeviceInfo.DevNum);
+                    Assert.True(lib.IsModuleConnected);
+                    Assert.Equal("Д160К", lib.ModuleName);
+                    Assert.Equal(new[] { 25, 60, 100, 160 }, lib.Driver.USubranges);
+                    lib.Dispose();
+                    Assert.False(lib.IsConnected);
+                }
+            }, new Devices.m502.PluginInfo().Guid, "1111-1111-1111-111", new Devices.m502.PluginInfo().Guid, M502Key);
+        }
+
+        [Fact]
+        public void M502_WithoutAGoodStoredCodeAsksForItAndKeepsIt()
+        {
+            var info = new Devices.m502.PluginInfo();
+            WithKeys(() =>
+            {
+                var asked = new List<bool>();
+                using (AnswerCodeDialog(M502Key, asked))
+                {
+                    var lib = M502(new VendorHost(), "COM22");
+                    Assert.Single(asked);
+                    Assert.Equal(M502Key, Call(lib, "GetHash"));
+                    lib.Dispose();
+                }
+                var serials = new SerialNumbersList(null);
+                serials.Load();
+                Assert.Contains(M502Key, serials.GetKeys(info.Guid));
+                Assert.Equal("502001", serials.TableCodes.Rows.Cast<System.Data.DataRow>().Last()["number"]);
+            }, info.Guid, "1111-1111-1111-111");
+        }
+
+        [Fact]
+        public void M502_MeasuresPressureInItsUnitsRangeAndZero()
+        {
+            Environment.SetEnvironmentVariable("DRIVER502_SIM_PRESSURE", "50");
+            WithKeys(() =>
+            {
+                {
+                    var lib = M502(new VendorHost(), "COM23");
+                    Assert.True(lib.GetValue(Variable.PressureId));
+                    Assert.Equal(50, lib.Pmeas.SubValues["Value"].Value, 3);
+                    Assert.Equal(HartUnits.kilopascals, lib.Pmeas.UsedUnits);
+                    Assert.True(lib.SetUnits(HartUnits.bars));
+                    Assert.True(lib.GetValue(Variable.PressureId));
+                    Assert.Equal(0.5, lib.Pmeas.SubValues["Value"].Value, 5);
+                    Assert.Equal(HartUnits.bars, lib.Pmeas.UsedUnits);
+                    // 0.9 bar = 90 kPa snaps to the 100 kPa upper limit, -50 kPa to -60 kPa.
+                    Assert.True(lib.SetRange(Variable.PressureId, new LoadPoint(0.9, HartUnits.bars), new LoadPoint(-50, HartUnits.kilopascals)));
+                    lib.Driver.GetModuleInfo(15);
+                    Assert.Equal(100, lib.Driver.Subranges[lib.Driver.ModuleSettings.URV].Urv);
+                    Assert.Equal(-60, lib.Driver.Subranges[lib.Driver.ModuleSettings.LRV].Lrv);
+                    Assert.True(lib.SetZero(Variable.PressureId));
+                    Assert.True(lib.GetValue(Variable.PressureId));
+                    Assert.Equal(0, lib.Pmeas.SubValues["Value"].Value, 5);
+                    lib.Dispose();
+                }
+            }, new Devices.m502.PluginInfo().Guid, M502Key);
         }
     }
 }
