@@ -54,6 +54,10 @@ namespace ServiceApplication.Devices.m502
             bw.WorkerSupportsCancellation = true;
             bw.WorkerReportsProgress = true;
             tmr.Start();
+            // Mono raises RowsRemoved/RowsAdded for the grids' new-row placeholders when their
+            // handles are made; the grids mirror each other only once the control is loaded.
+            inuseflag = true;
+            Load += (s, e) => inuseflag = false;
 
         }
 
@@ -68,6 +72,8 @@ namespace ServiceApplication.Devices.m502
             tmr.Dispose();
             bw.Dispose();
             bw = null;
+            // Mono's grids raise RowsRemoved while they are disposed: no mirroring then.
+            inuseflag = true;
             if (mLibObject.IsConnected)
                 mLibObject.Disconnect();
 

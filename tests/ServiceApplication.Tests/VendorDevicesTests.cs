@@ -48,6 +48,18 @@ namespace ServiceApplication.Tests
             return owner.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(owner, args);
         }
 
+        // Lets the window run until the condition holds (workers report on this thread).
+        private static void Pump(Func<bool> until, int seconds = 20)
+        {
+            DateTime end = DateTime.Now.AddSeconds(seconds);
+            while (!until() && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+            Assert.True(until());
+        }
+
         // Runs the test with Serials.xml holding only the given keys and puts the user's file back.
         private static void WithKeys(Action test, params object[] guidAndKeys)
         {
@@ -193,6 +205,50 @@ namespace ServiceApplication.Tests
                     Assert.Equal(0, lib.Pmeas.SubValues["Value"].Value, 5);
                     lib.Dispose();
                 }
+            }, new Devices.m502.PluginInfo().Guid, M502Key);
+        }
+
+        [Fact]
+        public void M502_MemoryEditorReadsFitsAndWritesTheCoefficients()
+        {
+            WithKeys(() =>
+            {
+                var host = new VendorHost();
+                var lib = M502(host, "COM24");
+                Control shown = null;
+                lib.OnShowNextControl += (s, e) => shown = e.Control;
+                using (var window = new Form())
+                {
+                    var memory = new Devices.m502.ControlMemory(host, lib);
+                    window.Controls.Add(memory);
+                    window.Show();
+                    Field<ComboBox>(memory, "cbModNumber").SelectedIndex = 15;
+                    Field<Button>(memory, "bRead").PerformClick();
+                    var coeffts = Field<DataGridView>(memory, "dgvCoeffts");
+                    Pump(() => Field<bool>(memory, "readinfo"));
+                    Assert.Equal(12, coeffts.Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow));
+                    Assert.Equal(300f, coeffts[0, 3].Value);
+                    Assert.Equal(5, Field<DataGridView>(memory, "dgvCalDataP").Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow));
+
+                    // The least-squares fit of the 15 calibration points gives the module's polynomial back.
+                    Field<Button>(memory, "bEval").PerformClick();
+                    Assert.Equal(-132.5, Convert.ToDouble(coeffts[0, 0].Value), 1);
+                    Assert.Equal(300, Convert.ToDouble(coeffts[0, 3].Value), 1);
+                    Assert.Equal(50, Convert.ToDouble(coeffts[0, 4].Value), 1);
+
+                    coeffts[0, 0].Value = -130f;
+                    Field<Button>(memory, "bWriteCoeff").PerformClick();
+                    float written = 0;
+                    Pump(() => !Field<System.ComponentModel.BackgroundWorker>(memory, "bw").IsBusy
+                        && lib.Driver.ReadCalCoeff(7, 0, out written) && written == -130f);
+
+                    Field<Button>(memory, "bNLGraph").PerformClick();
+                    Assert.IsType<NonlinearityView>(shown);
+                    window.Controls.Remove(memory);
+                    memory.Dispose();
+                }
+                Assert.False(lib.IsConnected);
+                lib.Dispose();
             }, new Devices.m502.PluginInfo().Guid, M502Key);
         }
     }
