@@ -172,8 +172,6 @@ namespace ServiceApplication.Types
             // saved under the same parent record.
             this.mDataset.Tables[dataBlock.TableName].Columns[this.mXmlDataBlock.ColumnParentId].DefaultValue = this.mXmlDataBlock.ParentId;
             this.mDataset.Tables[dataBlock.TableName].Columns["xmldata"].DefaultValue = "<?xml version=\"1.0\" encoding=\"utf-8\"?><xmldata/>";
-            this.dgvList.DataSource = this.mDataset;
-            this.dgvList.DataMember = dataBlock.TableName;
 
             DatabaseResult result = Database.Instance.Open(this);
             try
@@ -210,6 +208,10 @@ namespace ServiceApplication.Types
                 result = Database.Instance.Close(this);
             }
 
+            // Bound once the rows are loaded: Mono's grid bound to a table still being filled
+            // shows some rows twice.
+            this.dgvList.DataSource = this.mDataset;
+            this.dgvList.DataMember = dataBlock.TableName;
             this.CheckData();
         }
 

@@ -82,7 +82,7 @@ namespace ServiceApplication.Tests
 
             List<string> tables;
             Assert.True(Database.Instance.ExistsTables(out tables));
-            Assert.Equal(new[] { "accounts", "accounts_log", "check_checks", "check_devices", "check_vocabulary", "def_points", "def_series", "def_subranges" },
+            Assert.Equal(new[] { "accounts", "accounts_log", "calibr_datablocks", "calibr_devices", "calibr_memory", "calibr_rowsets", "check_checks", "check_devices", "check_vocabulary", "def_points", "def_series", "def_subranges" },
                 tables.OrderBy(t => t, StringComparer.Ordinal));
             Assert.Equal(11L, Scalar("select count(*) from check_vocabulary"));
             Assert.Equal(10L, Scalar("select count(*) from def_points"));

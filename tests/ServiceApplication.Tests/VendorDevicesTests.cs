@@ -48,6 +48,68 @@ namespace ServiceApplication.Tests
             return owner.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(owner, args);
         }
 
+        // Answers the dialogs the jobs open: the access code, the choice of a coefficient block (the
+        // one offered); an exception viewer is closed and noted.
+        private static Timer Dialogs(string code, List<string> seen)
+        {
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+                {
+                    if (f is FormSerialCode)
+                    {
+                        seen.Add("code");
+                        Field<MaskedTextBox>(f, "mtbCode").Text = code;
+                        Field<Button>(f, "bOk").PerformClick();
+                    }
+                    else if (f is Devices.m502.FormCoeffsBlockSelector && f.Visible)
+                    {
+                        seen.Add("block");
+                        var list = (DataGridView)f.Controls.Find("dgvList", true).Single();
+                        list.CurrentCell = list.Rows[0].Cells[0];
+                        ((Button)f.Controls.Find("bOk", true).Single()).PerformClick();
+                    }
+                    else if (f.GetType().Name == "FExceptionViewer")
+                    {
+                        seen.Add("exception");
+                        f.Close();
+                    }
+                }
+            };
+            timer.Start();
+            return timer;
+        }
+
+        // Runs the test on a database of its own (the SQLite layer on a temporary file), as the
+        // program's settings choose it; the user's settings are put back after.
+        private static void WithDatabase(Action test)
+        {
+            var list = (List<IPluginInfo>)typeof(Plugins).GetField("mPluginsInfo", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Plugins.Instance);
+            foreach (IPluginInfo info in new IPluginInfo[] { new DB.SQLite.PluginInfo(), new HtmlViewer.PluginInfo() })
+                if (!Plugins.Instance.Contains(info.Guid))
+                    list.Add(info);
+            string dir = Path.Combine(Path.GetTempPath(), "vendor-db-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            var options = SavedContainer<DB.SQLite.Options>.Instance;
+            string file = options.DatabaseFile, backups = options.BackupDirectory;
+            try
+            {
+                options.DatabaseFile = Path.Combine(dir, "base.db");
+                options.BackupDirectory = dir;
+                string error;
+                Assert.True(Core.DB.Database.Instance.ConnectionTest(out error), error);
+                test();
+            }
+            finally
+            {
+                options.DatabaseFile = file;
+                options.BackupDirectory = backups;
+                System.Data.SQLite.SQLiteConnection.ClearAllPools();
+                try { Directory.Delete(dir, true); } catch (IOException) { }
+            }
+        }
+
         // Lets the window run until the condition holds (workers report on this thread).
         private static void Pump(Func<bool> until, int seconds = 20)
         {
@@ -58,6 +120,11 @@ namespace ServiceApplication.Tests
                 System.Threading.Thread.Sleep(20);
             }
             Assert.True(until());
+        }
+
+        private static void Click(Control control)
+        {
+            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { EventArgs.Empty });
         }
 
         // Runs the test with Serials.xml holding only the given keys and puts the user's file back.
@@ -250,6 +317,52 @@ namespace ServiceApplication.Tests
                 Assert.False(lib.IsConnected);
                 lib.Dispose();
             }, new Devices.m502.PluginInfo().Guid, M502Key);
+        }
+
+        [Fact]
+        public void M502_DataOperationsReadTheMemoryIntoTheDatabaseShowItAndGiveTheNonlinearity()
+        {
+            WithDatabase(() => WithKeys(() =>
+            {
+                var seen = new List<string>();
+                var host = new VendorHost();
+                var lib = M502(host, "COM25");
+                Control shown = null;
+                lib.OnShowNextControl += (s, e) => shown = e.Control;
+                // The calibrator's setup block and its rowset, as a calibration setup makes them.
+                lib.DeviceSetupInfo.ParentId = Guid.NewGuid();
+                Assert.True(lib.DeviceSetupInfo.InitDefaultDataRow());
+                lib.DeviceRowset.ParentId = lib.DeviceSetupInfo.Id;
+                Assert.True(lib.DeviceRowset.InitDefaultDataRow());
+                using (Dialogs(M502Key, seen))
+                using (var window = new Form())
+                {
+                    Control data = lib.GetDataOperationControl();
+                    window.Controls.Add(data);
+                    window.Show();
+                    Click(data.Controls.Find("spcireaddata", true).Single());
+                    Pump(() => host.Shown != null);
+                    Assert.Equal(new[] { "block" }, seen);
+                    string html = File.ReadAllText(Field<string>(((LibraryControlBase)host.Shown).LibControl, "mTempFileName"));
+                    Assert.Contains("Д160К", html);
+                    Assert.Contains("<th>k03</th><td>300</td>", html);
+
+                    // The memory block and the calibration points are in the database.
+                    var memory = new XmlDataBlock("calibr_memory", "memoryId", "blockId");
+                    memory.Id = Field<XmlDataBlock>(lib, "mDeviceMemoryBlock").Id;
+                    Assert.True(memory.LoadData());
+                    Assert.Equal("300", memory.XmlData.SelectSingleNode("ModuleSettings/k03").InnerText);
+                    var rowset = new XmlDataBlock("calibr_rowsets", "rowsetId", "blockId");
+                    rowset.Id = lib.DeviceRowset.Id;
+                    Assert.True(rowset.LoadData());
+                    Assert.Equal(15, rowset.XmlData.SelectNodes("rowset/row").Count);
+
+                    Click(data.Controls.Find("spcicalcnonlinearity", true).Single());
+                    Pump(() => shown is NonlinearityView);
+                    Assert.DoesNotContain("exception", seen);
+                }
+                lib.Dispose();
+            }, new Devices.m502.PluginInfo().Guid, M502Key));
         }
     }
 }

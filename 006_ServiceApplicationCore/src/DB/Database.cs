@@ -599,6 +599,38 @@ namespace ServiceApplication.Core.DB
                 mDataTemplates.Tables["def_points"].Columns.Add("value", typeof(double));
                 mDataTemplates.Tables["def_points"].PrimaryKey = new DataColumn[ 1 ] { mDataTemplates.Tables["def_points"].Columns["pointId"] };
             }
+
+            // Блоки данных калибровки приборов: DeviceDataBlock (calibr_devices) и XmlDataBlock
+            // настроек, строк и памяти приборов (таблица, столбец блока, столбец родителя).
+            if ( !mDataTemplates.Tables.Contains("calibr_devices") )
+            {
+                mDataTemplates.Tables.Add("calibr_devices");
+                mDataTemplates.Tables["calibr_devices"].Columns.Add("deviceId", typeof(Guid));
+                mDataTemplates.Tables["calibr_devices"].Columns.Add("libraryId", typeof(Guid));
+                mDataTemplates.Tables["calibr_devices"].Columns.Add("whencreated", typeof(DateTime));
+                mDataTemplates.Tables["calibr_devices"].Columns.Add("serialNumber", typeof(String));
+                mDataTemplates.Tables["calibr_devices"].Columns["serialNumber"].ExtendedProperties.Add("length", 40);
+                mDataTemplates.Tables["calibr_devices"].Columns.Add("comment", typeof(String));
+                mDataTemplates.Tables["calibr_devices"].Columns["comment"].ExtendedProperties.Add("length", 255);
+                mDataTemplates.Tables["calibr_devices"].PrimaryKey = new DataColumn[ 1 ] { mDataTemplates.Tables["calibr_devices"].Columns["deviceId"] };
+            }
+
+            foreach ( string[] block in new string[][] { new string[] { "calibr_datablocks", "blockId", "deviceId" },
+                new string[] { "calibr_rowsets", "rowsetId", "blockId" }, new string[] { "calibr_memory", "memoryId", "blockId" } } )
+            {
+                if ( !mDataTemplates.Tables.Contains(block[ 0 ]) )
+                {
+                    DataTable table = mDataTemplates.Tables.Add(block[ 0 ]);
+                    table.Columns.Add(block[ 1 ], typeof(Guid));
+                    table.Columns.Add(block[ 2 ], typeof(Guid));
+                    table.Columns.Add("whencreated", typeof(DateTime));
+                    table.Columns.Add("comment", typeof(String));
+                    table.Columns["comment"].ExtendedProperties.Add("length", 255);
+                    table.Columns.Add("xmldata", typeof(String));
+                    table.Columns["xmldata"].ExtendedProperties.Add("length", 1000000);
+                    table.PrimaryKey = new DataColumn[ 1 ] { table.Columns[block[ 1 ]] };
+                }
+            }
         }
 
         /// <summary>
