@@ -194,6 +194,12 @@ namespace ServiceApplication.Tests
                     Assert.True(lib.GetAccuracy(Variable.VoltageId, out double accuracy, descriptions));
                     Assert.Equal(0.0075, accuracy);
                     Assert.StartsWith("Lorbefen-510 № ", descriptions.Single());
+                    // A reading on a closed link closes it and tells the user.
+                    bool lost = false;
+                    ((Devices.m510.Selroren510PKMLib)lib).ConnectionLost += (s, e) => lost = true;
+                    lib.Disconnect();
+                    Assert.False(lib.GetValue(Variable.CurrentId));
+                    Assert.True(lost);
                     ((IDisposable)lib).Dispose();
                 }
             }, info.Guid, M510Key);
@@ -363,6 +369,97 @@ namespace ServiceApplication.Tests
                 }
                 lib.Dispose();
             }, new Devices.m502.PluginInfo().Guid, M502Key));
+        }
+
+        [Fact]
+        public void M502_AsContactTesterReadsTheContactsOfTheTestedDevice()
+        {
+            var info = new Devices.m502.PluginInfo();
+            Assert.Contains("contact tester", info.Tags);
+            WithKeys(() =>
+            {
+                var tester = (IContactTester)M502(new VendorHost(), "COM26");
+                Environment.SetEnvironmentVariable("DRIVER502_SIM_PRESSURE", "30");
+                Assert.True(tester.Read());
+                Assert.False(tester.GetState(1));
+                Environment.SetEnvironmentVariable("DRIVER502_SIM_PRESSURE", "60");
+                Assert.True(tester.Read());
+                Assert.True(tester.GetState(1));
+                Assert.False(tester.GetState(2));
+                Environment.SetEnvironmentVariable("DRIVER502_SIM_PRESSURE", "130");
+                Assert.True(tester.Read());
+                Assert.True(tester.GetState(2));
+                Assert.False(tester.GetState(3));
+                ((IDisposable)tester).Dispose();
+                Assert.False(tester.Read());
+            }, info.Guid, M502Key);
+        }
+
+        [Fact]
+        public void M502_AsCalibrationTargetAddsAnAveragedRowPerPoint()
+        {
+            Environment.SetEnvironmentVariable("DRIVER502_SIM_PRESSURE", "80");
+            WithKeys(() =>
+            {
+                var lib = M502(new VendorHost(), "COM27");
+                var target = (IDeviceTargetSaved)lib;
+                Assert.Same(lib.Pmeas, target.TargetVars.Single());
+                lib.Average = 3;
+                Assert.True(target.ProcessPoint());
+                Assert.True(target.ProcessPoint());
+                var rows = target.DeviceRowset.XmlData.SelectNodes("rowset/row");
+                Assert.Equal(2, rows.Count);
+                Assert.Equal(80, double.Parse(rows[1].Attributes["PmeasValue"].Value), 3);
+                Assert.NotNull(target.DeviceRowset.XmlData.SelectSingleNode("columns/PmeasPcode"));
+                lib.Dispose();
+            }, new Devices.m502.PluginInfo().Guid, M502Key);
+        }
+
+        [Fact]
+        public void M510_AWrongStoredCodeAsksForTheCode()
+        {
+            var info = new Devices.m510.PluginInfo();
+            WithKeys(() =>
+            {
+                var seen = new List<string>();
+                using (Dialogs(M510Key, seen))
+                {
+                    var lib = (Devices.m510.Selroren510PKMLib)info.GetPluginInstance(new VendorHost());
+                    lib.PortName = "COM1";
+                    Assert.True(lib.Connect());
+                    Assert.Equal(new[] { "code" }, seen);
+                    Assert.EndsWith("Код доступа: " + M510Key, lib.InfoText);
+                    lib.Dispose();
+                }
+            }, info.Guid, "ZZZZZ-12345-FGHIJ-67890-KLMNO");
+        }
+
+        [Fact]
+        public void M510_ScreenConnectsAndMeasuresInTheChosenSubrange()
+        {
+            var info = new Devices.m510.PluginInfo();
+            Environment.SetEnvironmentVariable("SELROREN510_SIM_VOLTAGE", "0.123456789");
+            WithKeys(() =>
+            {
+                var lib = (Devices.m510.Selroren510PKMLib)info.GetPluginInstance(new VendorHost());
+                using (var window = new Form())
+                {
+                    Control page = lib.LibControl;
+                    window.Controls.Add(page);
+                    window.Show();
+                    Field<ComboBox>(page, "cbPortName").Text = "COM1";
+                    Click(Field<Button>(page, "bConnectDevice"));
+                    Pump(() => Field<Label>(page, "lDeviceInfo").Text.Contains(M510Key));
+                    Field<ComboBox>(page, "cbVariable").SelectedIndex = 1;
+                    Field<ComboBox>(page, "cbSubrange").SelectedIndex = 1;
+                    Click(Field<Button>(page, "bMeasure"));
+                    Pump(() => Field<Label>(page, "lValue").Text.StartsWith(0.12346.ToString() + " "));
+                    Assert.Equal("COM1", lib.PortName);
+                    window.Controls.Remove(page);
+                }
+                lib.Dispose();
+                Assert.False(lib.IsConnected);
+            }, info.Guid, M510Key);
         }
     }
 }
