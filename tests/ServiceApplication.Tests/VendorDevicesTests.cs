@@ -37,6 +37,7 @@ namespace ServiceApplication.Tests
 
         private const string M510Key = "ABCDE-12345-FGHIJ-67890-KLMNO";
         private const string M502Key = "1234-5678-9012-345";
+        private const string M515Key = "ABCDE-12345-FGHIJ-67890-KLMNO";
 
         private static T Field<T>(object owner, string name)
         {
@@ -460,6 +461,57 @@ namespace ServiceApplication.Tests
                 lib.Dispose();
                 Assert.False(lib.IsConnected);
             }, info.Guid, M510Key);
+        }
+
+        // The m515 connected with its stored code and its calibrator and module read.
+        private static Devices.m515sa.Selroren515 M515()
+        {
+            var lib = (Devices.m515sa.Selroren515)new Devices.m515sa.Classes.PluginInfo().GetPluginInstance(new VendorHost());
+            lib.PortName = "COM1";
+            Assert.True(lib.Connect());
+            Assert.True(lib.InitializeData());
+            return lib;
+        }
+
+        // Shows a mode screen of the m515 in a window.
+        private static Form Show(Control page)
+        {
+            var window = new Form();
+            window.Controls.Add(page);
+            window.Show();
+            return window;
+        }
+
+        [Fact]
+        public void M515_ScreenConnectsWithTheCodeAndShowsCalibratorModuleAndModes()
+        {
+            var info = new Devices.m515sa.Classes.PluginInfo();
+            string options = Path.Combine(AppOptions.DataDir, typeof(Devices.m515sa.Classes.Options.Options).FullName + ".xml");
+            string kept = File.Exists(options) ? File.ReadAllText(options) : null;
+            WithKeys(() =>
+            {
+                var seen = new List<string>();
+                var lib = (Devices.m515sa.Selroren515)info.GetPluginInstance(new VendorHost());
+                using (Dialogs(M515Key, seen))
+                using (var window = Show(lib.LibControl))
+                {
+                    Control page = lib.LibControl;
+                    var port = Field<ComboBox>(page, "cbPortName");
+                    port.Items.Add("COM1");
+                    port.SelectedItem = "COM1";
+                    Click(Field<Button>(page, "bConnectDevice"));
+                    Pump(() => Field<Label>(page, "lDeviceInfo").Text.EndsWith("Код доступа: " + M515Key));
+                    Assert.Equal(new[] { "code" }, seen);
+                    Assert.Contains("ВПИ: 2500 кПа", Field<Label>(page, "lModuleInfo").Text);
+                    Assert.Equal(new[] { "monitoring", "archive", "hermetic", "setup" },
+                        Field<FlowLayoutPanel>(page, "flpMenu").Controls.OfType<StartPageCommandItem>().Select(i => i.Command));
+                    Assert.Equal("515001", lib.SerialNumber);
+                }
+                lib.Dispose();
+                Assert.Contains(M515Key, new Func<SerialNumbersList>(() => { var l = new SerialNumbersList(null); l.Load(); return l; })().GetKeys(info.Guid));
+                Assert.Equal("COM1", SavedContainer<Devices.m515sa.Classes.Options.Options>.Load(options).Connection.PortName);
+            });
+            if (kept != null) File.WriteAllText(options, kept); else File.Delete(options);
         }
     }
 }

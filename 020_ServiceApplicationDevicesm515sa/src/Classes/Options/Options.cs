@@ -9,14 +9,14 @@ namespace ServiceApplication.Devices.m515sa.Classes.Options
     public class Options : MarshalByRefObject
     {
         /// <summary>
-        /// Setters are private: each section is created once here and callers change its fields,
-        /// never swap the object.
+        /// Each section is created once here and callers change its fields; the setters are
+        /// public only so that the saved file can be read back (SavedContainer).
         /// </summary>
-        public ConnectionOptions Connection { get; private set; }
-        public MonitoringOptions Monitoring { get; private set; }
-        public HermTestOptions HermTest { get; private set; }
-        public DeviceOptions Device { get; private set; }
-        public SetupOptions Setup { get; private set; }
+        public ConnectionOptions Connection { get; set; }
+        public MonitoringOptions Monitoring { get; set; }
+        public HermTestOptions HermTest { get; set; }
+        public DeviceOptions Device { get; set; }
+        public SetupOptions Setup { get; set; }
 
         /// <summary>
         /// The saved options (SavedContainer), the same object ControlSetup uses.
