@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -512,6 +513,150 @@ namespace ServiceApplication.Tests
                 Assert.Equal("COM1", SavedContainer<Devices.m515sa.Classes.Options.Options>.Load(options).Connection.PortName);
             });
             if (kept != null) File.WriteAllText(options, kept); else File.Delete(options);
+        }
+
+        [Fact]
+        public void M515_ArchiveIsReadIntoGridsAndMadeIntoTheCheckImportDocument()
+        {
+            WithKeys(() =>
+            {
+                var lib = M515();
+                var archive = new Devices.m515sa.InternalControls.Archive.ControlArchive(lib);
+                using (Show(archive))
+                {
+                    Click(Field<Button>(archive, "bReadArchive"));
+                    var pages = Field<DataGridView>(archive, "dgvPages");
+                    Pump(() => Field<Button>(archive, "bReadArchive").Enabled && pages.DataSource != null);
+                    DataTable records = Field<DataSet>(archive, "mData").Tables["records"];
+                    Assert.Equal(2, Field<DataSet>(archive, "mData").Tables["pages"].Rows.Count);
+                    Assert.Equal(20, records.Rows.Count);
+                    // The 1 MPa page in its own units.
+                    Assert.Contains(records.Rows.Cast<DataRow>(), r => (double)r["p"] == 0.5);
+
+                    var doc = Field<System.Xml.XmlDocument>(archive, "mArchiveDocument");
+                    var device = doc.SelectSingleNode("/data/devices/device[serialNumber='1001']");
+                    Assert.Equal("ad48ca37-563c-453d-987d-62ebbb4b5842", device["typeId"].InnerText);
+                    Assert.Equal("250", device["urv"].InnerText);
+                    Assert.Equal(10, device.SelectNodes("checks/check/pointsTable/load/points").Count);
+                    var data = device.SelectSingleNode("checks/check/data/data");
+                    Assert.Equal("1001", data.SelectSingleNode("commonInfo/serialNumber").InnerText);
+                    Assert.Equal("ByStandart", data.SelectSingleNode("checkConditions/checkMethod").InnerText);
+                    // The transducer is off by 0.01 mA mid-range and 0.008 mA more on the way down.
+                    Assert.Equal("0.11", data.SelectSingleNode("results/accuracy/max").InnerText);
+                    Assert.Equal("0", data.SelectSingleNode("results/variation/max").InnerText);
+                }
+                lib.Dispose();
+            }, new Devices.m515sa.Classes.PluginInfo().Guid, M515Key);
+        }
+
+        [Fact]
+        public void M515_SetupZeroesScalesAndResetsTheModule()
+        {
+            Environment.SetEnvironmentVariable("PKD501_SIM_PRESSURE", "100");
+            WithKeys(() =>
+            {
+                var lib = M515();
+                var setup = new Devices.m515sa.InternalControls.Setup.ControlSetup(lib);
+                double reference = 0;
+                var answer = new Timer { Interval = 100 };
+                answer.Tick += (s, e) =>
+                {
+                    foreach (FormQuery q in Application.OpenForms.OfType<FormQuery>().ToArray())
+                    {
+                        ((NumericUpDown)Field<Control>(q, "mCtrl")).Value = (decimal)reference;
+                        Field<Button>(q, "bOk").PerformClick();
+                    }
+                };
+                answer.Start();
+                using (answer)
+                using (Show(setup))
+                {
+                    Label value = Field<Label>(setup, "lMeasMonValues");
+                    Func<double, bool> shows = v => value.Text.StartsWith(v.ToString("F3") + " ");
+                    Click(Field<Button>(setup, "bMonitoringStartStop"));
+                    Pump(() => shows(100));
+                    Click(Field<Button>(setup, "bZero"));
+                    Pump(() => shows(0));
+                    Environment.SetEnvironmentVariable("PKD501_SIM_PRESSURE", "150");
+                    Pump(() => shows(50));
+                    reference = 55;
+                    Click(Field<Button>(setup, "bScale"));
+                    Pump(() => shows(55));
+                    // The reset is confirmed in a message box.
+                    using (var confirm = new Timer { Interval = 100 })
+                    {
+                        confirm.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Text == "Внимание").ToArray()) f.DialogResult = DialogResult.OK; };
+                        confirm.Start();
+                        Click(Field<Button>(setup, "bReset"));
+                    }
+                    Pump(() => shows(150));
+                    Click(Field<Button>(setup, "bMonitoringStartStop"));
+                    setup.Dispose();
+                }
+                lib.Dispose();
+            }, new Devices.m515sa.Classes.PluginInfo().Guid, M515Key);
+        }
+
+        [Fact]
+        public void M515_LeakTestComparesThePressureRateWithTheLimit()
+        {
+            Environment.SetEnvironmentVariable("PKD501_SIM_PRESSURE", "100");
+            WithKeys(() =>
+            {
+                var lib = M515();
+                var test = new Devices.m515sa.InternalControls.HermTest.ControlHermTest(lib);
+                using (Show(test))
+                {
+                    Field<NumericUpDown>(test, "numTestTime").Value = 2;
+                    Field<NumericUpDown>(test, "numLimit").Value = 1;
+                    Button start = Field<Button>(test, "bStartStop");
+                    Label result = Field<Label>(test, "lResult");
+                    Click(start);
+                    Pump(() => start.Text == "Остановить");
+                    Pump(() => start.Text == "Запустить");
+                    Assert.StartsWith("Система герметична", result.Text);
+
+                    // 1 kPa lost within the 2 s test: about 30 kPa/min.
+                    Click(start);
+                    Pump(() => start.Text == "Остановить");
+                    System.Threading.Thread.Sleep(300);
+                    Environment.SetEnvironmentVariable("PKD501_SIM_PRESSURE", "99");
+                    Pump(() => start.Text == "Запустить");
+                    Assert.StartsWith("Система негерметична", result.Text);
+                    Assert.InRange(Field<double>(test, "mPressureCurrentValue") - Field<double>(test, "mPressureStartValue"), -1.001, -0.999);
+                    test.Dispose();
+                }
+                lib.Dispose();
+            }, new Devices.m515sa.Classes.PluginInfo().Guid, M515Key);
+        }
+
+        [Fact]
+        public void M515_MonitoringShowsTheReadingAndLogsIt()
+        {
+            Environment.SetEnvironmentVariable("PKD501_SIM_PRESSURE", "250");
+            WithKeys(() =>
+            {
+                var lib = M515();
+                var monitoring = new Devices.m515sa.InternalControls.Monitoring.ControlMonitoring(lib);
+                string file = Path.Combine(Path.GetTempPath(), "m515log" + Guid.NewGuid().ToString("N") + ".csv");
+                using (Show(monitoring))
+                {
+                    Field<ComboBox>(monitoring, "cbUnits").SelectedItem = HartUnits.bars;
+                    Field<NumericUpDown>(monitoring, "numInterval").Value = 1;
+                    Click(Field<Button>(monitoring, "bStartStop"));
+                    Pump(() => Field<Label>(monitoring, "lValue").Text.StartsWith(2.5.ToString("F3") + " "));
+                    DataTable log = Field<DataTable>(monitoring, "mLog");
+                    Pump(() => log.Rows.Count >= 2);
+                    Click(Field<Button>(monitoring, "bStartStop"));
+                    monitoring.SaveLog(file, true);
+                    string[] lines = File.ReadAllLines(file);
+                    Assert.Equal(log.Rows.Count, lines.Length);
+                    Assert.EndsWith(";" + 2.5 + ";" + GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToString(HartUnits.bars), lines[0]);
+                    File.Delete(file);
+                    monitoring.Dispose();
+                }
+                lib.Dispose();
+            }, new Devices.m515sa.Classes.PluginInfo().Guid, M515Key);
         }
     }
 }
