@@ -50,7 +50,7 @@ namespace ServiceApplication.Devices.m510
 
             GroupBox gbConnect = new GroupBox();
             gbConnect.Text = "Подключение";
-            gbConnect.Size = new Size(420, 80);
+            gbConnect.Size = new Size(420, 100);
             cbPortName = new ComboBox();
             cbPortName.Location = new Point(10, 20);
             cbPortName.Width = 150;
