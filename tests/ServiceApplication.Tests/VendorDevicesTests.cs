@@ -235,6 +235,41 @@ namespace ServiceApplication.Tests
         }
 
         [Fact]
+        public void M502_ScreenConnectsAndOpensTheMemoryEditorAndTheCalibrationData()
+        {
+            Environment.SetEnvironmentVariable("DRIVER502_SIM_PRESSURE", "42.5");
+            WithKeys(() =>
+            {
+                var lib = (Devices.m502.LibM502)new Devices.m502.PluginInfo().GetPluginInstance(new VendorHost());
+                Control shown = null;
+                lib.OnShowNextControl += (s, e) => shown = e.Control;
+                using (var window = Show(lib.LibControl))
+                {
+                    var page = (Devices.m502.MainLibInterface)lib.LibControl;
+                    Field<ComboBox>(page, "cbPortName").Text = "COM28";
+                    Click(Field<Button>(page, "bConnectDevice"));
+                    Pump(() => Field<Label>(page, "lDeviceInfo").Text.EndsWith("Код доступа: " + M502Key));
+                    Assert.StartsWith("Модуль: Д160К", Field<Label>(page, "lModuleInfo").Text);
+                    Click(Field<Button>(page, "bMeasure"));
+                    Pump(() => Field<Label>(page, "lValue").Text.StartsWith(42.5.ToString("F3") + " "));
+
+                    Click(page.Controls.Find("spcimemory", true).Single());
+                    Assert.IsType<Devices.m502.ControlMemory>(shown);
+                    // Back on the screen the editor is gone and the calibrator is read again.
+                    shown.Dispose();
+                    page.PrepareControlBackFromStack();
+                    Pump(() => page.Controls.Find("spcidata", true).Length == 1 && lib.IsConnected);
+                    Click(page.Controls.Find("spcidata", true).Single());
+                    Assert.Same(lib.GetDataOperationControl(), shown);
+                    page.PrepareControlBackFromStack();
+                    Assert.NotSame(shown, lib.GetDataOperationControl());
+                    Pump(() => !Field<System.ComponentModel.BackgroundWorker>(page, "mWorker").IsBusy);
+                }
+                lib.Dispose();
+            }, new Devices.m502.PluginInfo().Guid, M502Key);
+        }
+
+        [Fact]
         public void M502_WithoutAGoodStoredCodeAsksForItAndKeepsIt()
         {
             var info = new Devices.m502.PluginInfo();
