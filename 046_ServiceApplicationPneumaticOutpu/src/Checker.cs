@@ -11,18 +11,9 @@ using System.Security.Cryptography;
 using ServiceApplication.Check.Common;
 using ServiceApplication.Types;
 using ServiceApplication.Types.Classes;
-using ServiceApplication.Types.Collections;
-using ServiceApplication.Controls.ProtocolPrinter;
-using ServiceApplication.Controls.PressureAlarmEditor;
 using ServiceApplication.Core;
 using ServiceApplication.Core.Plugins;
 using Db = ServiceApplication.Core.DB.Database;
-using ServiceApplication.Collections;
-using ServiceApplication.Windows;
-using ServiceApplication.Windows.Users;
-using ServiceApplication.ControlsLibrary.Collections;
-using ServiceApplication.ControlsLibrary.Classes;
-using SA.MC2;
 
 namespace ServiceApplication.PneumaticOutputCheck
     ///<summary>
@@ -345,13 +336,13 @@ namespace ServiceApplication.PneumaticOutputCheck
         }
 
         /// <summary>
-        /// Resets every device's state before stopping, so no device keeps an in-progress state
-        /// after the end.
+        /// Marks every device checked before stopping, so no device keeps an in-progress state
+        /// after the end and FinalCheck's Stop handler enables "Далее".
         /// </summary>
         private void Complete()
         {
             foreach (var item in mLibObject.CheckSchema.CheckingDeviceList)
-                item.State = CurrentCheckState.None;
+                item.State = CurrentCheckState.Completed;
             StopAsync();
         }
 

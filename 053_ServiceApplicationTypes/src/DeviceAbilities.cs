@@ -21,7 +21,25 @@ namespace ServiceApplication.Types
         ComputerControlled = 0x00000002,
         Controller = 0x00000004,
         Modbus = 0x00000008,
-        ReadVars = 0x00000010,
-        TestRelays = 0x00000020
+        /// <summary>
+        /// Values can be read in the background while the device is in use (Agilent 34401A).
+        /// </summary>
+        SupportBackgroundRead = 0x00000010,
+        /// <summary>
+        /// Measures its common variable itself (PPC pressure controller).
+        /// </summary>
+        MeasureCommon = 0x00000020,
+        /// <summary>
+        /// The current loop is loaded by the device's own input (m514 multimeter).
+        /// </summary>
+        IsOwnCurrentLoaded = 0x00000040,
+        /// <summary>
+        /// Reads its variables for the calibration process (m502 calibrator).
+        /// </summary>
+        ReadVars = 0x00000080,
+        /// <summary>
+        /// Tests the contacts of the checked device (m502 calibrator).
+        /// </summary>
+        TestRelays = 0x00000100
     }
 }
