@@ -387,7 +387,7 @@ namespace ServiceApplication.Tests
                     Pump(() => host.Shown != null);
                     Assert.Equal(new[] { "block" }, seen);
                     string html = File.ReadAllText(Field<string>(((LibraryControlBase)host.Shown).LibControl, "mTempFileName"));
-                    Assert.Contains("Д160К", html);
+                    Assert.Contains("<th>MCode</th><td>7</td>", html);
                     Assert.Contains("<th>k03</th><td>300</td>", html);
 
                     // The memory block and the calibration points are in the database.
