@@ -32,6 +32,14 @@ namespace ServiceApplication.Types
         /// <summary>
         /// The current loop is loaded by the device's own input (m514 multimeter).
         /// </summary>
-        IsOwnCurrentLoaded = 0x00000040
+        IsOwnCurrentLoaded = 0x00000040,
+        /// <summary>
+        /// Reads its variables for the calibration process (m502 calibrator).
+        /// </summary>
+        ReadVars = 0x00000080,
+        /// <summary>
+        /// Tests the contacts of the checked device (m502 calibrator).
+        /// </summary>
+        TestRelays = 0x00000100
     }
 }
