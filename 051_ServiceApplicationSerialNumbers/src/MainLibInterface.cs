@@ -149,6 +149,7 @@ namespace ServiceApplication.SerialNumbers
 					{
 						e.Value = info.Name;
 						e.FormattingApplied = true;
+						break;
 					}
 				}
 			}

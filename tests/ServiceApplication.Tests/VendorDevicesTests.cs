@@ -91,6 +91,8 @@ namespace ServiceApplication.Tests
             foreach (IPluginInfo info in new IPluginInfo[] { new DB.SQLite.PluginInfo(), new HtmlViewer.PluginInfo() })
                 if (!Plugins.Instance.Contains(info.Guid))
                     list.Add(info);
+            // Database.Instance may have been made before the layer was in the list.
+            Core.DB.Database.Instance.SelectDriver(new DB.SQLite.PluginInfo().Name);
             string dir = Path.Combine(Path.GetTempPath(), "vendor-db-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             var options = SavedContainer<DB.SQLite.Options>.Instance;
