@@ -13,64 +13,64 @@ namespace ServiceApplication.Devices.m520.Driver
 				//
 				new Code518("2.5K", 3.5, new Range518[] {
 						new Range518(new Subrange518[] {
-							new Subrange518( 0, 1.6, RangeType.Positive ),
-							new Subrange518( 0, 2.5, RangeType.Positive )
+							new Subrange518( 0, 1.6, RangeType.Gage ),
+							new Subrange518( 0, 2.5, RangeType.Gage )
 						})
 					}),
 				new Code518("6.3K", 8.5, new Range518[] {
 						new Range518(new Subrange518[] {
-							new Subrange518( 0, 4.0, RangeType.Positive ),
-							new Subrange518( 0, 6.3, RangeType.Positive )
+							new Subrange518( 0, 4.0, RangeType.Gage ),
+							new Subrange518( 0, 6.3, RangeType.Gage )
 						})
 					}),
 				new Code518("25K", 35, new Range518[] {
 						new Range518(new Subrange518[] {
-							new Subrange518( 0, 10, RangeType.Positive ),
-							new Subrange518( 0, 16, RangeType.Positive ),
-							new Subrange518( 0, 25, RangeType.Positive )
+							new Subrange518( 0, 10, RangeType.Gage ),
+							new Subrange518( 0, 16, RangeType.Gage ),
+							new Subrange518( 0, 25, RangeType.Gage )
 						})
 					}),
 				new Code518("160K", 220, new Range518[] {
 						new Range518(new Subrange518[] {
-							new Subrange518( 0, 40, RangeType.Positive ),
-							new Subrange518( 0, 63, RangeType.Positive ),
-							new Subrange518( 0, 100, RangeType.Positive ),
-							new Subrange518( 0, 160, RangeType.Positive )
+							new Subrange518( 0, 40, RangeType.Gage ),
+							new Subrange518( 0, 63, RangeType.Gage ),
+							new Subrange518( 0, 100, RangeType.Gage ),
+							new Subrange518( 0, 160, RangeType.Gage )
 						})
 					}),
 				new Code518("1M", 1400, new Range518[] {
 						new Range518(new Subrange518[] {
-							new Subrange518( 0, 250, RangeType.Positive ),
-							new Subrange518( 0, 400, RangeType.Positive ),
-							new Subrange518( 0, 630, RangeType.Positive ),
-							new Subrange518( 0, 1000, RangeType.Positive )
+							new Subrange518( 0, 250, RangeType.Gage ),
+							new Subrange518( 0, 400, RangeType.Gage ),
+							new Subrange518( 0, 630, RangeType.Gage ),
+							new Subrange518( 0, 1000, RangeType.Gage )
 						})
 					}),
 				new Code518("6M", 8000, new Range518[] {
 						new Range518(new Subrange518[] {
-							new Subrange518( 0, 1600, RangeType.Positive ),
-							new Subrange518( 0, 2500, RangeType.Positive ),
-							new Subrange518( 0, 4000, RangeType.Positive ),
-							new Subrange518( 0, 6000, RangeType.Positive )
+							new Subrange518( 0, 1600, RangeType.Gage ),
+							new Subrange518( 0, 2500, RangeType.Gage ),
+							new Subrange518( 0, 4000, RangeType.Gage ),
+							new Subrange518( 0, 6000, RangeType.Gage )
 						})
 					}),
 				new Code518("25M", 35000, new Range518[] {
 						new Range518(new Subrange518[] {
-							new Subrange518( 0, 10000, RangeType.Positive ),
-							new Subrange518( 0, 16000, RangeType.Positive ),
-							new Subrange518( 0, 25000, RangeType.Positive )
+							new Subrange518( 0, 10000, RangeType.Gage ),
+							new Subrange518( 0, 16000, RangeType.Gage ),
+							new Subrange518( 0, 25000, RangeType.Gage )
 						})
 					}),
 				new Code518("60M", 70000, new Range518[] {
 						new Range518(new Subrange518[] {
-							new Subrange518( 0, 40000, RangeType.Positive ),
-							new Subrange518( 0, 60000, RangeType.Positive )
+							new Subrange518( 0, 40000, RangeType.Gage ),
+							new Subrange518( 0, 60000, RangeType.Gage )
 						})
 					}),
 				new Code518("160M", 180000, new Range518[] {
 						new Range518(new Subrange518[] {
-							new Subrange518( 0, 100000, RangeType.Positive ),
-							new Subrange518( 0, 160000, RangeType.Positive )
+							new Subrange518( 0, 100000, RangeType.Gage ),
+							new Subrange518( 0, 160000, RangeType.Gage )
 						})
 					}),
 
@@ -78,78 +78,78 @@ namespace ServiceApplication.Devices.m520.Driver
 				//
 				new Code518("D0.63K", 2.5, new Range518[] {
 						new Range518(new Subrange518[] {
-							new Subrange518( 0, 0.40, RangeType.Positive ),
-							new Subrange518( 0, 0.63, RangeType.Positive ),
-							new Subrange518( -0.63, 0.63, RangeType.Invert )
+							new Subrange518( 0, 0.40, RangeType.Gage ),
+							new Subrange518( 0, 0.63, RangeType.Gage ),
+							new Subrange518( -0.63, 0.63, RangeType.GageVacuum )
 						})
 					}),
 				new Code518("D6.3K", 12, new Range518[] {
 						new Range518(new Subrange518[] {
-							new Subrange518( -1.25, 1.25, RangeType.Invert ),
-							new Subrange518( -2.0, 2.0, RangeType.Invert ),
-							new Subrange518( -3.15, 3.15, RangeType.Invert ),
-							new Subrange518( -6.3, 6.3, RangeType.Invert ),
-							new Subrange518( 0, 1.0, RangeType.Positive ),
-							new Subrange518( 0, 1.6, RangeType.Positive ),
-							new Subrange518( 0, 2.5, RangeType.Positive ),
-							new Subrange518( 0, 4.0, RangeType.Positive ),
-							new Subrange518( 0, 6.3, RangeType.Positive )
+							new Subrange518( -1.25, 1.25, RangeType.GageVacuum ),
+							new Subrange518( -2.0, 2.0, RangeType.GageVacuum ),
+							new Subrange518( -3.15, 3.15, RangeType.GageVacuum ),
+							new Subrange518( -6.3, 6.3, RangeType.GageVacuum ),
+							new Subrange518( 0, 1.0, RangeType.Gage ),
+							new Subrange518( 0, 1.6, RangeType.Gage ),
+							new Subrange518( 0, 2.5, RangeType.Gage ),
+							new Subrange518( 0, 4.0, RangeType.Gage ),
+							new Subrange518( 0, 6.3, RangeType.Gage )
 						})
 					}),
 				new Code518("D63K", 120, new Range518[] {
 						new Range518(new Subrange518[] {
-							new Subrange518( -12.5, 12.5, RangeType.Invert ),
-							new Subrange518( -20, 20, RangeType.Invert ),
-							new Subrange518( -31.5, 31.5, RangeType.Invert ),
-							new Subrange518( -63, 63, RangeType.Invert ),
-							new Subrange518( -63, 0, RangeType.InvNeg ),
-							new Subrange518( -40, 0, RangeType.InvNeg ),
-							new Subrange518( -25, 0, RangeType.InvNeg ),
-							new Subrange518( 0, 10, RangeType.Positive ),
-							new Subrange518( 0, 16, RangeType.Positive ),
-							new Subrange518( 0, 25, RangeType.Positive ),
-							new Subrange518( 0, 40, RangeType.Positive ),
-							new Subrange518( 0, 63, RangeType.Positive )
+							new Subrange518( -12.5, 12.5, RangeType.GageVacuum ),
+							new Subrange518( -20, 20, RangeType.GageVacuum ),
+							new Subrange518( -31.5, 31.5, RangeType.GageVacuum ),
+							new Subrange518( -63, 63, RangeType.GageVacuum ),
+							new Subrange518( -63, 0, RangeType.Vacuum ),
+							new Subrange518( -40, 0, RangeType.Vacuum ),
+							new Subrange518( -25, 0, RangeType.Vacuum ),
+							new Subrange518( 0, 10, RangeType.Gage ),
+							new Subrange518( 0, 16, RangeType.Gage ),
+							new Subrange518( 0, 25, RangeType.Gage ),
+							new Subrange518( 0, 40, RangeType.Gage ),
+							new Subrange518( 0, 63, RangeType.Gage )
 						})
 					}),
 				new Code518("D160K", 220, new Range518[] {
 						new Range518(new Subrange518[] {
-							new Subrange518( -100, 0, RangeType.InvNeg ),
+							new Subrange518( -100, 0, RangeType.Vacuum ),
 
-							new Subrange518( -50, 50, RangeType.Invert ),
+							new Subrange518( -50, 50, RangeType.GageVacuum ),
 
-							new Subrange518( -100, 60, RangeType.Invert ),
+							new Subrange518( -100, 60, RangeType.GageVacuum ),
 
-							new Subrange518( -100, 150, RangeType.Invert )
+							new Subrange518( -100, 150, RangeType.GageVacuum )
 						}),
 						new Range518(new Subrange518[] {
-							new Subrange518( 0, 40, RangeType.Positive ),
-							new Subrange518( 0, 100, RangeType.Positive ),
-							new Subrange518( 0, 63, RangeType.Positive ),
-							new Subrange518( 0, 160, RangeType.Positive )
+							new Subrange518( 0, 40, RangeType.Gage ),
+							new Subrange518( 0, 100, RangeType.Gage ),
+							new Subrange518( 0, 63, RangeType.Gage ),
+							new Subrange518( 0, 160, RangeType.Gage )
 						})
 					}),
 				new Code518("D1M", 1400, new Range518[] {
 						new Range518(new Subrange518[] {
-							new Subrange518( -100, 300, RangeType.Invert ),
-							new Subrange518( -100, 530, RangeType.Invert ),
-							new Subrange518( -100, 900, RangeType.Invert )
+							new Subrange518( -100, 300, RangeType.GageVacuum ),
+							new Subrange518( -100, 530, RangeType.GageVacuum ),
+							new Subrange518( -100, 900, RangeType.GageVacuum )
 						}),
 						new Range518(new Subrange518[] {
-							new Subrange518( 0, 250, RangeType.Positive ),
-							new Subrange518( 0, 400, RangeType.Positive ),
-							new Subrange518( 0, 630, RangeType.Positive ),
-							new Subrange518( 0, 1000, RangeType.Positive )
+							new Subrange518( 0, 250, RangeType.Gage ),
+							new Subrange518( 0, 400, RangeType.Gage ),
+							new Subrange518( 0, 630, RangeType.Gage ),
+							new Subrange518( 0, 1000, RangeType.Gage )
 						})
 					}),
 				new Code518("D2.5M", 3500, new Range518[] {
 						new Range518(new Subrange518[] {
-							new Subrange518( -100, 1500, RangeType.Invert ),
-							new Subrange518( -100, 2400, RangeType.Invert )
+							new Subrange518( -100, 1500, RangeType.GageVacuum ),
+							new Subrange518( -100, 2400, RangeType.GageVacuum )
 						}),
 						new Range518(new Subrange518[] {
-							new Subrange518( 0, 1600, RangeType.Positive ),
-							new Subrange518( 0, 2500, RangeType.Positive )
+							new Subrange518( 0, 1600, RangeType.Gage ),
+							new Subrange518( 0, 2500, RangeType.Gage )
 						})
 					}),
 
