@@ -13,6 +13,7 @@ using ServiceApplication.Devices.m520.Driver;
 using ServiceApplication.Devices.m520.Driver.Classes;
 using ServiceApplication.Hart;
 using ServiceApplication.Types;
+using Options = ServiceApplication.Devices.m520.Classes.Options.Options;
 
 namespace ServiceApplication.Devices.m520
 {
@@ -189,7 +190,7 @@ namespace ServiceApplication.Devices.m520
         // An open port skips device lookup, but the access codes are checked again on every call.
         public override ExchangeResult Connect()
         {
-            var ret = ExchangeResult.With(ExchangeResult.Codes.CommunicationException);
+            var ret = ExchangeResult.With(ExchangeResult.Codes.Failed);
             if (!Driver.IsOpen)
             {
                 ret = OpenPort();
@@ -203,7 +204,7 @@ namespace ServiceApplication.Devices.m520
 
         ExchangeResult OpenPort()
         {
-            var ret = ExchangeResult.With(ExchangeResult.Codes.CommunicationException);
+            var ret = ExchangeResult.With(ExchangeResult.Codes.Failed);
 
             var list = new Selroren520List();
             list.CollectData();
@@ -215,12 +216,12 @@ namespace ServiceApplication.Devices.m520
             {
                 if (Driver.Open(info.HidInfo.Path))
                 {
-                    ret = ExchangeResult.With(ExchangeResult.Codes.NoError);
+                    ret = ExchangeResult.With(ExchangeResult.Codes.Success);
                 }
             }
             else
             {
-                ret = ExchangeResult.With(ExchangeResult.Codes.CommunicationException);
+                ret = ExchangeResult.With(ExchangeResult.Codes.Failed);
                 MessageBox.Show(mHostWindow.Win, string.Format("Калибратор с идентификатором #{0} не обнаружен в системе.", mDeviceId), "Ошибка", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
 
@@ -231,13 +232,13 @@ namespace ServiceApplication.Devices.m520
         // Disabled is kept.
         ExchangeResult CheckCodes()
         {
-            var ret = ExchangeResult.With(ExchangeResult.Codes.CommunicationException);
+            var ret = ExchangeResult.With(ExchangeResult.Codes.Failed);
 
             var serials = new SerialNumbersList(mHostWindow);
             serials.Load();
             var codes = serials.GetKeys(mPluginInfo.Guid);
 
-            var level = AccessLevel.Disabled;
+            var level = AccessLevel.Guest;
             var password = string.Empty;
             var success = false;
             do
@@ -251,10 +252,10 @@ namespace ServiceApplication.Devices.m520
                     {
                         var reqUnlock = new Driver520InfoRequestUnlock(control);
                         var ansUnlock = (Driver520InfoAnswerUnlock)Driver.Exchange(reqUnlock);
-                        if (ansUnlock.Status == CommandStatus.Ok && ansUnlock.Level != AccessLevel.Disabled)
+                        if (ansUnlock.Status == CommandStatus.Success && ansUnlock.Level != AccessLevel.Guest)
                         {
                             success = true;
-                            ret = ExchangeResult.With(ExchangeResult.Codes.NoError);
+                            ret = ExchangeResult.With(ExchangeResult.Codes.Success);
                             level = ansUnlock.Level;
                             password = code;
                             break;
@@ -263,10 +264,10 @@ namespace ServiceApplication.Devices.m520
                 }
                 // When no code unlocks the device, the method still returns NoError and records
                 // Disabled access with the placeholder "---", so the outer loop runs only once.
-                if (level == AccessLevel.Disabled)
+                if (level == AccessLevel.Guest)
                 {
                     success = true;
-                    ret = ExchangeResult.With(ExchangeResult.Codes.NoError);
+                    ret = ExchangeResult.With(ExchangeResult.Codes.Success);
                     password = "---";
                     break;
                 }
@@ -281,13 +282,13 @@ namespace ServiceApplication.Devices.m520
         // to the stored list with the serial number.
         internal ExchangeResult CheckCode(string value)
         {
-            var ret = ExchangeResult.With(ExchangeResult.Codes.CommunicationException);
+            var ret = ExchangeResult.With(ExchangeResult.Codes.Failed);
 
             var serials = new SerialNumbersList(mHostWindow);
             serials.Load();
             serials.GetKeys(mPluginInfo.Guid);
 
-            var level = AccessLevel.Disabled;
+            var level = AccessLevel.Guest;
             var password = string.Empty;
             ulong control;
             if (
@@ -296,9 +297,9 @@ namespace ServiceApplication.Devices.m520
             {
                 var reqUnlock = new Driver520InfoRequestUnlock(control);
                 var ansUnlock = (Driver520InfoAnswerUnlock)Driver.Exchange(reqUnlock);
-                if (ansUnlock.Status == CommandStatus.Ok && ansUnlock.Level != AccessLevel.Disabled)
+                if (ansUnlock.Status == CommandStatus.Success && ansUnlock.Level != AccessLevel.Guest)
                 {
-                    ret = ExchangeResult.With(ExchangeResult.Codes.NoError);
+                    ret = ExchangeResult.With(ExchangeResult.Codes.Success);
                     level = ansUnlock.Level;
                     password = value;
                     serials.AddSerial(PluginInfo.Guid, PluginInfo.Name, value, string.Format("{0}", BlockInfo.SerialNumber));
@@ -315,14 +316,14 @@ namespace ServiceApplication.Devices.m520
         // This method always returns NoError, even when the port was already closed.
         public override ExchangeResult Disconnect()
         {
-            var ret = ExchangeResult.With(ExchangeResult.Codes.CommunicationException);
+            var ret = ExchangeResult.With(ExchangeResult.Codes.Failed);
             if (Driver.IsOpen)
             {
                 Driver.Close();
-                ret = ExchangeResult.With(ExchangeResult.Codes.NoError);
+                ret = ExchangeResult.With(ExchangeResult.Codes.Success);
             }
             else
-                ret = ExchangeResult.With(ExchangeResult.Codes.NoError);
+                ret = ExchangeResult.With(ExchangeResult.Codes.Success);
             return ret;
         }
 

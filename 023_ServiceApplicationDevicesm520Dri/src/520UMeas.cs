@@ -142,4 +142,102 @@ namespace ServiceApplication.Devices.m520.Driver
 
     }
     #endregion
+
+    #region  Request Meas / GetAdc / SetCoeffShift (по образцу IMeas, с байтом диапазона)
+
+    public class Driver520UMeasRequestMeas : Driver520Request
+    {
+        public Driver520UMeasRequestMeas(UmeasRange range)
+        {
+            Code = new CommandCode(CommandsUMeas.Meas);
+            Data.Add(Convert.ToByte(range));
+        }
+
+        internal override Driver520Answer CreateAnswer(IDriver520 driver, Driver520Request request, byte[] array, int length)
+        {
+            return new Driver520UMeasAnswerMeas(driver, request, array, length);
+        }
+    }
+
+    public class Driver520UMeasAnswerMeas : Driver520Answer
+    {
+        internal Driver520UMeasAnswerMeas(IDriver520 driver, Driver520Request request, byte[] recvBuffer, int length)
+            : base(driver, request, recvBuffer, length)
+        {
+            if (Parsed)
+            {
+                if (Data.Length == 5)
+                {
+                    Value = BitConverter.ToSingle(Data, 0);
+                    Overload = Data[4] != 0;
+                }
+                else
+                    Parsed = false;
+            }
+        }
+
+        public float Value { get; private set; }
+        public bool Overload { get; private set; }
+    }
+
+    public class Driver520UMeasRequestGetAdc : Driver520Request
+    {
+        public Driver520UMeasRequestGetAdc(UmeasRange range)
+        {
+            Code = new CommandCode(CommandsUMeas.GetAdc);
+            Data.Add(Convert.ToByte(range));
+        }
+
+        internal override Driver520Answer CreateAnswer(IDriver520 driver, Driver520Request request, byte[] array, int length)
+        {
+            return new Driver520UMeasAnswerGetAdc(driver, request, array, length);
+        }
+    }
+
+    public class Driver520UMeasAnswerGetAdc : Driver520Answer
+    {
+        internal Driver520UMeasAnswerGetAdc(IDriver520 driver, Driver520Request request, byte[] recvBuffer, int length)
+            : base(driver, request, recvBuffer, length)
+        {
+            if (Parsed)
+            {
+                if (Data.Length == 8)
+                {
+                    AdcU = BitConverter.ToUInt32(Data, 0);
+                    AdcT = BitConverter.ToUInt32(Data, 4);
+                }
+                else
+                    Parsed = false;
+            }
+        }
+
+        public uint AdcU { get; private set; }
+        public uint AdcT { get; private set; }
+    }
+
+    public class Driver520UMeasRequestSetCoeffShift : Driver520Request
+    {
+        public Driver520UMeasRequestSetCoeffShift(UmeasRange range, float standard)
+        {
+            Code = new CommandCode(CommandsUMeas.SetCoeffShift);
+            Data.Add(Convert.ToByte(range));
+            Data.AddRange(BitConverter.GetBytes(standard));
+        }
+
+        internal override Driver520Answer CreateAnswer(IDriver520 driver, Driver520Request request, byte[] array, int length)
+        {
+            return new Driver520UMeasAnswerSetCoeffShift(driver, request, array, length);
+        }
+    }
+
+    public class Driver520UMeasAnswerSetCoeffShift : Driver520Answer
+    {
+        internal Driver520UMeasAnswerSetCoeffShift(IDriver520 driver, Driver520Request request, byte[] recvBuffer, int length)
+            : base(driver, request, recvBuffer, length)
+        {
+            if (Parsed && Data.Length != 0)
+                Parsed = false;
+        }
+    }
+    #endregion
 }

@@ -18,6 +18,8 @@ namespace ServiceApplication.Types
         /// A new ability must take the next free bit, 0x00000004, or it will overlap an existing
         /// one.
         /// </summary>
-        ComputerControlled = 0x00000002
+        ComputerControlled = 0x00000002,
+        Screenshot = 0x00000004,
+        Variables = 0x00000008
     }
 }

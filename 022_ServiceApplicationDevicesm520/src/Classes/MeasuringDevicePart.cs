@@ -45,12 +45,12 @@ namespace ServiceApplication.Devices.m520.Classes
             mLibObject = libObject;
 
             ModuleLocation = PressureModuleLocation.Internal;
-            mDesiredPressureLrv = new LoadPoint(0, HartUnits.Bar);
-            mDesiredPressureUrv = new LoadPoint(0, HartUnits.Bar);
-            mDesiredCurrentLrv = new LoadPoint(0, HartUnits.Milliampere);
-            mDesiredCurrentUrv = new LoadPoint(20, HartUnits.Milliampere);
-            mDesiredVoltageLrv = new LoadPoint(0, HartUnits.Volt);
-            mDesiredVoltageUrv = new LoadPoint(5, HartUnits.Volt);
+            mDesiredPressureLrv = new LoadPoint(0, HartUnits.bars);
+            mDesiredPressureUrv = new LoadPoint(0, HartUnits.bars);
+            mDesiredCurrentLrv = new LoadPoint(0, HartUnits.milliamperes);
+            mDesiredCurrentUrv = new LoadPoint(20, HartUnits.milliamperes);
+            mDesiredVoltageLrv = new LoadPoint(0, HartUnits.volts);
+            mDesiredVoltageUrv = new LoadPoint(5, HartUnits.volts);
         }
 
         #endregion
@@ -138,8 +138,8 @@ namespace ServiceApplication.Devices.m520.Classes
             bool isOk = false;
             if (varId == Variable.PressureId)
             {
-                LoadPoint newPressureLrvBar = UnitsConvertor.Convert(lrv, HartUnits.Bar);
-                LoadPoint newPressureUrvBar = UnitsConvertor.Convert(urv, HartUnits.Bar);
+                LoadPoint newPressureLrvBar = UnitsConvertor.Convert(lrv, HartUnits.bars);
+                LoadPoint newPressureUrvBar = UnitsConvertor.Convert(urv, HartUnits.bars);
                 Driver520ModulesAnswerSetRange answer = mLibObject.Driver.Exchange(
                     new Driver520ModulesRequestSetRange(GetModuleAddress(), Convert.ToSingle(newPressureLrvBar.Value), Convert.ToSingle(newPressureUrvBar.Value))) as Driver520ModulesAnswerSetRange;
                 if (answer)
@@ -262,7 +262,7 @@ namespace ServiceApplication.Devices.m520.Classes
 											as Driver520ModulesAnswerGetAdc;
 				if (answer)
 				{
-					exchangeResult = ExchangeResult.With(ExchangeResult.Codes.Ok);
+					exchangeResult = ExchangeResult.With(ExchangeResult.Codes.Success);
 					if(float.IsNaN(answer.PressureCode) ||
 					   float.IsNaN(answer.TemperatureCode) ||
 					   float.IsInfinity(answer.PressureCode) ||
@@ -286,7 +286,7 @@ namespace ServiceApplication.Devices.m520.Classes
             {
                 mLibObject.Vars.Pmeas.SubValues["Pcode"].Value = Math.Round(GetMedianValue(pressureCodes.ToArray()), 0);
                 mLibObject.Vars.Pmeas.SubValues["Tcode"].Value = Math.Round(GetAverageValue(temperatureCodes.ToArray()), 0);
-                exchangeResult = ExchangeResult.With(ExchangeResult.Codes.Ok);
+                exchangeResult = ExchangeResult.With(ExchangeResult.Codes.Success);
             }
             else
             {
@@ -313,7 +313,7 @@ namespace ServiceApplication.Devices.m520.Classes
 				Driver520IMeasAnswerGetAdc answer = mLibObject.Driver.Exchange(new Driver520IMeasRequestGetAdc()) as Driver520IMeasAnswerGetAdc;
 				if (answer)
 				{
-					exchangeResult = ExchangeResult.With(ExchangeResult.Codes.Ok);
+					exchangeResult = ExchangeResult.With(ExchangeResult.Codes.Success);
 					if(float.IsNaN(answer.AdcI) ||
 					   float.IsNaN(answer.AdcT) ||
 					   float.IsInfinity(answer.AdcI) ||
@@ -337,7 +337,7 @@ namespace ServiceApplication.Devices.m520.Classes
             {
 				mLibObject.Vars.Imeas.SubValues["Icode"].Value = Math.Round(GetMedianValue(currentCodes.ToArray()), 0);
 				mLibObject.Vars.Imeas.SubValues["Tcode"].Value = Math.Round(GetAverageValue(temperatureCodes.ToArray()), 0);
-                exchangeResult = ExchangeResult.With(ExchangeResult.Codes.Ok);
+                exchangeResult = ExchangeResult.With(ExchangeResult.Codes.Success);
             }
             else
             {
@@ -365,7 +365,7 @@ namespace ServiceApplication.Devices.m520.Classes
 											as Driver520UMeasAnswerGetAdc;
 				if (answer)
 				{
-					exchangeResult = ExchangeResult.With(ExchangeResult.Codes.Ok);
+					exchangeResult = ExchangeResult.With(ExchangeResult.Codes.Success);
 					if(float.IsNaN(answer.AdcU) || float.IsNaN(answer.AdcT) || float.IsInfinity(answer.AdcU) || float.IsInfinity(answer.AdcT))
 					{
 						exchangeResult = ExchangeResult.With(ExchangeResult.Codes.Timeout);
@@ -386,7 +386,7 @@ namespace ServiceApplication.Devices.m520.Classes
 			{
 				mLibObject.Vars.Umeas.SubValues["Ucode"].Value = Math.Round(GetMedianValue(voltageCodes.ToArray()), 0);
 				mLibObject.Vars.Umeas.SubValues["Tcode"].Value = Math.Round(GetAverageValue(temperatureCodes.ToArray()), 0);
-				exchangeResult = ExchangeResult.With(ExchangeResult.Codes.Ok);
+				exchangeResult = ExchangeResult.With(ExchangeResult.Codes.Success);
 			}
 			else
 			{
@@ -413,7 +413,7 @@ namespace ServiceApplication.Devices.m520.Classes
                 Driver520ModulesAnswerGetPressure answer = mLibObject.Driver.Exchange(new Driver520ModulesRequestGetPressure(GetModuleAddress())) as Driver520ModulesAnswerGetPressure;
                 if (answer)
                 {
-                    exchangeResult = ExchangeResult.With(ExchangeResult.Codes.Ok);
+                    exchangeResult = ExchangeResult.With(ExchangeResult.Codes.Success);
                     // Результирующие переменные
                     mLibObject.Vars.Pmeas.SubValues["Value"].Value = answer.Value;
                     avgCount++;
@@ -439,7 +439,7 @@ namespace ServiceApplication.Devices.m520.Classes
                 Driver520IMeasAnswerMeas answer = mLibObject.Driver.Exchange(new Driver520IMeasRequestMeas()) as Driver520IMeasAnswerMeas;
                 if (answer)
                 {
-                    exchangeResult = ExchangeResult.With(ExchangeResult.Codes.Ok);
+                    exchangeResult = ExchangeResult.With(ExchangeResult.Codes.Success);
                     // Результирующие переменные
                     mLibObject.Vars.Imeas.SubValues["Value"].Value = answer.Value;
                     avgCount++;
@@ -465,7 +465,7 @@ namespace ServiceApplication.Devices.m520.Classes
                 Driver520UMeasAnswerMeas answer = mLibObject.Driver.Exchange(new Driver520UMeasRequestMeas(GetVoltageRange())) as Driver520UMeasAnswerMeas;
                 if (answer)
                 {
-                    exchangeResult = ExchangeResult.With(ExchangeResult.Codes.Ok);
+                    exchangeResult = ExchangeResult.With(ExchangeResult.Codes.Success);
                     // Результирующие переменные
                     mLibObject.Vars.Umeas.SubValues["Value"].Value = answer.Value;
                     avgCount++;
@@ -605,10 +605,10 @@ namespace ServiceApplication.Devices.m520.Classes
 
         private UmeasRange GetVoltageRange()
         {
-            UmeasRange voltageRange = UmeasRange.Range50V;
+            UmeasRange voltageRange = UmeasRange.Umeas50V;
             if (mDesiredVoltageLrv.Value > -0.001 && mDesiredVoltageUrv.Value < 5.001)
             {
-                voltageRange = UmeasRange.Range5V;
+                voltageRange = UmeasRange.Umeas5V;
             }
             return voltageRange;
         }

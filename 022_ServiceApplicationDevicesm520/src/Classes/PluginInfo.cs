@@ -103,7 +103,7 @@ namespace ServiceApplication.Devices.m520.Classes
         public SortingGroup Sorting
         {
             // Places this device among the other start page items.
-            get { return SortingGroup.StartPage19; }
+            get { return SortingGroup.SelrorenDevice; }
         }
 
         #region IAccessProtected Members

@@ -11,7 +11,7 @@ namespace ServiceApplication.Devices.m520.Classes
 		public Variables()
 		{
 			// Pmeas
-			Pmeas = new Variable(Variable.PressureId, "Pmeas", "Давление", HartUnits.kPa);
+			Pmeas = new Variable(Variable.PressureId, "Pmeas", "Давление", new[] { HartUnits.kilopascals });
 			{
 				// Each AddSubValue call adds one named sub-value, so a repeated name within one
 				// variable would collide.
@@ -27,7 +27,7 @@ namespace ServiceApplication.Devices.m520.Classes
 			}
 
 			// Imeas
-			Imeas = new Variable(Variable.CurrentId, "Imeas", "Ток", HartUnits.mA);
+			Imeas = new Variable(Variable.CurrentId, "Imeas", "Ток", new[] { HartUnits.milliamperes });
 			{
 				// Imeas and Igen share Variable.CurrentId and the same sub-value layout, so they
 				// are told apart by name only.
@@ -41,7 +41,7 @@ namespace ServiceApplication.Devices.m520.Classes
 			}
 
 			// Umeas
-			Umeas = new Variable(Variable.VoltageId, "Umeas", "Напряжение", HartUnits.Volts);
+			Umeas = new Variable(Variable.VoltageId, "Umeas", "Напряжение", new[] { HartUnits.volts });
 			{
 				Umeas.AddSubValue("LRV").Parameters.Add("virtual", true);
 				Umeas.AddSubValue("URV").Parameters.Add("virtual", true);
@@ -53,7 +53,7 @@ namespace ServiceApplication.Devices.m520.Classes
 			}
 
 			// Igen
-			Igen = new Variable(Variable.CurrentId, "Igen", "Генерация тока", HartUnits.mA);
+			Igen = new Variable(Variable.CurrentId, "Igen", "Генерация тока", new[] { HartUnits.milliamperes });
 			{
 				Igen.AddSubValue("LRV").Parameters.Add("virtual", true);
 				Igen.AddSubValue("URV").Parameters.Add("virtual", true);

@@ -145,6 +145,12 @@ namespace ServiceApplication.Devices.m520.InternalControls
                 mMenu.AddItem(d);
             }
             mMenu.AddItem(new Label(), true);
+            Menu.ModeDescriptor client = Client.ControlClient.GetDescriptor();
+            client.Args = new object[] { mLibObject };
+            mMenu.AddItem(client);
+            Menu.ModeDescriptor server = Server.ControlServer.GetDescriptor();
+            server.Args = new object[] { mLibObject };
+            mMenu.AddItem(server);
             mMenu.ResumeLayout();
         }
 

@@ -1,6 +1,5 @@
 using ServiceApplication.Core;
 using ServiceApplication.Devices.m520.Driver;
-using ServiceApplication.Hart.PressureController;
 
 namespace ServiceApplication.Devices.m520.Classes.Options
 {

@@ -166,8 +166,8 @@ namespace ServiceApplication.Devices.m520.InternalControls.Adc
 			// 
 			// chart1
 			// 
-			this.chart1.AxisTypeX = MChart2.AxisValueType.Int;
-			this.chart1.AxisTypeY = MChart2.AxisValueType.Int;
+			this.chart1.AxisTypeX = MChart2.AxisValueType.Double;
+			this.chart1.AxisTypeY = MChart2.AxisValueType.Double;
 			this.chart1.BackColor = System.Drawing.Color.Transparent;
 			this.chart1.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.chart1.Location = new System.Drawing.Point( 0, 24 );
@@ -245,8 +245,8 @@ namespace ServiceApplication.Devices.m520.InternalControls.Adc
 			// 
 			// chart2
 			// 
-			this.chart2.AxisTypeX = MChart2.AxisValueType.Int;
-			this.chart2.AxisTypeY = MChart2.AxisValueType.Int;
+			this.chart2.AxisTypeX = MChart2.AxisValueType.Double;
+			this.chart2.AxisTypeY = MChart2.AxisValueType.Double;
 			this.chart2.BackColor = System.Drawing.Color.Transparent;
 			this.chart2.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.chart2.Location = new System.Drawing.Point( 0, 24 );

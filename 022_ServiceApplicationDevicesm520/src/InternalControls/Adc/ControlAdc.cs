@@ -54,12 +54,12 @@ namespace ServiceApplication.Devices.m520.InternalControls.Adc
 			mLibObject = libObject;
 			mSerie1 = new ChartSerie( Color.Navy, 2F, TimeSpan.FromSeconds( 10 ) );
 			chart1.AxisTypeX = AxisValueType.DateTime;
-			chart1.AxisTypeY = AxisValueType.Int;
+			chart1.AxisTypeY = AxisValueType.Double;
 			chart1.AddSerie( mSerie1 );
 			chart1.AxisY.Format = @"{0:F0}";
 			mSerie2 = new ChartSerie( Color.Navy, 2F, TimeSpan.FromSeconds( 10 ) );
 			chart2.AxisTypeX = AxisValueType.DateTime;
-			chart2.AxisTypeY = AxisValueType.Int;
+			chart2.AxisTypeY = AxisValueType.Double;
 			chart2.AddSerie( mSerie2 );
 			chart2.AxisY.Format = @"{0:F0}";
 			// combo boxes load
@@ -121,7 +121,7 @@ namespace ServiceApplication.Devices.m520.InternalControls.Adc
 					}
 				}
                 if (IsChannelUsed(Channel.Voltage5)) {
-                    Driver520UMeasAnswerGetAdc answer = mLibObject.Driver.Exchange(new Driver520UMeasRequestGetAdc(UmeasRange.UMeasRange5V)) as Driver520UMeasAnswerGetAdc;
+                    Driver520UMeasAnswerGetAdc answer = mLibObject.Driver.Exchange(new Driver520UMeasRequestGetAdc(UmeasRange.Umeas5V)) as Driver520UMeasAnswerGetAdc;
                     if (answer) {
                         codes[Channel.Voltage5] = Convert.ToInt32(answer.AdcU);
                         codes[Channel.Temperature] = Convert.ToInt32(answer.AdcT);
@@ -132,7 +132,7 @@ namespace ServiceApplication.Devices.m520.InternalControls.Adc
                     }
                 }
 				if ( IsChannelUsed( Channel.Voltage50 ) ) {
-					Driver520UMeasAnswerGetAdc answer = mLibObject.Driver.Exchange( new Driver520UMeasRequestGetAdc( UmeasRange.UMeasRange50V ) ) as Driver520UMeasAnswerGetAdc;
+					Driver520UMeasAnswerGetAdc answer = mLibObject.Driver.Exchange( new Driver520UMeasRequestGetAdc( UmeasRange.Umeas50V ) ) as Driver520UMeasAnswerGetAdc;
 					if ( answer ) {
                         codes[Channel.Voltage50] = Convert.ToInt32( answer.AdcU );
                         codes[Channel.Temperature] = Convert.ToInt32( answer.AdcT );

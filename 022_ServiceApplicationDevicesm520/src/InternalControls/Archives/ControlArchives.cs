@@ -198,7 +198,7 @@ namespace ServiceApplication.Devices.m520.InternalControls.Archives
 			                                			{
 			                                				// A failed summary read looks the same in the grid
 			                                				// as an unused page.
-			                                				row["type"] = ArchiveDeviceType.empty;
+			                                				row["type"] = ArchiveDeviceType.None;
 			                                				row["urv"] = 0;
 			                                				row["lrv"] = 0;
 			                                				row["units"] = 0;
@@ -206,7 +206,7 @@ namespace ServiceApplication.Devices.m520.InternalControls.Archives
 			                                		}
 			                                		else
 			                                		{
-			                                			row["type"] = ArchiveDeviceType.empty;
+			                                			row["type"] = ArchiveDeviceType.None;
 			                                			row["urv"] = 0;
 			                                			row["lrv"] = 0;
 			                                			row["units"] = 0;
@@ -253,7 +253,7 @@ namespace ServiceApplication.Devices.m520.InternalControls.Archives
 			                                		                               	// For an empty page only the device info editor is
 			                                		                               	// updated. The conditions and points editors keep
 			                                		                               	// whatever they showed before.
-			                                		                               	if (devInfo.DeviceType != ArchiveDeviceType.empty)
+			                                		                               	if (devInfo.DeviceType != ArchiveDeviceType.None)
 			                                		                               	{
 			                                		                               		this.checkConditionsEditor1.SetValue(condInfo);
 			                                		                               		this.pointsEditor1.SetValue(checkData, devInfo.DeviceType);
@@ -295,7 +295,7 @@ namespace ServiceApplication.Devices.m520.InternalControls.Archives
 			                                		{
 			                                			// Writing the empty type marks the page as free in
 			                                			// the local table, as an erase would.
-			                                			rows[0]["used"] = devInfo.DeviceType != ArchiveDeviceType.empty;
+			                                			rows[0]["used"] = devInfo.DeviceType != ArchiveDeviceType.None;
 			                                			rows[0]["type"] = devInfo.DeviceType;
 			                                			rows[0]["urv"] = devInfo.Urv;
 			                                			rows[0]["lrv"] = devInfo.Lrv;
@@ -332,7 +332,7 @@ namespace ServiceApplication.Devices.m520.InternalControls.Archives
 			                                		if (rows.Length == 1)
 			                                		{
 			                                			rows[0]["used"] = false;
-			                                			rows[0]["type"] = ArchiveDeviceType.empty;
+			                                			rows[0]["type"] = ArchiveDeviceType.None;
 			                                			rows[0]["urv"] = 0;
 			                                			rows[0]["lrv"] = 0;
 			                                			rows[0]["units"] = 0;
@@ -504,13 +504,13 @@ namespace ServiceApplication.Devices.m520.InternalControls.Archives
 				// typeId
 				switch (devInfo.DeviceType)
 				{
-					case ArchiveDeviceType.transducer :
+					case ArchiveDeviceType.Transducer :
 						nodeDevice.GetNode("typeId").InnerText = Convert.ToString(new Guid("AD48CA37-563C-453d-987D-62EBBB4B5842"), System.Globalization.CultureInfo.InvariantCulture);
 						break;
-					case ArchiveDeviceType.manometer :
+					case ArchiveDeviceType.Manometer :
 						nodeDevice.GetNode("typeId").InnerText = Convert.ToString(new Guid("210B23CB-240B-41CF-A815-F22B8F7F5DF2"), System.Globalization.CultureInfo.InvariantCulture);
 						break;
-					case ArchiveDeviceType.relay :
+					case ArchiveDeviceType.Relay :
 						nodeDevice.GetNode("typeId").InnerText = Convert.ToString(new Guid("EBEFDB9F-CDEC-4FE0-9783-58E244436E85"), System.Globalization.CultureInfo.InvariantCulture);
 						break;
 				}
@@ -550,16 +550,16 @@ namespace ServiceApplication.Devices.m520.InternalControls.Archives
 			XmlNode nodeData = node.GetNode("data");
 			switch (info.DeviceType)
 			{
-				case ArchiveDeviceType.transducer:
+				case ArchiveDeviceType.Transducer:
 					this.CreateCustomInfoNodeTransducer(info, doc, nodeData);
 					break;
-				case ArchiveDeviceType.manometer:
+				case ArchiveDeviceType.Manometer:
 					this.CreateCustomInfoNodeManometer(info, doc, nodeData);
 					break;
-				case ArchiveDeviceType.relay:
+				case ArchiveDeviceType.Relay:
 					this.CreateCustomInfoNodeRelay(info, doc, nodeData);
 					break;
-				case ArchiveDeviceType.empty:
+				case ArchiveDeviceType.None:
 					break;
 			}
 		}
@@ -574,16 +574,16 @@ namespace ServiceApplication.Devices.m520.InternalControls.Archives
 			// выходной сигнал
 			switch (info.OutputType)
 			{
-				case ArchiveDeviceOutputType.current:
+				case ArchiveDeviceOutputType.Current:
 					nodeData.GetNode("signalType").InnerText = "Current";
 					break;
-				case ArchiveDeviceOutputType.voltage:
+				case ArchiveDeviceOutputType.Voltage:
 					nodeData.GetNode("signalType").InnerText = "Voltage";
 					break;
-				case ArchiveDeviceOutputType.pneumatic:
+				case ArchiveDeviceOutputType.Pressure:
 					nodeData.GetNode("signalType").InnerText = "Pressure";
 					break;
-				case ArchiveDeviceOutputType.hart:
+				case ArchiveDeviceOutputType.Hart:
 					nodeData.GetNode("signalType").InnerText = "Hart";
 					break;
 				default:
@@ -685,13 +685,13 @@ namespace ServiceApplication.Devices.m520.InternalControls.Archives
 			// и тут уже идёт различие по типу
 			switch (info.DeviceType)
 			{
-				case ArchiveDeviceType.transducer :
+				case ArchiveDeviceType.Transducer :
 					this.CreateCheckNodeTransducer(info, conditions, new ArchiveCheckDataTransducer(data), doc, nodeCheck);
 					break;
-				case ArchiveDeviceType.manometer :
+				case ArchiveDeviceType.Manometer :
 					this.CreateCheckNodeManometer(info, conditions, new ArchiveCheckDataManometer(data), doc, nodeCheck);
 					break;
-				case ArchiveDeviceType.relay :
+				case ArchiveDeviceType.Relay :
 					this.CreateCheckNodeRelay(info, conditions, new ArchiveCheckDataRelay(data), doc, nodeCheck);
 					break;
 			}
@@ -724,7 +724,7 @@ namespace ServiceApplication.Devices.m520.InternalControls.Archives
 				nodePoint.GetNode("standartValue").InnerText = Convert.ToString(data[i].StandardPressure, System.Globalization.CultureInfo.InvariantCulture);
 				// идет перебор по типу выходного сигнала
 				// если выходной сигнал дискретный
-				if (info.OutputType == ArchiveDeviceOutputType.hart || info.OutputType == ArchiveDeviceOutputType.pneumatic)
+				if (info.OutputType == ArchiveDeviceOutputType.Hart || info.OutputType == ArchiveDeviceOutputType.Pressure)
 				{
 					// electricValue
 					nodePoint.GetNode("electricValue").InnerText = Convert.ToString(data[i].DeviceValue, System.Globalization.CultureInfo.InvariantCulture);
@@ -785,7 +785,7 @@ namespace ServiceApplication.Devices.m520.InternalControls.Archives
 			// humidity
 			nodeCheckConditions.GetNode("humidity").InnerText = Convert.ToString(conditions.Humidity, System.Globalization.CultureInfo.InvariantCulture);
 			// atmosphericPressure
-			double pressure = UnitsConvertor.Convert(conditions.AtmPressure, Units520Converter.From520((uint)conditions.AtmPressureUnits), HartUnits.KiloPascal);
+			double pressure = UnitsConvertor.Convert(conditions.AtmPressure, Units520Converter.From520((uint)conditions.AtmPressureUnits), HartUnits.kilopascals);
 			// Atmospheric pressure is always exported in kPa, whatever unit the device stored.
 			nodeCheckConditions.GetNode("atmosphericPressure").InnerText = Convert.ToString(pressure, System.Globalization.CultureInfo.InvariantCulture);
 			// powerSupply
@@ -799,13 +799,13 @@ namespace ServiceApplication.Devices.m520.InternalControls.Archives
 			// checkMethod
 			switch (conditions.CheckMethod)
 			{
-				case ArchiveCheckMethod.standard :
+				case ArchiveCheckMethod.ByStandard :
 					nodeCheckConditions.GetNode("checkMethod").InnerText = "ByStandart";
 					break;
-				case ArchiveCheckMethod.comparison :
+				case ArchiveCheckMethod.ByCheckingDevice :
 					nodeCheckConditions.GetNode("checkMethod").InnerText = "ByChecking";
 					break;
-				case ArchiveCheckMethod.difference :
+				case ArchiveCheckMethod.ByError :
 					nodeCheckConditions.GetNode("checkMethod").InnerText = "ByErrorDifference";
 					break;
 			}
@@ -926,7 +926,7 @@ namespace ServiceApplication.Devices.m520.InternalControls.Archives
 			// humidity
 			nodeCheckConditions.GetNode("humidity").InnerText = Convert.ToString(conditions.Humidity, System.Globalization.CultureInfo.InvariantCulture);
 			// atmosphericPressure
-			double pressure = UnitsConvertor.Convert(conditions.AtmPressure, Units520Converter.From520((uint)conditions.AtmPressureUnits), HartUnits.KiloPascal);
+			double pressure = UnitsConvertor.Convert(conditions.AtmPressure, Units520Converter.From520((uint)conditions.AtmPressureUnits), HartUnits.kilopascals);
 			nodeCheckConditions.GetNode("atmosphericPressure").InnerText = Convert.ToString(pressure, System.Globalization.CultureInfo.InvariantCulture);
 			// workingMediumName
 			nodeCheckConditions.GetNode("workingMediumName").InnerText = info.Medium;
@@ -935,13 +935,13 @@ namespace ServiceApplication.Devices.m520.InternalControls.Archives
 			// checkMethod
 			switch (conditions.CheckMethod)
 			{
-				case ArchiveCheckMethod.standard :
+				case ArchiveCheckMethod.ByStandard :
 					nodeCheckConditions.GetNode("checkMethod").InnerText = "ByStandart";
 					break;
-				case ArchiveCheckMethod.comparison :
+				case ArchiveCheckMethod.ByCheckingDevice :
 					nodeCheckConditions.GetNode("checkMethod").InnerText = "ByChecking";
 					break;
-				case ArchiveCheckMethod.difference :
+				case ArchiveCheckMethod.ByError :
 					nodeCheckConditions.GetNode("checkMethod").InnerText = "ByErrorDifference";
 					break;
 			}
@@ -1050,7 +1050,7 @@ namespace ServiceApplication.Devices.m520.InternalControls.Archives
 			// humidity
 			nodeCheckConditions.GetNode("humidity").InnerText = Convert.ToString(conditions.Humidity, System.Globalization.CultureInfo.InvariantCulture);
 			// atmosphericPressure
-			double pressure = UnitsConvertor.Convert(conditions.AtmPressure, Units520Converter.From520((uint)conditions.AtmPressureUnits), HartUnits.KiloPascal);
+			double pressure = UnitsConvertor.Convert(conditions.AtmPressure, Units520Converter.From520((uint)conditions.AtmPressureUnits), HartUnits.kilopascals);
 			nodeCheckConditions.GetNode("atmosphericPressure").InnerText = Convert.ToString(pressure, System.Globalization.CultureInfo.InvariantCulture);
 			// workingMediumName
 			nodeCheckConditions.GetNode("workingMediumName").InnerText = info.Medium;
@@ -1063,13 +1063,13 @@ namespace ServiceApplication.Devices.m520.InternalControls.Archives
 			// checkMethod
 			switch (conditions.CheckMethod)
 			{
-				case ArchiveCheckMethod.standard :
+				case ArchiveCheckMethod.ByStandard :
 					nodeCheckConditions.GetNode("checkMethod").InnerText = "ByStandart";
 					break;
-				case ArchiveCheckMethod.comparison :
+				case ArchiveCheckMethod.ByCheckingDevice :
 					nodeCheckConditions.GetNode("checkMethod").InnerText = "ByChecking";
 					break;
-				case ArchiveCheckMethod.difference :
+				case ArchiveCheckMethod.ByError :
 					nodeCheckConditions.GetNode("checkMethod").InnerText = "ByErrorDifference";
 					break;
 			}

@@ -103,11 +103,11 @@ namespace ServiceApplication.Devices.m520.InternalControls.Errors
             switch (status)
             {
                 case CommandStatus.Success: return string.Empty;
-                case CommandStatus.CommandIsNotSupported: return "Команда не поддерживается прибром";
-                case CommandStatus.Accessprohibited: return "Недостаточный уровень доступа для вызова команды, возможно не указан код доступа";
-                case CommandStatus.IncorrectCommandParameter: return "Команда вызвана с ошибочными параметрами";
-                case CommandStatus.IncorrectNumberOfParameters: return "Неверное число параметров";
-                case CommandStatus.ReceiveFailed: return "Не удалось разобрать ответ от прибора";
+                case CommandStatus.Unsupported: return "Команда не поддерживается прибром";
+                case CommandStatus.Blocked: return "Недостаточный уровень доступа для вызова команды, возможно не указан код доступа";
+                case CommandStatus.InvalidArgument: return "Команда вызвана с ошибочными параметрами";
+                case CommandStatus.InvalidArgumentCount: return "Неверное число параметров";
+                case CommandStatus.ParseFailed: return "Не удалось разобрать ответ от прибора";
                 case CommandStatus.Timeout: return "Превышено время ожидания ответа, возможно нет связи с прибором";
                 default: return "???";
             }
@@ -122,5 +122,13 @@ namespace ServiceApplication.Devices.m520.InternalControls.Errors
         }
 
         #endregion
+
+        /// <summary>
+        /// Описатель для меню прибора
+        /// </summary>
+        public static Menu.ModeDescriptor GetDescriptor()
+        {
+            return new Menu.ModeDescriptor("Ошибки", "Журнал неудачных обменов с калибратором", Properties.Resources.icon_default, typeof(ControlErrors));
+        }
     }
 }

@@ -102,11 +102,11 @@ namespace ServiceApplication.Devices.m520.InternalControls.Hart
       // state at Disabled.
       if (sender == bSetHartOne)
       {
-        state = HartGeneratorState.One;
+        state = HartGeneratorState.LogicOne;
       }
       if (sender == bSetHartZero)
       {
-        state = HartGeneratorState.Zero;
+        state = HartGeneratorState.LogicZero;
       }
 
       // The driver exchange runs on the worker thread so the UI never blocks on the line; requests

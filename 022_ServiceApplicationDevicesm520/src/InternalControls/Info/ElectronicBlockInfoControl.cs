@@ -56,7 +56,7 @@ namespace ServiceApplication.Devices.m520.InternalControls.Info
                 case AccessLevel.User:
                     sb.Append("Работа в режиме \"Пользователь\"");
                     break;
-                case AccessLevel.Specialist:
+                case AccessLevel.Admin:
                     sb.Append("Работа в режиме \"Специалист\"");
                     break;
             }
@@ -108,7 +108,7 @@ namespace ServiceApplication.Devices.m520.InternalControls.Info
                 case AccessLevel.User:
                     sb.Append("Работа в режиме \"Пользователь\"");
                     break;
-                case AccessLevel.Specialist:
+                case AccessLevel.Admin:
                     sb.Append("Работа в режиме \"Специалист\"");
                     break;
             }

@@ -92,7 +92,7 @@ namespace ServiceApplication.Devices.m520.InternalControls.Menu
 
             // The password entry is created once and reused; it is re-enabled here because
             // submitting a code disables it.
-            if (mLibObject.BlockInfo.Access == AccessLevel.NoReadable)
+            if (mLibObject.BlockInfo.Access == AccessLevel.Guest)
             {
                 if (mPasswordsControl == null)
                 {
@@ -120,18 +120,23 @@ namespace ServiceApplication.Devices.m520.InternalControls.Menu
             mMenu.AddItem(Generation.ControlGeneration.GetDescriptor());
             // Measure and generation are always listed; the rest need at least ReadPerm in the
             // AccessLevel ordering.
-            if (mLibObject.BlockInfo.Access >= AccessLevel.ReadPerm)
+            if (mLibObject.BlockInfo.Access >= AccessLevel.User)
                 mMenu.AddItem(Presets.ControlPresets.GetDescriptor());
-            if (mLibObject.BlockInfo.Access >= AccessLevel.ReadPerm)
+            if (mLibObject.BlockInfo.Access >= AccessLevel.User)
                 mMenu.AddItem(Archives.ControlArchives.GetDescriptor());
-            if (mLibObject.BlockInfo.Access >= AccessLevel.ReadPerm)
+            if (mLibObject.BlockInfo.Access >= AccessLevel.User)
                 mMenu.AddItem(Archives.ControlMonitoringArchives.GetDescriptor());
-            if (mLibObject.BlockInfo.Access >= AccessLevel.ReadPerm)
+            if (mLibObject.BlockInfo.Access >= AccessLevel.User)
                 mMenu.AddItem(Hart.ControlHart.GetDescriptor());
-            if (mLibObject.BlockInfo.Access >= AccessLevel.ReadPerm)
+            if (mLibObject.BlockInfo.Access >= AccessLevel.User)
                 mMenu.AddItem(Remote.ControlRemote.GetDescriptor());
-            if (mLibObject.BlockInfo.Access >= AccessLevel.ReadPerm)
+            if (mLibObject.BlockInfo.Access >= AccessLevel.User)
                 mMenu.AddItem(Setup.SetupMenu.GetDescriptor());
+            if (mLibObject.BlockInfo.Access >= AccessLevel.User)
+                mMenu.AddItem(Adc.ControlAdc.GetDescriptor());
+            if (mLibObject.BlockInfo.Access >= AccessLevel.User)
+                mMenu.AddItem(Eeprom.ControlEeprom.GetDescriptor());
+            mMenu.AddItem(Errors.ControlErrors.GetDescriptor());
 
             mMenu.ResumeLayout();
         }

@@ -146,7 +146,7 @@ namespace ServiceApplication.Devices.m520.InternalControls.Presets
                         }
                         else
                         {
-                            row["type"] = ArchiveDeviceType.Unknown;
+                            row["type"] = ArchiveDeviceType.None;
                             row["urv"] = 0;
                             row["lrv"] = 0;
                             row["units"] = 0;
@@ -154,7 +154,7 @@ namespace ServiceApplication.Devices.m520.InternalControls.Presets
                     }
                     else
                     {
-                        row["type"] = ArchiveDeviceType.Unknown;
+                        row["type"] = ArchiveDeviceType.None;
                         row["urv"] = 0;
                         row["lrv"] = 0;
                         row["units"] = 0;
@@ -221,7 +221,7 @@ namespace ServiceApplication.Devices.m520.InternalControls.Presets
                     {
                         // Writing a passport whose type is Unknown marks the page as free in the
                         // table. Any other type marks it as used.
-                        rows[0]["used"] = !(devInfo.DeviceType == ArchiveDeviceType.Unknown);
+                        rows[0]["used"] = !(devInfo.DeviceType == ArchiveDeviceType.None);
                         rows[0]["type"] = devInfo.DeviceType;
                         rows[0]["urv"] = devInfo.Urv;
                         rows[0]["lrv"] = devInfo.Lrv;
@@ -255,7 +255,7 @@ namespace ServiceApplication.Devices.m520.InternalControls.Presets
                     if (rows.Length == 1)
                     {
                         rows[0]["used"] = false;
-                        rows[0]["type"] = ArchiveDeviceType.Unknown;
+                        rows[0]["type"] = ArchiveDeviceType.None;
                         rows[0]["urv"] = 0;
                         rows[0]["lrv"] = 0;
                         rows[0]["units"] = 0;
@@ -496,7 +496,7 @@ namespace ServiceApplication.Devices.m520.InternalControls.Presets
             Guid typeIdPressureSensor = new Guid("2ad63d5e-0725-49b6-b031-8caf12fd7b54");
 
             XmlNode nodeTypeId = nodeDevice.GetNode("typeId", false);
-            devInfo.DeviceType = ArchiveDeviceType.Unknown;
+            devInfo.DeviceType = ArchiveDeviceType.None;
             if (nodeTypeId != null && nodeTypeId.InnerText != string.Empty)
             {
                 // A non-empty typeId that is not in Guid form makes the Guid constructor throw.
@@ -512,7 +512,7 @@ namespace ServiceApplication.Devices.m520.InternalControls.Presets
                 }
                 else if (typeId == typeIdHartServerModule)
                 {
-                    devInfo.DeviceType = ArchiveDeviceType.HartGate;
+                    devInfo.DeviceType = ArchiveDeviceType.Relay;
                 }
             }
 
@@ -603,9 +603,9 @@ namespace ServiceApplication.Devices.m520.InternalControls.Presets
                         this.CreateManometerCustomInfoFronXmlNode(nodeDevice, ref devInfo);
                     }
                     break;
-                case ArchiveDeviceType.HartGate:
+                case ArchiveDeviceType.Relay:
                     break;
-                case ArchiveDeviceType.Unknown:
+                case ArchiveDeviceType.None:
                     break;
             }
 
@@ -629,7 +629,7 @@ namespace ServiceApplication.Devices.m520.InternalControls.Presets
                     // The output type is reset to Unknown before parsing. A missing or
                     // unrecognised signalType leaves it Unknown and leaves OutputUnits as they
                     // were.
-                    deviceInfo.OutputType = ArchiveDeviceOutputType.Unknown;
+                    deviceInfo.OutputType = ArchiveDeviceOutputType.None;
                     if (nodeSignalType != null && nodeSignalType.InnerText != string.Empty)
                     {
                         switch (nodeSignalType.InnerText)
@@ -637,13 +637,13 @@ namespace ServiceApplication.Devices.m520.InternalControls.Presets
                             case "Current":
                                 {
                                     deviceInfo.OutputType = ArchiveDeviceOutputType.Current;
-                                    deviceInfo.OutputUnits = Units520.mA;
+                                    deviceInfo.OutputUnits = Units520.milliamperes;
                                 }
                                 break;
                             case "Voltage":
                                 {
                                     deviceInfo.OutputType = ArchiveDeviceOutputType.Voltage;
-                                    deviceInfo.OutputUnits = Units520.V;
+                                    deviceInfo.OutputUnits = Units520.volts;
                                 }
                                 break;
                             case "Pressure":

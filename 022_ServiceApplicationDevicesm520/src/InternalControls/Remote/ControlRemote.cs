@@ -3,9 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using ServiceApplication.Core.Plugins;
-using Ional.UsbHidCore;
 using ServiceApplication.Core;
-using ServiceApplication.Devices.m520.Parameters;
 using ServiceApplication.Devices.m520.InternalControls.Menu;
 using ServiceApplication.Devices.m520.Driver;
 using ServiceApplication.Devices.m520.Classes;
@@ -290,11 +288,11 @@ namespace ServiceApplication.Devices.m520.InternalControls.Remote
                     {
                         if ( data[d, i] )
                         {
-                            pic.SetPixel( 10 + d, 10 + i, Options.Instance.Screenshots.Pixel );
+                            pic.SetPixel( 10 + d, 10 + i, SavedContainer<Options>.Instance.Screenshots.Pixel );
                         }
                         else
                         {
-                            pic.SetPixel( 10 + d, 10 + i, Options.Instance.Screenshots.Background );
+                            pic.SetPixel( 10 + d, 10 + i, SavedContainer<Options>.Instance.Screenshots.Background );
                         }
                     }
                 }
@@ -438,13 +436,13 @@ namespace ServiceApplication.Devices.m520.InternalControls.Remote
 		{
 			using( ColorDialog col = new ColorDialog() )
 			{
-                col.Color = Options.Instance.Screenshots.Pixel;
+                col.Color = SavedContainer<Options>.Instance.Screenshots.Pixel;
 				col.AnyColor = true;
 				col.CustomColors = new int[] { 7437941 };
 				col.AllowFullOpen = true;
 				if ( col.ShowDialog() == DialogResult.OK )
 				{
-                    Options.Instance.Screenshots.Pixel = col.Color;
+                    SavedContainer<Options>.Instance.Screenshots.Pixel = col.Color;
 				}
 			}
 		}
@@ -453,13 +451,13 @@ namespace ServiceApplication.Devices.m520.InternalControls.Remote
 		{
 			using( ColorDialog col = new ColorDialog() )
 			{
-                col.Color = Options.Instance.Screenshots.Background;
+                col.Color = SavedContainer<Options>.Instance.Screenshots.Background;
 				col.AnyColor = true;
 				col.CustomColors = new int[] { 7437941 };
 				col.AllowFullOpen = true;
 				if ( col.ShowDialog() == DialogResult.OK )
 				{
-                    Options.Instance.Screenshots.Background = col.Color;
+                    SavedContainer<Options>.Instance.Screenshots.Background = col.Color;
 				}
 			}
 		}
@@ -535,11 +533,11 @@ namespace ServiceApplication.Devices.m520.InternalControls.Remote
 				{
 					if ( data[x, y] )
 					{
-						pic.SetPixel( 10 + x, 10 + y, Options.Instance.Screenshots.Pixel );
+						pic.SetPixel( 10 + x, 10 + y, SavedContainer<Options>.Instance.Screenshots.Pixel );
 					}
 					else
 					{
-						pic.SetPixel( 10 + x, 10 + y, Options.Instance.Screenshots.Background );
+						pic.SetPixel( 10 + x, 10 + y, SavedContainer<Options>.Instance.Screenshots.Background );
 					}
 				}
 			}

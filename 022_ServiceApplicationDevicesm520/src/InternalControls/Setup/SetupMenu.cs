@@ -3,14 +3,10 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using ServiceApplication.Core.Plugins;
-using ServiceApplication.Hart.Interface;
 using ServiceApplication.Types;
-using ServiceApplication.Devices.m520.Hart.Interface;
 using ServiceApplication.Devices.m520.Classes;
 using ServiceApplication.Devices.m520.InternalControls.Menu;
 using ServiceApplication.Devices.m520.InternalControls.Setup.Parts;
-using ServiceApplication.Devices.m520.Hart.Variables;
-using ServiceApplication.Devices.m520.Configurator;
 
 namespace ServiceApplication.Devices.m520.InternalControls.Setup
 {
@@ -68,6 +64,15 @@ namespace ServiceApplication.Devices.m520.InternalControls.Setup
             mMenu.AddItem(ControlSetupSound.GetDescriptor());
             mMenu.AddItem(ControlSetupDisplay.GetDescriptor());
             mMenu.AddItem(ControlSetupClocks.GetDescriptor(), true, Size.Empty);
+
+            // Калибровочные данные
+            mMenu.AddItem(CalibrationData.ControlAdcData.GetDescriptor());
+            mMenu.AddItem(CalibrationData.ControlImeasData.GetDescriptor());
+            mMenu.AddItem(CalibrationData.ControlIgenData.GetDescriptor());
+            mMenu.AddItem(CalibrationData.ControlUmeasData5.GetDescriptor());
+            mMenu.AddItem(CalibrationData.ControlUmeasData50.GetDescriptor());
+            mMenu.AddItem(CalibrationData.ControlModuleDataInternal.GetDescriptor());
+            mMenu.AddItem(CalibrationData.ControlModuleDataExternal.GetDescriptor(), true, Size.Empty);
 
             mMenu.ResumeLayout();
 

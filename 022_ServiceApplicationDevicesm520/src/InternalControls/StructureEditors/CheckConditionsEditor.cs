@@ -16,20 +16,20 @@ namespace ServiceApplication.Devices.m520.InternalControls.StructureEditors
         {
             InitializeComponent();
 
-            cbCheckMethod.Items.Add(ArchiveCheckMethod.Percent);
-            cbCheckMethod.Items.Add(ArchiveCheckMethod.Absolute);
-            cbCheckMethod.Items.Add(ArchiveCheckMethod.Relative);
+            cbCheckMethod.Items.Add(ArchiveCheckMethod.ByStandard);
+            cbCheckMethod.Items.Add(ArchiveCheckMethod.ByCheckingDevice);
+            cbCheckMethod.Items.Add(ArchiveCheckMethod.ByError);
             // Percent is preselected so GetValue returns a method even if SetValue is never
             // called.
-            cbCheckMethod.SelectedItem = ArchiveCheckMethod.Percent;
+            cbCheckMethod.SelectedItem = ArchiveCheckMethod.ByStandard;
 
-            List<HartUnits> listUnits = UnitsConvertor.GetUnits(Variable.PressureId);
+            List<HartUnits> listUnits = new List<HartUnits>(UnitsConvertor.GetUnits(Variable.PressureId));
             foreach (HartUnits unit in listUnits)
             {
                 cbAtmPressureUnits.Items.Add(unit);
             }
             // kPa is the default unit; SetValue does not change the unit selection.
-            cbAtmPressureUnits.SelectedItem = HartUnits.kPa;
+            cbAtmPressureUnits.SelectedItem = HartUnits.kilopascals;
         }
 
         #endregion
@@ -70,7 +70,7 @@ namespace ServiceApplication.Devices.m520.InternalControls.StructureEditors
             }
             else
             {
-                checkStatus.CheckMethod = ArchiveCheckMethod.Percent;
+                checkStatus.CheckMethod = ArchiveCheckMethod.ByStandard;
             }
             return checkStatus;
         }

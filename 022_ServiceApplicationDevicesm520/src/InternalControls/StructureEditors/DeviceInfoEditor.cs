@@ -20,32 +20,32 @@ namespace ServiceApplication.Devices.m520.InternalControls.StructureEditors
 		{
 			InitializeComponent();
 
-			cbDeviceType.Items.Add(ArchiveDeviceType.Infinity);
-			cbDeviceType.Items.Add(ArchiveDeviceType.Thermometer);
+			cbDeviceType.Items.Add(ArchiveDeviceType.None);
+			cbDeviceType.Items.Add(ArchiveDeviceType.Transducer);
 			cbDeviceType.Items.Add(ArchiveDeviceType.Manometer);
-			cbDeviceType.Items.Add(ArchiveDeviceType.Level);
+			cbDeviceType.Items.Add(ArchiveDeviceType.Relay);
 			// Selecting index 0 already runs OnValueChanged, so both group boxes start disabled
 			// for the Infinity type.
 			cbDeviceType.SelectedIndex = 0;
 
-			cbUnits.Items.Add(Units520.C);
-			cbUnits.Items.Add(Units520.F);
-			cbUnits.Items.Add(Units520.K);
-			cbUnits.Items.Add(Units520.MPa);
-			cbUnits.Items.Add(Units520.KPa);
-			cbUnits.Items.Add(Units520.Bar);
-			cbUnits.Items.Add(Units520.Kgcm2);
-			cbUnits.Items.Add(Units520.Pa);
-			cbUnits.Items.Add(Units520.Torr);
-			cbUnits.Items.Add(Units520.mmH2O);
-		    cbUnits.SelectedItem = Units520.C;
+			cbUnits.Items.Add(Units520.Celsius);
+			cbUnits.Items.Add(Units520.Fahrenheit);
+			cbUnits.Items.Add(Units520.Kelvin);
+			cbUnits.Items.Add(Units520.megapascals);
+			cbUnits.Items.Add(Units520.kilopascals);
+			cbUnits.Items.Add(Units520.bars);
+			cbUnits.Items.Add(Units520.kgf_per_sq_cm);
+			cbUnits.Items.Add(Units520.pascals);
+			cbUnits.Items.Add(Units520.mmHg_on_0C);
+			cbUnits.Items.Add(Units520.mmH2O_on_4C);
+		    cbUnits.SelectedItem = Units520.Celsius;
 
 
-            cbOutputType.Items.Add(ArchiveDeviceOutputType.Infinity);
-            cbOutputType.Items.Add(ArchiveDeviceOutputType.XTMDProtocol);
-            cbOutputType.Items.Add(ArchiveDeviceOutputType.Transistor);
-            cbOutputType.Items.Add(ArchiveDeviceOutputType.Contactor);
-            cbOutputType.Items.Add(ArchiveDeviceOutputType.Analog);
+            cbOutputType.Items.Add(ArchiveDeviceOutputType.None);
+            cbOutputType.Items.Add(ArchiveDeviceOutputType.Hart);
+            cbOutputType.Items.Add(ArchiveDeviceOutputType.Voltage);
+            cbOutputType.Items.Add(ArchiveDeviceOutputType.Pressure);
+            cbOutputType.Items.Add(ArchiveDeviceOutputType.Current);
 		    cbOutputType.SelectedIndex = 0;
 
 			mTablePoints = new DataTable("points");
@@ -95,14 +95,14 @@ namespace ServiceApplication.Devices.m520.InternalControls.StructureEditors
 				cbDeviceType.SelectedItem = deviceInfo.DeviceType;
 				// For Infinity only the type is applied. The other controls keep their previous
 				// contents, and GetValue writes those back.
-				if (deviceInfo.DeviceType != ArchiveDeviceType.Infinity)
+				if (deviceInfo.DeviceType != ArchiveDeviceType.None)
 				{
 					numLrv.AssignValue(deviceInfo.Lrv);
 					numUrv.AssignValue(deviceInfo.Urv);
 					if (cbUnits.Items.Contains(deviceInfo.Units))
 						cbUnits.SelectedItem = deviceInfo.Units;
 					else
-						cbUnits.SelectedItem = HartUnits.KPa;
+						cbUnits.SelectedItem = Units520.kilopascals;
 					tbModel.Text = deviceInfo.Model;
 					tbSerialNumber.Text = deviceInfo.SerialNumber;
 					tbInventoryNumber.Text = deviceInfo.InventoryNumber;
@@ -116,7 +116,7 @@ namespace ServiceApplication.Devices.m520.InternalControls.StructureEditors
 					if (cbOutputType.Items.Contains(deviceInfo.OutputType))
 						cbOutputType.SelectedItem = deviceInfo.OutputType;
 					else
-						cbOutputType.SelectedItem = ArchiveDeviceOutputType.Infinity;
+						cbOutputType.SelectedItem = ArchiveDeviceOutputType.None;
 					numPower.AssignValue(deviceInfo.Power);
 					numResistance.AssignValue(deviceInfo.Resistance);
 
@@ -152,7 +152,7 @@ namespace ServiceApplication.Devices.m520.InternalControls.StructureEditors
 		    if (cbUnits.SelectedIndex >= 0)
 		        mInfo.Units = ((Units520) (cbUnits.SelectedItem));
 		    else
-		        mInfo.Units = Units520.C;
+		        mInfo.Units = Units520.Celsius;
 			mInfo.Model = tbModel.Text;
 			mInfo.SerialNumber = tbSerialNumber.Text;
 			mInfo.InventoryNumber = tbInventoryNumber.Text;
@@ -192,7 +192,7 @@ namespace ServiceApplication.Devices.m520.InternalControls.StructureEditors
 			{
 				ArchiveDeviceType newType = (ArchiveDeviceType)cbDeviceType.SelectedItem;
 				gbManometer.Enabled = (newType == ArchiveDeviceType.Manometer);
-				gbTransducer.Enabled = (newType == ArchiveDeviceType.Thermometer);
+				gbTransducer.Enabled = (newType == ArchiveDeviceType.Transducer);
 				if(DeviceTypeChange != null)
 					DeviceTypeChange(this, new DeviceTypeChangeEventArgs(newType));
 			}

@@ -142,7 +142,7 @@ namespace ServiceApplication.Devices.m520.InternalControls.Setup.CalibrationData
         {
             mWorker.EnqueueAsyncMethod(new ThreadedMethod(() =>
             {
-                Statuses.Instance.Show(Statuses.EMode.Process, 2, "Чтение данных...", mLibObject.StatusId);
+                Statuses.Instance.Show(1, 2, "Чтение данных...", mLibObject.StatusId);
 
                 var ret = mLibObject.Driver.Exchange(new Driver520ServiceRequestGetAdcScale()) as Driver520ServiceAnswerGetAdcScale;
 
@@ -150,7 +150,7 @@ namespace ServiceApplication.Devices.m520.InternalControls.Setup.CalibrationData
                 // completion status is shown.
                 if ((Driver520Answer)ret)
                 {
-                    Statuses.Instance.Show(Statuses.EMode.Ok, 2, "Чтение данных завершено", mLibObject.StatusId);
+                    Statuses.Instance.Show(2, 2, "Чтение данных завершено", mLibObject.StatusId);
                     // mData is set on the worker thread before the GUI update is queued, so
                     // CoeffsToGui reads the new values.
                     mData = ret.AdcData;

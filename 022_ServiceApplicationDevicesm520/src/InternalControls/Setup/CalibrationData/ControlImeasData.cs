@@ -448,9 +448,9 @@ namespace ServiceApplication.Devices.m520.InternalControls.Setup.CalibrationData
                 for (int i = 0; i < 11; i++)
                 {
                     var row = mDataset.Tables["coeffs"].NewRow();
-                    row["value"] = mCalibrationData.GetValue(IUmeasCalibrationData.TemperatureRange.degree25, i);
-                    row["codeI"] = mCalibrationData.GetCodePrimary(IUmeasCalibrationData.TemperatureRange.degree25, i);
-                    row["codeT"] = mCalibrationData.GetCodeSecondary(IUmeasCalibrationData.TemperatureRange.degree25, i);
+                    row["value"] = mCalibrationData.GetValue(IUmeasCalibrationData.TemperatureRange.Low, i);
+                    row["codeI"] = mCalibrationData.GetCodePrimary(IUmeasCalibrationData.TemperatureRange.Low, i);
+                    row["codeT"] = mCalibrationData.GetCodeSecondary(IUmeasCalibrationData.TemperatureRange.Low, i);
                     // The temperature labels 0, 20 and 50 are what GuiToCoeffs maps back to
                     // degree25, degree50 and degree75. Changing them here also changes which range
                     // a row is written to.
@@ -461,9 +461,9 @@ namespace ServiceApplication.Devices.m520.InternalControls.Setup.CalibrationData
                 for (int i = 0; i < 11; i++)
                 {
                     var row = mDataset.Tables["coeffs"].NewRow();
-                    row["value"] = mCalibrationData.GetValue(IUmeasCalibrationData.TemperatureRange.degree50, i);
-                    row["codeI"] = mCalibrationData.GetCodePrimary(IUmeasCalibrationData.TemperatureRange.degree50, i);
-                    row["codeT"] = mCalibrationData.GetCodeSecondary(IUmeasCalibrationData.TemperatureRange.degree50, i);
+                    row["value"] = mCalibrationData.GetValue(IUmeasCalibrationData.TemperatureRange.Middle, i);
+                    row["codeI"] = mCalibrationData.GetCodePrimary(IUmeasCalibrationData.TemperatureRange.Middle, i);
+                    row["codeT"] = mCalibrationData.GetCodeSecondary(IUmeasCalibrationData.TemperatureRange.Middle, i);
                     row["temperature"] = 20;
 
                     mDataset.Tables["coeffs"].Rows.Add(row);
@@ -471,9 +471,9 @@ namespace ServiceApplication.Devices.m520.InternalControls.Setup.CalibrationData
                 for (int i = 0; i < 11; i++)
                 {
                     var row = mDataset.Tables["coeffs"].NewRow();
-                    row["value"] = mCalibrationData.GetValue(IUmeasCalibrationData.TemperatureRange.degree75, i);
-                    row["codeI"] = mCalibrationData.GetCodePrimary(IUmeasCalibrationData.TemperatureRange.degree75, i);
-                    row["codeT"] = mCalibrationData.GetCodeSecondary(IUmeasCalibrationData.TemperatureRange.degree75, i);
+                    row["value"] = mCalibrationData.GetValue(IUmeasCalibrationData.TemperatureRange.High, i);
+                    row["codeI"] = mCalibrationData.GetCodePrimary(IUmeasCalibrationData.TemperatureRange.High, i);
+                    row["codeT"] = mCalibrationData.GetCodeSecondary(IUmeasCalibrationData.TemperatureRange.High, i);
                     row["temperature"] = 50;
 
                     mDataset.Tables["coeffs"].Rows.Add(row);
@@ -511,9 +511,9 @@ namespace ServiceApplication.Devices.m520.InternalControls.Setup.CalibrationData
                 // The block is picked from the temperature column, not from the row position: 0
                 // gives degree25, 20 gives degree50 and 50 gives degree75. Any other value falls
                 // back to degree25.
-                IUmeasCalibrationData.TemperatureRange range = IUmeasCalibrationData.TemperatureRange.degree25;
-                if (temperature == 20) range = IUmeasCalibrationData.TemperatureRange.degree50;
-                else if (temperature == 50) range = IUmeasCalibrationData.TemperatureRange.degree75;
+                IUmeasCalibrationData.TemperatureRange range = IUmeasCalibrationData.TemperatureRange.Low;
+                if (temperature == 20) range = IUmeasCalibrationData.TemperatureRange.Middle;
+                else if (temperature == 50) range = IUmeasCalibrationData.TemperatureRange.High;
 
                 mCalibrationData.SetValue(range, i % 11, value);
                 mCalibrationData.SetCodePrimary(range, i % 11, codeI);

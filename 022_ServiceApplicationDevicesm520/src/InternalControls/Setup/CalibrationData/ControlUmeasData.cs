@@ -24,7 +24,7 @@ namespace ServiceApplication.Devices.m520.InternalControls.Setup.CalibrationData
 			InitializeComponent();
 
 			mLibObject = libObject;
-			mRange = UmeasRange.mT5;
+			mRange = UmeasRange.Umeas5V;
 
 			CreateDataSet();
 			InitInfoControls();
@@ -121,27 +121,27 @@ namespace ServiceApplication.Devices.m520.InternalControls.Setup.CalibrationData
 				for (int i = 0; i < 11; i++)
 				{
 					DataRow dr = mDataset.Tables["coeffs"].NewRow();
-					dr["value"] = mCalibrationData.GetValue(IUmeasCalibrationData.TemperatureRange.AtMinusTemperature, i);
-					dr["codeU"] = mCalibrationData.GetCodePrimary(IUmeasCalibrationData.TemperatureRange.AtMinusTemperature, i);
-					dr["codeT"] = mCalibrationData.GetCodeSecondary(IUmeasCalibrationData.TemperatureRange.AtMinusTemperature, i);
+					dr["value"] = mCalibrationData.GetValue(IUmeasCalibrationData.TemperatureRange.Low, i);
+					dr["codeU"] = mCalibrationData.GetCodePrimary(IUmeasCalibrationData.TemperatureRange.Low, i);
+					dr["codeT"] = mCalibrationData.GetCodeSecondary(IUmeasCalibrationData.TemperatureRange.Low, i);
 					dr["temperature"] = 0;
 					mDataset.Tables["coeffs"].Rows.Add(dr);
 				}
 				for (int i = 0; i < 11; i++)
 				{
 					DataRow dr = mDataset.Tables["coeffs"].NewRow();
-					dr["value"] = mCalibrationData.GetValue(IUmeasCalibrationData.TemperatureRange.AtPlusTemperature, i);
-					dr["codeU"] = mCalibrationData.GetCodePrimary(IUmeasCalibrationData.TemperatureRange.AtPlusTemperature, i);
-					dr["codeT"] = mCalibrationData.GetCodeSecondary(IUmeasCalibrationData.TemperatureRange.AtPlusTemperature, i);
+					dr["value"] = mCalibrationData.GetValue(IUmeasCalibrationData.TemperatureRange.Middle, i);
+					dr["codeU"] = mCalibrationData.GetCodePrimary(IUmeasCalibrationData.TemperatureRange.Middle, i);
+					dr["codeT"] = mCalibrationData.GetCodeSecondary(IUmeasCalibrationData.TemperatureRange.Middle, i);
 					dr["temperature"] = 20;
 					mDataset.Tables["coeffs"].Rows.Add(dr);
 				}
 				for (int i = 0; i < 11; i++)
 				{
 					DataRow dr = mDataset.Tables["coeffs"].NewRow();
-					dr["value"] = mCalibrationData.GetValue(IUmeasCalibrationData.TemperatureRange.AtMaxTemperature, i);
-					dr["codeU"] = mCalibrationData.GetCodePrimary(IUmeasCalibrationData.TemperatureRange.AtMaxTemperature, i);
-					dr["codeT"] = mCalibrationData.GetCodeSecondary(IUmeasCalibrationData.TemperatureRange.AtMaxTemperature, i);
+					dr["value"] = mCalibrationData.GetValue(IUmeasCalibrationData.TemperatureRange.High, i);
+					dr["codeU"] = mCalibrationData.GetCodePrimary(IUmeasCalibrationData.TemperatureRange.High, i);
+					dr["codeT"] = mCalibrationData.GetCodeSecondary(IUmeasCalibrationData.TemperatureRange.High, i);
 					dr["temperature"] = 50;
 					mDataset.Tables["coeffs"].Rows.Add(dr);
 				}
@@ -174,14 +174,14 @@ namespace ServiceApplication.Devices.m520.InternalControls.Setup.CalibrationData
 				uint uiCodeT = Convert.ToUInt32(dr["codeT"]);
 				int iTemperature = Convert.ToInt32(dr["temperature"]);
 
-				IUmeasCalibrationData.TemperatureRange tr = IUmeasCalibrationData.TemperatureRange.AtMinusTemperature;
+				IUmeasCalibrationData.TemperatureRange tr = IUmeasCalibrationData.TemperatureRange.Low;
 				// Only 20 and 50 are recognised; any other temperature, including 0, maps to the
 				// minus-temperature block. The temperature column is read-only, so these values
 				// come from CoeffsToGui.
 				if (iTemperature == 20)
-					tr = IUmeasCalibrationData.TemperatureRange.AtPlusTemperature;
+					tr = IUmeasCalibrationData.TemperatureRange.Middle;
 				else if (iTemperature == 50)
-					tr = IUmeasCalibrationData.TemperatureRange.AtMaxTemperature;
+					tr = IUmeasCalibrationData.TemperatureRange.High;
 
 				// Row index modulo 11 gives the point within its temperature block: row 24 is
 				// point 2 of the third block (24 % 11 = 2). The block itself comes from the
@@ -310,7 +310,7 @@ namespace ServiceApplication.Devices.m520.InternalControls.Setup.CalibrationData
 		{
 			// This runs after the base constructor, so any work queued in the base constructor
 			// sees the range that was set there.
-			mRange = UmeasRange.mT5;
+			mRange = UmeasRange.Umeas5V;
 			Text = GetDescriptor().Name;
 		}
 		public static ModeDescriptor GetDescriptor()
@@ -326,7 +326,7 @@ namespace ServiceApplication.Devices.m520.InternalControls.Setup.CalibrationData
 		public ControlUmeasData50(Selroren520 libObject)
 			: base(libObject)
 		{
-			mRange = UmeasRange.mT50;
+			mRange = UmeasRange.Umeas50V;
 			Text = GetDescriptor().Name;
 		}
 		public static ModeDescriptor GetDescriptor()

@@ -28,12 +28,12 @@ namespace ServiceApplication.Devices.m520.InternalControls.Setup.Parts
             // A value other than Ru or En leaves both buttons unchecked.
             switch (l)
             {
-                case Languages.Ru: 
+                case Languages.Russian: 
                     {
                         rbRussian.Checked = true;
                         break;
                     }
-                case Languages.En:
+                case Languages.English:
                     {
                         rbEnglish.Checked = true;
                         break;
@@ -44,7 +44,7 @@ namespace ServiceApplication.Devices.m520.InternalControls.Setup.Parts
         private Languages GetLanguage()
         {
             // Ru is the fallback whenever the answer is not accepted below.
-            Languages r = Languages.Ru;
+            Languages r = Languages.Russian;
 
             Driver520ServiceAnswerGetLanguage answer = mLibObject.Driver.Exchange(new Driver520ServiceRequestGetLanguage()) as Driver520ServiceAnswerGetLanguage;
             if (answer)
@@ -66,12 +66,12 @@ namespace ServiceApplication.Devices.m520.InternalControls.Setup.Parts
             // is written only while Changed is set, and the flag is cleared after each write.
             if (rbRussian.Checked)
             {
-                mLanguage.Value = Languages.Ru;
+                mLanguage.Value = Languages.Russian;
             }
 
             if (rbEnglish.Checked)
             {
-                mLanguage.Value = Languages.En;
+                mLanguage.Value = Languages.English;
             }
 
             if (mLanguage.Changed)

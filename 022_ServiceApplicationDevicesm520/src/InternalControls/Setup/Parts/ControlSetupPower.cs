@@ -153,19 +153,19 @@ namespace ServiceApplication.Devices.m520.InternalControls.Setup.Parts
                 // state below.
                 switch (mData.UsbMode)
                 {
-                    case UsbPowerMode.Autonom:
+                    case UsbPowerMode.SelfPowered:
                         lUsbPowerMode.Text = "Автономное питание";
                         break;
 
-                    case UsbPowerMode.Usb100:
+                    case UsbPowerMode.Usb100mA:
                         lUsbPowerMode.Text = "100 мА";
                         break;
 
-                    case UsbPowerMode.Usb250:
+                    case UsbPowerMode.Usb250mA:
                         lUsbPowerMode.Text = "250 мА";
                         break;
 
-                    case UsbPowerMode.Usb400:
+                    case UsbPowerMode.Usb400mA:
                         lUsbPowerMode.Text = "400 мА";
                         break;
                 }
@@ -180,7 +180,7 @@ namespace ServiceApplication.Devices.m520.InternalControls.Setup.Parts
                         lChargingActive.Text = "Включена";
                         break;
 
-                    case ChargerState.Error:
+                    case ChargerState.Failed:
                         lChargingActive.Text = "Ошибка";
                         break;
                 }
