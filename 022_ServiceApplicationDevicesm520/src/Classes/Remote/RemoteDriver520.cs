@@ -46,7 +46,9 @@ namespace ServiceApplication.Devices.m520.Classes.Remote
 			try
 			{
 				mLockSem.WaitOne();
-				CloseTransport(mTransport, mPath);
+				// Nothing to close when no path was opened yet or the transport is already closed.
+				if (mTransport != null && mPath != null)
+					CloseTransport(mTransport, mPath);
 				mTransport = null;
 			}
 			finally

@@ -52,15 +52,15 @@ namespace ServiceApplication.Devices.m520.InternalControls.Archives
 
         private void InitializeComponent()
         {
-            bRead = new Button { Text = "Считать архив", AutoSize = true };
-            labelStatus = new Label { AutoSize = true, Padding = new Padding(0, 6, 0, 0) };
-            lbSequences = new ListBox { Dock = DockStyle.Left, Width = 260, IntegralHeight = false };
-            dgvLines = new DataGridView { Dock = DockStyle.Top, Height = 200, ReadOnly = true, AllowUserToAddRows = false, AllowUserToDeleteRows = false, RowHeadersVisible = false };
+            bRead = new Button { Name = "bRead", Text = "Считать архив", AutoSize = true };
+            labelStatus = new Label { Name = "labelStatus", AutoSize = true, Padding = new Padding(0, 6, 0, 0) };
+            lbSequences = new ListBox { Name = "lbSequences", Dock = DockStyle.Left, Width = 260, IntegralHeight = false };
+            dgvLines = new DataGridView { Name = "dgvLines", Dock = DockStyle.Top, Height = 200, ReadOnly = true, AllowUserToAddRows = false, AllowUserToDeleteRows = false, RowHeadersVisible = false };
             dgvLines.Columns.Add("time", "Время");
             dgvLines.Columns.Add("value1", "Канал 1");
             dgvLines.Columns.Add("value2", "Канал 2");
             dgvLines.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
-            chart = new MChartControl2 { Dock = DockStyle.Fill };
+            chart = new MChartControl2 { Name = "chart", Dock = DockStyle.Fill };
             var top = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 34 };
             top.Controls.AddRange(new Control[] { bRead, labelStatus });
             var right = new Panel { Dock = DockStyle.Fill };

@@ -57,13 +57,13 @@ namespace ServiceApplication.Devices.m520.InternalControls.Generation
 
         private void InitializeComponent()
         {
-            numValue = new NumericUpDown { Minimum = 0, Maximum = 22, Increment = 0.1M, Value = 4, Width = 90 };
-            numDamping = new NumericUpDown { Minimum = 1, Maximum = 100, Width = 60 };
-            bSet = new Button { Text = "Генерировать", AutoSize = true };
-            bStop = new Button { Text = "Остановить", AutoSize = true };
-            labelValue = new ScalableLabel { Dock = DockStyle.Top, Height = 80, Text = "---", TextAlign = ContentAlignment.MiddleCenter };
-            labelStatus = new Label { Dock = DockStyle.Bottom, Height = 20 };
-            chart = new MChartControl2 { Dock = DockStyle.Fill };
+            numValue = new NumericUpDown { Name = "numValue", Minimum = 0, Maximum = 22, Increment = 0.1M, Value = 4, Width = 90 };
+            numDamping = new NumericUpDown { Name = "numDamping", Minimum = 1, Maximum = 100, Width = 60 };
+            bSet = new Button { Name = "bSet", Text = "Генерировать", AutoSize = true };
+            bStop = new Button { Name = "bStop", Text = "Остановить", AutoSize = true };
+            labelValue = new ScalableLabel { Name = "labelValue", Dock = DockStyle.Top, Height = 80, Text = "---", TextAlign = ContentAlignment.MiddleCenter };
+            labelStatus = new Label { Name = "labelStatus", Dock = DockStyle.Bottom, Height = 20 };
+            chart = new MChartControl2 { Name = "chart", Dock = DockStyle.Fill };
             var panel = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 34 };
             panel.Controls.AddRange(new Control[] {
                 new Label { Text = "Ток, мА:", AutoSize = true, Padding = new Padding(0, 6, 0, 0) }, numValue, bSet, bStop,

@@ -26,9 +26,9 @@ namespace ServiceApplication.Devices.m520.InternalControls.Hart
       mInfo = info;
       mWorker = new ThreadWorker();
 
-      tbInfo = new TextBox { Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Vertical, Dock = DockStyle.Fill };
-      lMeasure = new Label { Dock = DockStyle.Bottom, Height = 40, Text = string.Empty };
-      bMeasure = new Button { Dock = DockStyle.Bottom, Text = "Считать показания", Height = 28 };
+      tbInfo = new TextBox { Name = "tbInfo", Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Vertical, Dock = DockStyle.Fill };
+      lMeasure = new Label { Name = "lMeasure", Dock = DockStyle.Bottom, Height = 40, Text = string.Empty };
+      bMeasure = new Button { Name = "bMeasure", Dock = DockStyle.Bottom, Text = "Считать показания", Height = 28 };
       bMeasure.Click += OnMeasure;
       Controls.Add(tbInfo);
       Controls.Add(lMeasure);

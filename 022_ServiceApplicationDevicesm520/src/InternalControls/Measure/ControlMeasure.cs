@@ -44,16 +44,16 @@ namespace ServiceApplication.Devices.m520.InternalControls.Measure
             Text = GetDescriptor().Name;
             mLibObject = libObject;
 
+            mSerie = new ChartSerie(Color.Navy, 2F, TimeSpan.FromSeconds(SavedContainer<Options>.Instance.Monitoring.TimeDisplay));
+            chart.AxisTypeX = AxisValueType.DateTime;
+            chart.AxisTypeY = AxisValueType.Double;
+            chart.AddSerie(mSerie);
+
             foreach (CollectedModuleInfo module in mLibObject.BlockInfo.Modules)
                 cbSource.Items.Add(new MeasureSource(MeasureSource.SourceType.Pressure, module));
             cbSource.Items.Add(new MeasureSource(MeasureSource.SourceType.Current));
             cbSource.Items.Add(new MeasureSource(MeasureSource.SourceType.Voltage));
             cbSource.SelectedIndex = 0;
-
-            mSerie = new ChartSerie(Color.Navy, 2F, TimeSpan.FromSeconds(SavedContainer<Options>.Instance.Monitoring.TimeDisplay));
-            chart.AxisTypeX = AxisValueType.DateTime;
-            chart.AxisTypeY = AxisValueType.Double;
-            chart.AddSerie(mSerie);
 
             mWorker = new ThreadWorker();
             mWorker.IdleMethod = IdleReader;
@@ -61,14 +61,14 @@ namespace ServiceApplication.Devices.m520.InternalControls.Measure
 
         private void InitializeComponent()
         {
-            cbSource = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 360 };
-            cbRange = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 200 };
-            bStart = new Button { Text = "Запустить", AutoSize = true };
-            bZero = new Button { Text = "Обнулить", AutoSize = true };
-            bRange = new Button { Text = "Установить диапазон", AutoSize = true };
-            labelValue = new ScalableLabel { Dock = DockStyle.Top, Height = 80, Text = "---", TextAlign = ContentAlignment.MiddleCenter };
-            labelStatus = new Label { Dock = DockStyle.Bottom, Height = 20 };
-            chart = new MChartControl2 { Dock = DockStyle.Fill };
+            cbSource = new ComboBox { Name = "cbSource", DropDownStyle = ComboBoxStyle.DropDownList, Width = 360 };
+            cbRange = new ComboBox { Name = "cbRange", DropDownStyle = ComboBoxStyle.DropDownList, Width = 200 };
+            bStart = new Button { Name = "bStart", Text = "Запустить", AutoSize = true };
+            bZero = new Button { Name = "bZero", Text = "Обнулить", AutoSize = true };
+            bRange = new Button { Name = "bRange", Text = "Установить диапазон", AutoSize = true };
+            labelValue = new ScalableLabel { Name = "labelValue", Dock = DockStyle.Top, Height = 80, Text = "---", TextAlign = ContentAlignment.MiddleCenter };
+            labelStatus = new Label { Name = "labelStatus", Dock = DockStyle.Bottom, Height = 20 };
+            chart = new MChartControl2 { Name = "chart", Dock = DockStyle.Fill };
             var panel = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 64 };
             panel.Controls.AddRange(new Control[] {
                 new Label { Text = "Источник:", AutoSize = true, Padding = new Padding(0, 6, 0, 0) }, cbSource, bStart, bZero,

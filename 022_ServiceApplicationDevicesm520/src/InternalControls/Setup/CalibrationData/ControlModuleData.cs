@@ -33,18 +33,18 @@ namespace ServiceApplication.Devices.m520.InternalControls.Setup.CalibrationData
             mWorker = new ThreadWorker();
             mBlocks = new object[8];
 
-            lbPages = new ListBox { Dock = DockStyle.Left, Width = 200, IntegralHeight = false };
+            lbPages = new ListBox { Name = "lbPages", Dock = DockStyle.Left, Width = 200, IntegralHeight = false };
             for (int page = 0; page < mRangesCount; page++)
                 lbPages.Items.Add(string.Format("Диапазон {0}", page));
             lbPages.Items.Add("Дополнительная информация");
             lbPages.Items.Add("Список диапазонов");
             lbPages.Items.Add("Основная информация");
             lbPages.SelectedIndexChanged += (s, e) => pgBlock.SelectedObject = mBlocks[PageOf(lbPages.SelectedIndex)];
-            pgBlock = new PropertyGrid { Dock = DockStyle.Fill, ToolbarVisible = false };
+            pgBlock = new PropertyGrid { Name = "pgBlock", Dock = DockStyle.Fill, ToolbarVisible = false };
             var buttons = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 34 };
-            bRead = new Button { Text = "Считать", AutoSize = true };
-            bWrite = new Button { Text = "Записать", AutoSize = true, Enabled = false };
-            lStatus = new Label { AutoSize = true, Padding = new Padding(0, 6, 0, 0) };
+            bRead = new Button { Name = "bRead", Text = "Считать", AutoSize = true };
+            bWrite = new Button { Name = "bWrite", Text = "Записать", AutoSize = true, Enabled = false };
+            lStatus = new Label { Name = "lStatus", AutoSize = true, Padding = new Padding(0, 6, 0, 0) };
             bRead.Click += OnRead;
             bWrite.Click += OnWrite;
             buttons.Controls.AddRange(new Control[] { bRead, bWrite, lStatus });
