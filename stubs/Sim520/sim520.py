@@ -32,6 +32,7 @@ import sys
 import threading
 import time
 import tty
+import uuid
 import zlib
 
 MODEL = 'Selroren-520'
@@ -194,6 +195,7 @@ class Calibrator:
         self.gen_coeffs = (1000, 60000, 1.0, 20.0, 1.0, 20.0)
         self.presets = [None] * 32
         self.archives = [None] * 16
+        self.archives[0] = self.make_check_record()
         self.monitoring = self.make_monitoring()
         self.hart_state = 0
         self.clock_offset = 0.0
@@ -221,6 +223,37 @@ class Calibrator:
         primary = b''.join(u32(k * 400000) for _ in range(3) for k in range(11))
         secondary = b''.join(u32(k * 400000 + 100) for _ in range(3) for k in range(11))
         return bytearray(values + primary + secondary + f32(0.0) + f32(1.0))
+
+    def make_check_record(self):
+        """One check archive page (1024 B): passport 512 B, conditions 256 B, points 256 B: a
+        0..160 kPa transducer with a 4..20 mA output checked at five points yesterday."""
+        when = local_seconds() - 86400
+        points = [0.0, 40.0, 80.0, 120.0, 160.0]
+        info = bytearray(512)
+        info[0:56] = (u32(0) + f32(160.0) + f32(0.0) + u32(0) + i32(len(points)) + f32(0.0) + f32(0.25)
+                      + i32(24) + u32(0) + f32(20.0) + f32(4.0) + u32(10) + f32(250.0) + f32(24.0))
+        info[56:120] = text('ДД-150', 64)
+        info[120:184] = text('A-42', 64)
+        info[184:248] = text('INV-9', 64)
+        info[248:264] = uuid.UUID('5d0c5f3e-2222-4a4b-9c9d-0123456789ab').bytes_le
+        info[264:328] = text('Цех 1', 64)
+        info[328:392] = text('воздух', 64)
+        info[392:396] = i32(len(points))
+        for k, v in enumerate(points):
+            info[396 + 4 * k:400 + 4 * k] = f32(v)
+        info[436:440] = u32(zlib.crc32(bytes(info[:436])))
+        cond = bytearray(256)
+        cond[0:24] = u32(when) + f32(21.5) + f32(45.0) + f32(101.3) + u32(0) + u32(0)
+        cond[24:88] = text('Лаборатория', 64)
+        cond[88:92] = u32(zlib.crc32(bytes(cond[:88])))
+        data = bytearray(256)
+        for k, v in enumerate(points):
+            measured = v + 0.1 * (k - 2)
+            current = 4.0 + 16.0 * measured / 160.0
+            data[28 * k:28 * k + 28] = (f32(v) + f32(measured) + f32(v) + f32(current) + u32(when + 60 * k)
+                                        + f32(100.0 * (measured - v) / 160.0) + f32(0.01))
+        data[252:256] = u32(zlib.crc32(bytes(data[:252])))
+        return bytes(info + cond + data)
 
     def make_monitoring(self):
         """64 records of 17 lines; two sessions written an hour ago."""
@@ -365,6 +398,8 @@ class Calibrator:
                 status, payload = self.command(code, data)
             except (IndexError, struct.error, KeyError, ValueError):
                 status, payload = BAD_COUNT, b''
+        if self.args.verbose:
+            sys.stderr.write('sim520: %04X (%d B) -> status %d, %d B\n' % (code, len(data), status, len(payload)))
         return u16(code) + struct.pack('<h', len(payload)) + u16(status) + payload
 
     def need(self, level):
@@ -868,6 +903,7 @@ def main():
     p.add_argument('--user-code', default='1111-2222-3333-4444', help='access code of level "user"')
     p.add_argument('--admin-code', default='AAAA-BBBB-CCCC-DDDD', help='access code of level "admin"')
     p.add_argument('--hart', default='', help='pty of the HART slave (hart_sim.py --link)')
+    p.add_argument('--verbose', action='store_true', help='log every command to stderr')
     args = p.parse_args()
 
     calibrator = Calibrator(args)

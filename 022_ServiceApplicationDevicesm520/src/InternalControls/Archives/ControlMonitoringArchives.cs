@@ -44,6 +44,9 @@ namespace ServiceApplication.Devices.m520.InternalControls.Archives
             mSequences = new List<SequenceData>();
             mSerie1 = new ChartSerie(Color.Navy, 2F);
             mSerie2 = new ChartSerie(Color.DarkRed, 2F);
+            // archived points lie in the past: no trimming by the current time
+            mSerie1.RegulateCount = false;
+            mSerie2.RegulateCount = false;
             chart.AxisTypeX = AxisValueType.DateTime;
             chart.AxisTypeY = AxisValueType.Double;
             chart.AddSerie(mSerie1);
