@@ -94,8 +94,10 @@ namespace ServiceApplication.Devices.m520.InternalControls.Setup
         void OnItemClicked(object sender, LibraryMenu.LibraryMenuEventArgs e)
         {
             Control nextControl = e.Descriptor.CreateModeControl(new object[] { mLibObject });
-            mModeControl = nextControl;
+            // The host revokes this menu while it shows the next control: the new control is
+            // kept only after that, so the revoke does not dispose it.
             mLibObject.ShowNextControl(nextControl);
+            mModeControl = nextControl;
         }
 
         #region ILibraryInterfacePart
