@@ -8,6 +8,8 @@ using ServiceApplication.Core.Logger;
 using ServiceApplication.Core.Plugins;
 using ServiceApplication.Types;
 using ServiceApplication.Devices.StandardResistor.Classes;
+using CalibrationDataBlock = ServiceApplication.Devices.PACE5000.Classes.CalibrationDataBlock;
+using CalibrationDataBlockUpdateEventArgs = ServiceApplication.Devices.PACE5000.Classes.CalibrationDataBlockUpdateEventArgs;
 namespace ServiceApplication.Devices.StandardResistor
 {
     /// <summary>
@@ -58,8 +60,8 @@ namespace ServiceApplication.Devices.StandardResistor
             mName = SavedContainer<Options>.Instance.Name;
             // The current range starts at zero to zero mA until SetRange stores the caller's
             // points.
-            mCurrentLrv = new LoadPoint(0, HartUnits.mA);
-            mCurrentUrv = new LoadPoint(0, HartUnits.mA);
+            mCurrentLrv = new LoadPoint(0, HartUnits.milliamperes);
+            mCurrentUrv = new LoadPoint(0, HartUnits.milliamperes);
             mDescriptionFormat = SavedContainer<Options>.Instance.DescriptionFormat;
             if (string.IsNullOrEmpty(mDescriptionFormat))
             {
@@ -71,7 +73,7 @@ namespace ServiceApplication.Devices.StandardResistor
         //--------------------------------------------------------------------------------------------------
         public override ExchangeResult Connect()
         {
-            ExchangeResult retcode = ExchangeResult.With(ExchangeResult.Codes.InvalidOperation);
+            ExchangeResult retcode = ExchangeResult.With(ExchangeResult.Codes.Failed);
             // Connect only checks that a voltmeter name is set; it does not look the device up, so
             // a stale name still returns success.
             if (!string.IsNullOrEmpty(mElectricMeasurerInstanceName))
@@ -133,7 +135,7 @@ namespace ServiceApplication.Devices.StandardResistor
         public DatabaseResult SaveDataBlock()
         {
             // Starts as a failure and turns to success only after Save has been called.
-            DatabaseResult retCode = DatabaseResult.With(DatabaseResult.Codes.InvalidOperation);
+            DatabaseResult retCode = DatabaseResult.With(DatabaseResult.Codes.Failed);
             string errors = string.Empty;
             if (CalibrationData != null)
             {
@@ -153,7 +155,7 @@ namespace ServiceApplication.Devices.StandardResistor
         //--------------------------------------------------------
         public DatabaseResult ReadIds(XmlNode node)
         {
-            DatabaseResult retCode = DatabaseResult.With(DatabaseResult.Codes.InvalidOperation);
+            DatabaseResult retCode = DatabaseResult.With(DatabaseResult.Codes.Failed);
             try
             {
                 // Any exception is logged and reported as InvalidOperation instead of reaching the
@@ -164,14 +166,14 @@ namespace ServiceApplication.Devices.StandardResistor
             catch (Exception exc)
             {
                 EventLogger.Instance.Log(exc);
-                retCode = DatabaseResult.With(DatabaseResult.Codes.InvalidOperation);
+                retCode = DatabaseResult.With(DatabaseResult.Codes.Failed);
             }
             return retCode;
         }
         //------------------------------------------------------------
         public DatabaseResult WriteIds(XmlNode node)
         {
-            DatabaseResult retcode = DatabaseResult.With(DatabaseResult.Codes.InvalidOperation);
+            DatabaseResult retcode = DatabaseResult.With(DatabaseResult.Codes.Failed);
             try
             {
                 CalibrationData.WriteIds(node);
@@ -179,7 +181,7 @@ namespace ServiceApplication.Devices.StandardResistor
             }
             catch (Exception exc)
             {
-                retcode = DatabaseResult.With(DatabaseResult.Codes.InvalidOperation);
+                retcode = DatabaseResult.With(DatabaseResult.Codes.Failed);
                 EventLogger.Instance.Log(exc);
             }
             return retcode;
@@ -267,8 +269,8 @@ namespace ServiceApplication.Devices.StandardResistor
             if (electricMeasurer != null)
             {
                 // mA -> V
-                LoadPoint newUrv = new LoadPoint(urv.Value * mResistance / 1000, HartUnits.V);
-                LoadPoint newLrv = new LoadPoint(lrv.Value * mResistance / 1000, HartUnits.V);
+                LoadPoint newUrv = new LoadPoint(urv.Value * mResistance / 1000, HartUnits.volts);
+                LoadPoint newLrv = new LoadPoint(lrv.Value * mResistance / 1000, HartUnits.volts);
                 if (electricMeasurer.SetRange(Variable.VoltageId, newUrv, newLrv))
                 {
                     retValue = true;

@@ -465,7 +465,7 @@ namespace ServiceApplication.Devices.Transducer
               }
 
             HartUnits units = this.mLibObject.CheckData.CommonInfo.Units;
-            HartUnits signalUnits = (this.mLibObject.SignalType & SignalType.Current) == SignalType.Current ? HartUnits.mA : HartUnits.Volte;
+            HartUnits signalUnits = (this.mLibObject.SignalType & TransducerSignalType.Current) == TransducerSignalType.Current ? HartUnits.milliamperes : HartUnits.volts;
               // Columns are added by hand, so only the listed fields of TablePoints are shown.
               // Each column is a Clone of one template, so a property set for one column carries
               // over to every later column unless it is reset.
@@ -542,7 +542,7 @@ namespace ServiceApplication.Devices.Transducer
 
             this.lPressureMeasured.Text = GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToString(this.mLibObject.Pmeas.UsedUnits);
             this.lPressureTransducer.Text = GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToString(this.mLibObject.Pmeas.UsedUnits);
-            lTransducerSignal.Text = GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToString((this.mLibObject.SignalType & SignalType.Current) == SignalType.Current ? HartUnits.mA : HartUnits.Volte);
+            lTransducerSignal.Text = GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToString((this.mLibObject.SignalType & TransducerSignalType.Current) == TransducerSignalType.Current ? HartUnits.milliamperes : HartUnits.volts);
 
             if (DeviceHART.IsHart(this.mLibObject))
             {
@@ -550,11 +550,11 @@ namespace ServiceApplication.Devices.Transducer
             }
 
             // In switch mode the signal box is disabled, and the timer never writes into it.
-            tbTransducerSignal.Enabled = !((this.mLibObject.SignalType & SignalType.TransduserSwitch) == SignalType.TransduserSwitch);
+            tbTransducerSignal.Enabled = !((this.mLibObject.SignalType & TransducerSignalType.HART) == TransducerSignalType.HART);
 
             // Zeroing is offered only when the input measurer reports the SetZero ability. This
             // dereferences InputSignalMeasurer, so it must not be null when the control is built.
-            this.bSetZero.Enabled = ((this.mLibObject.CheckStateData.InputSignalMeasurer.Abilities & DeviceAbility.SetZero) == DeviceAbility.SetZero);
+            this.bSetZero.Enabled = ((this.mLibObject.CheckStateData.InputSignalMeasurer.Abilities & DeviceAbilities.Zero) == DeviceAbilities.Zero);
 
 
             this.mFixing = false;
@@ -618,15 +618,15 @@ namespace ServiceApplication.Devices.Transducer
                     {
                         Variable variable = this.mLibObject.StoredPressure;
 
-                        HartUnits signalUnits = HartUnits.DeviceSpecific;
+                        HartUnits signalUnits = HartUnits.Special;
 
-                        if ((this.mLibObject.SignalType & SignalType.Current) == SignalType.Current)
+                        if ((this.mLibObject.SignalType & TransducerSignalType.Current) == TransducerSignalType.Current)
                         {
-                            signalUnits = HartUnits.mA;
+                            signalUnits = HartUnits.milliamperes;
                         }
                         else
                         {
-                            signalUnits = HartUnits.Volte;
+                            signalUnits = HartUnits.volts;
                         }
                         
 
@@ -652,7 +652,7 @@ namespace ServiceApplication.Devices.Transducer
                             }
                             else
                             {
-                                mDirTracker.Dir = SignalDirectionTracker.Direction.Undefined;
+                                mDirTracker.Dir = SignalDirectionTracker.Direction.None;
                             }
                         }
                         
@@ -663,11 +663,11 @@ namespace ServiceApplication.Devices.Transducer
                         // In switch mode StoredSignal carries a pressure rather than a current or
                         // voltage. It is converted only when it has real pressure units, and
                         // otherwise it is used as it is.
-                        if ((this.mLibObject.SignalType & SignalType.TransduserSwitch) == SignalType.TransduserSwitch)
+                        if ((this.mLibObject.SignalType & TransducerSignalType.HART) == TransducerSignalType.HART)
                         {
-                            if (this.mLibObject.StoredSignal.UsedUnits != HartUnits.Undefined &&
-                                this.mLibObject.StoredSignal.UsedUnits != HartUnits.mA &&
-                                this.mLibObject.StoredSignal.UsedUnits != HartUnits.Volte)
+                            if (this.mLibObject.StoredSignal.UsedUnits != HartUnits.Unknown &&
+                                this.mLibObject.StoredSignal.UsedUnits != HartUnits.milliamperes &&
+                                this.mLibObject.StoredSignal.UsedUnits != HartUnits.volts)
                             {
                                 mTransducerPressureValue = UnitsConvertor.Convert(this.mLibObject.StoredSignal.SubValues["Value"].Value, this.mLibObject.StoredSignal.UsedUnits, this.mLibObject.Pmeas.UsedUnits);
                             }
@@ -690,7 +690,7 @@ namespace ServiceApplication.Devices.Transducer
                         this.tbPressureMeasured.Text = string.Format("{0:F3}", mPressureValue);
                         this.tbPressureTransducer.Text = string.Format("{0:F3}", mTransducerPressureValue);
 
-                        if ((this.mLibObject.SignalType & SignalType.TransduserSwitch) != SignalType.TransduserSwitch)
+                        if ((this.mLibObject.SignalType & TransducerSignalType.HART) != TransducerSignalType.HART)
                         {
                             this.tbTransducerSignal.Text = string.Format("{0:F3}", mTransducerSignalValue);
                         }
@@ -713,7 +713,7 @@ namespace ServiceApplication.Devices.Transducer
                                     lMeasuredValues.Image = global::ServiceApplication.Devices.Transducer.Properties.Resources.arrow_down;
                                     break;
                                 }
-                            case SignalDirectionTracker.Direction.Undefined:
+                            case SignalDirectionTracker.Direction.None:
                             default:
                                 {
                                     lMeasuredValues.Image = null;
@@ -729,7 +729,7 @@ namespace ServiceApplication.Devices.Transducer
                             format = " HART: ошибка!";
                         }
 
-                        if ((this.mLibObject.SignalType & SignalType.TransduserSwitch) != SignalType.TransduserSwitch)
+                        if ((this.mLibObject.SignalType & TransducerSignalType.HART) != TransducerSignalType.HART)
                         {
                             format = string.Format("{0:F3} {1}", mTransducerSignalValue, GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToString(signalUnits));
                         }
@@ -748,7 +748,7 @@ namespace ServiceApplication.Devices.Transducer
                         TimeStartReady = DateTime.Now;
                     }
 
-                    if (this.mLibObject.CheckStateData.InputSignalController.Enum != null && this.mLibObject.State == CurrentCheckState.Checking)
+                    if (this.mLibObject.CheckStateData.InputSignalController.Enum != null && this.mLibObject.State == CurrentCheckState.ReadData)
                     {
                         TimeSpan TimeDelta = DateTime.Now - TimeStartReady;
                         if (TimeDelta > TimeSpan.FromSeconds(this.mLibObject.CheckStateData.ReadyDelay))
@@ -759,7 +759,7 @@ namespace ServiceApplication.Devices.Transducer
                             // Auto-capture needs both Autocheck and the StablePoints ability.
                             // mFixing stops a new capture from starting while one is in progress.
                             // The countdown is reset so the next point waits for ReadyDelay again.
-                            if (this.mLibObject.CheckStateData.Autocheck && (this.mLibObject.CheckStateData.InputSignalController.Abilities & DeviceAbility.StablePoints) == DeviceAbility.StablePoints)
+                            if (this.mLibObject.CheckStateData.Autocheck && (this.mLibObject.CheckStateData.InputSignalController.Abilities & DeviceAbilities.ComputerControlled) == DeviceAbilities.ComputerControlled)
                             {
                                 bFixPoint.Enabled = false;
                                 if (!mFixing)
@@ -816,7 +816,7 @@ namespace ServiceApplication.Devices.Transducer
 
                             r["standartValue"] = Math.Round(this.mPressureValue, 3);
 
-                            if ((this.mLibObject.SignalType & SignalType.TransduserSwitch) == SignalType.TransduserSwitch)
+                            if ((this.mLibObject.SignalType & TransducerSignalType.HART) == TransducerSignalType.HART)
                             {
                                 r["electricValue"] = Math.Round(this.mTransducerPressureValue, 4);
                                 r["error"] = Math.Round(MathTransducer.Error(mPressureValue , mTransducerPressureValue, this.mLibObject.CheckData.CommonInfo.URV, this.mLibObject.CheckData.CommonInfo.LRV), 3);
@@ -855,19 +855,19 @@ namespace ServiceApplication.Devices.Transducer
 
                                 double variation = 0;
 
-                                // The method flags are checked in order Metrological, Electric,
-                                // Comparison, so the first one set wins. If none is set, variation
-                                // stays 0. Example for Metrological: errors 0.12 and -0.05 give a
+                                // The method flags are checked in order ByErrorDifference, ByChecking,
+                                // ByStandart, so the first one set wins. If none is set, variation
+                                // stays 0. Example for ByErrorDifference: errors 0.12 and -0.05 give a
                                 // stored variation of 0.17.
-                                if ((this.mLibObject.CheckData.ConditionInfo.CheckMethod & CheckMethods.Metrological) == CheckMethods.Metrological)
+                                if ((this.mLibObject.CheckData.ConditionInfo.CheckMethod & CheckMethod.ByErrorDifference) == CheckMethod.ByErrorDifference)
                                 {
                                     variation = error0d - error1d;
                                 }
-                                else if ((this.mLibObject.CheckData.ConditionInfo.CheckMethod & CheckMethods.Electric) == CheckMethods.Electric)
+                                else if ((this.mLibObject.CheckData.ConditionInfo.CheckMethod & CheckMethod.ByChecking) == CheckMethod.ByChecking)
                                 {
                                     variation = MathTransducer.Variation(electric0d, electric1d, this.mLibObject.LastSignalValue, this.mLibObject.FirstSignalValue);
                                 }
-                                else if ((this.mLibObject.CheckData.ConditionInfo.CheckMethod & CheckMethods.Comparison) == CheckMethods.Comparison)
+                                else if ((this.mLibObject.CheckData.ConditionInfo.CheckMethod & CheckMethod.ByStandart) == CheckMethod.ByStandart)
                                 {
                                     variation = MathTransducer.Variation(standart0d, standart1d, this.mLibObject.CheckData.CommonInfo.URV, this.mLibObject.CheckData.CommonInfo.LRV);
                                 }
@@ -1044,10 +1044,10 @@ namespace ServiceApplication.Devices.Transducer
 
 
                                 // A check that is not in progress loses its result state after a
-                                // clear. During Checking the state is left as it is.
-                                if (this.mLibObject.State != CurrentCheckState.Checking)
+                                // clear. During the final check the state is left as it is.
+                                if (this.mLibObject.State != CurrentCheckState.ReadData)
                                 {
-                                    this.mLibObject.State = CurrentCheckState.NotChecked;
+                                    this.mLibObject.State = CurrentCheckState.NotCompleted;
                                 }
                             }
                             catch

@@ -19,7 +19,35 @@ namespace ServiceApplication.Types
         /// one.
         /// </summary>
         ComputerControlled = 0x00000002,
-        Screenshot = 0x00000004,
-        Variables = 0x00000008
+        Controller = 0x00000004,
+        Modbus = 0x00000008,
+        /// <summary>
+        /// Values can be read in the background while the device is in use (Agilent 34401A).
+        /// </summary>
+        SupportBackgroundRead = 0x00000010,
+        /// <summary>
+        /// Measures its common variable itself (PPC pressure controller).
+        /// </summary>
+        MeasureCommon = 0x00000020,
+        /// <summary>
+        /// The current loop is loaded by the device's own input (m514 multimeter).
+        /// </summary>
+        IsOwnCurrentLoaded = 0x00000040,
+        /// <summary>
+        /// Reads its variables for the calibration process (m502 calibrator).
+        /// </summary>
+        ReadVars = 0x00000080,
+        /// <summary>
+        /// Tests the contacts of the checked device (m502 calibrator).
+        /// </summary>
+        TestRelays = 0x00000100,
+        /// <summary>
+        /// Shows its own screen on the computer (520 calibrator).
+        /// </summary>
+        Screenshot = 0x00000200,
+        /// <summary>
+        /// Offers its measured variables to other plug-ins (520 calibrator).
+        /// </summary>
+        Variables = 0x00000400
     }
 }

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Data.Common;
 using System.Globalization;
+using System.Security.Cryptography;
 using ServiceApplication.Core.Classes.Options;
 using ServiceApplication.Core.Plugins;
 
@@ -64,6 +65,7 @@ namespace ServiceApplication.Core.DB
         private ILibraryControl mLibDb;
         private IDatabase mDatabase;
         private DataSet mDataTemplates = null;
+        private static IHostWindow mHostWindow = null;
         #endregion
 
         #region EVENT HANDLERS
@@ -225,6 +227,14 @@ namespace ServiceApplication.Core.DB
         #region METHODS
 
         /// <summary>
+        /// Окно приложения, передаваемое плагину базы данных для его диалогов.
+        /// </summary>
+        public static void SetHostWindow(IHostWindow value)
+        {
+            mHostWindow = value;
+        }
+
+        /// <summary>
         /// Returns Success at once if the named driver is already active. If no plugin has that
         /// name, the result stays InvalidArgument.
         /// </summary>
@@ -247,7 +257,7 @@ namespace ServiceApplication.Core.DB
                 {
                     if ( plugin.Name == name )
                     {
-                        mLibDb = (ILibraryControl)plugin.GetPluginInstance(null);
+                        mLibDb = (ILibraryControl)plugin.GetPluginInstance(mHostWindow);
 
                         // Unhook the old driver before switching, so it stops feeding the audit
                         // handler.
@@ -271,6 +281,8 @@ namespace ServiceApplication.Core.DB
                         if ( connectResult )
                         {
                             dbResult = DatabaseResult.With(DatabaseResult.Codes.Success);
+                            SavedContainer<DatabaseOptions>.Instance.DatabaseProvider = name;
+                            SavedContainer<DatabaseOptions>.Save();
                         }
                         else
                         {
@@ -471,6 +483,20 @@ namespace ServiceApplication.Core.DB
                 mDataTemplates = new DataSet("templates");
             }
 
+            // accounts_log comes first: ConnectionTest creates and seeds the tables in this order,
+            // and every seed row is logged into it.
+            if ( !mDataTemplates.Tables.Contains("accounts_log") )
+            {
+                mDataTemplates.Tables.Add("accounts_log");
+                mDataTemplates.Tables["accounts_log"].Columns.Add("id", typeof(Guid));
+                mDataTemplates.Tables["accounts_log"].Columns.Add("name", typeof(String));
+                mDataTemplates.Tables["accounts_log"].Columns.Add("date", typeof(DateTime));
+                mDataTemplates.Tables["accounts_log"].Columns.Add("queryType", typeof(String));
+                mDataTemplates.Tables["accounts_log"].Columns.Add("query", typeof(String));
+                mDataTemplates.Tables["accounts_log"].Columns.Add("tableName", typeof(String));
+                mDataTemplates.Tables["accounts_log"].PrimaryKey = new DataColumn[ 1 ] { mDataTemplates.Tables["accounts_log"].Columns["id"] };
+            }
+
             if ( !mDataTemplates.Tables.Contains("accounts") )
             {
                 mDataTemplates.Tables.Add("accounts");
@@ -487,18 +513,6 @@ namespace ServiceApplication.Core.DB
                 mDataTemplates.Tables["accounts"].Columns.Add("password", typeof(String));
                 mDataTemplates.Tables["accounts"].Columns.Add("type", typeof(int));
                 mDataTemplates.Tables["accounts"].PrimaryKey = new DataColumn[ 1 ] { mDataTemplates.Tables["accounts"].Columns["id"] };
-            }
-
-            if ( !mDataTemplates.Tables.Contains("accounts_log") )
-            {
-                mDataTemplates.Tables.Add("accounts_log");
-                mDataTemplates.Tables["accounts_log"].Columns.Add("id", typeof(Guid));
-                mDataTemplates.Tables["accounts_log"].Columns.Add("name", typeof(String));
-                mDataTemplates.Tables["accounts_log"].Columns.Add("date", typeof(DateTime));
-                mDataTemplates.Tables["accounts_log"].Columns.Add("queryType", typeof(String));
-                mDataTemplates.Tables["accounts_log"].Columns.Add("query", typeof(String));
-                mDataTemplates.Tables["accounts_log"].Columns.Add("tableName", typeof(String));
-                mDataTemplates.Tables["accounts_log"].PrimaryKey = new DataColumn[ 1 ] { mDataTemplates.Tables["accounts_log"].Columns["id"] };
             }
 
             if ( !mDataTemplates.Tables.Contains("check_checks") )
@@ -585,6 +599,38 @@ namespace ServiceApplication.Core.DB
                 mDataTemplates.Tables["def_points"].Columns.Add("value", typeof(double));
                 mDataTemplates.Tables["def_points"].PrimaryKey = new DataColumn[ 1 ] { mDataTemplates.Tables["def_points"].Columns["pointId"] };
             }
+
+            // Блоки данных калибровки приборов: DeviceDataBlock (calibr_devices) и XmlDataBlock
+            // настроек, строк и памяти приборов (таблица, столбец блока, столбец родителя).
+            if ( !mDataTemplates.Tables.Contains("calibr_devices") )
+            {
+                mDataTemplates.Tables.Add("calibr_devices");
+                mDataTemplates.Tables["calibr_devices"].Columns.Add("deviceId", typeof(Guid));
+                mDataTemplates.Tables["calibr_devices"].Columns.Add("libraryId", typeof(Guid));
+                mDataTemplates.Tables["calibr_devices"].Columns.Add("whencreated", typeof(DateTime));
+                mDataTemplates.Tables["calibr_devices"].Columns.Add("serialNumber", typeof(String));
+                mDataTemplates.Tables["calibr_devices"].Columns["serialNumber"].ExtendedProperties.Add("length", 40);
+                mDataTemplates.Tables["calibr_devices"].Columns.Add("comment", typeof(String));
+                mDataTemplates.Tables["calibr_devices"].Columns["comment"].ExtendedProperties.Add("length", 255);
+                mDataTemplates.Tables["calibr_devices"].PrimaryKey = new DataColumn[ 1 ] { mDataTemplates.Tables["calibr_devices"].Columns["deviceId"] };
+            }
+
+            foreach ( string[] block in new string[][] { new string[] { "calibr_datablocks", "blockId", "deviceId" },
+                new string[] { "calibr_rowsets", "rowsetId", "blockId" }, new string[] { "calibr_memory", "memoryId", "blockId" } } )
+            {
+                if ( !mDataTemplates.Tables.Contains(block[ 0 ]) )
+                {
+                    DataTable table = mDataTemplates.Tables.Add(block[ 0 ]);
+                    table.Columns.Add(block[ 1 ], typeof(Guid));
+                    table.Columns.Add(block[ 2 ], typeof(Guid));
+                    table.Columns.Add("whencreated", typeof(DateTime));
+                    table.Columns.Add("comment", typeof(String));
+                    table.Columns["comment"].ExtendedProperties.Add("length", 255);
+                    table.Columns.Add("xmldata", typeof(String));
+                    table.Columns["xmldata"].ExtendedProperties.Add("length", 1000000);
+                    table.PrimaryKey = new DataColumn[ 1 ] { table.Columns[block[ 1 ]] };
+                }
+            }
         }
 
         /// <summary>
@@ -599,6 +645,15 @@ namespace ServiceApplication.Core.DB
 
 			switch ( dataTable.TableName )
 			{
+				case "accounts":
+					// Администратор с пустым паролем (MD5 пустой строки), чтобы войти в новую базу.
+					StringBuilder md5 = new StringBuilder();
+					foreach ( byte b in MD5.Create().ComputeHash(Encoding.Default.GetBytes(String.Empty)) )
+						md5.Append(b.ToString("x2"));
+					dataTable.Rows.Add("admin", Guid.NewGuid(), String.Empty, Guid.Empty, String.Empty, Guid.Empty,
+						String.Empty, Guid.Empty, String.Empty, Guid.Empty, md5.ToString(), 0);
+					break;
+
 				case "check_vocabulary":
 					dataTable.Rows.Add(Guid.NewGuid(), (int)VocabularyItemTypes.Medium, "Воздух");
 					dataTable.Rows.Add(Guid.NewGuid(), (int)VocabularyItemTypes.Model, "Модель");
