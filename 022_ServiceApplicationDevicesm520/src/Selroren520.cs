@@ -229,7 +229,7 @@ namespace ServiceApplication.Devices.m520
         }
 
         // Each stored code is tried in turn and the first code that gives an access level above
-        // Disabled is kept.
+        // Guest is kept.
         ExchangeResult CheckCodes()
         {
             var ret = ExchangeResult.With(ExchangeResult.Codes.Failed);
@@ -262,8 +262,8 @@ namespace ServiceApplication.Devices.m520
                         }
                     }
                 }
-                // When no code unlocks the device, the method still returns NoError and records
-                // Disabled access with the placeholder "---", so the outer loop runs only once.
+                // When no code unlocks the device, the method still returns Success and records
+                // Guest access with the placeholder "---", so the outer loop runs only once.
                 if (level == AccessLevel.Guest)
                 {
                     success = true;
@@ -307,13 +307,13 @@ namespace ServiceApplication.Devices.m520
                 }
             }
             BlockInfo.Access = level;
-            // A rejected code resets the access to Disabled and clears the password.
+            // A rejected code resets the access to Guest and clears the password.
             BlockInfo.Password = password;
 
             return ret;
         }
 
-        // This method always returns NoError, even when the port was already closed.
+        // This method always returns Success, even when the port was already closed.
         public override ExchangeResult Disconnect()
         {
             var ret = ExchangeResult.With(ExchangeResult.Codes.Failed);

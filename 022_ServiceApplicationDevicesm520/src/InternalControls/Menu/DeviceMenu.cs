@@ -118,7 +118,7 @@ namespace ServiceApplication.Devices.m520.InternalControls.Menu
 
             mMenu.AddItem(Measure.ControlMeasure.GetDescriptor());
             mMenu.AddItem(Generation.ControlGeneration.GetDescriptor());
-            // Measure and generation are always listed; the rest need at least ReadPerm in the
+            // Measure and generation are always listed; the rest need at least User in the
             // AccessLevel ordering.
             if (mLibObject.BlockInfo.Access >= AccessLevel.User)
                 mMenu.AddItem(Presets.ControlPresets.GetDescriptor());

@@ -132,7 +132,7 @@ namespace ServiceApplication.Devices.m520.InternalControls.Presets
                     int index = Convert.ToInt32(row["number"]);
                     bool used = Convert.ToBoolean(row["used"]);
                     // Only used pages are queried on the device. Free pages are reset locally to
-                    // Unknown and zero ranges without an exchange, which keeps the sweep to
+                    // None and zero ranges without an exchange, which keeps the sweep to
                     // roughly one request per used page.
                     if (used)
                     {
@@ -219,7 +219,7 @@ namespace ServiceApplication.Devices.m520.InternalControls.Presets
                     DataRow[] rows = this.mTablePages.Select(string.Format("number = {0}",this.mSelectedIndex));
                     if (rows.Length == 1)
                     {
-                        // Writing a passport whose type is Unknown marks the page as free in the
+                        // Writing a passport whose type is None marks the page as free in the
                         // table. Any other type marks it as used.
                         rows[0]["used"] = !(devInfo.DeviceType == ArchiveDeviceType.None);
                         rows[0]["type"] = devInfo.DeviceType;
@@ -489,7 +489,7 @@ namespace ServiceApplication.Devices.m520.InternalControls.Presets
 
             // These four identifiers are matched against the typeId text of each device node. Both
             // the transducer and the pressure sensor identifiers map to the same Transducer type;
-            // any other identifier leaves the type Unknown.
+            // any other identifier leaves the type None.
             Guid typeIdTransducer = new Guid("ad48ca37-563c-453d-987d-62ebbb4b5842");
             Guid typeIdManometer = new Guid("210b23cb-240b-41cf-a815-f22b8f7f5df2");
             Guid typeIdHartServerModule = new Guid("ebefdb9f-cdec-4fe0-9783-58e244436e85");
@@ -587,7 +587,7 @@ namespace ServiceApplication.Devices.m520.InternalControls.Presets
             }
 
             // Only Transducer and Manometer nodes carry an infoCustom section that is read.
-            // HartGate and Unknown passports keep just the common fields read above.
+            // Relay and None passports keep just the common fields read above.
             switch (devInfo.DeviceType)
             {
                 case ArchiveDeviceType.Transducer:
@@ -626,8 +626,8 @@ namespace ServiceApplication.Devices.m520.InternalControls.Presets
                 if (nodeData != null)
                 {
                     XmlNode nodeSignalType = nodeData.GetNode("signalType", false);
-                    // The output type is reset to Unknown before parsing. A missing or
-                    // unrecognised signalType leaves it Unknown and leaves OutputUnits as they
+                    // The output type is reset to None before parsing. A missing or
+                    // unrecognised signalType leaves it None and leaves OutputUnits as they
                     // were.
                     deviceInfo.OutputType = ArchiveDeviceOutputType.None;
                     if (nodeSignalType != null && nodeSignalType.InnerText != string.Empty)

@@ -19,7 +19,7 @@ namespace ServiceApplication.Devices.m520.InternalControls.StructureEditors
             cbCheckMethod.Items.Add(ArchiveCheckMethod.ByStandard);
             cbCheckMethod.Items.Add(ArchiveCheckMethod.ByCheckingDevice);
             cbCheckMethod.Items.Add(ArchiveCheckMethod.ByError);
-            // Percent is preselected so GetValue returns a method even if SetValue is never
+            // ByStandard is preselected so GetValue returns a method even if SetValue is never
             // called.
             cbCheckMethod.SelectedItem = ArchiveCheckMethod.ByStandard;
 
@@ -63,7 +63,7 @@ namespace ServiceApplication.Devices.m520.InternalControls.StructureEditors
             checkStatus.Temperature = Convert.ToSingle(numTemperature.Value);
             checkStatus.Humidity = Convert.ToSingle(numHumidity.Value);
             checkStatus.AtmPressure = Convert.ToSingle(numAtmPressure.Value);
-            // With nothing selected, the method falls back to Percent.
+            // With nothing selected, the method falls back to ByStandard.
             if (cbCheckMethod.SelectedIndex >= 0)
             {
                 checkStatus.CheckMethod = (ArchiveCheckMethod)cbCheckMethod.SelectedItem;

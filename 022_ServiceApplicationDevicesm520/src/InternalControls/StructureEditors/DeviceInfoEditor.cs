@@ -25,7 +25,7 @@ namespace ServiceApplication.Devices.m520.InternalControls.StructureEditors
 			cbDeviceType.Items.Add(ArchiveDeviceType.Manometer);
 			cbDeviceType.Items.Add(ArchiveDeviceType.Relay);
 			// Selecting index 0 already runs OnValueChanged, so both group boxes start disabled
-			// for the Infinity type.
+			// for the None type.
 			cbDeviceType.SelectedIndex = 0;
 
 			cbUnits.Items.Add(Units520.Celsius);
@@ -93,7 +93,7 @@ namespace ServiceApplication.Devices.m520.InternalControls.StructureEditors
 			{
 				mInfo = deviceInfo;
 				cbDeviceType.SelectedItem = deviceInfo.DeviceType;
-				// For Infinity only the type is applied. The other controls keep their previous
+				// For None only the type is applied. The other controls keep their previous
 				// contents, and GetValue writes those back.
 				if (deviceInfo.DeviceType != ArchiveDeviceType.None)
 				{

@@ -25,7 +25,7 @@ namespace ServiceApplication.Devices.m520.InternalControls.Setup.Parts
             // This must exist before a radio button is checked, because setting Checked raises
             // CheckedChanged and OnValueChanged reads mLanguage.
             mLanguage = new SettingsProperty<Languages>(l);
-            // A value other than Ru or En leaves both buttons unchecked.
+            // A value other than Russian or English leaves both buttons unchecked.
             switch (l)
             {
                 case Languages.Russian: 
