@@ -40,6 +40,14 @@ namespace ServiceApplication.Types
         /// <summary>
         /// Tests the contacts of the checked device (m502 calibrator).
         /// </summary>
-        TestRelays = 0x00000100
+        TestRelays = 0x00000100,
+        /// <summary>
+        /// Shows its own screen on the computer (520 calibrator).
+        /// </summary>
+        Screenshot = 0x00000200,
+        /// <summary>
+        /// Offers its measured variables to other plug-ins (520 calibrator).
+        /// </summary>
+        Variables = 0x00000400
     }
 }

@@ -132,7 +132,7 @@ namespace ServiceApplication.Devices.m520.InternalControls.Presets
                     int index = Convert.ToInt32(row["number"]);
                     bool used = Convert.ToBoolean(row["used"]);
                     // Only used pages are queried on the device. Free pages are reset locally to
-                    // Unknown and zero ranges without an exchange, which keeps the sweep to
+                    // None and zero ranges without an exchange, which keeps the sweep to
                     // roughly one request per used page.
                     if (used)
                     {
@@ -146,7 +146,7 @@ namespace ServiceApplication.Devices.m520.InternalControls.Presets
                         }
                         else
                         {
-                            row["type"] = ArchiveDeviceType.Unknown;
+                            row["type"] = ArchiveDeviceType.None;
                             row["urv"] = 0;
                             row["lrv"] = 0;
                             row["units"] = 0;
@@ -154,7 +154,7 @@ namespace ServiceApplication.Devices.m520.InternalControls.Presets
                     }
                     else
                     {
-                        row["type"] = ArchiveDeviceType.Unknown;
+                        row["type"] = ArchiveDeviceType.None;
                         row["urv"] = 0;
                         row["lrv"] = 0;
                         row["units"] = 0;
@@ -219,9 +219,9 @@ namespace ServiceApplication.Devices.m520.InternalControls.Presets
                     DataRow[] rows = this.mTablePages.Select(string.Format("number = {0}",this.mSelectedIndex));
                     if (rows.Length == 1)
                     {
-                        // Writing a passport whose type is Unknown marks the page as free in the
+                        // Writing a passport whose type is None marks the page as free in the
                         // table. Any other type marks it as used.
-                        rows[0]["used"] = !(devInfo.DeviceType == ArchiveDeviceType.Unknown);
+                        rows[0]["used"] = !(devInfo.DeviceType == ArchiveDeviceType.None);
                         rows[0]["type"] = devInfo.DeviceType;
                         rows[0]["urv"] = devInfo.Urv;
                         rows[0]["lrv"] = devInfo.Lrv;
@@ -255,7 +255,7 @@ namespace ServiceApplication.Devices.m520.InternalControls.Presets
                     if (rows.Length == 1)
                     {
                         rows[0]["used"] = false;
-                        rows[0]["type"] = ArchiveDeviceType.Unknown;
+                        rows[0]["type"] = ArchiveDeviceType.None;
                         rows[0]["urv"] = 0;
                         rows[0]["lrv"] = 0;
                         rows[0]["units"] = 0;
@@ -489,14 +489,14 @@ namespace ServiceApplication.Devices.m520.InternalControls.Presets
 
             // These four identifiers are matched against the typeId text of each device node. Both
             // the transducer and the pressure sensor identifiers map to the same Transducer type;
-            // any other identifier leaves the type Unknown.
+            // any other identifier leaves the type None.
             Guid typeIdTransducer = new Guid("ad48ca37-563c-453d-987d-62ebbb4b5842");
             Guid typeIdManometer = new Guid("210b23cb-240b-41cf-a815-f22b8f7f5df2");
             Guid typeIdHartServerModule = new Guid("ebefdb9f-cdec-4fe0-9783-58e244436e85");
             Guid typeIdPressureSensor = new Guid("2ad63d5e-0725-49b6-b031-8caf12fd7b54");
 
             XmlNode nodeTypeId = nodeDevice.GetNode("typeId", false);
-            devInfo.DeviceType = ArchiveDeviceType.Unknown;
+            devInfo.DeviceType = ArchiveDeviceType.None;
             if (nodeTypeId != null && nodeTypeId.InnerText != string.Empty)
             {
                 // A non-empty typeId that is not in Guid form makes the Guid constructor throw.
@@ -512,7 +512,7 @@ namespace ServiceApplication.Devices.m520.InternalControls.Presets
                 }
                 else if (typeId == typeIdHartServerModule)
                 {
-                    devInfo.DeviceType = ArchiveDeviceType.HartGate;
+                    devInfo.DeviceType = ArchiveDeviceType.Relay;
                 }
             }
 
@@ -587,7 +587,7 @@ namespace ServiceApplication.Devices.m520.InternalControls.Presets
             }
 
             // Only Transducer and Manometer nodes carry an infoCustom section that is read.
-            // HartGate and Unknown passports keep just the common fields read above.
+            // Relay and None passports keep just the common fields read above.
             switch (devInfo.DeviceType)
             {
                 case ArchiveDeviceType.Transducer:
@@ -603,9 +603,9 @@ namespace ServiceApplication.Devices.m520.InternalControls.Presets
                         this.CreateManometerCustomInfoFronXmlNode(nodeDevice, ref devInfo);
                     }
                     break;
-                case ArchiveDeviceType.HartGate:
+                case ArchiveDeviceType.Relay:
                     break;
-                case ArchiveDeviceType.Unknown:
+                case ArchiveDeviceType.None:
                     break;
             }
 
@@ -626,10 +626,10 @@ namespace ServiceApplication.Devices.m520.InternalControls.Presets
                 if (nodeData != null)
                 {
                     XmlNode nodeSignalType = nodeData.GetNode("signalType", false);
-                    // The output type is reset to Unknown before parsing. A missing or
-                    // unrecognised signalType leaves it Unknown and leaves OutputUnits as they
+                    // The output type is reset to None before parsing. A missing or
+                    // unrecognised signalType leaves it None and leaves OutputUnits as they
                     // were.
-                    deviceInfo.OutputType = ArchiveDeviceOutputType.Unknown;
+                    deviceInfo.OutputType = ArchiveDeviceOutputType.None;
                     if (nodeSignalType != null && nodeSignalType.InnerText != string.Empty)
                     {
                         switch (nodeSignalType.InnerText)
@@ -637,13 +637,13 @@ namespace ServiceApplication.Devices.m520.InternalControls.Presets
                             case "Current":
                                 {
                                     deviceInfo.OutputType = ArchiveDeviceOutputType.Current;
-                                    deviceInfo.OutputUnits = Units520.mA;
+                                    deviceInfo.OutputUnits = Units520.milliamperes;
                                 }
                                 break;
                             case "Voltage":
                                 {
                                     deviceInfo.OutputType = ArchiveDeviceOutputType.Voltage;
-                                    deviceInfo.OutputUnits = Units520.V;
+                                    deviceInfo.OutputUnits = Units520.volts;
                                 }
                                 break;
                             case "Pressure":
