@@ -275,7 +275,7 @@ namespace ServiceApplication.PneumaticOutputCheck
 			InitInputSignalControllerDisplay(); 			
 			// The controller is switched to operator mode after its display control is taken and
 			// before the check can start.
-			mLibObject.CheckSchema.InputSignalController.Device.ControllerOptions = SignalControllerOptions.ManualControlHidden;
+			mLibObject.CheckSchema.InputSignalController.Device.ControllerOptions = SignalControllerOptions.None;
 			InitCheckingDevices();				
 			InitDeviceSelector();
 			InitView();

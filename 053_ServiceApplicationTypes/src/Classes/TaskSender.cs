@@ -79,8 +79,17 @@ namespace ServiceApplication.Types.Classes
 		}
 
 		public TaskSender(TaskReceiver taskReceiver, TaskCreatingMethod taskCreatingMethod)
+			: this(taskReceiver, taskCreatingMethod, true)
 		{
-			IsTaskCreatingEnabled = true;
+		}
+
+		/// <summary>
+		/// The enabled flag is set before the thread starts, so a sender created disabled never
+		/// produces a task before its owner enables it.
+		/// </summary>
+		public TaskSender(TaskReceiver taskReceiver, TaskCreatingMethod taskCreatingMethod, bool isTaskCreatingEnabled)
+		{
+			IsTaskCreatingEnabled = isTaskCreatingEnabled;
 			mTaskCreatingMethod = taskCreatingMethod;
 			TaskReceiver = taskReceiver;
 			mLocker = new object();

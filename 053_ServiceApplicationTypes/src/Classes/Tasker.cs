@@ -66,7 +66,7 @@ namespace ServiceApplication.Types.Classes
 			// twice.
 			if (IndexOf(taskCreatingMethod) < 0)
 			{
-				mTaskSenders.Add(new TaskSender(mTaskReceiver, taskCreatingMethod) { IsTaskCreatingEnabled = DefaultIsTaskCreatingEnabled });
+				mTaskSenders.Add(new TaskSender(mTaskReceiver, taskCreatingMethod, DefaultIsTaskCreatingEnabled));
 			}
 		}
 
