@@ -426,7 +426,10 @@ namespace ServiceApplication.PneumaticOutputCheck
                 deviceListTable.DataSource = mDataSet;
                 deviceListTable.DataMember = Devices.TableName;
             }
-            if (checkListTable != null)
+            // Mono's grid cannot bind to the relation while the device table is empty (its related
+            // currency manager reads the parent's current row), so the checks are bound once devices
+            // are read.
+            if (checkListTable != null && Devices.Rows.Count > 0)
             {
                 checkListTable.DataSource = mDataSet;
                 checkListTable.DataMember = String.Format("{0}.devices_checks", Devices.TableName);

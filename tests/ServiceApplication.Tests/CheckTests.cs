@@ -63,7 +63,10 @@ namespace ServiceApplication.Tests
 
         private static T Field<T>(object owner, string name)
         {
-            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+            Type type = owner.GetType();
+            while (type.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance) == null)
+                type = type.BaseType;
+            return (T)type.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
         }
 
         private static void Click(object owner, string button)
@@ -232,47 +235,79 @@ namespace ServiceApplication.Tests
             return series;
         }
 
-        // Поверка датчика (038) виртуальными приборами: насос (030, за лицензией - создаётся своим
-        // PluginInfo), P/I/U-метр (041) эталоном давления и тока; оператор - этот тест.
-        [Fact]
-        public void AutomaticCheckRunsFromTheRigToTheSavedCheckAndItsReport()
+        private sealed class Rig
+        {
+            public Guid Id;
+            public ServiceApplication.Devices.Transducer.Transducer Transducer;
+            public ILibraryControl Pump;
+            public object PumpPanel;
+            public ServiceApplication.Devices.VirtualMeter.VirtualMeter Meter;
+            public Form MeterForm;
+            public HermeticTest Hermetic;
+        }
+
+        // Стенд для датчика (038) из виртуальных приборов: насос (030, за лицензией - создаётся своим
+        // PluginInfo) и P/I/U-метр (041) эталоном давления и тока. Проходит проверку конфигурации и
+        // условия поверки и останавливается на проверке герметичности.
+        private Rig BuildRig(string serial, Func<Control> next)
         {
             CheckConfiguration.Instance.LoggedAccount = "admin";
             CheckConfiguration.Instance.IsAutoCheck = false;
-            Guid id = AddTransducer("SN-5");
-            Control next = null;
-            mLib.OnShowNextControl += (s, e) => next = e.Control;
-
-            var rig = Show(new SecondaryDevices(mLib, new[] { id }));
-            var transducer = (ServiceApplication.Devices.Transducer.Transducer)mLib.CheckSchema.CheckingDeviceList.Single();
-            transducer.GetVariable(Variable.PressureId).XmlLoadSeries = Series();
-            var pump = (ILibraryControl)new ServiceApplication.Devices.Pump.Classes.PluginInfo().GetPluginInstance(mMain);
-            mLib.ObjectInstanceCollection.Add(pump);
-            Field<ContextMenuStrip>(rig, "contextMenuDeviceAdd").Items.Cast<ToolStripMenuItem>()
+            var rig = new Rig { Id = AddTransducer(serial) };
+            var devices = Show(new SecondaryDevices(mLib, new[] { rig.Id }));
+            rig.Transducer = (ServiceApplication.Devices.Transducer.Transducer)mLib.CheckSchema.CheckingDeviceList.Single();
+            rig.Transducer.GetVariable(Variable.PressureId).XmlLoadSeries = Series();
+            rig.Pump = (ILibraryControl)new ServiceApplication.Devices.Pump.Classes.PluginInfo().GetPluginInstance(mMain);
+            mLib.ObjectInstanceCollection.Add(rig.Pump);
+            Field<ContextMenuStrip>(devices, "contextMenuDeviceAdd").Items.Cast<ToolStripMenuItem>()
                 .Single(i => i.Text == new ServiceApplication.Devices.VirtualMeter.Classes.PluginInfo().Name).PerformClick();
-            Assert.Same(pump, ((DeviceControllerDecorator)mLib.CheckSchema.InputSignalController.Device).Controller);
-            var meter = (ServiceApplication.Devices.VirtualMeter.VirtualMeter)mLib.CheckSchema.InputSignalMeasurer.Device;
+            Assert.Same(rig.Pump, ((DeviceControllerDecorator)mLib.CheckSchema.InputSignalController.Device).Controller);
+            rig.Meter = (ServiceApplication.Devices.VirtualMeter.VirtualMeter)mLib.CheckSchema.InputSignalMeasurer.Device;
+            rig.MeterForm = Field<Form>(rig.Meter, "mForm");
 
-            Click(rig, "buttonNext");
-            var validation = Show((ServiceApplication.PneumaticOutputCheck.Controls.SelectedDevicesParametersValidation)next);
+            Click(devices, "buttonNext");
+            var validation = Show((ServiceApplication.PneumaticOutputCheck.Controls.SelectedDevicesParametersValidation)next());
             var tests = Field<DataTable>(validation, "<TestsDataSource>k__BackingField");
             WaitFor(() => tests.Rows.Count == 6, 20, "проверка конфигурации");
-            foreach (DataRow row in tests.Rows)
-                Console.WriteLine("CHK " + row["isSuccess"] + " " + row["testDescription"] + ": " + row["help"]);
+            Assert.All(tests.Rows.Cast<DataRow>(), row => Assert.True((bool)row["isSuccess"], row["testDescription"] + ": " + row["help"]));
             Assert.True(Field<Button>(validation, "buttonNext").Enabled);
 
             Click(validation, "buttonNext");
-            var conditions = Show((CheckConditions)next);
+            var conditions = Show((CheckConditions)next());
             Click(conditions, "bNext");
-            var hermetic = Show((HermeticTest)next);
+            rig.Hermetic = Show((HermeticTest)next());
+            rig.PumpPanel = rig.Pump.GetType().GetField("mDataDisplayControl", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(rig.Pump);
+            return rig;
+        }
+
+        // Оператор задаёт эталону давление (и ток датчика 4-20 мА на 0-16 бар) и ждёт, пока его
+        // покажут приборы.
+        private static void SetStandard(Rig rig, LoadPoint p)
+        {
+            double bars = UnitsConvertor.Convert(p, HartUnits.bars).Value;
+            double pressure = UnitsConvertor.Convert(p, rig.Meter.Pmeas.UsedUnits).Value;
+            Field<NumericUpDown>(rig.MeterForm, "numPressureValue").Value = (decimal)pressure;
+            Field<NumericUpDown>(rig.MeterForm, "numCurrentValue").Value = (decimal)(4 + bars);
+            WaitFor(() => Math.Abs(rig.Meter.Pmeas.SubValues["Value"].Value - pressure) < 1e-6, 20, "показания эталона");
+        }
+
+        // Поверка датчика до сохранённой поверки, её результатов, протокола и истории.
+        [Fact]
+        public void AutomaticCheckRunsFromTheRigToTheSavedCheckAndItsReport()
+        {
+            Control next = null;
+            mLib.OnShowNextControl += (s, e) => next = e.Control;
+            var rig = BuildRig("SN-5", () => next);
+            Guid id = rig.Id;
+            var transducer = rig.Transducer;
+            var hermetic = rig.Hermetic;
             Click(hermetic, "bNext");
             var final = Show((FinalCheck)next);
             Assert.Equal(CurrentCheckState.ReadData, transducer.State);
 
             // Оператор: на каждой точке задаёт эталону давление и ток датчика (4-20 мА на 0-16 бар),
             // подтверждает давление на панели насоса и фиксирует точку на панели датчика.
-            var pumpPanel = pump.GetType().GetField("mDataDisplayControl", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(pump);
-            var meterForm = Field<Form>(meter, "mForm");
+            var pumpPanel = rig.PumpPanel;
             var fix = Field<Button>(transducer.GetCheckControl(), "bFixPoint");
             Click(final, "bStartPressurePoint");
             int points = 0;
@@ -283,11 +318,8 @@ namespace ServiceApplication.Tests
                     break;
                 var p = Field<LoadPoint>(pumpPanel, "mShowValue");
                 double bars = UnitsConvertor.Convert(p, HartUnits.bars).Value;
-                Field<NumericUpDown>(meterForm, "numPressureValue").Value = (decimal)UnitsConvertor.Convert(p, meter.Pmeas.UsedUnits).Value;
-                Field<NumericUpDown>(meterForm, "numCurrentValue").Value = (decimal)(4 + bars);
-                double pressure = UnitsConvertor.Convert(p, meter.Pmeas.UsedUnits).Value;
-                WaitFor(() => Math.Abs(transducer.StoredSignal.SubValues["Value"].Value - (4 + bars)) < 1e-6
-                    && Math.Abs(meter.Pmeas.SubValues["Value"].Value - pressure) < 1e-6, 20, "показания эталона");
+                SetStandard(rig, p);
+                WaitFor(() => Math.Abs(transducer.StoredSignal.SubValues["Value"].Value - (4 + bars)) < 1e-6, 20, "ток датчика");
                 Field<Button>(pumpPanel, "bSetPressure").PerformClick();
                 Pause(1200); // панель датчика обновляет показания раз в секунду
                 WaitFor(() => fix.Enabled, 20, "фиксация точки " + bars);
@@ -324,6 +356,99 @@ namespace ServiceApplication.Tests
             Assert.Equal(1, Field<DataGridView>(history, "checkListTable").Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow));
             Click(history, "buttonShowCheckDetails");
             Assert.IsType<CheckDetails>(next);
+        }
+
+        // Проверка герметичности: падение давления за время проверки пересчитывается в минуту и
+        // сравнивается с допуском %ЗД/мин (16 бар, 0,15 %/мин - 0,024 бар/мин; падение 0,01 бар
+        // за 5 с - 0,12 бар/мин, негерметична).
+        [Fact]
+        public void LeakTestJudgesThePressureDropPerMinute()
+        {
+            Control next = null;
+            mLib.OnShowNextControl += (s, e) => next = e.Control;
+            CheckConfiguration.Instance.HermTestLimit = 0.15;
+            var rig = BuildRig("SN-6", () => next);
+            var hermetic = rig.Hermetic;
+            var tester = Field<HermeticalTester>(hermetic, "mHermeticalTester");
+            SetStandard(rig, new LoadPoint(0, HartUnits.bars));
+            Field<DateTimePicker>(hermetic, "dtpTestInterval").Value = new DateTime(2000, 1, 1, 0, 0, 5);
+
+            Click(hermetic, "buttonStartStop");
+            WaitFor(() => Field<Button>(rig.PumpPanel, "bSetPressure").Enabled, 20, "запрос давления");
+            var p = Field<LoadPoint>(rig.PumpPanel, "mShowValue");
+            SetStandard(rig, p);
+            Field<Button>(rig.PumpPanel, "bSetPressure").PerformClick();
+            WaitFor(() => tester.State == HermeticTestState.Running, 20, "начало проверки");
+            Pause(1000);
+            SetStandard(rig, new LoadPoint(UnitsConvertor.Convert(p, HartUnits.bars).Value - 0.01, HartUnits.bars));
+            WaitFor(() => Field<Button>(hermetic, "buttonStartStop").Text == "Начать проверку герметичности", 20, "конец проверки");
+
+            Assert.Contains(HermeticalTester.RESULT_SYSTEM_IS_BAD, tester.ResultMessage);
+            Assert.Equal("Система негерметична", rig.Transducer.CheckData.ExaminationInfo.HermeticalValue);
+            Assert.False(rig.Transducer.CheckData.ExaminationInfo.Valid);
+        }
+
+        // Поверка прибора в базе (как её пишет прибор: строка check_checks с данными и точками).
+        private static Guid AddCheck(Guid deviceId)
+        {
+            var data = new XmlCheckData();
+            data.CommonInfo.DeviceId = deviceId;
+            data.ResultsInfo.Success = true;
+            var dataSet = new DataSet("data");
+            dataSet.Tables.Add(Database.Instance.GetTableTemplate("check_checks"));
+            object client = new object();
+            Assert.True(Database.Instance.Open(client));
+            try
+            {
+                System.Data.Common.DataAdapter adapter;
+                Database.Instance.GetTable("select * from check_checks where 0 = 1;", dataSet, "check_checks", out adapter);
+                Guid checkId = Guid.NewGuid();
+                dataSet.Tables["check_checks"].Rows.Add(checkId, deviceId, DateTime.Today, DateTime.Today.AddYears(1), 1,
+                    "<load><points><id>0</id><point>0</point><error>0.1</error></points></load>", data.GetXml());
+                Assert.True(Database.Instance.UpdateTable(dataSet, "check_checks", adapter));
+                return checkId;
+            }
+            finally { Database.Instance.Close(client); }
+        }
+
+        private static void Execute(string sql)
+        {
+            object client = new object();
+            Assert.True(Database.Instance.Open(client));
+            try { Assert.True(Database.Instance.ExecuteNonQuery(sql)); }
+            finally { Database.Instance.Close(client); }
+        }
+
+        // Экспорт выбранных приборов и поверок в файл и импорт архива из него: прибор, который уже
+        // есть в базе (та же модель и номер), не добавляется, его новые поверки идут к нему.
+        [Fact]
+        public void ExportedChecksImportBackOntoTheDeviceAlreadyInTheDatabase()
+        {
+            Guid oldId = AddTransducer("SN-7");
+            Guid checkId = AddCheck(oldId);
+            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "check-" + Guid.NewGuid().ToString("N") + ".xml");
+            var export = Show(new ExportCheckSelection(mLib, new[] { oldId }));
+            using (new ReportsDialogs(file))
+                Click(export, "buttonSaveFile");
+            Assert.True(System.IO.File.Exists(file));
+
+            Execute("delete from check_checks;");
+            Execute("delete from check_devices;");
+            Guid newId = AddTransducer("SN-7");
+
+            var import = Show(new ImportArchive(mLib));
+            var worker = Field<ArchiveDataWorker>(import, "mArchiveDataWorker");
+            using (new ReportsDialogs(file))
+                Click(import, "buttonOpenFile");
+            WaitFor(() => worker.Checks.Rows.Count == 1 && Field<DataGridView>(import, "checkListTable").DataSource != null, 20, "чтение файла");
+            Assert.False((bool)worker.Devices.Rows[0]["use"]);
+            Assert.True((bool)worker.Checks.Rows[0]["use"]);
+
+            Click(import, "buttonApplyData");
+            Assert.Single(Query("check_devices", "select * from check_devices;").Rows.Cast<DataRow>());
+            var check = Query("check_checks", "select * from check_checks;").Rows.Cast<DataRow>().Single();
+            Assert.Equal(checkId, check["checkId"]);
+            Assert.Equal(newId, check["deviceId"]);
         }
 
         private static IEnumerable<Control> All(Control control)
