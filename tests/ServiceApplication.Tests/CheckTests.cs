@@ -25,6 +25,7 @@ namespace ServiceApplication.Tests
         private readonly string mDatabaseFile = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "check-" + Guid.NewGuid().ToString("N") + ".db");
         private readonly string mSavedDatabaseFile;
         private readonly LibCheck mLib;
+        private readonly string mSavedLoggedName = Database.Instance.LoggedName;
 
         public CheckTests()
         {
@@ -41,6 +42,10 @@ namespace ServiceApplication.Tests
             mSavedDatabaseFile = SavedContainer<ServiceApplication.DB.SQLite.Options>.Instance.DatabaseFile;
             SavedContainer<ServiceApplication.DB.SQLite.Options>.Instance.DatabaseFile = mDatabaseFile;
             string error;
+            // The layer is chosen when Database is first used; if that was before the layer's
+            // plug-in was listed, it is chosen now.
+            if (!Database.Instance.IsConnectionValid)
+                Assert.True(Database.Instance.SelectDriver(new ServiceApplication.DB.SQLite.PluginInfo().Name));
             Assert.True(Database.Instance.ConnectionTest(out error), error);
             mLib = (LibCheck)new ServiceApplication.PneumaticOutputCheck.PluginInfo().GetPluginInstance(mMain);
         }
@@ -50,6 +55,7 @@ namespace ServiceApplication.Tests
             mScreen.Dispose();
             mForm.Dispose();
             SavedContainer<ServiceApplication.DB.SQLite.Options>.Instance.DatabaseFile = mSavedDatabaseFile;
+            Database.Instance.LoggedName = mSavedLoggedName;
             System.Data.SQLite.SQLiteConnection.ClearAllPools();
             try { System.IO.File.Delete(mDatabaseFile); } catch (System.IO.IOException) { }
         }
@@ -65,7 +71,10 @@ namespace ServiceApplication.Tests
         {
             Type type = owner.GetType();
             while (type.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance) == null)
+            {
                 type = type.BaseType;
+                Assert.True(type != null, owner.GetType().Name + " has no field " + name);
+            }
             return (T)type.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
         }
 
@@ -244,6 +253,7 @@ namespace ServiceApplication.Tests
             public ServiceApplication.Devices.VirtualMeter.VirtualMeter Meter;
             public Form MeterForm;
             public HermeticTest Hermetic;
+            public ServiceApplication.PneumaticOutputCheck.Controls.SelectedDevicesParametersValidation Validation;
         }
 
         // Стенд для датчика (038) из виртуальных приборов: насос (030, за лицензией - создаётся своим
@@ -251,6 +261,23 @@ namespace ServiceApplication.Tests
         // условия поверки и останавливается на проверке герметичности.
         private Rig BuildRig(string serial, Func<Control> next)
         {
+            Rig rig = ValidateRig(serial, 0, next);
+            var tests = Field<DataTable>(rig.Validation, "<TestsDataSource>k__BackingField");
+            Assert.All(tests.Rows.Cast<DataRow>(), row => Assert.True((bool)row["isSuccess"], row["testDescription"] + ": " + row["help"]));
+            Assert.True(Field<Button>(rig.Validation, "buttonNext").Enabled);
+
+            Click(rig.Validation, "buttonNext");
+            var conditions = Show((CheckConditions)next());
+            Click(conditions, "bNext");
+            rig.Hermetic = Show((HermeticTest)next());
+            rig.PumpPanel = rig.Pump.GetType().GetField("mDataDisplayControl", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(rig.Pump);
+            return rig;
+        }
+
+        // Стенд до проверки конфигурации; accuracy - погрешность эталона (P/I/U-метра), %.
+        private Rig ValidateRig(string serial, double accuracy, Func<Control> next)
+        {
+            SavedContainer<ServiceApplication.Devices.VirtualMeter.Classes.Options>.Instance.Instability = accuracy;
             CheckConfiguration.Instance.LoggedAccount = "admin";
             CheckConfiguration.Instance.IsAutoCheck = false;
             var rig = new Rig { Id = AddTransducer(serial) };
@@ -266,18 +293,26 @@ namespace ServiceApplication.Tests
             rig.MeterForm = Field<Form>(rig.Meter, "mForm");
 
             Click(devices, "buttonNext");
-            var validation = Show((ServiceApplication.PneumaticOutputCheck.Controls.SelectedDevicesParametersValidation)next());
-            var tests = Field<DataTable>(validation, "<TestsDataSource>k__BackingField");
+            rig.Validation = Show((ServiceApplication.PneumaticOutputCheck.Controls.SelectedDevicesParametersValidation)next());
+            var tests = Field<DataTable>(rig.Validation, "<TestsDataSource>k__BackingField");
             WaitFor(() => tests.Rows.Count == 6, 20, "проверка конфигурации");
-            Assert.All(tests.Rows.Cast<DataRow>(), row => Assert.True((bool)row["isSuccess"], row["testDescription"] + ": " + row["help"]));
-            Assert.True(Field<Button>(validation, "buttonNext").Enabled);
-
-            Click(validation, "buttonNext");
-            var conditions = Show((CheckConditions)next());
-            Click(conditions, "bNext");
-            rig.Hermetic = Show((HermeticTest)next());
-            rig.PumpPanel = rig.Pump.GetType().GetField("mDataDisplayControl", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(rig.Pump);
             return rig;
+        }
+
+        // Метрологический запас: погрешность эталонов 0,25 % при допуске датчика 0,5 % даёт
+        // AlphaP = 0,71 > 0,4 - строка проверки не проходит, дальше не пускают.
+        [Fact]
+        public void ValidationRefusesAStandardTooCoarseForTheDevice()
+        {
+            Control next = null;
+            mLib.OnShowNextControl += (s, e) => next = e.Control;
+            var rig = ValidateRig("SN-8", 0.25, () => next);
+            var tests = Field<DataTable>(rig.Validation, "<TestsDataSource>k__BackingField").Rows.Cast<DataRow>().ToList();
+            Assert.All(tests.Take(5), row => Assert.True((bool)row["isSuccess"]));
+            Assert.False((bool)tests[5]["isSuccess"]);
+            Assert.Contains("0.707", tests[5]["help"].ToString());
+            Assert.False(Field<Button>(rig.Validation, "buttonNext").Enabled);
+            Assert.Equal(0.707, rig.Transducer.CheckData.Criterions.AlphaP, 3);
         }
 
         // Оператор задаёт эталону давление (и ток датчика 4-20 мА на 0-16 бар) и ждёт, пока его
