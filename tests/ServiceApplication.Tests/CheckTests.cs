@@ -423,6 +423,23 @@ namespace ServiceApplication.Tests
             Assert.False(rig.Transducer.CheckData.ExaminationInfo.Valid);
         }
 
+        // "Остановить" прерывает ожидание установки давления сразу, а не по истечении двух минут.
+        [Fact]
+        public void LeakTestStopEndsTheWaitForThePressure()
+        {
+            Control next = null;
+            mLib.OnShowNextControl += (s, e) => next = e.Control;
+            var rig = BuildRig("SN-9", () => next);
+            var hermetic = rig.Hermetic;
+            var tester = Field<HermeticalTester>(hermetic, "mHermeticalTester");
+            Click(hermetic, "buttonStartStop");
+            WaitFor(() => Field<Button>(rig.PumpPanel, "bSetPressure").Enabled, 20, "запрос давления");
+            Click(hermetic, "buttonStartStop");
+            // Проверка, прерванная до конца, отмечает приборы негерметичными, когда её задача завершится.
+            WaitFor(() => rig.Transducer.CheckData.ExaminationInfo.HermeticalValue == "Система негерметична", 10, "остановка");
+            Assert.Equal(HermeticTestState.Interrupt, tester.State);
+        }
+
         // Поверка прибора в базе (как её пишет прибор: строка check_checks с данными и точками).
         private static Guid AddCheck(Guid deviceId)
         {
