@@ -48,6 +48,8 @@ namespace ServiceApplication.Tests
                 Assert.True(Database.Instance.SelectDriver(new ServiceApplication.DB.SQLite.PluginInfo().Name));
             Assert.True(Database.Instance.ConnectionTest(out error), error);
             mLib = (LibCheck)new ServiceApplication.PneumaticOutputCheck.PluginInfo().GetPluginInstance(mMain);
+            // The rig of an earlier test is remembered in the settings; each test composes its own.
+            CheckConfiguration.Instance.SlaveDeviceGuids.Clear();
         }
 
         public void Dispose()
@@ -303,7 +305,9 @@ namespace ServiceApplication.Tests
             var conditions = Show((CheckConditions)next());
             Click(conditions, "bNext");
             rig.Hermetic = Show((HermeticTest)next());
-            rig.PumpPanel = rig.Pump.GetType().GetField("mDataDisplayControl", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(rig.Pump);
+            var panel = rig.Pump.GetType().GetField("mDataDisplayControl", BindingFlags.NonPublic | BindingFlags.Instance);
+            WaitFor(() => panel.GetValue(rig.Pump) != null, 10, "панель насоса");
+            rig.PumpPanel = panel.GetValue(rig.Pump);
             return rig;
         }
 
