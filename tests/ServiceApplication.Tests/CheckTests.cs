@@ -25,6 +25,7 @@ namespace ServiceApplication.Tests
         private readonly string mDatabaseFile = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "check-" + Guid.NewGuid().ToString("N") + ".db");
         private readonly string mSavedDatabaseFile;
         private readonly LibCheck mLib;
+        private readonly string mSavedLoggedName = Database.Instance.LoggedName;
 
         public CheckTests()
         {
@@ -35,11 +36,22 @@ namespace ServiceApplication.Tests
             // Database.Instance may have been made before the layer was in the list.
             Database.Instance.SelectDriver(new ServiceApplication.DB.SQLite.PluginInfo().Name);
             Register(new ServiceApplication.Devices.Transducer.PluginInfo());
+            Register(new ServiceApplication.Devices.VirtualMeter.Classes.PluginInfo());
+            Register(new ServiceApplication.Devices.VirtualGen.Classes.PluginInfo());
+            Register(new ServiceApplication.Devices.Pump.Classes.PluginInfo());
+            Register(new ServiceApplication.Report.Broker.PluginInfo());
+            Register(new ServiceApplication.Report.Html.PluginInfo());
             mSavedDatabaseFile = SavedContainer<ServiceApplication.DB.SQLite.Options>.Instance.DatabaseFile;
             SavedContainer<ServiceApplication.DB.SQLite.Options>.Instance.DatabaseFile = mDatabaseFile;
             string error;
+            // The layer is chosen when Database is first used; if that was before the layer's
+            // plug-in was listed, it is chosen now.
+            if (!Database.Instance.IsConnectionValid)
+                Assert.True(Database.Instance.SelectDriver(new ServiceApplication.DB.SQLite.PluginInfo().Name));
             Assert.True(Database.Instance.ConnectionTest(out error), error);
             mLib = (LibCheck)new ServiceApplication.PneumaticOutputCheck.PluginInfo().GetPluginInstance(mMain);
+            // The rig of an earlier test is remembered in the settings; each test composes its own.
+            CheckConfiguration.Instance.SlaveDeviceGuids.Clear();
         }
 
         public void Dispose()
@@ -47,6 +59,7 @@ namespace ServiceApplication.Tests
             mScreen.Dispose();
             mForm.Dispose();
             SavedContainer<ServiceApplication.DB.SQLite.Options>.Instance.DatabaseFile = mSavedDatabaseFile;
+            Database.Instance.LoggedName = mSavedLoggedName;
             System.Data.SQLite.SQLiteConnection.ClearAllPools();
             try { System.IO.File.Delete(mDatabaseFile); } catch (System.IO.IOException) { }
         }
@@ -60,7 +73,13 @@ namespace ServiceApplication.Tests
 
         private static T Field<T>(object owner, string name)
         {
-            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+            Type type = owner.GetType();
+            while (type.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance) == null)
+            {
+                type = type.BaseType;
+                Assert.True(type != null, owner.GetType().Name + " has no field " + name);
+            }
+            return (T)type.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
         }
 
         private static void Click(object owner, string button)
@@ -93,7 +112,7 @@ namespace ServiceApplication.Tests
             mScreen.Controls.Add(control);
             mScreen.Show();
             (control as ILibraryInterfacePart)?.InitializeData();
-            Application.DoEvents();
+            Pause(600);
             return control;
         }
 
@@ -209,6 +228,328 @@ namespace ServiceApplication.Tests
             var history = Show(new CheckDBList(mLib, new[] { id }));
             var devices = Field<DataGridView>(history, "deviceListTable");
             Assert.Equal("SN-3", devices.Rows[0].Cells["serialNumber"].Value);
+        }
+
+        [Fact]
+        public void RigIsBuiltFromTheSelectedDevicesAndTheAddMenuHonoursTheLicence()
+        {
+            Guid id = AddTransducer("SN-4");
+            var rig = Show(new SecondaryDevices(mLib, new[] { id }));
+            Assert.IsType<ServiceApplication.Devices.Transducer.Transducer>(mLib.CheckSchema.CheckingDeviceList.Single());
+            var checking = Field<DataGridView>(rig, "checkingDeviceListTable");
+            Assert.Contains("SN-4", Convert.ToString(checking.Rows[0].Cells[1].FormattedValue));
+
+            var menu = Field<ContextMenuStrip>(rig, "contextMenuDeviceAdd").Items.Cast<ToolStripMenuItem>().ToList();
+            Assert.False(menu.Single(i => i.Text == new ServiceApplication.Devices.VirtualGen.Classes.PluginInfo().Name).Enabled);
+            var meter = menu.Single(i => i.Text == new ServiceApplication.Devices.VirtualMeter.Classes.PluginInfo().Name);
+            Assert.True(meter.Enabled);
+            meter.PerformClick();
+            Assert.NotNull(mLib.CheckSchema.InputSignalMeasurer.Device);
+            Assert.Same(mLib.CheckSchema.InputSignalMeasurer.Device, mLib.CheckSchema.OutputSignalMeasurer.Device);
+        }
+
+        // Пауза оператора: очередь сообщений (таймеры панелей приборов) прокручивается.
+        private static void Pause(int milliseconds)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(milliseconds);
+            while (DateTime.Now < end)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+        }
+
+        // Ждёт условия, прокручивая очередь сообщений (фоновые задачи экранов отдают результат в неё).
+        private static void WaitFor(Func<bool> condition, int seconds, string what)
+        {
+            DateTime end = DateTime.Now.AddSeconds(seconds);
+            while (!condition())
+            {
+                Assert.True(DateTime.Now < end, "не дождались: " + what);
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+        }
+
+        // Ряд поверочных точек датчика: 0, 8, 16 бар с обратным ходом.
+        private static System.Xml.XmlDocument Series()
+        {
+            var series = new System.Xml.XmlDocument();
+            series.LoadXml("<data><range urv='16' lrv='0' units='bars' back='True'><subrange urv='16' lrv='0' units='bars'>" +
+                "<point units='bars' displaytext='0'>0</point><point units='bars' displaytext='8'>8</point><point units='bars' displaytext='16'>16</point>" +
+                "</subrange></range></data>");
+            return series;
+        }
+
+        private sealed class Rig
+        {
+            public Guid Id;
+            public ServiceApplication.Devices.Transducer.Transducer Transducer;
+            public ILibraryControl Pump;
+            public object PumpPanel;
+            public ServiceApplication.Devices.VirtualMeter.VirtualMeter Meter;
+            public Form MeterForm;
+            public HermeticTest Hermetic;
+            public ServiceApplication.PneumaticOutputCheck.Controls.SelectedDevicesParametersValidation Validation;
+        }
+
+        // Стенд для датчика (038) из виртуальных приборов: насос (030, за лицензией - создаётся своим
+        // PluginInfo) и P/I/U-метр (041) эталоном давления и тока. Проходит проверку конфигурации и
+        // условия поверки и останавливается на проверке герметичности.
+        private Rig BuildRig(string serial, Func<Control> next)
+        {
+            Rig rig = ValidateRig(serial, 0, next);
+            var tests = Field<DataTable>(rig.Validation, "<TestsDataSource>k__BackingField");
+            Assert.All(tests.Rows.Cast<DataRow>(), row => Assert.True((bool)row["isSuccess"], row["testDescription"] + ": " + row["help"]));
+            Assert.True(Field<Button>(rig.Validation, "buttonNext").Enabled);
+
+            Click(rig.Validation, "buttonNext");
+            var conditions = Show((CheckConditions)next());
+            Click(conditions, "bNext");
+            rig.Hermetic = Show((HermeticTest)next());
+            var panel = rig.Pump.GetType().GetField("mDataDisplayControl", BindingFlags.NonPublic | BindingFlags.Instance);
+            WaitFor(() => panel.GetValue(rig.Pump) != null, 10, "панель насоса");
+            rig.PumpPanel = panel.GetValue(rig.Pump);
+            return rig;
+        }
+
+        // Стенд до проверки конфигурации; accuracy - погрешность эталона (P/I/U-метра), %.
+        private Rig ValidateRig(string serial, double accuracy, Func<Control> next)
+        {
+            SavedContainer<ServiceApplication.Devices.VirtualMeter.Classes.Options>.Instance.Instability = accuracy;
+            CheckConfiguration.Instance.LoggedAccount = "admin";
+            CheckConfiguration.Instance.IsAutoCheck = false;
+            var rig = new Rig { Id = AddTransducer(serial) };
+            var devices = Show(new SecondaryDevices(mLib, new[] { rig.Id }));
+            rig.Transducer = (ServiceApplication.Devices.Transducer.Transducer)mLib.CheckSchema.CheckingDeviceList.Single();
+            rig.Transducer.GetVariable(Variable.PressureId).XmlLoadSeries = Series();
+            rig.Pump = (ILibraryControl)new ServiceApplication.Devices.Pump.Classes.PluginInfo().GetPluginInstance(mMain);
+            mLib.ObjectInstanceCollection.Add(rig.Pump);
+            Field<ContextMenuStrip>(devices, "contextMenuDeviceAdd").Items.Cast<ToolStripMenuItem>()
+                .Single(i => i.Text == new ServiceApplication.Devices.VirtualMeter.Classes.PluginInfo().Name).PerformClick();
+            Assert.Same(rig.Pump, ((DeviceControllerDecorator)mLib.CheckSchema.InputSignalController.Device).Controller);
+            rig.Meter = (ServiceApplication.Devices.VirtualMeter.VirtualMeter)mLib.CheckSchema.InputSignalMeasurer.Device;
+            rig.MeterForm = Field<Form>(rig.Meter, "mForm");
+
+            Click(devices, "buttonNext");
+            rig.Validation = Show((ServiceApplication.PneumaticOutputCheck.Controls.SelectedDevicesParametersValidation)next());
+            var tests = Field<DataTable>(rig.Validation, "<TestsDataSource>k__BackingField");
+            WaitFor(() => tests.Rows.Count == 6, 20, "проверка конфигурации");
+            return rig;
+        }
+
+        // Метрологический запас: погрешность эталонов 0,25 % при допуске датчика 0,5 % даёт
+        // AlphaP = 0,71 > 0,4 - строка проверки не проходит, дальше не пускают.
+        [Fact]
+        public void ValidationRefusesAStandardTooCoarseForTheDevice()
+        {
+            Control next = null;
+            mLib.OnShowNextControl += (s, e) => next = e.Control;
+            var rig = ValidateRig("SN-8", 0.25, () => next);
+            var tests = Field<DataTable>(rig.Validation, "<TestsDataSource>k__BackingField").Rows.Cast<DataRow>().ToList();
+            Assert.All(tests.Take(5), row => Assert.True((bool)row["isSuccess"]));
+            Assert.False((bool)tests[5]["isSuccess"]);
+            Assert.Contains("0.707", tests[5]["help"].ToString());
+            Assert.False(Field<Button>(rig.Validation, "buttonNext").Enabled);
+            Assert.Equal(0.707, rig.Transducer.CheckData.Criterions.AlphaP, 3);
+        }
+
+        // Оператор задаёт эталону давление (и ток датчика 4-20 мА на 0-16 бар) и ждёт, пока его
+        // покажут приборы.
+        private static void SetStandard(Rig rig, LoadPoint p)
+        {
+            double bars = UnitsConvertor.Convert(p, HartUnits.bars).Value;
+            double pressure = UnitsConvertor.Convert(p, rig.Meter.Pmeas.UsedUnits).Value;
+            Field<NumericUpDown>(rig.MeterForm, "numPressureValue").Value = (decimal)pressure;
+            Field<NumericUpDown>(rig.MeterForm, "numCurrentValue").Value = (decimal)(4 + bars);
+            WaitFor(() => Math.Abs(rig.Meter.Pmeas.SubValues["Value"].Value - pressure) < 1e-6, 20, "показания эталона");
+        }
+
+        // Поверка датчика до сохранённой поверки, её результатов, протокола и истории.
+        [Fact]
+        public void AutomaticCheckRunsFromTheRigToTheSavedCheckAndItsReport()
+        {
+            Control next = null;
+            mLib.OnShowNextControl += (s, e) => next = e.Control;
+            var rig = BuildRig("SN-5", () => next);
+            Guid id = rig.Id;
+            var transducer = rig.Transducer;
+            var hermetic = rig.Hermetic;
+            Click(hermetic, "bNext");
+            var final = Show((FinalCheck)next);
+            Assert.Equal(CurrentCheckState.ReadData, transducer.State);
+
+            // Оператор: на каждой точке задаёт эталону давление и ток датчика (4-20 мА на 0-16 бар),
+            // подтверждает давление на панели насоса и фиксирует точку на панели датчика.
+            var pumpPanel = rig.PumpPanel;
+            var fix = Field<Button>(transducer.GetCheckControl(), "bFixPoint");
+            Click(final, "bStartPressurePoint");
+            int points = 0;
+            while (!Field<Button>(final, "bNext").Enabled)
+            {
+                WaitFor(() => Field<Button>(pumpPanel, "bSetPressure").Enabled || Field<Button>(final, "bNext").Enabled, 20, "запрос давления");
+                if (Field<Button>(final, "bNext").Enabled)
+                    break;
+                var p = Field<LoadPoint>(pumpPanel, "mShowValue");
+                double bars = UnitsConvertor.Convert(p, HartUnits.bars).Value;
+                SetStandard(rig, p);
+                WaitFor(() => Math.Abs(transducer.StoredSignal.SubValues["Value"].Value - (4 + bars)) < 1e-6, 20, "ток датчика");
+                Field<Button>(pumpPanel, "bSetPressure").PerformClick();
+                Pause(1200); // панель датчика обновляет показания раз в секунду
+                WaitFor(() => fix.Enabled, 20, "фиксация точки " + bars);
+                fix.PerformClick();
+                points++;
+            }
+            Assert.Equal(5, points);
+            Assert.Equal(CurrentCheckState.Completed, transducer.State);
+            Assert.All(transducer.TablePoints.Rows.Cast<DataRow>(), r => Assert.InRange((double)r["error"], -0.01, 0.01));
+
+            // Поверка сохранена прибором: строка check_checks с точками и данными поверки.
+            var check = Query("check_checks", "select * from check_checks;").Rows.Cast<DataRow>().Single();
+            Assert.Equal(id, check["deviceId"]);
+            Assert.Equal(1, Convert.ToInt32(check["successful"]));
+            Assert.Contains("<checkerInfo>", check["xmldata"].ToString());
+            Assert.Contains("<points>", check["pointsTable"].ToString());
+
+            // Результаты: вид результатов прибора с панелью протокола; протокол строится брокером (HTML).
+            Click(final, "bNext");
+            var results = Show((ViewResults)next);
+            var details = All(results).OfType<CheckDetails>().Single();
+            var selector = All(details).OfType<ReportSelector2>().Single();
+            var broker = Field<ServiceApplication.Report.Broker.LibBroker>(selector, "mLibReport");
+            broker.SelectFormatById(new Guid("{013216BC-01D9-4105-8B68-1BA11E38AC2F}"));
+            string key = new ServiceApplication.Devices.Transducer.PluginInfo().Name + ", Протокол поверки";
+            broker.SelectTemplateFor(key, System.IO.Path.Combine(System.IO.Path.GetDirectoryName(broker.GetType().Assembly.Location), "Resources", "html_report.xslt"));
+            string report = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "check-" + Guid.NewGuid().ToString("N") + ".html");
+            using (new ReportsDialogs(report))
+                Click(selector, "bMakeReport");
+            Assert.Contains("SN-5", System.IO.File.ReadAllText(report));
+
+            // История: поверка в списке поверок прибора и её просмотр.
+            var history = Show(new CheckDBList(mLib, new[] { id }));
+            Assert.Equal(1, Field<DataGridView>(history, "checkListTable").Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow));
+            Click(history, "buttonShowCheckDetails");
+            Assert.IsType<CheckDetails>(next);
+        }
+
+        // Проверка герметичности: падение давления за время проверки пересчитывается в минуту и
+        // сравнивается с допуском %ЗД/мин (16 бар, 0,15 %/мин - 0,024 бар/мин; падение 0,01 бар
+        // за 5 с - 0,12 бар/мин, негерметична).
+        [Fact]
+        public void LeakTestJudgesThePressureDropPerMinute()
+        {
+            Control next = null;
+            mLib.OnShowNextControl += (s, e) => next = e.Control;
+            CheckConfiguration.Instance.HermTestLimit = 0.15;
+            var rig = BuildRig("SN-6", () => next);
+            var hermetic = rig.Hermetic;
+            var tester = Field<HermeticalTester>(hermetic, "mHermeticalTester");
+            SetStandard(rig, new LoadPoint(0, HartUnits.bars));
+            Field<DateTimePicker>(hermetic, "dtpTestInterval").Value = new DateTime(2000, 1, 1, 0, 0, 5);
+
+            Click(hermetic, "buttonStartStop");
+            WaitFor(() => Field<Button>(rig.PumpPanel, "bSetPressure").Enabled, 20, "запрос давления");
+            var p = Field<LoadPoint>(rig.PumpPanel, "mShowValue");
+            SetStandard(rig, p);
+            Field<Button>(rig.PumpPanel, "bSetPressure").PerformClick();
+            WaitFor(() => tester.State == HermeticTestState.Running, 20, "начало проверки");
+            Pause(1000);
+            SetStandard(rig, new LoadPoint(UnitsConvertor.Convert(p, HartUnits.bars).Value - 0.01, HartUnits.bars));
+            WaitFor(() => Field<Button>(hermetic, "buttonStartStop").Text == "Начать проверку герметичности", 20, "конец проверки");
+
+            Assert.Contains(HermeticalTester.RESULT_SYSTEM_IS_BAD, tester.ResultMessage);
+            Assert.Equal("Система негерметична", rig.Transducer.CheckData.ExaminationInfo.HermeticalValue);
+            Assert.False(rig.Transducer.CheckData.ExaminationInfo.Valid);
+        }
+
+        // "Остановить" прерывает ожидание установки давления сразу, а не по истечении двух минут.
+        [Fact]
+        public void LeakTestStopEndsTheWaitForThePressure()
+        {
+            Control next = null;
+            mLib.OnShowNextControl += (s, e) => next = e.Control;
+            var rig = BuildRig("SN-9", () => next);
+            var hermetic = rig.Hermetic;
+            var tester = Field<HermeticalTester>(hermetic, "mHermeticalTester");
+            Click(hermetic, "buttonStartStop");
+            WaitFor(() => Field<Button>(rig.PumpPanel, "bSetPressure").Enabled, 20, "запрос давления");
+            Click(hermetic, "buttonStartStop");
+            // Проверка, прерванная до конца, отмечает приборы негерметичными, когда её задача завершится.
+            WaitFor(() => rig.Transducer.CheckData.ExaminationInfo.HermeticalValue == "Система негерметична", 10, "остановка");
+            Assert.Equal(HermeticTestState.Interrupt, tester.State);
+        }
+
+        // Поверка прибора в базе (как её пишет прибор: строка check_checks с данными и точками).
+        private static Guid AddCheck(Guid deviceId)
+        {
+            var data = new XmlCheckData();
+            data.CommonInfo.DeviceId = deviceId;
+            data.ResultsInfo.Success = true;
+            var dataSet = new DataSet("data");
+            dataSet.Tables.Add(Database.Instance.GetTableTemplate("check_checks"));
+            object client = new object();
+            Assert.True(Database.Instance.Open(client));
+            try
+            {
+                System.Data.Common.DataAdapter adapter;
+                Database.Instance.GetTable("select * from check_checks where 0 = 1;", dataSet, "check_checks", out adapter);
+                Guid checkId = Guid.NewGuid();
+                dataSet.Tables["check_checks"].Rows.Add(checkId, deviceId, DateTime.Today, DateTime.Today.AddYears(1), 1,
+                    "<load><points><id>0</id><point>0</point><error>0.1</error></points></load>", data.GetXml());
+                Assert.True(Database.Instance.UpdateTable(dataSet, "check_checks", adapter));
+                return checkId;
+            }
+            finally { Database.Instance.Close(client); }
+        }
+
+        private static void Execute(string sql)
+        {
+            object client = new object();
+            Assert.True(Database.Instance.Open(client));
+            try { Assert.True(Database.Instance.ExecuteNonQuery(sql)); }
+            finally { Database.Instance.Close(client); }
+        }
+
+        // Экспорт выбранных приборов и поверок в файл и импорт архива из него: прибор, который уже
+        // есть в базе (та же модель и номер), не добавляется, его новые поверки идут к нему.
+        [Fact]
+        public void ExportedChecksImportBackOntoTheDeviceAlreadyInTheDatabase()
+        {
+            Guid oldId = AddTransducer("SN-7");
+            Guid checkId = AddCheck(oldId);
+            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "check-" + Guid.NewGuid().ToString("N") + ".xml");
+            var export = Show(new ExportCheckSelection(mLib, new[] { oldId }));
+            using (new ReportsDialogs(file))
+                Click(export, "buttonSaveFile");
+            Assert.True(System.IO.File.Exists(file));
+
+            Execute("delete from check_checks;");
+            Execute("delete from check_devices;");
+            Guid newId = AddTransducer("SN-7");
+
+            var import = Show(new ImportArchive(mLib));
+            var worker = Field<ArchiveDataWorker>(import, "mArchiveDataWorker");
+            using (new ReportsDialogs(file))
+                Click(import, "buttonOpenFile");
+            WaitFor(() => worker.Checks.Rows.Count == 1 && Field<DataGridView>(import, "checkListTable").DataSource != null, 20, "чтение файла");
+            Assert.False((bool)worker.Devices.Rows[0]["use"]);
+            Assert.True((bool)worker.Checks.Rows[0]["use"]);
+
+            Click(import, "buttonApplyData");
+            Assert.Single(Query("check_devices", "select * from check_devices;").Rows.Cast<DataRow>());
+            var check = Query("check_checks", "select * from check_checks;").Rows.Cast<DataRow>().Single();
+            Assert.Equal(checkId, check["checkId"]);
+            Assert.Equal(newId, check["deviceId"]);
+        }
+
+        private static IEnumerable<Control> All(Control control)
+        {
+            foreach (Control child in control.Controls)
+            {
+                yield return child;
+                foreach (Control grandChild in All(child))
+                    yield return grandChild;
+            }
         }
     }
 }
