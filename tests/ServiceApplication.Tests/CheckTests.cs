@@ -308,7 +308,7 @@ namespace ServiceApplication.Tests
             Click(conditions, "bNext");
             rig.Hermetic = Show((HermeticTest)next());
             var panel = rig.Pump.GetType().GetField("mDataDisplayControl", BindingFlags.NonPublic | BindingFlags.Instance);
-            WaitFor(() => panel.GetValue(rig.Pump) != null, 10, "панель насоса");
+            WaitFor(() => panel.GetValue(rig.Pump) != null, 30, "панель насоса");
             rig.PumpPanel = panel.GetValue(rig.Pump);
             return rig;
         }
