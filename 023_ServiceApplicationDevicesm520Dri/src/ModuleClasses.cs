@@ -1,5 +1,0 @@
-// The module's memory classes are those of the 518 module (021), under the names this driver uses.
-global using DataBytes = ServiceApplication.Devices.m518module.Classes.DataBytes;
-global using ModuleInfo = ServiceApplication.Devices.m518module.Classes.ModuleInfo;
-global using ModuleCustomInfo = ServiceApplication.Devices.m518module.Classes.CustomModuleInfo;
-global using ModuleRangesList = ServiceApplication.Devices.m518module.Classes.RangesList;
