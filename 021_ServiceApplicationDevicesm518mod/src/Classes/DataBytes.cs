@@ -12,6 +12,10 @@ namespace ServiceApplication.Devices.m518module.Classes
         {
             mBytes = new byte[256];
         }
+        public DataBytes(int size)
+        {
+            mBytes = new byte[size];
+        }
         public byte[] Bytes { get { return mBytes; } set { mBytes = value; } }
     }
 }

@@ -8,7 +8,7 @@ namespace ServiceApplication.Devices.m518module.Classes
     /// <summary>
     /// Non-extension twin of XmlNodesExtension with the same find-or-create rules.
     /// </summary>
-    static class XmlDataHelper
+    public static class XmlDataHelper
     {
         public static XmlNode GetDataNode(XmlNode file, string name, string attrName, object attrValue)
         {

@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.Remoting;
+using ServiceApplication.Devices.m518module.Classes.Options;
 
 
 namespace ServiceApplication.Devices.m520.Classes.Options

@@ -105,7 +105,7 @@ namespace ServiceApplication.Devices.m520.InternalControls.Measure
             cbRange.Items.Clear();
             if (mSource.Type == MeasureSource.SourceType.Pressure)
             {
-                ModuleInfo info = mSource.ModuleInfo.BasicInfo;
+                var info = mSource.ModuleInfo.BasicInfo;
                 HartUnits units = Units520Converter.From520(Convert.ToUInt16(info.ModuleUnits));
                 for (int i = 0; i < info.RangesCount && i < mSource.ModuleInfo.Ranges.Length; i++)
                     cbRange.Items.Add(string.Format("{0}: {1}...{2} {3}", i, mSource.ModuleInfo.Ranges[i].LRV, mSource.ModuleInfo.Ranges[i].URV,

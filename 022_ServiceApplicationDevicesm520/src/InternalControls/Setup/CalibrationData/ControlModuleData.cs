@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using ServiceApplication.Devices.m520.Classes;
 using ServiceApplication.Devices.m520.Driver;
+using ServiceApplication.Devices.m518module.Classes;
 
 namespace ServiceApplication.Devices.m520.InternalControls.Setup.CalibrationData
 {
@@ -69,8 +70,8 @@ namespace ServiceApplication.Devices.m520.InternalControls.Setup.CalibrationData
         {
             switch (page)
             {
-                case 5: return ModuleCustomInfo.Size;
-                case 6: return ModuleRangesList.Size;
+                case 5: return CustomModuleInfo.Size;
+                case 6: return RangesList.Size;
                 case 7: return ModuleInfo.Size;
                 default: return ModuleRange.Size;
             }
