@@ -330,11 +330,13 @@ namespace ServiceApplication.Tests
                 string.Format("{0} --link {1} --pressure 50", System.IO.Path.Combine(root, "stubs", "HartSimulator", "hart_sim.py"), link)) { UseShellExecute = false });
             var modem = (ServiceApplication.Devices.HartModem.HartModem)new ServiceApplication.Devices.HartModem.PluginInfo().GetPluginInstance(mMain);
             var warnings = new List<string>();
+            // Windows of earlier tests stay out of the count.
+            var earlier = Application.OpenForms.Cast<Form>().ToArray();
             var answerer = new Timer { Interval = 200 };
             answerer.Tick += (s, e) =>
             {
                 foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
-                    if (f != mForm && f != mScreen) { warnings.Add(f.Text); f.Close(); }
+                    if (f != mForm && f != mScreen && !earlier.Contains(f)) { warnings.Add(f.Text); f.Close(); }
             };
             try
             {

@@ -449,24 +449,28 @@ namespace ServiceApplication.Tests
         [Fact]
         public void CalibrationData_SettingsGoThroughTheDataBlockToAnotherInstance()
         {
-            using (var bench = new M518Bench(null, false))
+            // The settings are saved in the calibration data block, a database table.
+            VendorDevicesTests.WithDatabase(() =>
             {
-                var first = bench.Module;
-                first.PortName = "/dev/ttyUSB5";
-                first.Address = 7;
-                first.Damping = 3;
-                var doc = new System.Xml.XmlDocument();
-                doc.LoadXml("<device/>");
-                Assert.True((bool)first.WriteIds(doc.DocumentElement));
-                Assert.Equal("/dev/ttyUSB5", doc.DocumentElement["settings"]["portname"].InnerText);
+                using (var bench = new M518Bench(null, false))
+                {
+                    var first = bench.Module;
+                    first.PortName = "/dev/ttyUSB5";
+                    first.Address = 7;
+                    first.Damping = 3;
+                    var doc = new System.Xml.XmlDocument();
+                    doc.LoadXml("<device/>");
+                    Assert.True((bool)first.WriteIds(doc.DocumentElement));
+                    Assert.Equal("/dev/ttyUSB5", doc.DocumentElement["settings"]["portname"].InnerText);
 
-                var second = (Selroren518Module)new Devices.m518module.Classes.PluginInfo().GetPluginInstance(bench);
-                second.Address = 1;
-                Assert.True((bool)second.ReadIds(doc.DocumentElement));
-                Assert.Equal("/dev/ttyUSB5", second.PortName);
-                Assert.Equal(7, second.Address);
-                Assert.Equal(3, second.Damping);
-            }
+                    var second = (Selroren518Module)new Devices.m518module.Classes.PluginInfo().GetPluginInstance(bench);
+                    second.Address = 1;
+                    Assert.True((bool)second.ReadIds(doc.DocumentElement));
+                    Assert.Equal("/dev/ttyUSB5", second.PortName);
+                    Assert.Equal(7, second.Address);
+                    Assert.Equal(3, second.Damping);
+                }
+            });
         }
     }
 }

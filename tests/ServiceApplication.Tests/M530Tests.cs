@@ -101,25 +101,29 @@ namespace ServiceApplication.Tests
         [Fact]
         public void Settings_GoThroughTheDataBlockToAnotherInstance()
         {
-            using (var host = new M518Bench(null, false))
+            // The settings are saved in the calibration data block, a database table.
+            VendorDevicesTests.WithDatabase(() =>
             {
-                Selroren530 first = Create(host);
-                first.ReadyWaitSeconds = 12;
-                first.StabilityLimit = 0.2;
-                first.FirstSubrangeOnly2 = BooleanType.Yes;
-                var doc = new XmlDocument();
-                doc.LoadXml("<device/>");
-                Assert.True((bool)first.WriteIds(doc.DocumentElement));
-                Assert.Equal("/dev/ttyUSB530", doc.DocumentElement["settings"]["port"].InnerText);
+                using (var host = new M518Bench(null, false))
+                {
+                    Selroren530 first = Create(host);
+                    first.ReadyWaitSeconds = 12;
+                    first.StabilityLimit = 0.2;
+                    first.FirstSubrangeOnly2 = BooleanType.Yes;
+                    var doc = new XmlDocument();
+                    doc.LoadXml("<device/>");
+                    Assert.True((bool)first.WriteIds(doc.DocumentElement));
+                    Assert.Equal("/dev/ttyUSB530", doc.DocumentElement["settings"]["port"].InnerText);
 
-                Selroren530 second = (Selroren530)new Devices.m530.Classes.PluginInfo().GetPluginInstance(host);
-                second.PortName = "COM9";
-                Assert.True((bool)second.ReadIds(doc.DocumentElement));
-                Assert.Equal("/dev/ttyUSB530", second.PortName);
-                Assert.Equal(12, second.ReadyWaitSeconds);
-                Assert.Equal(0.2, second.StabilityLimit);
-                Assert.True(second.FirstSubrangeOnly);
-            }
+                    Selroren530 second = (Selroren530)new Devices.m530.Classes.PluginInfo().GetPluginInstance(host);
+                    second.PortName = "COM9";
+                    Assert.True((bool)second.ReadIds(doc.DocumentElement));
+                    Assert.Equal("/dev/ttyUSB530", second.PortName);
+                    Assert.Equal(12, second.ReadyWaitSeconds);
+                    Assert.Equal(0.2, second.StabilityLimit);
+                    Assert.True(second.FirstSubrangeOnly);
+                }
+            });
         }
 
         [Fact]

@@ -85,7 +85,7 @@ namespace ServiceApplication.Tests
 
         // Runs the test on a database of its own (the SQLite layer on a temporary file), as the
         // program's settings choose it; the user's settings are put back after.
-        private static void WithDatabase(Action test)
+        internal static void WithDatabase(Action test)
         {
             var list = (List<IPluginInfo>)typeof(Plugins).GetField("mPluginsInfo", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Plugins.Instance);
             foreach (IPluginInfo info in new IPluginInfo[] { new DB.SQLite.PluginInfo(), new HtmlViewer.PluginInfo() })
