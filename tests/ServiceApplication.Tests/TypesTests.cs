@@ -71,6 +71,22 @@ namespace ServiceApplication.Tests.Types
             value.Value = 8;
             Assert.Equal(2, value.Value, 9);
         }
+
+        [Fact]
+        public void TaskReceiver_DropsANullTaskOnAFullQueue()
+        {
+            using (var form = new System.Windows.Forms.Form())
+            {
+                var receiver = new ServiceApplication.Types.Classes.TaskReceiver(form);
+                int done = 0;
+                for (int i = 0; i < receiver.TaskMaxCount; i++)
+                    receiver.AddTask(executer => done++);
+                // A creating method with nothing to do hands null (the leak test's measuring one).
+                receiver.AddTask(null);
+                receiver.InvokeTasks();
+                Assert.Equal(receiver.TaskMaxCount, done);
+            }
+        }
     }
 
     [Collection("Types")]

@@ -86,7 +86,7 @@ namespace ServiceApplication.Types.Classes
 		{
 			lock (mLocker)
 			{
-				// Below the limit, null tasks are dropped.
+				// Null tasks are dropped.
 				if (IsTaskAddingEnadled && mTaskQueue.Count < TaskMaxCount)
 				{
 					if (task != null)
@@ -103,7 +103,7 @@ namespace ServiceApplication.Types.Classes
 						mAutoResetEvent.WaitOne();
 					}
 
-					if (IsTaskAddingEnadled)
+					if (IsTaskAddingEnadled && task != null)
 					{
 						mTaskQueue.Enqueue(task);
 					}
