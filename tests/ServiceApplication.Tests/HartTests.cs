@@ -200,10 +200,12 @@ namespace ServiceApplication.Tests
                     Click(Find<LinkLabel>(page, "llResetRange"));
                     Assert.Equal(1.6, (double)urv.Value, 5);
 
-                    // Sensor limits (cmd 14) go into the fields only.
+                    // Sensor limits (cmd 14, read once per device) go into the fields only, in
+                    // the units they were read in.
                     Click(Find<LinkLabel>(page, "llApplySensorRange"));
-                    Assert.Equal(2.5, (double)urv.Value, 5);
-                    Assert.Equal(-1.0, (double)lrv.Value, 5);
+                    var shown = (HartUnits)units.SelectedItem;
+                    Assert.Equal(2.5, UnitsConvertor.Convert((double)urv.Value, shown, HartUnits.bars), 5);
+                    Assert.Equal(-1.0, UnitsConvertor.Convert((double)lrv.Value, shown, HartUnits.bars), 5);
                     Assert.Equal(1.6, mFix.Exchanger.DeviceInfo.Urv, 5);
                 }
                 finally
