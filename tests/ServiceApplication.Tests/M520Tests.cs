@@ -391,6 +391,9 @@ namespace ServiceApplication.Tests
             {
                 string uri = string.Format("tcp://localhost:{0}/{1}", port, RemoteServer.ChannelPage);
                 var client = new RemoteClient();
+                // no server at this address: the client stays unconnected and the right one still connects
+                client.Connect(string.Format("tcp://127.0.0.1:{0}/{1}", port + 1, RemoteServer.ChannelPage));
+                Assert.Empty(client.GetInfos());
                 client.Connect(uri);
                 Selroren520Info info = client.GetInfos().Single();
                 Assert.Equal("520-00017", info.DeviceSerialNumber);

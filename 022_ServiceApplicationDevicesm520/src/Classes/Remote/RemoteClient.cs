@@ -69,11 +69,8 @@ namespace ServiceApplication.Devices.m520.Classes.Remote
             }
             catch (System.Exception)
             {
-                if (this.mEnumerator != null)
-                {
-                    this.mEnumerator.Dispose();
-                    this.mEnumerator = null;
-                }
+                // The proxy is dropped without a remote call, as the server may be unreachable.
+                this.mEnumerator = null;
             }
 
         }
@@ -99,11 +96,12 @@ namespace ServiceApplication.Devices.m520.Classes.Remote
 
 
         /// <summary>
-        /// Unlike the other members this has no null check, so calling it before a successful
-        /// Connect or after Disconnect throws NullReferenceException.
+        /// Returns an empty list when not connected.
         /// </summary>
         public m520.Driver.Classes.Selroren520Info[] GetInfos()
         {
+            if (this.mEnumerator == null)
+                return new m520.Driver.Classes.Selroren520Info[0];
             m520.Driver.Classes.Selroren520Info[] result = mEnumerator.GetDevices();
 
             return result;
