@@ -20,6 +20,8 @@ using ServiceApplication.Devices.m520.InternalControls.Eeprom;
 using ServiceApplication.Devices.m520.InternalControls.Errors;
 using ServiceApplication.Devices.m520.InternalControls.Generation;
 using ServiceApplication.Devices.m520.InternalControls.Hart;
+using ServiceApplication.Devices.m520.InternalControls.Menu;
+using ServiceApplication.Devices.m520.InternalControls.Passwords;
 using ServiceApplication.Devices.m520.InternalControls.Presets;
 using ServiceApplication.Devices.m520.InternalControls.Remote;
 using ServiceApplication.Devices.m520.InternalControls.Setup.Parts;
@@ -184,6 +186,45 @@ namespace ServiceApplication.Tests
                     Assert.Equal(AccessLevel.User, again.BlockInfo.Access);
                     Assert.Equal("1111-2222-3333-4444", again.BlockInfo.Password);
                     again.Driver.Exchange(new Driver520InfoRequestLock());
+                }
+            }
+            finally
+            {
+                if (saved != null) File.WriteAllBytes(serials, saved);
+                else if (File.Exists(serials)) File.Delete(serials);
+            }
+        }
+
+        [Fact]
+        public void M520_DeviceMenuOffersTheCodeBoxAgainAfterAWrongCode()
+        {
+            string serials = Path.Combine(AppOptions.DataDir, "Serials.xml");
+            byte[] saved = File.Exists(serials) ? File.ReadAllBytes(serials) : null;
+            try
+            {
+                if (saved != null) File.Delete(serials);
+                using (var form = new FormMain())
+                {
+                    using var lib = (Selroren520)new PluginInfo().GetPluginInstance(new MainControl(form));
+                    var devices = new Selroren520List();
+                    devices.CollectData();
+                    using var menu = new DeviceMenu(lib, devices.Devices.Single().HidInfo.Path);
+                    form.Controls.Add(menu);
+                    menu.InitializeData();
+                    Func<ControlPasswords> box = () => All(menu).OfType<ControlPasswords>().SingleOrDefault();
+                    foreach (string code in new[] { "1234-1234-1234-1234", "1111-2222-3333-4444" })
+                    {
+                        M520Sim.Wait(() => box() != null);
+                        var entered = box();
+                        Assert.NotNull(entered);
+                        entered.Password = code;
+                        Call(entered, "bCheckCode_Click", entered, EventArgs.Empty);
+                        M520Sim.Wait(() => box() != entered);
+                    }
+                    M520Sim.Wait(() => All(menu).OfType<StartPageCommandItem>().Any(b => b.Text == ControlPresets.GetDescriptor().Name));
+                    Assert.Equal(AccessLevel.User, lib.BlockInfo.Access);
+                    Assert.Null(box());
+                    lib.Driver.Exchange(new Driver520InfoRequestLock());
                 }
             }
             finally

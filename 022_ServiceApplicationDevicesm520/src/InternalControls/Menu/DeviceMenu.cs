@@ -90,11 +90,11 @@ namespace ServiceApplication.Devices.m520.InternalControls.Menu
                               new Size(400, 100));
             }
 
-            // The password entry is created once and reused; it is re-enabled here because
-            // submitting a code disables it.
+            // RemoveItems above has disposed the last password entry, so a fresh one is built
+            // while the block stays locked.
             if (mLibObject.BlockInfo.Access == AccessLevel.Guest)
             {
-                if (mPasswordsControl == null)
+                if (mPasswordsControl == null || mPasswordsControl.IsDisposed)
                 {
                     mPasswordsControl = new ControlPasswords();
                     mPasswordsControl.Mask = ((IAccessProtected)mLibObject.PluginInfo).Mask;
