@@ -144,6 +144,7 @@ namespace ServiceApplication.PneumaticOutputCheck
             this.secondaryDeviceListTable.Enter += new System.EventHandler(this.listTable_SelectionChanged);
             this.secondaryDeviceListTable.SelectionChanged += new System.EventHandler(this.listTable_SelectionChanged);
             this.secondaryDeviceListTable.UserDeletingRow += new System.Windows.Forms.DataGridViewRowCancelEventHandler(this.secondaryDeviceListTable_UserDeletingRow);
+            this.secondaryDeviceListTable.CellDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.secondaryDeviceListTable_CellDoubleClick);
             // 
             // groupBox2
             // 

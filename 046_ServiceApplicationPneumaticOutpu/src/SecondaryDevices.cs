@@ -713,6 +713,31 @@ namespace ServiceApplication.PneumaticOutputCheck
             }
         }
 
+        /// <summary>
+        /// Двойной щелчок по прибору стенда открывает его экран (LibControl) в стеке поверки, как
+        /// CheckDetails показывает вид поверяемого прибора. Экран принадлежит прибору; у прибора без
+        /// экрана он пуст и не открывается.
+        /// </summary>
+        private void secondaryDeviceListTable_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
+        {
+            if (e.RowIndex >= 0)
+            {
+                LibraryControlBase device = secondaryDeviceListTable.Rows[e.RowIndex].GetDataRow()["instanceObject"] as LibraryControlBase;
+                if (device.LibControl.Controls.Count > 0)
+                {
+                    // Экраны, которые открывает экран прибора, идут в тот же стек (подписка одна).
+                    device.OnShowNextControl -= secondaryDevice_ShowNextControl;
+                    device.OnShowNextControl += secondaryDevice_ShowNextControl;
+                    mLibObject.ShowNextControl(device.LibControl);
+                }
+            }
+        }
+
+        private void secondaryDevice_ShowNextControl(object sender, ShowNextControlEventArgs e)
+        {
+            mLibObject.ShowNextControl(e.Control);
+        }
+
         private void checkingDeviceListTable_UserDeletingRow(object sender, DataGridViewRowCancelEventArgs e)
         {
             if (e.Row.Index >= 0)
