@@ -248,6 +248,48 @@ namespace ServiceApplication.Tests
             Assert.Same(mLib.CheckSchema.InputSignalMeasurer.Device, mLib.CheckSchema.OutputSignalMeasurer.Device);
         }
 
+        // Экран прибора стенда (PACE5000, 025, за лицензией - создаётся своим PluginInfo) открывается
+        // двойным щелчком по списку приборов во вкладке поверки, работает там и возвращает к списку.
+        [Fact]
+        public void RigDeviceScreenOpensFromTheDeviceListAndGoesBackToIt()
+        {
+            Guid id = AddTransducer("SN-6");
+            mScreen.Controls.Add(mMain);
+            mScreen.Show();
+            mMain.ShowLibrary(mLib);
+            var tab = mMain.TabPages.OfType<LibraryControl>().Single();
+            var rig = new SecondaryDevices(mLib, new[] { id });
+            mLib.ShowNextControl(rig);
+            using (var sim = new SerialSimulator("pace5000_sim.py", ""))
+            using (var pace = (ServiceApplication.Devices.PACE5000.Pace5k)new ServiceApplication.Devices.PACE5000.PluginInfo().GetPluginInstance(mMain))
+            {
+                // Строка списка - как её добавляет меню приборов, когда лицензия даёт прибор.
+                DataTable devices = Field<DataSet>(rig, "mDataSet").Tables["secondary_devices_view"];
+                DataRow row = devices.NewRow();
+                row["instanceObject"] = pace;
+                devices.Rows.Add(row);
+                mLib.ObjectInstanceCollection.Add(pace);
+                typeof(DataGridView).GetMethod("OnCellDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(Field<DataGridView>(rig, "secondaryDeviceListTable"), new object[] { new DataGridViewCellEventArgs(1, 0) });
+                Control screen = pace.LibControl;
+                Assert.Same(tab, screen.Parent.Parent);
+
+                ComboBox ports = DeviceHost.All(screen).OfType<ComboBox>().Single();
+                ports.Items.Add(sim.Link);
+                ports.SelectedItem = sim.Link;
+                DeviceHost.Click(DeviceHost.All(screen).OfType<Button>().Single(b => b.Text == "Подключить"));
+                Assert.True(pace.IsConnected);
+                // Режим, открытый экраном прибора, идёт в тот же стек вкладки.
+                DeviceHost.Click(DeviceHost.All(screen).OfType<StartPageCommandItem>().Single());
+                Assert.Single(DeviceHost.All(tab).OfType<ServiceApplication.Devices.PACE5000.InternalControls.ControlCommon>());
+
+                DeviceHost.Click(tab.Controls.OfType<NavigationBar>().Single().Controls.Cast<Control>().Single(c => c.Text == rig.Text));
+                Pause(300);
+                Assert.Same(tab, rig.Parent.Parent);
+                Assert.Null(screen.Parent);
+            }
+        }
+
         // Пауза оператора: очередь сообщений (таймеры панелей приборов) прокручивается.
         private static void Pause(int milliseconds)
         {
