@@ -51,7 +51,7 @@ namespace ServiceApplication.Devices.IndustrialManometer
             dgvPresets1.AutoGenerateColumns = false;
             dgvPresets2.AutoGenerateColumns = false;
             // Mono не может подобрать ширину колонок AllCells, пока есть строка для новой записи:
-            // она включается после добавления колонок.
+            // она включается после колонок и строк уставок (раньше Mono сделал бы её пустой строкой таблицы).
             dgvPresets1.AllowUserToAddRows = dgvPresets2.AllowUserToAddRows = false;
             // создадим колонки
             DataGridViewTextBoxColumn col = new DataGridViewTextBoxColumn();
@@ -116,7 +116,6 @@ namespace ServiceApplication.Devices.IndustrialManometer
             // The grids edit the manometer's tables directly. This control does not own them.
             dgvPresets1.DataSource = mLibObject.TableContactPoints1;
             dgvPresets2.DataSource = mLibObject.TableContactPoints2;
-            dgvPresets1.AllowUserToAddRows = dgvPresets2.AllowUserToAddRows = true;
 
 
             // Rows are created only for an empty table. This way, readings already recorded
@@ -140,6 +139,7 @@ namespace ServiceApplication.Devices.IndustrialManometer
                     mLibObject.TableContactPoints2.Rows.Add(nr);
                 }
             }
+            dgvPresets1.AllowUserToAddRows = dgvPresets2.AllowUserToAddRows = true;
 
             // -1 marks a contact that is not polled. It is also used when the channel string
             // cannot be parsed.

@@ -82,7 +82,7 @@ namespace ServiceApplication.Devices.PressureRelay
 			dgvPresets1.AutoGenerateColumns = false;
 			dgvPresets2.AutoGenerateColumns = false;
 			// Mono не может подобрать ширину колонок AllCells, пока есть строка для новой записи:
-			// она включается после добавления колонок.
+			// она включается после колонок и строк уставок (раньше Mono сделал бы её пустой строкой таблицы).
 			dgvPresets1.AllowUserToAddRows = dgvPresets2.AllowUserToAddRows = false;
 
 			DataGridViewTextBoxColumn column = new DataGridViewTextBoxColumn();
@@ -141,7 +141,6 @@ namespace ServiceApplication.Devices.PressureRelay
 
 			dgvPresets1.DataSource = mLibObject.TableContactPoints1;
 			dgvPresets2.DataSource = mLibObject.TableContactPoints2;
-			dgvPresets1.AllowUserToAddRows = dgvPresets2.AllowUserToAddRows = true;
 
 			if (mLibObject.TableContactPoints1.Rows.Count == 0)
 			{
@@ -161,6 +160,7 @@ namespace ServiceApplication.Devices.PressureRelay
 				row["preset"] = mLibObject.Pmeas.URV;
 				mLibObject.TableContactPoints2.Rows.Add(row);
 			}
+			dgvPresets1.AllowUserToAddRows = dgvPresets2.AllowUserToAddRows = true;
 
 			mChannel1 = -1;
 			mChannel2 = -1;

@@ -493,6 +493,48 @@ namespace ServiceApplication.Tests
         }
 
         [Fact]
+        public void ContactChecksAreSavedOnceBothContactsAreMeasuredUpAndDown()
+        {
+            UseDatabase();
+            var relay = (RelayNs.PressureRelay)mMain.GetLibrary(new RelayNs.PluginInfo());
+            relay.LoadFromXml("<data><type>industrial</type><loads>" + Series(true, 0, 100).DocumentElement.InnerXml + "</loads></data>");
+            relay.ContactChannel1 = "contacts : 1";
+            relay.ContactChannel2 = "contacts : 2";
+            var manometer = (ManometerNs.IndustrialManometer)mMain.GetLibrary(new ManometerNs.PluginInfo());
+            manometer.LoadFromXml("<data><step>10</step><divisionCount>100</divisionCount><loads>" + Series(true, 0, 100).DocumentElement.InnerXml
+                + "</loads><presets><dataset><preset1><id>0</id><value>40</value></preset1><preset2><id>0</id><value>60</value></preset2></dataset></presets></data>");
+            manometer.ContactChannel1 = "contacts : 1";
+            manometer.ContactChannel2 = "contacts : 2";
+            foreach (ICheckingDevice device in new ICheckingDevice[] { relay, manometer })
+            {
+                SetCommon(device, 1);
+                var contacts = new CheckingTestContacts();
+                device.CheckStateData = Stand(new CheckingTestMeter(mMain, Variable.PressureId, HartUnits.kilopascals), null);
+                device.CheckStateData.ContactTester = contacts;
+                var controller = (CheckingTestController)device.CheckStateData.InputSignalController;
+                Control control = ShowCheck(device);
+                Control part = control.Controls.Cast<Control>().FirstOrDefault(c => c is ManometerNs.ElectricContactsControl) ?? control;
+                // Каждая уставка обоих контактов срабатывает на прямом и на обратном ходе.
+                foreach (bool reverse in new[] { false, true })
+                {
+                    controller.Enum.MoveTo(reverse, 0, 0);
+                    for (int k = 1; k <= 2; k++)
+                    {
+                        DataGridView grid = Field<DataGridView>(part, "dgvPresets" + k);
+                        foreach (DataGridViewRow row in grid.Rows.Cast<DataGridViewRow>().Where(r => r.Cells["preset"].Value is double).ToArray())
+                        {
+                            grid.CurrentCell = row.Cells[0];
+                            contacts.States[k] = !contacts.States[k];
+                            Call(part, "OnClick", Field<Timer>(part, "timerUpdate"), EventArgs.Empty);
+                        }
+                    }
+                }
+                Assert.True(controller.Aborted);
+                Assert.Single(Query("check_checks", string.Format("select * from check_checks where deviceId = '{0}'", device.CheckData.CommonInfo.DeviceId)).Rows);
+            }
+        }
+
+        [Fact]
         public void RadarComputesDistanceErrorAndChecksVariationAgainstItsLimit()
         {
             var device = (RadarNs.Radar)new RadarNs.PluginInfo().GetPluginInstance(mMain);
