@@ -64,6 +64,7 @@ namespace ServiceApplication.Devices.IndustrialManometer
             // a step of 0.1 is positive, the limits CheckDataValid enforces.
             this.mDivisionCount = 160;
             this.mStep = 0.1;
+            CheckDataValid();
 
             this.mDataPresets = new System.Data.DataSet("dataset");
             this.mDataPresets.Tables.Add("preset1");

@@ -116,10 +116,12 @@ namespace ServiceApplication.Tests
             return control;
         }
 
-        // Прибор-датчик (038) в реестре через вид изменения прибора.
-        private Guid AddTransducer(string serial)
+        // Прибор-датчик (038) или прибор типа type в реестре через вид изменения прибора.
+        private Guid AddTransducer(string serial, IPluginInfo type = null)
         {
             var edit = Show(new DeviceEdit(mLib, Guid.Empty));
+            if (type != null)
+                Field<ComboBox>(edit, "comboBoxType").SelectedValue = type.Guid;
             var info = ((ICheckingDevice)Field<ICheckingDevice>(edit, "mCheckingDevice")).CheckData.CommonInfo;
             info.ModelId = (Guid)Query("check_vocabulary", "select * from check_vocabulary where textType = 2;").Rows[0]["textId"];
             info.ModelName = "Модель";
@@ -185,6 +187,16 @@ namespace ServiceApplication.Tests
             Field<TextBox>(list, "textBoxSerialNumber").Text = "SN-2";
             Click(list, "buttonSearch");
             Assert.Equal(0, grid.Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow));
+        }
+
+        [Fact]
+        public void NewTechnicalManometerIsSavedWithItsDefaultScale()
+        {
+            CheckConfiguration.Instance.LoggedAccount = "admin";
+            var manometer = new ServiceApplication.Devices.IndustrialManometer.PluginInfo();
+            Register(manometer);
+            Guid id = AddTransducer("SN-015", manometer);
+            Assert.Contains("<divisionCount>160</divisionCount>", Query("check_devices", "select * from check_devices;").Rows[0]["infoCustom"].ToString());
         }
 
         [Fact]
