@@ -98,6 +98,7 @@ namespace ServiceApplication.Devices.IndustrialManometer {
             // The columns are built by hand and cloned from one template; each clone keeps the
             // fields set so far, so from scaleValue on the columns are editable.
             dgvPoints.AutoGenerateColumns = false;
+            dgvPoints.ColumnAdded += Check.Common.DataViewFactories.DataViewColumnFactory.CopyHeaderCellAndStyle;
             DataGridViewTextBoxColumn column = new DataGridViewTextBoxColumn {
                 AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells,
                 DataPropertyName = "id",

@@ -37,6 +37,7 @@ namespace ServiceApplication.Devices.IndustrialManometer
 
             // Столбцы с точками поверки
             dgvPoints.AutoGenerateColumns = false;
+            dgvPoints.ColumnAdded += Check.Common.DataViewFactories.DataViewColumnFactory.CopyHeaderCellAndStyle;
 
             DataGridViewTextBoxColumn c = new DataGridViewTextBoxColumn();
             c.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
@@ -88,7 +89,9 @@ namespace ServiceApplication.Devices.IndustrialManometer
 
             // Уставка 1
             dgvPresets1.AutoGenerateColumns = false;
+            dgvPresets1.ColumnAdded += Check.Common.DataViewFactories.DataViewColumnFactory.CopyHeaderCellAndStyle;
             dgvPresets2.AutoGenerateColumns = false;
+            dgvPresets2.ColumnAdded += Check.Common.DataViewFactories.DataViewColumnFactory.CopyHeaderCellAndStyle;
 
             // This is a fresh template, so the centred alignment of the points columns does not
             // apply to the setpoint columns.

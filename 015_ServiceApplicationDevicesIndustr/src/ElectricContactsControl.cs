@@ -49,7 +49,9 @@ namespace ServiceApplication.Devices.IndustrialManometer
 
             // Only the columns added below are shown, in this order.
             dgvPresets1.AutoGenerateColumns = false;
+            dgvPresets1.ColumnAdded += Check.Common.DataViewFactories.DataViewColumnFactory.CopyHeaderCellAndStyle;
             dgvPresets2.AutoGenerateColumns = false;
+            dgvPresets2.ColumnAdded += Check.Common.DataViewFactories.DataViewColumnFactory.CopyHeaderCellAndStyle;
             // Mono не может подобрать ширину колонок AllCells, пока есть строка для новой записи:
             // она включается после колонок и строк уставок (раньше Mono сделал бы её пустой строкой таблицы).
             dgvPresets1.AllowUserToAddRows = dgvPresets2.AllowUserToAddRows = false;

@@ -20,7 +20,9 @@ namespace ServiceApplication.Devices.PressureRelay {
             // Only the columns added below are shown, matched to table columns by
             // DataPropertyName, so these names must match the table schema.
             dgvPresets1.AutoGenerateColumns = false;
+            dgvPresets1.ColumnAdded += Check.Common.DataViewFactories.DataViewColumnFactory.CopyHeaderCellAndStyle;
             dgvPresets2.AutoGenerateColumns = false;
+            dgvPresets2.ColumnAdded += Check.Common.DataViewFactories.DataViewColumnFactory.CopyHeaderCellAndStyle;
 
             DataGridViewTextBoxColumn c = new DataGridViewTextBoxColumn();
             c.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;

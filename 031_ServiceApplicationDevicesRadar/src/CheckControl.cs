@@ -83,6 +83,7 @@ namespace ServiceApplication.Devices.Radar
             HartUnits transducerUnits = this.mLibObject.SignalType == TransducerSignalType.Current ? HartUnits.milliamperes : HartUnits.millivoltes;
 
             this.dgvPoints.AutoGenerateColumns = false;
+            this.dgvPoints.ColumnAdded += Check.Common.DataViewFactories.DataViewColumnFactory.CopyHeaderCellAndStyle;
 
             DataGridViewTextBoxColumn dgvTextColumn = new DataGridViewTextBoxColumn();
             dgvTextColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;

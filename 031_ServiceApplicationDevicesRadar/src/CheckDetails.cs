@@ -26,6 +26,7 @@ namespace ServiceApplication.Devices.Radar
             #region Таблица поверочных точек
 
             dgvPoints.AutoGenerateColumns = false;
+            dgvPoints.ColumnAdded += Check.Common.DataViewFactories.DataViewColumnFactory.CopyHeaderCellAndStyle;
 
             {
                 DataGridViewTextBoxColumn col = new DataGridViewTextBoxColumn();

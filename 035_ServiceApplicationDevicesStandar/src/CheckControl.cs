@@ -204,6 +204,7 @@ namespace ServiceApplication.Devices.StandartManometer
             }
 
             dgvPoints.AutoGenerateColumns = false;
+            dgvPoints.ColumnAdded += Check.Common.DataViewFactories.DataViewColumnFactory.CopyHeaderCellAndStyle;
             DataGridViewTextBoxColumn column = new DataGridViewTextBoxColumn
             {
                 AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells,

@@ -21,6 +21,7 @@ namespace ServiceApplication.Devices.StandartManometer
 
 			// Only the columns added below are shown; the bound table may hold others.
 			dgvPoints.AutoGenerateColumns = false;
+			dgvPoints.ColumnAdded += Check.Common.DataViewFactories.DataViewColumnFactory.CopyHeaderCellAndStyle;
 
 			DataGridViewTextBoxColumn colTemplate = new DataGridViewTextBoxColumn();
 			colTemplate.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;

@@ -470,6 +470,7 @@ namespace ServiceApplication.Devices.Transducer
               // Each column is a Clone of one template, so a property set for one column carries
               // over to every later column unless it is reset.
               this.dgvPoints.AutoGenerateColumns = false;
+              this.dgvPoints.ColumnAdded += Check.Common.DataViewFactories.DataViewColumnFactory.CopyHeaderCellAndStyle;
               DataGridViewTextBoxColumn column = new DataGridViewTextBoxColumn();
               column.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
 

@@ -103,6 +103,7 @@ namespace ServiceApplication.Devices.Transducer
             HartUnits targetUnit = (((int)this.mLibObject.SignalType & 1) == 1) ? HartUnits.milliamperes : HartUnits.volts;
             // Only the columns added below are shown, not every table column.
             this.dgvPoints.AutoGenerateColumns = false;
+            this.dgvPoints.ColumnAdded += Check.Common.DataViewFactories.DataViewColumnFactory.CopyHeaderCellAndStyle;
             DataGridViewTextBoxColumn column = new DataGridViewTextBoxColumn
             {
                 AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells,

@@ -387,6 +387,9 @@ namespace ServiceApplication.Tests
             Assert.Equal(2, series[0].ChildNodes.Count);
             Assert.Equal(2, series[2].ChildNodes.Count);
             Assert.IsType<TransducerNs.CheckDetails>(device.LibControl);
+            // Колонки клонируются из одной колонки-шаблона, но у каждой свой заголовок.
+            DataGridView grid = Field<DataGridView>(device.LibControl, "dgvPoints");
+            Assert.Equal(grid.Columns.Count, grid.Columns.Cast<DataGridViewColumn>().Select(c => c.HeaderText).Distinct().Count());
         }
 
         [Fact]
@@ -564,6 +567,9 @@ namespace ServiceApplication.Tests
             // Вариация 0.2 м в пределе 0.55 м, хотя больше погрешности 0.1 м.
             DataGridView grid = Field<DataGridView>(control, "dgvPoints");
             Assert.Equal(string.Empty, grid.Rows[3].Cells["variation"].ErrorText);
+            // Свои заголовок и формат у каждой колонки, клонированной из шаблона.
+            Assert.Equal(grid.Columns.Count, grid.Columns.Cast<DataGridViewColumn>().Select(c => c.HeaderText).Distinct().Count());
+            Assert.Equal(string.Empty, grid.Columns["point"].DefaultCellStyle.Format);
         }
 
         [Fact]

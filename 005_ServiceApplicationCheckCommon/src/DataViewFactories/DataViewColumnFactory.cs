@@ -288,5 +288,15 @@ namespace ServiceApplication.Check.Common.DataViewFactories
             return column;
         }
 
+        /// <summary>
+        /// ColumnAdded handler for grids whose columns are clones of one template column: Mono's
+        /// Clone() leaves the clone with the template's header cell and cell style, so every column
+        /// would show the last header and format set on the template. The added column gets copies.
+        /// </summary>
+        public static void CopyHeaderCellAndStyle(object sender, DataGridViewColumnEventArgs e)
+        {
+            e.Column.HeaderCell = (DataGridViewColumnHeaderCell)e.Column.HeaderCell.Clone();
+            e.Column.DefaultCellStyle = new DataGridViewCellStyle(e.Column.DefaultCellStyle);
+        }
     }
 }
