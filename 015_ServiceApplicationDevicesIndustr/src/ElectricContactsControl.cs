@@ -49,9 +49,11 @@ namespace ServiceApplication.Devices.IndustrialManometer
 
             // Only the columns added below are shown, in this order.
             dgvPresets1.AutoGenerateColumns = false;
+            dgvPresets1.ColumnAdded += Check.Common.DataViewFactories.DataViewColumnFactory.CopyHeaderCellAndStyle;
             dgvPresets2.AutoGenerateColumns = false;
+            dgvPresets2.ColumnAdded += Check.Common.DataViewFactories.DataViewColumnFactory.CopyHeaderCellAndStyle;
             // Mono не может подобрать ширину колонок AllCells, пока есть строка для новой записи:
-            // она включается после добавления колонок.
+            // она включается после колонок и строк уставок (раньше Mono сделал бы её пустой строкой таблицы).
             dgvPresets1.AllowUserToAddRows = dgvPresets2.AllowUserToAddRows = false;
             // создадим колонки
             DataGridViewTextBoxColumn col = new DataGridViewTextBoxColumn();
@@ -116,7 +118,6 @@ namespace ServiceApplication.Devices.IndustrialManometer
             // The grids edit the manometer's tables directly. This control does not own them.
             dgvPresets1.DataSource = mLibObject.TableContactPoints1;
             dgvPresets2.DataSource = mLibObject.TableContactPoints2;
-            dgvPresets1.AllowUserToAddRows = dgvPresets2.AllowUserToAddRows = true;
 
 
             // Rows are created only for an empty table. This way, readings already recorded
@@ -140,6 +141,7 @@ namespace ServiceApplication.Devices.IndustrialManometer
                     mLibObject.TableContactPoints2.Rows.Add(nr);
                 }
             }
+            dgvPresets1.AllowUserToAddRows = dgvPresets2.AllowUserToAddRows = true;
 
             // -1 marks a contact that is not polled. It is also used when the channel string
             // cannot be parsed.
