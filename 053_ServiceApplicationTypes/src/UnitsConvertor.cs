@@ -40,7 +40,8 @@ namespace ServiceApplication.Types
             mData.Add(new UnitsClass(Variable.VoltageId, HartUnits.volts, 1));
 
             //DISTANCE
-            mData.Add(new UnitsClass(Variable.DistanceId, HartUnits.meters, 1));
+            mData.Add(new UnitsClass(Variable.DistanceId, HartUnits.meters, 1,
+                HartUnits.millimeters, 0.001));
         }
 
         /// <summary>

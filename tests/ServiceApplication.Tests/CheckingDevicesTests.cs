@@ -524,12 +524,67 @@ namespace ServiceApplication.Tests
             Assert.Equal(string.Empty, grid.Rows[3].Cells["variation"].ErrorText);
         }
 
+        // Уровнемер в мм на стенде из виртуального задатчика расстояния (039) и рулетки (032) в метрах:
+        // проверка строит ряд точек задатчика, экран поверки переводит расстояние рулетки в мм.
+        [Fact]
+        public void RadarInMillimetresIsCheckedWithTheDistanceControllerAndRouletteInMetres()
+        {
+            var device = (RadarNs.Radar)new RadarNs.PluginInfo().GetPluginInstance(mMain);
+            SetCommon(device, 0.5);
+            device.CheckData.CommonInfo.Units = HartUnits.millimeters;
+            device.CheckData.CommonInfo.URV = 10000;
+            device.Dmeas.XmlLoadSeries = new XmlDocument();
+            device.Dmeas.XmlLoadSeries.LoadXml("<data><range urv='10000' lrv='0' units='millimeters' back='True'><subrange urv='10000' lrv='0' units='millimeters'>"
+                + "<point units='millimeters'>0</point><point units='millimeters'>5000</point><point units='millimeters'>10000</point></subrange></range></data>");
+            var controller = (IDeviceController)new ServiceApplication.Devices.VirtualDistanceController.PluginInfo().GetPluginInstance(mMain);
+            var roulette = (ServiceApplication.Devices.Roulette.VirtualRoulette)new ServiceApplication.Devices.Roulette.Classes.PluginInfo().GetPluginInstance(mMain);
+            var lib = (ServiceApplication.PneumaticOutputCheck.LibCheck)new ServiceApplication.PneumaticOutputCheck.PluginInfo().GetPluginInstance(mMain);
+            lib.CheckSchema.CheckingDeviceList.Add(device);
+            lib.ObjectInstanceCollection.Add(device);
+            lib.ObjectInstanceCollection.Add((ILibraryControl)controller);
+            lib.CheckSchema.InputSignalController = new ServiceApplication.PneumaticOutputCheck.SlaveDeviceControllerDecoratorManager(
+                new ServiceApplication.PneumaticOutputCheck.DeviceControllerDecorator(controller), new ComboBox(), lib, new string[0], new string[0]);
+            string[] messages;
+            Assert.True(lib.CheckSchema.InitializeInputSignalControllerLoadPoints(out messages), string.Join(" ", messages));
+            Assert.Equal(3, controller.GetVariable(Variable.DistanceId).XmlLoadSeries.SelectNodes("//point").Count);
+
+            var output = new CheckingTestMeter(mMain, Variable.CurrentId, HartUnits.milliamperes);
+            device.CheckStateData = new CheckStateData { InputSignalController = controller, InputSignalMeasurer = roulette, OutputSignalMeasurer = output };
+            Control control = ShowCheck(device);
+            Timer timer = Field<Timer>(control, "timerUpdate");
+            // Такт экрана до того, как сохранено расстояние эталона.
+            Call(control, "OnClick", timer, EventArgs.Empty);
+
+            // Вторая точка задатчика - 5000 мм; рулетка показывает 5 м, ток 12.0008 мА (5000.5 мм).
+            controller.GotoNextPoint();
+            controller.GotoNextPoint();
+            device.GotoCheckPoint(new LoadPoint(controller.SetupPointValue.SubValues["Point"].Value, controller.SetupPointValue.UsedUnits), false);
+            Form emulator = Field<Form>(roulette, "mForm");
+            Field<NumericUpDown>(emulator, "numInstabilityValue").Value = 0;
+            Field<NumericUpDown>(emulator, "numDistanceValue").Value = 5;
+            for (int i = 0; i < 50 && Math.Abs(roulette.Dmeas.SubValues["Value"].Value - 5) > 1e-6; i++)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+                roulette.GetValue(Variable.DistanceId);
+            }
+            device.StoreMeasuredValue(roulette.Dmeas);
+            Store(device, output, 12.0008, true);
+            Call(control, "OnClick", timer, EventArgs.Empty);
+            Call(control, "OnClick", Field<Button>(control, "bFixPoint"), EventArgs.Empty);
+            Assert.Equal(5000.0, (double)device.TablePoints.Rows[1]["standartValue"]);
+            Assert.Equal(0.5, (double)device.TablePoints.Rows[1]["error"], 4);
+            lib.ObjectInstanceCollection.Remove(device);
+            lib.ObjectInstanceCollection.Remove((ILibraryControl)controller);
+            roulette.Dispose();
+        }
+
         [Fact]
         public void PneumaticTransducerComputesOutputErrorAndUnsignedVariation()
         {
             var device = (PneumaticNs.PneumaticOutputTransduserLib)new PneumaticNs.PluginInfo().GetPluginInstance(mMain);
             SetCommon(device, 1);
-            device.PressureVariable.XmlLoadSeries = Series(true, 0, 50, 100);
+            device.PressureVariable.XmlLoadSeries = Series(true, 0, 25, 100);
             var input = new CheckingTestMeter(mMain, Variable.PressureId, HartUnits.kilopascals);
             var output = new CheckingTestMeter(mMain, Variable.PressureId, HartUnits.kilopascals);
             device.CheckStateData = Stand(input, output);
