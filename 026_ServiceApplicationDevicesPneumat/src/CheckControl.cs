@@ -518,7 +518,7 @@ namespace ServiceApplication.Devices.PneumaticOutputTransduser
                                      // fixed error and the return point's current error; e.g.
                                      // forward error 0.120 and return error 0.050 give 0.070. An
                                      // unfixed forward point leaves the variation at zero below.
-                                     dataRow["variation"] = Math.Abs((double)rows[0]["error"] - metrologyCalculator.ComputeRelativeAccuracy());
+                                     dataRow["variation"] = Math.Round(Math.Abs((double)rows[0]["error"] - metrologyCalculator.ComputeRelativeAccuracy()), 3);
                                  }
                                  else 
                                  {

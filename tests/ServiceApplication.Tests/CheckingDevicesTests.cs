@@ -593,16 +593,18 @@ namespace ServiceApplication.Tests
             Control control = ShowCheck(device);
             Button fix = Field<Button>(control, "bFixPoint");
 
-            // 50 кПа на входе даёт расчётные 60 кПа на выходе (20..100); измерено 60.4 и 59.8.
-            device.GotoCheckPoint(new LoadPoint(50, HartUnits.kilopascals), false);
-            Store(device, input, 50, false);
-            Store(device, output, 60.4, true);
+            // 25 кПа на входе даёт расчётные 40 кПа на выходе (20..100); измерено 40.6 и 39.8.
+            device.GotoCheckPoint(new LoadPoint(25, HartUnits.kilopascals), false);
+            Store(device, input, 25, false);
+            Store(device, output, 40.6, true);
             Call(control, "bFixPoint_Click", fix, EventArgs.Empty);
-            device.GotoCheckPoint(new LoadPoint(50, HartUnits.kilopascals), true);
-            Store(device, output, 59.8, true);
+            device.GotoCheckPoint(new LoadPoint(25, HartUnits.kilopascals), true);
+            Store(device, output, 39.8, true);
             Call(control, "bFixPoint_Click", fix, EventArgs.Empty);
-            Assert.Equal(-0.5, (double)device.PointsDataTable.Rows[1]["error"], 3);
-            Assert.Equal(0.75, (double)device.PointsDataTable.Rows[3]["variation"], 3);
+            Assert.Equal(-0.75, (double)device.PointsDataTable.Rows[1]["error"], 3);
+            // Вариация ровно на пределе 1 % (округлена, как у 015) - в пределе.
+            Assert.Equal(1.0, (double)device.PointsDataTable.Rows[3]["variation"]);
+            Assert.Equal(string.Empty, Field<DataGridView>(control, "pointsViewTable").Rows[3].Cells["variation"].ErrorText);
             Assert.Equal(2, fixedPoints.Count);
         }
 
