@@ -479,8 +479,9 @@ namespace ServiceApplication.Tests
             Assert.Equal(HermeticTestState.Interrupt, tester.State);
         }
 
-        // Поверка прибора в базе (как её пишет прибор: строка check_checks с данными и точками).
-        private static Guid AddCheck(Guid deviceId)
+        // Поверка прибора в базе (как её пишет прибор: строка check_checks с данными и точкой, error -
+        // её погрешность и вариация).
+        private static Guid AddCheck(Guid deviceId, double error)
         {
             var data = new XmlCheckData();
             data.CommonInfo.DeviceId = deviceId;
@@ -495,7 +496,7 @@ namespace ServiceApplication.Tests
                 Database.Instance.GetTable("select * from check_checks where 0 = 1;", dataSet, "check_checks", out adapter);
                 Guid checkId = Guid.NewGuid();
                 dataSet.Tables["check_checks"].Rows.Add(checkId, deviceId, DateTime.Today, DateTime.Today.AddYears(1), 1,
-                    "<load><points><id>0</id><point>0</point><error>0.1</error></points></load>", data.GetXml());
+                    string.Format(System.Globalization.CultureInfo.InvariantCulture, "<load><points><id>0</id><point>0</point><error>{0}</error><variation>{0}</variation></points></load>", error), data.GetXml());
                 Assert.True(Database.Instance.UpdateTable(dataSet, "check_checks", adapter));
                 return checkId;
             }
@@ -511,12 +512,13 @@ namespace ServiceApplication.Tests
         }
 
         // Экспорт выбранных приборов и поверок в файл и импорт архива из него: прибор, который уже
-        // есть в базе (та же модель и номер), не добавляется, его новые поверки идут к нему.
+        // есть в базе (та же модель и номер), не добавляется, его новые поверки идут к нему, каждая -
+        // с наибольшими погрешностью и вариацией своих точек.
         [Fact]
         public void ExportedChecksImportBackOntoTheDeviceAlreadyInTheDatabase()
         {
             Guid oldId = AddTransducer("SN-7");
-            Guid checkId = AddCheck(oldId);
+            var maxima = new Dictionary<Guid, double> { { AddCheck(oldId, 0.11), 0.11 }, { AddCheck(oldId, 0.31), 0.31 } };
             string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "check-" + Guid.NewGuid().ToString("N") + ".xml");
             var export = Show(new ExportCheckSelection(mLib, new[] { oldId }));
             using (new ReportsDialogs(file))
@@ -531,15 +533,22 @@ namespace ServiceApplication.Tests
             var worker = Field<ArchiveDataWorker>(import, "mArchiveDataWorker");
             using (new ReportsDialogs(file))
                 Click(import, "buttonOpenFile");
-            WaitFor(() => worker.Checks.Rows.Count == 1 && Field<DataGridView>(import, "checkListTable").DataSource != null, 20, "чтение файла");
+            WaitFor(() => worker.Checks.Rows.Count == 2 && Field<DataGridView>(import, "checkListTable").DataSource != null, 20, "чтение файла");
             Assert.False((bool)worker.Devices.Rows[0]["use"]);
-            Assert.True((bool)worker.Checks.Rows[0]["use"]);
+            Assert.All(worker.Checks.Rows.Cast<DataRow>(), r => Assert.True((bool)r["use"]));
 
             Click(import, "buttonApplyData");
             Assert.Single(Query("check_devices", "select * from check_devices;").Rows.Cast<DataRow>());
-            var check = Query("check_checks", "select * from check_checks;").Rows.Cast<DataRow>().Single();
-            Assert.Equal(checkId, check["checkId"]);
-            Assert.Equal(newId, check["deviceId"]);
+            var checks = Query("check_checks", "select * from check_checks;").Rows.Cast<DataRow>().ToList();
+            Assert.Equal(maxima.Keys.OrderBy(k => k), checks.Select(c => (Guid)c["checkId"]).OrderBy(k => k));
+            foreach (DataRow check in checks)
+            {
+                Assert.Equal(newId, check["deviceId"]);
+                var data = new XmlCheckData();
+                data.LoadXml(check["xmldata"].ToString());
+                Assert.Equal(maxima[(Guid)check["checkId"]], data.ResultsInfo.AccuracyMax);
+                Assert.Equal(maxima[(Guid)check["checkId"]], data.ResultsInfo.VariationMax);
+            }
         }
 
         private static IEnumerable<Control> All(Control control)

@@ -65,9 +65,7 @@ namespace ServiceApplication.PneumaticOutputCheck.Extensions
         /// </summary>
         public static void SetAccuracyMaxFrom(this XmlCheckData xmlCheckData, XmlNode xmlNode)
         {
-            // The path starts with "//", so it searches the whole document that owns xmlNode, not
-            // only the nodes under it.
-            foreach (XmlNode load in xmlNode.SelectNodes("//load/points"))
+            foreach (XmlNode load in xmlNode.SelectNodes("pointsTable/load/points"))
             {
                 if (load["error"] != null)
                 {
@@ -83,12 +81,11 @@ namespace ServiceApplication.PneumaticOutputCheck.Extensions
         }
 
         /// <summary>
-        /// Same rule as SetAccuracyMaxFrom, applied to variation, with the same document-wide
-        /// search.
+        /// Same rule as SetAccuracyMaxFrom, applied to variation.
         /// </summary>
         public static void SetVariationMaxFrom(this XmlCheckData xmlCheckData, XmlNode xmlNode)
         {
-            foreach (XmlNode load in xmlNode.SelectNodes("//load/points"))
+            foreach (XmlNode load in xmlNode.SelectNodes("pointsTable/load/points"))
             {
                 if (load["variation"] != null)
                 {
