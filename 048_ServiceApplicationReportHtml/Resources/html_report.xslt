@@ -18,7 +18,7 @@
         <p>Заводской номер: <xsl:value-of select="commonInfo/serialNumber"/></p>
         <p>Владелец: <xsl:value-of select="commonInfo/usingSiteName"/></p>
         <p>Диапазон измерений: <xsl:value-of select="specification/lrv"/> ... <xsl:value-of select="specification/urv"/>&#160;<xsl:value-of select="specification/units"/></p>
-        <p>Условия поверки: температура <xsl:value-of select="checkConditions/temperature"/> °C, давление <xsl:value-of select="checkConditions/atmosphericPressure"/> кПа, влажность <xsl:value-of select="checkConditions/humidity"/> %</p>
+        <p>Условия поверки: температура <xsl:value-of select="checkConditions/temperature"/> °C, давление <xsl:value-of select="checkConditions/atmosphericPressure"/> мм рт. ст., влажность <xsl:value-of select="checkConditions/humidity"/> %</p>
         <p>Эталоны: <xsl:value-of select="secondaryDevices/devicesShortList"/></p>
         <p>Дата поверки: <xsl:value-of select="checkDate"/></p>
         <xsl:for-each select="pointsTable">

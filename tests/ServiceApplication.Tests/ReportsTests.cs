@@ -141,6 +141,7 @@ namespace ServiceApplication.Tests
             sb.Append("<commonInfo><comissioningDate>2019-05-06T00:00:00.0000000</comissioningDate><modelName>МП-100</modelName><serialNumber>SN-4711</serialNumber></commonInfo>");
             sb.Append("<specification><lrv>0</lrv><urv>1.6</urv><units>kilopascals</units></specification>");
             sb.Append("<checkDate>2020-03-15T10:30:00.0000000+03:00</checkDate><results><conclusion>Годен</conclusion></results>");
+            sb.Append("<checkConditions><atmosphericPressure>748</atmosphericPressure></checkConditions>");
             sb.Append("<pointsTable><caption>Определение основной погрешности</caption><columns><point>Точка, кПа</point><error>Погрешность, %</error></columns>");
             sb.Append("<rowset><row><point>0.4</point><error>0.12</error></row><row><point>0.8</point><error>-0.07</error></row></rowset></pointsTable>");
             sb.Append("<pointsTable><caption>Первый контакт</caption><columns><preset>Уставка</preset></columns><rowset><row><preset>1.2</preset></row></rowset></pointsTable>");
@@ -229,6 +230,8 @@ namespace ServiceApplication.Tests
             Assert.Contains("SN-4711", html);
             Assert.Contains("<th>Погрешность, %</th>", html);
             Assert.Contains("<td>-0.07</td>", html);
+            // Давление условий поверки - в мм рт. ст., как его вводят.
+            Assert.Contains("давление 748 мм рт. ст.", html);
             Assert.Contains("Первый контакт", html);
             Assert.Contains("src=\"report.png\"", html);
             Assert.Equal(Png, File.ReadAllBytes(Path.ChangeExtension(output, ".png")));
@@ -252,6 +255,7 @@ namespace ServiceApplication.Tests
                 content.Load(zip.GetEntry("content.xml").Open());
                 string text = content.DocumentElement.InnerText;
                 Assert.Contains("Заводской номер: SN-4711", text);
+                Assert.Contains("давление 748 мм рт. ст.", text);
                 Assert.DoesNotContain("#", text);
                 Assert.DoesNotContain("@", text);
                 var ns = new XmlNamespaceManager(content.NameTable);
@@ -345,6 +349,7 @@ namespace ServiceApplication.Tests
             string rtf = File.ReadAllText(Path.Combine(dir, "report.rtf"));
             Assert.Contains(@"SN-4711", rtf);
             Assert.Contains(@"\'cc\'cf-100", rtf);
+            Assert.Contains(@"748 \'ec\'ec \'f0\'f2. \'f1\'f2.", rtf);
             Assert.Contains(@"\trowd", rtf);
             Assert.Contains(@"\'cf\'e5\'f0\'e2\'fb\'e9 \'ea\'ee\'ed\'f2\'e0\'ea\'f2", rtf);
             Assert.Contains(@"\pngblip" + "\n" + BitConverter.ToString(Png).Replace("-", ""), rtf);
