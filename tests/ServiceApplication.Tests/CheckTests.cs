@@ -107,9 +107,13 @@ namespace ServiceApplication.Tests
         // Показывает элемент на форме, как его показывает вкладка программы.
         private T Show<T>(T control) where T : Control
         {
-            control.Dock = DockStyle.Fill;
-            mScreen.Controls.Clear();
-            mScreen.Controls.Add(control);
+            // Экран, показанный вкладкой программы, остаётся в ней.
+            if (control.Parent == null)
+            {
+                control.Dock = DockStyle.Fill;
+                mScreen.Controls.Clear();
+                mScreen.Controls.Add(control);
+            }
             mScreen.Show();
             (control as ILibraryInterfacePart)?.InitializeData();
             Pause(600);
@@ -296,9 +300,9 @@ namespace ServiceApplication.Tests
         // Стенд для датчика (038) из виртуальных приборов: насос (030, за лицензией - создаётся своим
         // PluginInfo) и P/I/U-метр (041) эталоном давления и тока. Проходит проверку конфигурации и
         // условия поверки и останавливается на проверке герметичности.
-        private Rig BuildRig(string serial, Func<Control> next)
+        private Rig BuildRig(string serial, Func<Control> next, Func<Guid, SecondaryDevices> open = null)
         {
-            Rig rig = ValidateRig(serial, 0, next);
+            Rig rig = ValidateRig(serial, 0, next, open);
             var tests = Field<DataTable>(rig.Validation, "<TestsDataSource>k__BackingField");
             Assert.All(tests.Rows.Cast<DataRow>(), row => Assert.True((bool)row["isSuccess"], row["testDescription"] + ": " + row["help"]));
             Assert.True(Field<Button>(rig.Validation, "buttonNext").Enabled);
@@ -313,14 +317,15 @@ namespace ServiceApplication.Tests
             return rig;
         }
 
-        // Стенд до проверки конфигурации; accuracy - погрешность эталона (P/I/U-метра), %.
-        private Rig ValidateRig(string serial, double accuracy, Func<Control> next)
+        // Стенд до проверки конфигурации; accuracy - погрешность эталона (P/I/U-метра), %; open -
+        // путь к экрану стенда (по умолчанию он создаётся сразу).
+        private Rig ValidateRig(string serial, double accuracy, Func<Control> next, Func<Guid, SecondaryDevices> open = null)
         {
             SavedContainer<ServiceApplication.Devices.VirtualMeter.Classes.Options>.Instance.Instability = accuracy;
             CheckConfiguration.Instance.LoggedAccount = "admin";
             CheckConfiguration.Instance.IsAutoCheck = false;
             var rig = new Rig { Id = AddTransducer(serial) };
-            var devices = Show(new SecondaryDevices(mLib, new[] { rig.Id }));
+            var devices = Show(open != null ? open(rig.Id) : new SecondaryDevices(mLib, new[] { rig.Id }));
             rig.Transducer = (ServiceApplication.Devices.Transducer.Transducer)mLib.CheckSchema.CheckingDeviceList.Single();
             rig.Transducer.GetVariable(Variable.PressureId).XmlLoadSeries = Series();
             rig.Pump = (ILibraryControl)new ServiceApplication.Devices.Pump.Classes.PluginInfo().GetPluginInstance(mMain);
@@ -430,6 +435,43 @@ namespace ServiceApplication.Tests
             Assert.Equal(1, Field<DataGridView>(history, "checkListTable").Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow));
             Click(history, "buttonShowCheckDetails");
             Assert.IsType<CheckDetails>(next);
+        }
+
+        // Вкладка "Поверка" главного окна (Вход - Список приборов - Список поверок - стенд - ...): с
+        // процедуры поверки ссылка "Список поверок" возвращает к списку, с него начинается следующая
+        // поверка, "Закрыть" возвращает стартовую страницу.
+        [Fact]
+        public void CheckTab_GoesBackToTheCheckListAndClosesToTheStartPage()
+        {
+            Control next = null;
+            mLib.OnShowNextControl += (s, e) => next = e.Control;
+            var rig = BuildRig("SN-10", () => next, id =>
+            {
+                mScreen.Controls.Clear();
+                mScreen.Controls.Add(mMain);
+                mMain.ShowLibrary(mLib);
+                Click(mLib.LibControl, "buttonLogin");
+                var devices = Show((DeviceDBList)next);
+                Field<DataGridView>(devices, "deviceListTable").Rows[0].Selected = true;
+                Click(devices, "buttonNext");
+                Click(Show((CheckDBList)next), "buttonNext");
+                return (SecondaryDevices)next;
+            });
+            Click(rig.Hermetic, "bNext");
+            Show((FinalCheck)next);
+            var tab = (LibraryControl)mMain.SelectedTab;
+            Action<Func<Control, bool>> link = which =>
+            {
+                var item = tab.Controls.OfType<NavigationBar>().Single().Controls.Cast<Control>().Single(which);
+                typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(item, new object[] { EventArgs.Empty });
+                Pause(300);
+            };
+            link(c => c.Text == "Список поверок");
+            var list = All(tab).OfType<CheckDBList>().Single();
+            Click(list, "buttonNext");
+            Assert.IsType<SecondaryDevices>(Show(next));
+            link(c => Equals(c.Tag, -1));
+            Assert.IsType<StartPage>(Assert.Single(mMain.TabPages.Cast<TabPage>()));
         }
 
         // Проверка герметичности: падение давления за время проверки пересчитывается в минуту и

@@ -229,6 +229,34 @@ namespace ServiceApplication.Tests
             }
         }
 
+        // The module's tab in the main window: each monitoring screen is opened and left by the link
+        // of the module, twice; the module disposes the screen it made, the window goes on.
+        [Fact]
+        public void MonitoringScreens_GoBackToTheModuleThroughTheTab()
+        {
+            using (var bench = new M518Bench())
+            using (var form = new FormMain())
+            {
+                var main = bench.Show(new MainControl(form));
+                main.ShowLibrary(bench.Module);
+                var tab = (LibraryControl)main.SelectedTab;
+                Control page = bench.Module.LibControl;
+                M518Bench.Field<ComboBox>(page, "cbPort").Text = bench.Sim.Link;
+                M518Bench.Click(M518Bench.Field<Button>(page, "bConnect"));
+                M518Bench.Until(() => page.Controls.Find("spciherm", true).Length == 1, 20000, "menu of modes");
+                foreach (string mode in new[] { "setup", "adc", "adxl", "herm", "setup", "adc", "adxl", "herm" })
+                {
+                    M518Bench.Click(page.Controls.Find("spci" + mode, true).Single());
+                    Control screen = M518Bench.Field<Control>(page, "mModeControl");
+                    M518Bench.Pump(300);
+                    var bar = tab.Controls.OfType<NavigationBar>().Single();
+                    M518Bench.Click(bar.Controls.Cast<Control>().Single(c => Equals(c.Tag, 0)));
+                    M518Bench.Pump(300);
+                    Assert.True(screen.IsDisposed && page.Parent != null, mode);
+                }
+            }
+        }
+
         [Fact]
         public void Connect_RefusedCodeClosesThePortAndAsksAgain()
         {

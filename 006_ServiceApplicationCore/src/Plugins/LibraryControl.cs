@@ -121,13 +121,12 @@ namespace ServiceApplication.Core.Plugins
                 RevokeControl(control);
                 mWorkspace.Controls.Remove(control);
                 mStack.RemoveAt(i);
-                // Корневой элемент принадлежит библиотеке и освобождается ею.
-                control.Dispose();
             }
             Control current = mStack[index];
             var part = current as ILibraryInterfacePart;
             if (part != null)
             {
+                // Снятые элементы освобождает создавшая их библиотека.
                 part.PrepareControlBackFromStack();
             }
             Show(current);
@@ -170,15 +169,11 @@ namespace ServiceApplication.Core.Plugins
         {
             if (disposing)
             {
-                for (int i = mStack.Count - 1; i > 0; i--)
+                // Элементы стека, как и корневой, освобождает создавшая их библиотека.
+                for (int i = mStack.Count - 1; i >= 0; i--)
                 {
                     RevokeControl(mStack[i]);
-                    mStack[i].Dispose();
-                }
-                if (mStack.Count > 0)
-                {
-                    RevokeControl(mStack[0]);
-                    mWorkspace.Controls.Remove(mStack[0]);
+                    mWorkspace.Controls.Remove(mStack[i]);
                 }
                 mStack.Clear();
                 if (mLibrary != null)
