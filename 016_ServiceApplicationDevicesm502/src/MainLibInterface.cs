@@ -345,6 +345,9 @@ namespace ServiceApplication.Devices.m502
 
         protected override void Dispose(bool disposing)
         {
+            // Открытый редактор памяти уходит с экраном; данные калибровки освобождает библиотека.
+            if (mMode == "memory")
+                mModeControl.Dispose();
             // Порт закрывается только после окончания начатого обмена.
             DateTime dtRequest = DateTime.Now.AddSeconds(5);
             while (mWorker.IsBusy && DateTime.Now < dtRequest)

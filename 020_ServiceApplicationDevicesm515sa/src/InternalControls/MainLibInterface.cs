@@ -237,6 +237,10 @@ namespace ServiceApplication.Devices.m515sa.InternalControls
         /// </summary>
         void BeforeDisposing()
         {
+            // The open mode screen is this page's own: it goes with the page.
+            if (mModeControl != null)
+                mModeControl.Dispose();
+
             DateTime dtRequest = DateTime.Now.AddSeconds(5);
             while (mWorker.IsBusy && DateTime.Now < dtRequest)
                 Thread.Sleep(50);

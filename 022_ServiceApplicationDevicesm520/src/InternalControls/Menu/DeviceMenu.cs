@@ -57,11 +57,13 @@ namespace ServiceApplication.Devices.m520.InternalControls.Menu
         #region --------- Private methods ---------
 
         /// <summary>
-        /// Called from Dispose whatever the disposing flag is. The worker is disposed before the
-        /// driver is closed.
+        /// Called from Dispose whatever the disposing flag is. The open mode goes with the menu
+        /// that made it; the worker is disposed before the driver is closed.
         /// </summary>
         private void BeforeDisposing()
         {
+            if (mModeControl != null)
+                mModeControl.Dispose();
             mWorker.Dispose();
 
             mLibObject.Driver.Close();

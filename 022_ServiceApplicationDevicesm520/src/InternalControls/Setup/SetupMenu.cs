@@ -106,6 +106,8 @@ namespace ServiceApplication.Devices.m520.InternalControls.Setup
         /// </summary>
         public void PrepareControlBackFromStack()
         {
+            // Возврат из режима закрывает его.
+            RevokeControlFromInterface();
         }
 
         /// <summary>

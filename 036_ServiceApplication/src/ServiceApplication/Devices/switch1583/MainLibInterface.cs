@@ -93,6 +93,10 @@ namespace ServiceApplication.Devices.switch1583
             // operation as cancelled rather than as completed.
             mNeedStop = true;
 
+            // The open mode screen is this page's own: it goes with the page.
+            if (mModeControl != null)
+                mModeControl.Dispose();
+
             gbConnect.Dispose();
             mLibObject.Disconnect();
 
