@@ -304,11 +304,9 @@ namespace ServiceApplication.Devices.m502
             switch (mode)
             {
                 case "home":
-                    // The host has disposed the screen it took off; the library lets go of its
-                    // data control too.
                     if (mMode == "data")
                         mLibObject.ReturnDataOperationControl();
-                    else if (mModeControl != null && !mModeControl.IsDisposed)
+                    else if (mModeControl != null)
                         mModeControl.Dispose();
                     mModeControl = null;
                     if (mMode != null)

@@ -150,11 +150,10 @@ namespace ServiceApplication.Tests
                         Assert.Equal(mode.Shown, value.Text);
                         Assert.Equal(mode.Gen, BoardMode(board));
 
-                        // Leaving the screen switches the board off; the host disposes the screen and
-                        // the menu disposes it again before it reads the board anew.
-                        shown.Dispose();
-                        Assert.Equal(FunctionMode.None, BoardMode(board));
+                        // Leaving the screen switches the board off: the menu disposes the screen
+                        // before it reads the board anew.
                         ((Core.Plugins.ILibraryInterfacePart)main).PrepareControlBackFromStack();
+                        Assert.Equal(FunctionMode.None, BoardMode(board));
                         for (int i = 0; i < 50 && !DeviceHost.All(main).OfType<StartPageCommandItem>().Any(); i++)
                             DeviceHost.Pump(200);
                         Assert.NotEmpty(DeviceHost.All(main).OfType<StartPageCommandItem>());

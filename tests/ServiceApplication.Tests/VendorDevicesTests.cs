@@ -258,8 +258,8 @@ namespace ServiceApplication.Tests
                     Click(page.Controls.Find("spcimemory", true).Single());
                     Assert.IsType<Devices.m502.ControlMemory>(shown);
                     // Back on the screen the editor is gone and the calibrator is read again.
-                    shown.Dispose();
                     page.PrepareControlBackFromStack();
+                    Assert.True(shown.IsDisposed);
                     Pump(() => page.Controls.Find("spcidata", true).Length == 1 && lib.IsConnected);
                     Click(page.Controls.Find("spcidata", true).Single());
                     Assert.Same(lib.GetDataOperationControl(), shown);

@@ -40,10 +40,6 @@ namespace ServiceApplication.Devices.m520.Classes
 
         public void Dispose()
         {
-            // The host disposes a closed screen and the menu that opened it disposes it again: a
-            // second call must not wait for a loop that has already ended.
-            if (NeedStop)
-                return;
             mTimer.Stop();
             
             mStopperEvent.Reset();
