@@ -304,11 +304,9 @@ namespace ServiceApplication.Devices.m502
             switch (mode)
             {
                 case "home":
-                    // The host has disposed the screen it took off; the library lets go of its
-                    // data control too.
                     if (mMode == "data")
                         mLibObject.ReturnDataOperationControl();
-                    else if (mModeControl != null && !mModeControl.IsDisposed)
+                    else if (mModeControl != null)
                         mModeControl.Dispose();
                     mModeControl = null;
                     if (mMode != null)
@@ -345,6 +343,9 @@ namespace ServiceApplication.Devices.m502
 
         protected override void Dispose(bool disposing)
         {
+            // Открытый редактор памяти уходит с экраном; данные калибровки освобождает библиотека.
+            if (mMode == "memory")
+                mModeControl.Dispose();
             // Порт закрывается только после окончания начатого обмена.
             DateTime dtRequest = DateTime.Now.AddSeconds(5);
             while (mWorker.IsBusy && DateTime.Now < dtRequest)
