@@ -984,6 +984,8 @@ namespace ServiceApplication.Devices.NorviNo
                 {
                     Statuses.Instance.SetMessage(String.Format("{0}: Измерение давления", mInstanceName));
                     res = mPpc3.GetPressure(out p, out isStable);
+                    if (res == CommandStatus.ResponseReceived)
+                        p = UnitsConvertor.Convert(p, Vars.Pstandard.UsedUnits);
                     Vars.Pstandard.SubValues["Value"].Value = p.Value;
                 }
                 catch (Exception ex)
@@ -1890,8 +1892,7 @@ namespace ServiceApplication.Devices.NorviNo
                             var res = mPpc3.GetPressure(out pressure, out ignore);
                             if (res == CommandStatus.ResponseReceived)
                             {
-                                // The reading is converted to Pstandard's units, unlike
-                                // GetPressure, which stores the raw value.
+                                // The reading is converted to Pstandard's units, as in GetPressure.
                                 pressure = UnitsConvertor.Convert(pressure, Vars.Pstandard.UsedUnits);
                                 Vars.Pstandard.SubValues["Value"].Value = pressure.Value;
                                 retval = true;

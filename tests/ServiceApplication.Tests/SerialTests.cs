@@ -217,15 +217,33 @@ namespace ServiceApplication.Tests.Serial
         }
 
         [Fact]
-        public void Ppc_ChangesUnits_MillibarIncluded()
+        public void Ppc_OnAPortOfAnotherDeviceIsNotConnected()
+        {
+            // The m514 does not answer the controller's "time?" (Connect waits 10 s for a reply).
+            using (var sim = new SerialSimulator("m514mmp"))
+            using (var ppc = (NorviNo.Ppc3)new NorviNo.Classes.PluginInfo().GetPluginInstance(new SerialHost()))
+            {
+                ppc.PortName = sim.Port;
+                Assert.False(ppc.Connect());
+                Assert.False(ppc.IsConnected);
+            }
+        }
+
+        [Fact]
+        public void Ppc_ChangesUnits_MillibarIncluded_AndReadsInPstandardUnits()
         {
             using (var sim = new SerialSimulator("ppc"))
             using (var ppc = Connected(sim, false))
             {
                 HartUnits units;
+                Assert.Equal(NorviNo.Driver.CommandStatus.ResponseReceived, ppc.Driver.SetMeasurementMode(NorviNo.Driver.PressureMode.Absolute));
                 Assert.True(ppc.SetUnits(HartUnits.millibars));
                 Assert.Equal(NorviNo.Driver.CommandStatus.Ok, ppc.Driver.GetUnits(out units));
                 Assert.Equal(HartUnits.millibars, units);
+                // The device shows the atmosphere in mbar; Pstandard keeps it in its own kPa.
+                ppc.GetValue(Variable.PressureId);
+                Assert.Equal(HartUnits.kilopascals, ppc.Pstandard.UsedUnits);
+                Assert.Equal(101.325, ppc.Pstandard.SubValues["Value"].Value, 3);
                 // Units already set are not sent again.
                 Assert.True(ppc.SetUnits(HartUnits.millibars));
                 Assert.True(ppc.SetUnits(HartUnits.kilopascals));

@@ -187,6 +187,9 @@ namespace ServiceApplication.Devices.NorviNo.Driver
       {
       }
 
+      if (!result)
+        mPort.Close();
+
       return result;
     }
 

@@ -162,7 +162,7 @@ namespace ServiceApplication.Devices.NorviNo.InternalControls
             if (e.Result is bool)
             {
                 lPressure.Text = string.Format("{0:F4} {1}  {2}", mLibObject.Pstandard.SubValues["Value"].Value,
-                    GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToString(mLibObject.Driver.PressureUnits),
+                    GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToString(mLibObject.Pstandard.UsedUnits),
                     mLibObject.Driver.Ready ? "готов" : "не готов");
                 return;
             }
