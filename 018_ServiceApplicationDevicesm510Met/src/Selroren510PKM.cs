@@ -475,14 +475,13 @@ namespace ServiceApplication.Devices.m510.MetrologyPart
 
         /// <summary>
         /// Tries each key in order until one connects, then always disconnects, so this only finds
-        /// a working key. An empty array returns the current port-state response.
+        /// a working key. An empty array returns IncorrectSerialKey: no stored key unlocked the device.
         /// </summary>
         public MethodResponse SetSerialKeyFromArray(String[] serialKeyLineArray)
         {
             lock (mLocker)
             {
-                //В данном случае PortIsOpen - достаточно условия..
-                MethodResponse result = IsPortOpen;
+                MethodResponse result = new MethodResponse(FunctionResultTypes.IncorrectSerialKey);
 
                 foreach (String serialKeyLine in serialKeyLineArray)
                 {

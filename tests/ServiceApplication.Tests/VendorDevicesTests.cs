@@ -455,10 +455,10 @@ namespace ServiceApplication.Tests
         }
 
         [Fact]
-        public void M510_AWrongStoredCodeAsksForTheCode()
+        public void M510_WithoutAGoodStoredCodeAsksForTheCode()
         {
             var info = new Devices.m510.PluginInfo();
-            WithKeys(() =>
+            Action connects = () =>
             {
                 var seen = new List<string>();
                 using (Dialogs(M510Key, seen))
@@ -470,7 +470,10 @@ namespace ServiceApplication.Tests
                     Assert.EndsWith("Код доступа: " + M510Key, lib.InfoText);
                     lib.Dispose();
                 }
-            }, info.Guid, "ZZZZZ-12345-FGHIJ-67890-KLMNO");
+            };
+            // No stored code, then a wrong one.
+            WithKeys(connects);
+            WithKeys(connects, info.Guid, "ZZZZZ-12345-FGHIJ-67890-KLMNO");
         }
 
         [Fact]
