@@ -122,7 +122,9 @@ namespace ServiceApplication.Devices.m515sa
             {
                 try
                 {
-                    mDriver.SetComPortNo(SerialPorts.ExtractPortNumber(mPortName));
+                    // Имя без "COMn" (Mono перечисляет /dev/tty*) - номер по месту в списке портов.
+                    uint port = SerialPorts.ExtractPortNumber(mPortName);
+                    mDriver.SetComPortNo(port != 0 ? port : (uint)(Array.IndexOf(SerialPorts.GetSerialPortNames(), mPortName) + 1));
                     SerialNumbersList serials = new SerialNumbersList(mHostWindow);
                     serials.Load();
                     PKDE error = PKDE.IncorrectSerialNo;

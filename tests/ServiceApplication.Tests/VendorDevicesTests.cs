@@ -529,29 +529,38 @@ namespace ServiceApplication.Tests
             var info = new Devices.m515sa.Classes.PluginInfo();
             string options = Path.Combine(AppOptions.DataDir, typeof(Devices.m515sa.Classes.Options.Options).FullName + ".xml");
             string kept = File.Exists(options) ? File.ReadAllText(options) : null;
-            WithKeys(() =>
+            // A name Mono lists, so the port list is not empty; the calibrator is on COM1, the first one.
+            string listed = "/dev/ttyUSB515" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            File.WriteAllText(listed, "");
+            try
             {
-                var seen = new List<string>();
-                var lib = (Devices.m515sa.Selroren515)info.GetPluginInstance(new VendorHost());
-                using (Dialogs(M515Key, seen))
-                using (var window = Show(lib.LibControl))
+                WithKeys(() =>
                 {
-                    Control page = lib.LibControl;
-                    var port = Field<ComboBox>(page, "cbPortName");
-                    port.Items.Add("COM1");
-                    port.SelectedItem = "COM1";
-                    Click(Field<Button>(page, "bConnectDevice"));
-                    Pump(() => Field<Label>(page, "lDeviceInfo").Text.EndsWith("Код доступа: " + M515Key));
-                    Assert.Equal(new[] { "code" }, seen);
-                    Assert.Contains("ВПИ: 2500 кПа", Field<Label>(page, "lModuleInfo").Text);
-                    Assert.Equal(new[] { "monitoring", "archive", "hermetic", "setup" },
-                        Field<FlowLayoutPanel>(page, "flpMenu").Controls.OfType<StartPageCommandItem>().Select(i => i.Command));
-                    Assert.Equal("515001", lib.SerialNumber);
-                }
-                lib.Dispose();
-                Assert.Contains(M515Key, new Func<SerialNumbersList>(() => { var l = new SerialNumbersList(null); l.Load(); return l; })().GetKeys(info.Guid));
-                Assert.Equal("COM1", SavedContainer<Devices.m515sa.Classes.Options.Options>.Load(options).Connection.PortName);
-            });
+                    var seen = new List<string>();
+                    var lib = (Devices.m515sa.Selroren515)info.GetPluginInstance(new VendorHost());
+                    using (Dialogs(M515Key, seen))
+                    using (var window = Show(lib.LibControl))
+                    {
+                        Control page = lib.LibControl;
+                        var port = Field<ComboBox>(page, "cbPortName");
+                        port.SelectedIndex = 0;
+                        Click(Field<Button>(page, "bConnectDevice"));
+                        Pump(() => Field<Label>(page, "lDeviceInfo").Text.EndsWith("Код доступа: " + M515Key));
+                        Assert.Equal(new[] { "code" }, seen);
+                        Assert.Contains("ВПИ: 2500 кПа", Field<Label>(page, "lModuleInfo").Text);
+                        Assert.Equal(new[] { "monitoring", "archive", "hermetic", "setup" },
+                            Field<FlowLayoutPanel>(page, "flpMenu").Controls.OfType<StartPageCommandItem>().Select(i => i.Command));
+                        Assert.Equal("515001", lib.SerialNumber);
+                    }
+                    lib.Dispose();
+                    Assert.Contains(M515Key, new Func<SerialNumbersList>(() => { var l = new SerialNumbersList(null); l.Load(); return l; })().GetKeys(info.Guid));
+                    Assert.StartsWith("/dev/tty", SavedContainer<Devices.m515sa.Classes.Options.Options>.Load(options).Connection.PortName);
+                });
+            }
+            finally
+            {
+                File.Delete(listed);
+            }
             if (kept != null) File.WriteAllText(options, kept); else File.Delete(options);
         }
 
@@ -664,6 +673,10 @@ namespace ServiceApplication.Tests
                     Pump(() => start.Text == "Запустить");
                     Assert.StartsWith("Система негерметична", result.Text);
                     Assert.InRange(Field<double>(test, "mPressureCurrentValue") - Field<double>(test, "mPressureStartValue"), -1.001, -0.999);
+                    // Each field shows its own value: the limit, the current pressure.
+                    string format = "F" + SavedContainer<Devices.m515sa.Classes.Options.Options>.Instance.HermTest.DecimalDigits;
+                    Assert.EndsWith(" > " + 1.0.ToString(format), result.Text);
+                    Assert.Contains("Текущее давление: " + 99.0.ToString(format) + " кПа", Field<Label>(test, "lMeasMonValues").Text);
                     test.Dispose();
                 }
                 lib.Dispose();

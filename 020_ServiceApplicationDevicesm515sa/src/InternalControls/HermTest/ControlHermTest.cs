@@ -218,12 +218,12 @@ namespace ServiceApplication.Devices.m515sa.InternalControls.HermTest
             int digits = SavedContainer<Options>.Instance.HermTest.DecimalDigits;
             double limit = SavedContainer<Options>.Instance.HermTest.Limit;
             double rate = PressureRate;
-            string format = "{0:F" + digits + "}";
-            lMeasMonValues.Text = string.Format("Исходное давление: " + format + " кПа\nТекущее давление: " + format + " кПа\nСкорость изменения: " + format + " кПа/мин",
+            string format = ":F" + digits + "}";
+            lMeasMonValues.Text = string.Format("Исходное давление: {0" + format + " кПа\nТекущее давление: {1" + format + " кПа\nСкорость изменения: {2" + format + " кПа/мин",
                 Math.Round(mPressureStartValue, digits), Math.Round(mPressureCurrentValue, digits), Math.Round(rate, digits));
             // A rise and a fall of the same size count the same.
             bool tight = Math.Abs(rate) < Math.Abs(limit);
-            lResult.Text = string.Format((tight ? "Система герметична: " + format + " < " : "Система негерметична: " + format + " > ") + format,
+            lResult.Text = string.Format((tight ? "Система герметична: {0" + format + " < " : "Система негерметична: {0" + format + " > ") + "{1" + format,
                 Math.Round(rate, digits), Math.Round(limit, digits));
             lResult.BackColor = tight ? Color.Transparent : Color.Red;
         }
