@@ -91,8 +91,6 @@ namespace ServiceApplication.Tests
             foreach (IPluginInfo info in new IPluginInfo[] { new DB.SQLite.PluginInfo(), new HtmlViewer.PluginInfo() })
                 if (!Plugins.Instance.Contains(info.Guid))
                     list.Add(info);
-            // Database.Instance may have been made before the layer was in the list.
-            Core.DB.Database.Instance.SelectDriver(new DB.SQLite.PluginInfo().Name);
             string dir = Path.Combine(Path.GetTempPath(), "vendor-db-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             var options = SavedContainer<DB.SQLite.Options>.Instance;
@@ -101,8 +99,12 @@ namespace ServiceApplication.Tests
             {
                 options.DatabaseFile = Path.Combine(dir, "base.db");
                 options.BackupDirectory = dir;
-                string error;
-                Assert.True(Core.DB.Database.Instance.ConnectionTest(out error), error);
+                // The layer is chosen on the file as at the program's start (no check has opened it).
+                Core.DB.Database.Instance.SelectDriver(string.Empty);
+                Assert.True(Core.DB.Database.Instance.SelectDriver(new DB.SQLite.PluginInfo().Name));
+                List<string> tables;
+                Assert.True(Core.DB.Database.Instance.ExistsTables(out tables));
+                Assert.Contains("calibr_memory", tables);
                 test();
             }
             finally

@@ -274,7 +274,7 @@ namespace ServiceApplication.Core.DB
                         }
 
                         String errorMessage;
-                        DatabaseResult connectResult = mDatabase.ConnectionTest(out errorMessage);
+                        DatabaseResult connectResult = ConnectionTest(out errorMessage);
 
                         // A failed test keeps the new driver selected. The user sees the error,
                         // and the result stays InvalidArgument.
