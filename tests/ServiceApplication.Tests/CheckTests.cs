@@ -285,8 +285,9 @@ namespace ServiceApplication.Tests
                 row["instanceObject"] = pace;
                 devices.Rows.Add(row);
                 mLib.ObjectInstanceCollection.Add(pace);
-                typeof(DataGridView).GetMethod("OnCellDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                Action open = () => typeof(DataGridView).GetMethod("OnCellDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance)
                     .Invoke(Field<DataGridView>(rig, "secondaryDeviceListTable"), new object[] { new DataGridViewCellEventArgs(1, 0) });
+                open();
                 Control screen = pace.LibControl;
                 Assert.Same(tab, screen.Parent.Parent);
 
@@ -303,6 +304,10 @@ namespace ServiceApplication.Tests
                 Pause(300);
                 Assert.Same(tab, rig.Parent.Parent);
                 Assert.Null(screen.Parent);
+                // Экран принадлежит прибору: возврат его не освобождает, он открывается снова.
+                open();
+                Assert.Same(tab, pace.LibControl.Parent.Parent);
+                Assert.False(screen.IsDisposed);
             }
         }
 
