@@ -145,36 +145,35 @@ namespace ServiceApplication.Check.CheckMath
             out double resultAccuracyLimit,
             out double resultVariationLimit)
         {
-            // Default 0.94 covers alphaP below 0.2; bands include the lower bound and exclude the
-            // upper, opposite to ErrorControl, so 0.4 gives 0.82 here and 0.82 in ErrorControl as
-            // well, but 0.33 gives 0.91 here and 0.91 there too while 0.25 gives 0.93 in both only
-            // at those exact points.
+            // Default 0.94 covers alphaP up to 0.2; bands exclude the lower bound and include the
+            // upper, as in ErrorControl, so 0.25 gives 0.93, 0.33 gives 0.91 and 0.4 gives 0.82
+            // in both.
             double koef = 0.94;
 
-            if (alphaP >= 0.2 && alphaP < 0.25)
+            if (alphaP <= 0.2)
             {
                 koef = 0.94;
             }
-            else if (alphaP >= 0.25 && alphaP < 0.33)
+            else if (alphaP > 0.2 && alphaP <= 0.25)
             {
                 koef = 0.93;
             }
-            else if (alphaP >= 0.33 && alphaP < 0.4)
+            else if (alphaP > 0.25 && alphaP <= 0.33)
             {
                 koef = 0.91;
             }
-            else if (alphaP >= 0.4 && alphaP < 0.5)
+            else if (alphaP > 0.33 && alphaP <= 0.4)
             {
                 koef = 0.82;
             }
-            else if (alphaP >= 0.5)
+            else if (alphaP > 0.4)
             {
                 koef = 0.7;
             }
 
 
             gammaK = koef;
-            // Factor always applied to accuracy: 1.0 with alphaP 0.3 gives 0.93. Variation stays
+            // Factor always applied to accuracy: 1.0 with alphaP 0.3 gives 0.91. Variation stays
             // unchanged.
             resultAccuracyLimit = koef * specifiedAccuracy;
             resultVariationLimit = specifiedVariation;

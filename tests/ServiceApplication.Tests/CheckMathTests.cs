@@ -27,10 +27,10 @@ namespace ServiceApplication.Tests.CheckMath
         public void AccuracyMarginFactor_DependsOnAlphaPBands()
         {
             double gammaK, acc, var;
-            // Transducers: always applied, bands include their lower bound.
+            // Transducers: always applied, bands include their upper bound, as in ErrorControl.
             MathTransducer.GetAccuracyAndVariationLimits(0.3, 1.0, 0.5, out gammaK, out acc, out var);
-            Assert.Equal(0.93, gammaK, 9);
-            Assert.Equal(0.93, acc, 9);
+            Assert.Equal(0.91, gammaK, 9);
+            Assert.Equal(0.91, acc, 9);
             Assert.Equal(0.5, var, 9);
 
             // Manometers: applied only from alphaP 0.4 on.
