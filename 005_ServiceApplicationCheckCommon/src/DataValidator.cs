@@ -27,9 +27,9 @@ namespace ServiceApplication.Check.Common
             if (id == Guid.Empty && string.IsNullOrEmpty( value ))
             {
                 message = "Необходимо указать модель прибора";
-                // This branch returns true like the normal path, so the caller must check the
-                // message as well as the result.
-                return true;
+                // This branch returns false, unlike the normal path, so the caller can rely on
+                // the result alone.
+                return false;
             }
             return true;
         }
