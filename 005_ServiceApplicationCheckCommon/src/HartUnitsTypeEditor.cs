@@ -44,9 +44,13 @@ namespace ServiceApplication.Check.Common
 			    listBox.DataSource = dt;
 
                 // A click closes the drop-down, which returns control from DropDownControl below.
-                listBox.Click += ( sender, e ) => svc.CloseDropDown();
+                bool chosen = false;
+                listBox.Click += ( sender, e ) => { chosen = true; svc.CloseDropDown(); };
 
 				svc.DropDownControl( listBox );
+
+				if ( !chosen )
+					return value;
 
 				// If nothing is selected, SelectedItem is null and this line throws.
 				return (HartUnits)( listBox.SelectedItem as DataRowView ).Row["unitId"];
