@@ -291,10 +291,6 @@ namespace ServiceApplication.Core
                                 new object[] { "IPluginInfo", pluginInfo } );
                         }
                     }
-                    if ( !mGroups.Contains( pluginInfo.Group ) )
-                    {
-                        mGroups.Add( pluginInfo.Group );
-                    }
                 }
                 if ( flpFilter != null )
                 {
@@ -369,6 +365,11 @@ namespace ServiceApplication.Core
             button.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
             flpStartMenuItems.Controls.Add( button );
             this.flpStartMenuItems.SetFlowBreak( button, flowBreak );
+            // Only the groups of listed items get a filter button.
+            if ( !mGroups.Contains( group ) )
+            {
+                mGroups.Add( group );
+            }
         }
 
         public event StartPageCommandHandler OnCommand;
