@@ -298,7 +298,7 @@ namespace ServiceApplication.Core {
                 }
             } else if (item is ToolStripProgressBar) {
                 ToolStripProgressBar progress = item as ToolStripProgressBar;
-                if (data.ProgressValid && data.TotalValid) {
+                if (data.ProgressValid && data.TotalValid && data.Total != 0) {
                     // Integer percentage: step 3 of 8 gives 300 / 8 = 37. Total must be non-zero.
                     int value = data.Progress * 100 / data.Total;
                     if (value < 0)
