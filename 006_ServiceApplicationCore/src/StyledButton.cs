@@ -432,7 +432,7 @@ namespace ServiceApplication.Core
                     System.Drawing.Imaging.ColorAdjustType.Bitmap); 
  
                 Rectangle rectDest = imageRect; 
-                // Kept so the animation thread repaints just this area.
+                // Kept as the area where the icon was last drawn.
                 mAnimationRect = rectDest; 
  
                 // The icon is drawn at its natural pixel size, because the destination rectangle
@@ -1181,10 +1181,10 @@ namespace ServiceApplication.Core
                         { 
                             // Control methods must run on the UI thread, so the repaint goes
                             // through Invoke, which blocks this thread until the UI thread has run
-                            // it. Only mAnimationRect is invalidated, the area where the icon was
-                            // last drawn.
+                            // it. The whole button is invalidated, so the border fade is drawn
+                            // too.
                             Invoke(new EventHandler((object sender1, EventArgs e1) 
-                                => Invalidate(mAnimationRect))); 
+                                => Invalidate())); 
                             
                         } 
                         Thread.Sleep(20); 
