@@ -104,17 +104,11 @@ namespace ServiceApplication.Devices.Agilent34401A
 					// The meter expects each command terminated by a line feed.
 					cmd += "\n";
 					// Wait for port buffer to empty
-					while (!mPort.DsrHolding)
-					{
-						Thread.Sleep(mDelay);
-					}
+					WaitForDsr();
 					// Send request
 					mReceivedString = string.Empty;
 					mPort.Write(cmd);
-					while (!mPort.DsrHolding)
-					{
-						Thread.Sleep(mDelay);
-					}
+					WaitForDsr();
 					// Set result status
 					cs = CommandStatus.ResponseReceived;
 				}
@@ -142,18 +136,12 @@ namespace ServiceApplication.Devices.Agilent34401A
 					// Порт прослушивается все время, но событие приходит только при поступлении кадра
 					mAutoEvent.Reset();
 					// барахтаемся пока устройство не освободится
-					while (!mPort.DsrHolding)
-					{
-						Thread.Sleep(mDelay);
-					}
+					WaitForDsr();
 					// Отсылка запроса
 					mReceivedString = string.Empty;
 					mPort.Write(cmd);
 					// WaitFor buffer to transmit and device to clear the port.
-					while (!mPort.DsrHolding)
-					{
-						Thread.Sleep(mDelay);
-					}
+					WaitForDsr();
 					// A reply must end with CR LF within 5 s of DSR going high again; otherwise
 					// TimeOut is returned and result stays empty.
 					if (mAutoEvent.WaitOne(5000, false))
@@ -201,6 +189,20 @@ namespace ServiceApplication.Devices.Agilent34401A
 			string sep = Thread.CurrentThread.CurrentCulture.NumberFormat.NumberDecimalSeparator;
 			return value.Replace(",", sep).Replace(".", sep);
 		}
+		//------------------------------------------------------------------------
+		private void WaitForDsr()
+		{
+			int waited = 0;
+			while (!mPort.DsrHolding)
+			{
+				if (mPort.WriteTimeout != SerialPort.InfiniteTimeout && waited >= mPort.WriteTimeout)
+				{
+					throw new TimeoutException();
+				}
+				Thread.Sleep(mDelay);
+				waited += mDelay;
+			}
+		}
 		#endregion Private defenition
 		#region SYSTem command docomitation
 		public void SYSTem_LOCal()
@@ -217,7 +219,7 @@ namespace ServiceApplication.Devices.Agilent34401A
 		}
 		public CommandStatus Control_C()
 		{
-			return Send("Ctrl-C");
+			return Send("\u0003");
 		}
 		#endregion
 		#region COMMON command docomitation
