@@ -520,6 +520,8 @@ namespace ServiceApplication.Devices.NorviNo
                 // absolute is configured, and the sensor is left to the device (Auto).
                 if (mLockSem.WaitOne())
                 {
+                    try
+                    {
                     if (mPressureType == PressureType.Absolute)
                     {
                         mMeasurementMode = PressureMode.Absolute;
@@ -535,7 +537,11 @@ namespace ServiceApplication.Devices.NorviNo
                     res = mPpc3.SetARange(urv, units, mMeasurementMode, RPTLocator.Auto);
                     Vars.Pstandard.SubValues["URV"].Value = urv;
                     Vars.Pstandard.SubValues["LRV"].Value = lrv;
+                    }
+                    finally
+                    {
                     mLockSem.Release();
+                    }
                 }
                 else
                 {
@@ -1011,6 +1017,8 @@ namespace ServiceApplication.Devices.NorviNo
             {
                 if (mLockSem.WaitOne(10000, false))
                 {
+                    try
+                    {
                     Statuses.Instance.SetMessage(String.Format("{0}: Установка давления {1} {2}", mInstanceName, value.Value, GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToString(value.Units)));
 
                     res = mPpc3.SetUnits(value.Units);
@@ -1041,8 +1049,11 @@ namespace ServiceApplication.Devices.NorviNo
                     {
                         Statuses.Instance.SetMessage(String.Format("{0}: Ошибка при установке единиц измерения {1}", mInstanceName, GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToString(value.Units)));
                     }
-
+                    }
+                    finally
+                    {
                     mLockSem.Release();
+                    }
                 }
                 else
                 {
