@@ -315,7 +315,7 @@ namespace ServiceApplication.Devices.IndustrialManometer
                                     Pmeas = Math.Round(Pmeas, 3);
 
                                     r["pressureUp"] = Pmeas;
-                                    r["errorUp"] = Math.Round(MathPressureRelay.ContactsError(
+                                    r["errorUp"] = Math.Round(MathIndustrialManometer.ContactsError(
                                         Convert.ToDouble(r["preset"]),
                                         Pmeas,
                                         mLibObject.CheckData.CommonInfo.URV,
@@ -330,7 +330,7 @@ namespace ServiceApplication.Devices.IndustrialManometer
                                     Pmeas = Math.Round(Pmeas, 3);
 
                                     r["pressureDown"] = Pmeas;
-                                    r["errorDown"] = Math.Round(MathPressureRelay.ContactsError(
+                                    r["errorDown"] = Math.Round(MathIndustrialManometer.ContactsError(
                                         Convert.ToDouble(r["preset"]),
                                         Pmeas,
                                         mLibObject.CheckData.CommonInfo.URV,
