@@ -1223,7 +1223,7 @@ namespace ServiceApplication.Devices.IndustrialManometer
             out bool dataPresented)
         {
             differenceValid = true;
-            dataPresented = true;
+            dataPresented = table.Rows.Count > 0;
 
             double point, value;
             foreach (DataRow dr in table.Rows)
@@ -1243,7 +1243,7 @@ namespace ServiceApplication.Devices.IndustrialManometer
             }
 
             // True only when every row has both values and all lie within epsilon; an empty table
-            // passes.
+            // counts as data not present.
             return (differenceValid & dataPresented);
         }
 
