@@ -331,16 +331,25 @@ namespace ServiceApplication.Devices.IndustrialManometer {
                             mSetZeroThread = new Thread( () => {
                                 // The measurer is shared, so it is claimed for up to 3000 ms; if
                                 // it cannot be had, zeroing is skipped silently.
-                                if (mLibObject.CheckStateData.WaitPressureMeasurer(3000, mLibObject.PluginInfo.Name)) {
-                                    mLibObject.CheckStateData.InputSignalMeasurer.SetZero(Variable.PressureId);
-                                    mLibObject.CheckStateData.ReleasePressureMeasurer();
+                                try {
+                                    if (mLibObject.CheckStateData.WaitPressureMeasurer(3000, mLibObject.PluginInfo.Name)) {
+                                        try {
+                                            mLibObject.CheckStateData.InputSignalMeasurer.SetZero(Variable.PressureId);
+                                        } finally {
+                                            mLibObject.CheckStateData.ReleasePressureMeasurer();
+                                        }
+                                    }
+                                } catch (ThreadAbortException) {
+                                    // BeforeDisposing ends a zeroing that outlasts its wait; no error to show.
+                                } catch (Exception error) {
+                                    EventLogger.Instance.Log(error);
+                                } finally {
+                                    // The thread clears its own reference under the same lock, which
+                                    // lets a new zeroing start and tells BeforeDisposing nothing is
+                                    // running.
+                                    lock (mSetZeroLocker)
+                                        mSetZeroThread = null;
                                 }
-
-                                // The thread clears its own reference under the same lock, which
-                                // lets a new zeroing start and tells BeforeDisposing nothing is
-                                // running.
-                                lock (mSetZeroLocker)
-                                    mSetZeroThread = null;
                             });
                             mSetZeroThread.Start();
                         }
