@@ -239,7 +239,9 @@ namespace ServiceApplication.Devices.m502
         private void bw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             bool res = false;
-            if(e.Result != null)
+            if (e.Cancelled)
+                res = true;
+            else if(e.Result != null)
                 if (e.Result is bool)
                     res = Convert.ToBoolean(e.Result);
                 else
@@ -506,13 +508,21 @@ namespace ServiceApplication.Devices.m502
             }
             else
             {
+                bRead.Text = "Чтение";
+                bRead.Enabled = true;
+                bWrite.Text = "Запись";
+                bWrite.Enabled = true;
+                gbCalibratorParameters.Enabled = true;
+                gbModuleParameters.Enabled = true;
+                gbCalDataP.Enabled = true;
+                gbCalDataT.Enabled = true;
+                gbCoeffts.Enabled = true;
+                bLoad.Enabled = true;
+                bSave.Enabled = true;
+                bDefaults.Enabled = true;
                 Statuses.Instance.Show(100, string.Format("Ошибка выполнения операции: {0}",mLibObject.Driver.LastError));
             }
-            // The queued command is dropped whether the operation succeeded or failed, so a
-            // request made during a long operation runs only if tmr_Tick picks it up before
-            // completion.
-            parnew = null;
-            cmdnew = string.Empty;
+            // The queued command is kept here; tmr_Tick clears it when it starts it.
         } // bw_RunWorkerCompleted
 
         private void bw_ProgressChanged(object sender, ProgressChangedEventArgs e)
@@ -952,7 +962,13 @@ namespace ServiceApplication.Devices.m502
             if (!bw.IsBusy)
             {
                 if (!(string.IsNullOrEmpty(cmdnew)))
-                AsyncRun(cmdnew, parnew);
+                {
+                    string queuedCmd = cmdnew;
+                    object queuedPar = parnew;
+                    parnew = null;
+                    cmdnew = string.Empty;
+                    AsyncRun(queuedCmd, queuedPar);
+                }
                 else
                     if (updateCodesEnabled)
                     AsyncRun("read codes", new object());
