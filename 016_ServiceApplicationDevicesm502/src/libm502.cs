@@ -194,7 +194,7 @@ namespace ServiceApplication.Devices.m502
 									mDeviceMemoryBlock.LoadData();
 									// Reading and writing calibration data both need exclusive
 									// calibration mode. The mode is left when the job completes.
-									if (mDriverUart.SetCal(true))
+									if (SetCalLocked(true))
 									{
 										AsyncRun("write data");
 									}
@@ -212,7 +212,7 @@ namespace ServiceApplication.Devices.m502
 								{
 									mDeviceMemoryBlock.Id = fs.MemoryId;
 									mDeviceMemoryBlock.LoadData();
-									if (mDriverUart.SetCal(true))
+									if (SetCalLocked(true))
 									{
 										AsyncRun("read data");
 									}
@@ -258,7 +258,7 @@ namespace ServiceApplication.Devices.m502
 							{
 								break;
 							}
-							mDriverUart.SetZero();
+							SetZero(Variable.PressureId);
 							break;
 						case "calc nonlinearity":
 							mDeviceRowsetBlock.ParentId = mDeviceSetupBlock.Id;
@@ -1273,6 +1273,17 @@ namespace ServiceApplication.Devices.m502
 			mDriverUart.WriteGain(mDriverUart.ModuleInfo.MCode, mGain);
 			return true;
 		}
+
+		private bool SetCalLocked(bool value)
+		{
+			bool ok = false;
+			if (mDriverUart.Wait(50000, mInstanceName))
+			{
+				ok = mDriverUart.SetCal(value);
+				mDriverUart.Release();
+			}
+			return ok;
+		}
 		
 		public void ReadValues(int cycleCount, params object[] values)
 		{
@@ -1391,9 +1402,8 @@ namespace ServiceApplication.Devices.m502
 
 		private bool AsyncRun(string value)
 		{
-			// cmd is set even when the worker is busy and the request is refused. The completion
-			// handler for the running job then sees the new command.
-			cmd = value;
+			// cmd is set only when the job is started, so the completion handler of a running
+			// job keeps its own command.
 			if (bw == null)
 			{
 				bw = new BackgroundWorker();
@@ -1429,6 +1439,7 @@ namespace ServiceApplication.Devices.m502
 				{
 					(mDataDisplayControl as DataDisplayControl).pButtons.Enabled = false;
 				}
+				cmd = value;
 				bw.RunWorkerAsync(cmd);
 			}
 			return true;
@@ -3133,9 +3144,9 @@ namespace ServiceApplication.Devices.m502
 			if (mDriverUart.Wait(50000, mInstanceName))
 			{
 				b.ReportProgress(0, String.Format("{0}: Чтение дескрипторов архивов...", mInstanceName));
-				// Reads up to 32 descriptors and stops at the first invalid one. A failed read, or
-				// a read after cancellation, reports connection lost and continues with the next
-				// index.
+				// Reads up to 32 descriptors and stops at the first invalid one. A failed read
+				// reports connection lost and continues with the next index; cancellation ends
+				// the loop.
 				for (byte j = 0; j < 32; j++)
 				{
 					if (mDriverUart.ReadArchEntry(j, out result) && !b.CancellationPending)
@@ -3161,6 +3172,10 @@ namespace ServiceApplication.Devices.m502
 					}
 					else
 					{
+						if (b.CancellationPending)
+						{
+							break;
+						}
 						CallConnectionLost(mInstanceName);
 					}
 				}
@@ -3201,6 +3216,10 @@ namespace ServiceApplication.Devices.m502
 					}
 					else
 					{
+						if (b.CancellationPending)
+						{
+							break;
+						}
 						CallConnectionLost(mInstanceName);
 					}
 				}
