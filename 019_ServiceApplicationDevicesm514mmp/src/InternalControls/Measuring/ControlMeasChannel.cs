@@ -246,6 +246,7 @@ namespace ServiceApplication.Devices.m514mmp.InternalControls.Measuring
         {
             info = string.Empty;
             a = 0.0;
+            bool locked = false;
 
             try
             {
@@ -255,6 +256,7 @@ namespace ServiceApplication.Devices.m514mmp.InternalControls.Measuring
                     // name; if it can't be taken, nothing is read and info stays empty.
                     if (mLibObject.Driver.Wait(50000, mLibObject.InstanceName))
                     {
+                        locked = true;
                         // The driver numbers channels from one, this control from zero.
                         mLibObject.Driver.SelectChannel(mChannel + 1);
                         // A short pause after switching the channel before reading it.
@@ -394,6 +396,7 @@ namespace ServiceApplication.Devices.m514mmp.InternalControls.Measuring
                         }
 
                         // Handed back only after a successful Wait.
+                        locked = false;
                         mLibObject.Driver.Release();
                     }
                 }
@@ -405,6 +408,9 @@ namespace ServiceApplication.Devices.m514mmp.InternalControls.Measuring
                 // Any exception is logged and swallowed; info and a keep whatever was set before
                 // the throw.
                 EventLogger.Instance.Log(e);
+
+                if (locked)
+                    mLibObject.Driver.Release();
             }
         }
 
