@@ -243,6 +243,8 @@ namespace ServiceApplication.Devices.m514mmp
                 {
                     if (mLocker.Wait())
                     {
+                        try
+                        {
                         Statuses.Instance.SetMessage(string.Format("{0}: Подключение на порту {1}", mInstanceName, mPortName));
                         if (mDevice.Connect(SerialPorts.ExtractComPortName(mPortName)))
                         {
@@ -261,9 +263,12 @@ namespace ServiceApplication.Devices.m514mmp
                         {
                             Statuses.Instance.SetMessage(string.Format("{0}: Ошибка подключения", mInstanceName, mPortName));
                         }
-                        // Skipped if an exception is thrown after Wait succeeds, so the lock stays
-                        // held.
-                        mLocker.Release();
+                        }
+                        finally
+                        {
+                            // Runs even if an exception is thrown after Wait succeeds.
+                            mLocker.Release();
+                        }
                     }
                     else
                         System.Windows.Forms.MessageBox.Show(mHostWindow.Win, string.Format("Не удалось захватить семафор в методе {0}", MethodInfo.GetCurrentMethod().Name));
@@ -656,6 +661,8 @@ namespace ServiceApplication.Devices.m514mmp
                 // ISwitch Wait and Release.
                 if (mLocker.Wait(1000, mInstanceName))
                 {
+                    try
+                    {
                     // The channel is selected before every read; its status is ignored, and the 50
                     // ms pause gives switching time before measuring.
                     mDevice.SelectChannel(mChannel);
@@ -696,7 +703,11 @@ namespace ServiceApplication.Devices.m514mmp
                             result = true;
                         }
                     }
-                    mLocker.Release();
+                    }
+                    finally
+                    {
+                        mLocker.Release();
+                    }
                 }
                 else
                     MessageBox.Show(mHostWindow.Win, string.Format("Не удалось захватить семафор в методе {0}", MethodInfo.GetCurrentMethod().Name));
