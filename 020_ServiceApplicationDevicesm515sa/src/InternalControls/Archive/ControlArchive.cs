@@ -217,8 +217,8 @@ namespace ServiceApplication.Devices.m515sa.InternalControls.Archive
 										double r_i = Convert.ToDouble(r["i"]);
 										double r_pressureByCurrent = (p.PressureMax - p.PressureMin) * (r_i - p.SignalMin) / (p.SignalMax - p.SignalMin) + p.PressureMin;
 										
-										double uncertainty = (p.PressureMax - p.PressureMin) * 0.01;
-										if (NumbersComparer.Equals(Convert.ToDouble(m.Pressure), r_p, uncertainty)) {
+										double uncertainty = (Convert.ToDouble(pageRow["pmax"]) - Convert.ToDouble(pageRow["pmin"])) * 0.01;
+										if (NumbersComparer.Equals(Convert.ToDouble(recordRow["p"]), r_p, uncertainty)) {
 											// The cases follow the item order of
 											// cbVariationCalcMethod. Case 0 uses the difference of
 											// measured pressures, case 1 the difference of
@@ -227,8 +227,8 @@ namespace ServiceApplication.Devices.m515sa.InternalControls.Archive
 											// scaled to percent of span.
 											switch(mVariationCalcMethod) {
 												case 0: {
-													variation = Math.Abs(m.Pressure - r_p);
-													variation = variation * 100 / (p.PressureMax - p.PressureMin);
+													variation = Math.Abs(Convert.ToDouble(recordRow["p"]) - r_p);
+													variation = variation * 100 / (Convert.ToDouble(pageRow["pmax"]) - Convert.ToDouble(pageRow["pmin"]));
 													break;
 												}
 												case 1: {
@@ -390,6 +390,7 @@ namespace ServiceApplication.Devices.m515sa.InternalControls.Archive
 			// The button is re-enabled only here, because the worker cannot be cancelled and a
 			// second RunWorkerAsync while busy would throw.
 			bReadArchive.Enabled = true;
+			bSaveArchive.Enabled = true;
 			dgvPages.AutoGenerateColumns = false;
 			dgvPages.DataSource = mData;
 			dgvPages.DataMember = "pages";
@@ -414,6 +415,7 @@ namespace ServiceApplication.Devices.m515sa.InternalControls.Archive
 				mVariationCalcMethod = cbVariationCalcMethod.SelectedIndex;
 				mWorker.RunWorkerAsync();
 				bReadArchive.Enabled = false;
+				bSaveArchive.Enabled = false;
 			}
 			
 			if (sender == bSaveArchive) {
