@@ -26,6 +26,7 @@ namespace ServiceApplication.Devices.m515sa.InternalControls
 
         Selroren515 mLibObject;
         BackgroundWorker mWorker;
+        volatile bool mWorkRunning;
 
         /// <summary>
         /// Builds the start page: only the connection group stays in the flow panel until a device
@@ -89,7 +90,11 @@ namespace ServiceApplication.Devices.m515sa.InternalControls
         /// </summary>
         void StartWork(string value)
         {
-            if (!mWorker.IsBusy) mWorker.RunWorkerAsync(value);
+            if (!mWorker.IsBusy)
+            {
+                mWorkRunning = true;
+                mWorker.RunWorkerAsync(value);
+            }
         }
 
         /// <summary>
@@ -174,6 +179,7 @@ namespace ServiceApplication.Devices.m515sa.InternalControls
             }
 
             e.Result = result;
+            mWorkRunning = false;
         }
 
         /// <summary>
@@ -181,6 +187,10 @@ namespace ServiceApplication.Devices.m515sa.InternalControls
         /// </summary>
         void mWorkCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            mWorkRunning = false;
+            if (IsDisposed)
+                return;
+
             string value = Convert.ToString(e.Result);
 
             if (value == "read info")
@@ -226,6 +236,12 @@ namespace ServiceApplication.Devices.m515sa.InternalControls
             }
             else
             {
+                if (!flpMenu.Controls.Contains(gbConnect))
+                {
+                    flpMenu.Controls.Remove(gbCalibrator);
+                    flpMenu.Controls.Remove(gbModule);
+                    flpMenu.Controls.Add(gbConnect);
+                }
                 bConnectDevice.Enabled = true;
                 cbPortName.Enabled = true;
             }
@@ -242,7 +258,7 @@ namespace ServiceApplication.Devices.m515sa.InternalControls
                 mModeControl.Dispose();
 
             DateTime dtRequest = DateTime.Now.AddSeconds(5);
-            while (mWorker.IsBusy && DateTime.Now < dtRequest)
+            while (mWorkRunning && DateTime.Now < dtRequest)
                 Thread.Sleep(50);
 
             mLibObject.Disconnect();
