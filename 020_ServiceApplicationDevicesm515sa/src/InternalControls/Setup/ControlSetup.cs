@@ -241,6 +241,8 @@ namespace ServiceApplication.Devices.m515sa.InternalControls.Setup
 				// читаем значение
 				if (mLibObject.Driver.Wait(50000, mLibObject.InstanceName))
 				{
+					try
+					{
 					if (mMonitoringMode == DeviceMode.Pmeas)
 					{
 						double val;
@@ -255,7 +257,11 @@ namespace ServiceApplication.Devices.m515sa.InternalControls.Setup
 							mMonitorReadedValue = mLibObject.Vars.Pmeas.SubValues["Value"].Value;
 						}
 					}
-					mLibObject.Driver.Release();
+					}
+					finally
+					{
+						mLibObject.Driver.Release();
+					}
 				}
 
 				// уснём
