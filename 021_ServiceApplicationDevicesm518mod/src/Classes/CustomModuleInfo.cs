@@ -37,8 +37,8 @@ namespace ServiceApplication.Devices.m518module.Classes
 
         void mCoefficientsArray_SetValue(object sender, VirtualArray<float>.VirtualArrayChangeEventArgs e)
         {
-            // Only indexes 0–8 map to bytes. Higher indexes are ignored on both read and write.
-            if (e.Index < 9)
+            // Only indexes 0–7 map to bytes. Higher indexes are ignored on both read and write.
+            if (e.Index < 8)
             {
                 byte[] v = BitConverter.GetBytes(e.Value);
                 Array.Copy(v, 0, Bytes, e.Index * 4, 4);
@@ -47,7 +47,7 @@ namespace ServiceApplication.Devices.m518module.Classes
 
         void mCoefficientsArray_GetValue(object sender, VirtualArray<float>.VirtualArrayChangeEventArgs e)
         {
-            if (e.Index < 9)
+            if (e.Index < 8)
             {
                 e.Value = BitConverter.ToSingle(Bytes, e.Index * 4);
             }
@@ -177,7 +177,7 @@ namespace ServiceApplication.Devices.m518module.Classes
         {
             XmlNode mp518Range = XmlDataHelper.GetDataNode(file, "Range", "index", 6);
 
-            // Names up to k29 are tried, but the handlers store only indexes below 9.
+            // Names up to k29 are tried, but the handlers store only indexes below 8.
             for (int i = 0; i < 30; i++)
                 if (mp518Range[string.Format("k{0:D2}", i)] != null)
                     AngleCoefficients[i] = Convert.ToSingle(mp518Range[string.Format("k{0:D2}", i)].InnerText, CultureInfo.InvariantCulture);
