@@ -71,6 +71,13 @@ namespace ServiceApplication.Devices.m518module.InternalControls.CG
         /// </summary>
         void mWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                Statuses.Instance.SetMessage("Чтение информации не удалось", mLibObject.StatusId);
+                Statuses.Instance.SetProgress(0, mLibObject.StatusId);
+                return;
+            }
+
             if (Convert.ToBoolean(e.Result))
             {
                 // Clearing first keeps a repeated read from appending a second set of rows.
