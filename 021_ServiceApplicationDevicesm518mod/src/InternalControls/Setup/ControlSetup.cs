@@ -419,8 +419,8 @@ namespace ServiceApplication.Devices.m518module.InternalControls.Setup {
                 mLibObject.Memory.Range0, mLibObject.Memory.Range1,
                 mLibObject.Memory.Range2, mLibObject.Memory.Range3, mLibObject.Memory.Range4, mLibObject.Memory.ModuleInfo, out urv, out lrv);
 
-            // Only indices 0 to 4 assign a range block; any other result leaves the previous block
-            // (null on first start) in place.
+            // Only indices 0 to 4 assign a range block; any other result clears it and monitoring
+            // is stopped on start.
             switch(mRangeIndexReal) {
                 case 0:
                     mRangeMemory = mLibObject.Memory.Range0;
@@ -437,11 +437,16 @@ namespace ServiceApplication.Devices.m518module.InternalControls.Setup {
                 case 4:
                     mRangeMemory = mLibObject.Memory.Range4;
                     break;
+                default:
+                    mRangeMemory = null;
+                    break;
             }
 
-            mZeroMemoryData = mRangeMemory.Zero;
-            mScaleMemoryData = mRangeMemory.Scale;
-            mTimeMemoryData = mRangeMemory.TimeDate;
+            if(mRangeMemory != null) {
+                mZeroMemoryData = mRangeMemory.Zero;
+                mScaleMemoryData = mRangeMemory.Scale;
+                mTimeMemoryData = mRangeMemory.TimeDate;
+            }
 
 
             cbSubrange.Enabled = false;
@@ -463,8 +468,8 @@ namespace ServiceApplication.Devices.m518module.InternalControls.Setup {
         /// stopped at once.
         /// </summary>
         private void mMonitor_Started(object sender, EventArgs e) {
-            bool ok = true;
-            if(!mLibObject.IsConnected) {
+            bool ok = mRangeMemory != null;
+            if(ok && !mLibObject.IsConnected) {
                 ok = (bool)mLibObject.Connect();
             }
 
