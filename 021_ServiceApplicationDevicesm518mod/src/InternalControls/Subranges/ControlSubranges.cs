@@ -341,9 +341,11 @@ namespace ServiceApplication.Devices.m518module.InternalControls.Subranges
                 {
                     EventLogger.Instance.Log(ex);
                 }
+            }
 
-                // On a failed or cancelled read the panel stays disabled; only the button path can
-                // re-enable it, and the buttons are inside that panel.
+            // The panel is re-enabled for every outcome, unless the control is stopping.
+            if (!mNeedStop)
+            {
                 flowLayoutPanel1.Enabled = true;
             }
 
