@@ -1658,7 +1658,7 @@ namespace ServiceApplication.Devices.m518module {
         private bool ReadValue(Variable var, int cycleCount) {
             bool ret = false;
             ret = (bool)GetDeviceValue(var, false, cycleCount);
-            ret = (bool)GetDeviceValue(var, true, cycleCount);
+            ret = (bool)GetDeviceValue(var, true, cycleCount) && ret;
             return ret;
         }
 
@@ -1828,7 +1828,7 @@ namespace ServiceApplication.Devices.m518module {
                 arr[pos++] = dataBytes.Bytes[address];
                 if (pos == 8 || (address + 1) == (start + size)) {
                     int address2 = (address + 1) - pos;
-                    Driver.Driver518AnswerSetMemory data = Driver.Exchange(new Driver.Driver518RequestSetMemory(block, address2, arr)) as Driver.Driver518AnswerSetMemory;
+                    Driver.Driver518AnswerSetMemory data = Driver.Exchange(new Driver.Driver518RequestSetMemory(block, address2, arr.Take(pos).ToArray())) as Driver.Driver518AnswerSetMemory;
                     if ((bool)data) {
                         Sleep(50);
                         pos = 0;
@@ -2083,7 +2083,7 @@ namespace ServiceApplication.Devices.m518module {
             double SFIX1 = 0;
 
             int Numb = xCode.ToArray().Length; //количество опорных точек
-            if (Numb < 9) {
+            if (Numb < MaxOrder) {
                 // не хватает точек для калибровки
                 throw new Exception("Недостаточно калибровочных точек");
             }
