@@ -420,7 +420,7 @@ namespace ServiceApplication.Devices.m520.Classes
                     value += answer.Value;
                 }
             }
-            mLibObject.Vars.Pmeas.SubValues["Value"].Value = value / avgCount;
+            if (avgCount > 0) mLibObject.Vars.Pmeas.SubValues["Value"].Value = value / avgCount;
             return exchangeResult;
         }
 
@@ -446,7 +446,7 @@ namespace ServiceApplication.Devices.m520.Classes
                     value += answer.Value;
                 }
             }
-            mLibObject.Vars.Imeas.SubValues["Value"].Value = value / avgCount;
+            if (avgCount > 0) mLibObject.Vars.Imeas.SubValues["Value"].Value = value / avgCount;
             return exchangeResult;
         }
 
@@ -472,7 +472,7 @@ namespace ServiceApplication.Devices.m520.Classes
                     value += answer.Value;
                 }
             }
-            mLibObject.Vars.Umeas.SubValues["Value"].Value = value / avgCount;
+            if (avgCount > 0) mLibObject.Vars.Umeas.SubValues["Value"].Value = value / avgCount;
             return exchangeResult;
         }
 
