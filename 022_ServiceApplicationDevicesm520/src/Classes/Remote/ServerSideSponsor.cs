@@ -28,7 +28,7 @@ namespace ServiceApplication.Devices.m520.Classes.Remote
         {
             // The lease is extended by one minute only while the user renewed it within the last
             // minute; returning zero lets the lease expire and the object be collected.
-            if (lease.CurrentState == LeaseState.Active &&
+            if (lease.CurrentState == LeaseState.Renewing &&
                 mLastTime.AddMinutes(1) > DateTime.Now)
             {
                 return TimeSpan.FromMinutes(1);
