@@ -35,7 +35,14 @@ namespace ServiceApplication.Devices.m520.Classes
             {
                 // Changed is only ever raised, never cleared here, so setting a value back to its
                 // original still leaves it marked; ValueAndReset is the only way to clear it.
-                if (mValue is IComparable && value is IComparable)
+                if (mValue == null || value == null)
+                {
+                    if (!Equals(mValue, value))
+                    {
+                        Changed = true;
+                    }
+                }
+                else if (mValue is IComparable && value is IComparable)
                 {
                     if ((mValue as IComparable).CompareTo(value) != 0)
                     {
