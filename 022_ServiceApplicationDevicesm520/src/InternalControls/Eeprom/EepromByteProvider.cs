@@ -127,10 +127,13 @@ namespace ServiceApplication.Devices.m520.InternalControls.Eeprom
 		{
 			// Contains keeps a page out of the queue twice, but a page already handed to ReadPage
 			// can be queued again until PageReaded marks it.
-			if (!mReadQueue.Contains(pageIndex))
+			lock (mLocker)
 			{
-				mReadQueue.Enqueue(pageIndex);
-				StartReading();
+				if (!mReadQueue.Contains(pageIndex))
+				{
+					mReadQueue.Enqueue(pageIndex);
+					StartReading();
+				}
 			}
 		}
 
