@@ -108,6 +108,7 @@ namespace ServiceApplication.Devices.m520.InternalControls.Menu
                 else
                 {
                     mPasswordsControl.Enabled = true;
+                    mMenu.AddItem(mPasswordsControl, true);
                 }
             }
             else if (mPasswordsControl != null)
