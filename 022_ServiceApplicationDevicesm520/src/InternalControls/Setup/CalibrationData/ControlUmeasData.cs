@@ -165,7 +165,7 @@ namespace ServiceApplication.Devices.m520.InternalControls.Setup.CalibrationData
 		private void GuiToCoeffs()
 		{
 			// Reads back the 33 point rows in the same order CoeffsToGui wrote them. Convert
-			// throws on an empty cell, and nothing here catches it.
+			// throws on an empty cell; the write click catches it.
 			for (int i = 0; i < 11 * 3; i++)
 			{
 				DataRow dr = mDataset.Tables["coeffs"].Rows[i];
@@ -241,7 +241,15 @@ namespace ServiceApplication.Devices.m520.InternalControls.Setup.CalibrationData
 		{
 			// Runs on the UI thread before queueing, so the grid contents are captured into
 			// mCalibrationData before the device exchange starts.
-			GuiToCoeffs();
+			try
+			{
+				GuiToCoeffs();
+			}
+			catch (Exception exc)
+			{
+				EventLogger.Instance.Log(exc);
+				return;
+			}
 			mWorker.EnqueueAsyncMethod(
 				delegate
 				{
