@@ -44,8 +44,13 @@ namespace ServiceApplication.Devices.m520.InternalControls.StructureEditors
             tbPlace.Text = value.CheckPlace;
             dtpDate.Value = value.CheckDateTime;
             // Value throws outside Minimum..Maximum; temperature and humidity keep the default
-            // range 0 to 100, so a negative temperature fails here.
-            numTemperature.Value = Convert.ToDecimal(value.Temperature);
+            // range 0 to 100, so the temperature minimum is lowered to fit a negative value.
+            decimal temperature = Convert.ToDecimal(value.Temperature);
+            if (temperature < numTemperature.Minimum)
+            {
+                numTemperature.Minimum = temperature;
+            }
+            numTemperature.Value = temperature;
             numHumidity.Value = Convert.ToDecimal(value.Humidity);
             // Atmospheric pressure must lie between -100 and 1000000.
             numAtmPressure.Value = Convert.ToDecimal(value.AtmPressure);
