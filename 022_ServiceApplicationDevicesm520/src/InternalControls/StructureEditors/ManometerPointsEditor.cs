@@ -58,17 +58,23 @@ namespace ServiceApplication.Devices.m520.InternalControls.StructureEditors
             foreach (DataRow dataRow in mTable.Rows)
             {
                 ArchiveCheckDataManometerRow row = new ArchiveCheckDataManometerRow();
-                // An empty cell holds DBNull, and converting it throws.
-                row.Point = Convert.ToSingle(dataRow["point"]);
-                row.DeviceValue = Convert.ToSingle(dataRow["deviceValue"]);
-                row.StandardPressure = Convert.ToSingle(dataRow["standardPressure"]);
-                row.Time = Convert.ToDateTime(dataRow["time"]);
-                row.Error = Convert.ToSingle(dataRow["error"]);
-                row.Variation = Convert.ToSingle(dataRow["variation"]);
+                // An empty cell holds DBNull, which is read as zero; an empty time is read as
+                // 1970-01-01, the zero of the stored seconds (DateTime.MinValue does not fit them).
+                row.Point = Convert.ToSingle(CellValue(dataRow, "point"));
+                row.DeviceValue = Convert.ToSingle(CellValue(dataRow, "deviceValue"));
+                row.StandardPressure = Convert.ToSingle(CellValue(dataRow, "standardPressure"));
+                row.Time = dataRow.IsNull("time") ? new DateTime(1970, 1, 1) : Convert.ToDateTime(dataRow["time"]);
+                row.Error = Convert.ToSingle(CellValue(dataRow, "error"));
+                row.Variation = Convert.ToSingle(CellValue(dataRow, "variation"));
                 manometer[index++] = row;
             }
 
             return value;
+        }
+
+        private static object CellValue(DataRow dataRow, string columnName)
+        {
+            return dataRow.IsNull(columnName) ? null : dataRow[columnName];
         }
     }
 }
