@@ -324,7 +324,7 @@ namespace ServiceApplication.Devices.m520.InternalControls.StructureEditors
 
             // Setting Value directly throws ArgumentOutOfRangeException when the number falls
             // outside the field's Minimum or Maximum.
-            this.numPoint.Value = Convert.ToDecimal(adrv.Point);
+            this.numPoint.AssignValue(adrv.Point);
 
             this.numPressure1.AssignValue(adrv.Pressure1);
             this.numError1.AssignValue(adrv.Error1);
@@ -336,7 +336,7 @@ namespace ServiceApplication.Devices.m520.InternalControls.StructureEditors
             this.numError2.AssignValue(adrv.Error2);
             this.dtpTime2.Value = adrv.Time2;
 
-            this.numVariation.Value = Convert.ToDecimal(adrv.Variation);
+            this.numVariation.AssignValue(adrv.Variation);
         }
 
         /// <summary>
