@@ -47,8 +47,15 @@ namespace ServiceApplication.Devices.m520.Driver
 
                     // The DateTime constructor throws ArgumentOutOfRangeException on impossible
                     // fields, such as month 0 or day 31 in a 30-day month. A garbled reply with
-                    // the right length therefore throws here instead of clearing Parsed.
-                    Value = new DateTime(year, month, day, hour, min, sec);
+                    // the right length is therefore caught here and clears Parsed.
+                    try
+                    {
+                        Value = new DateTime(year, month, day, hour, min, sec);
+                    }
+                    catch (ArgumentOutOfRangeException)
+                    {
+                        Parsed = false;
+                    }
                     return;
                 }
                 else
