@@ -119,9 +119,10 @@ namespace ServiceApplication.Devices.m520.Driver.Classes
 
             // получение FEATURE HEADER
             uint length;
-            // When the header fails or reports zero length, data stays empty and the method still
-            // returns true.
-            if (ReceiveHeader(timeout, out length))
+            // When the header fails or reports zero length, data stays empty and the method
+            // returns false.
+            received = ReceiveHeader(timeout, out length);
+            if (received)
             {
                 // FEATURE HEADER получен
 
