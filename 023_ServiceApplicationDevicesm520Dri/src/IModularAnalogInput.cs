@@ -39,19 +39,22 @@ namespace ServiceApplication.Devices.m520.Driver
 			if (length >= 6)
 			{
 				// The length field is signed. A negative value makes the array constructor throw,
-				// and a value larger than the bytes actually received makes the copy loop throw
-				// IndexOutOfRangeException, which Exchange catches and reports.
+				// which Exchange catches and reports. A value larger than the bytes actually
+				// received leaves the answer unparsed.
 				int bufferSize = System.BitConverter.ToInt16(recvBuffer, 2);
 				// Only the low byte of the 2-byte status field is used. For example, 0x0100
 				// becomes 0.
 				Status = (CommandStatus)(byte)System.BitConverter.ToInt16(recvBuffer, 4);
-				byte[] data = new byte[bufferSize];
+				if (bufferSize <= length - 6)
+				{
+					byte[] data = new byte[bufferSize];
 
-				for (int i = 0; i < bufferSize; i++)
-					data[i] = recvBuffer[6 + i];
+					for (int i = 0; i < bufferSize; i++)
+						data[i] = recvBuffer[6 + i];
 
-				Data = data;
-				Parsed = true;
+					Data = data;
+					Parsed = true;
+				}
 			}
 
 			if (!Parsed)
