@@ -129,16 +129,16 @@ namespace ServiceApplication.Devices.m520.Driver {
 
     public class Driver520ModulesRequestSetMemory : Driver520Request {
         /// <summary>
-        /// This overload writes data.Length as the length byte, while the ranged overload writes
-        /// size - 1; a 4-byte array here sends 4 but size 4 there sends 3. Arrays longer than 255
-        /// bytes throw OverflowException.
+        /// This overload writes data.Length - 1 as the length byte, like the ranged overload's
+        /// size - 1; a 4-byte array sends 3. An empty array or one longer than 256 bytes throws
+        /// OverflowException.
         /// </summary>
         public Driver520ModulesRequestSetMemory(int moduleAddress, int page, int shift, byte[] data) {
             this.Code = new CommandCode(CommandsModules.SetMemory);
             this.Data.Add(Convert.ToByte(moduleAddress));
             this.Data.Add(Convert.ToByte(page));
             this.Data.Add(Convert.ToByte(shift));
-            this.Data.Add(Convert.ToByte(data.Length));
+            this.Data.Add(Convert.ToByte(data.Length - 1));
             this.Data.AddRange(data);
         }
 
