@@ -192,13 +192,15 @@ namespace ServiceApplication.Devices.m520.Driver
         {
             Value = 0.0f;
             Units = 0;
-            // Unlike the other answers, a wrong payload length does not clear Parsed. Value and
-            // Units just stay 0.
+            // As in the other answers, a wrong payload length clears Parsed. Value and
+            // Units then stay 0.
             if (Parsed && Data.Length == 5)
             {
                 Units = Data[4];
                 Value = BitConverter.ToSingle(Data, 0);
             }
+            else
+                Parsed = false;
         }
         public float Value
         {
