@@ -93,6 +93,9 @@ namespace ServiceApplication.Devices.m520.Driver
 
         public static bool operator ==(PagesMap value1, PagesMap value2)
         {
+            if (object.ReferenceEquals(value1, value2)) return true;
+            if ((object)value1 == null || (object)value2 == null) return false;
+
             bool res = true;
 
             res &= (value1.Free == value2.Free);
