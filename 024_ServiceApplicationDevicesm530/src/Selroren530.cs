@@ -226,6 +226,8 @@ namespace ServiceApplication.Devices.m530
 					// branch is never reached from this call.
 					if (mLockSem.WaitOne())
 					{
+						try
+						{
 						//Попытка соединения с устройством M530
 						Core.Statuses.Instance.SetMessage(string.Format("{0}: Подключение на порту {1}...", mInstanceName, mPortName));
 						mDevice.ReadyWaitSeconds = mReadyWaitSeconds;
@@ -239,9 +241,12 @@ namespace ServiceApplication.Devices.m530
 							exchangeResult = ExchangeResult.With(ExchangeResult.Codes.Failed);
 							Core.Statuses.Instance.SetMessage(string.Format("{0}: Подключение на порту {1} не удалось", mInstanceName, mPortName));
 						}
-						// Release is skipped if Connect throws, and later WaitOne calls then block
-						// or time out.
+						}
+						finally
+						{
+						// Released even if Connect throws, so later WaitOne calls do not block.
 						mLockSem.Release();
+						}
 					}
 					else
 					{
@@ -367,6 +372,7 @@ namespace ServiceApplication.Devices.m530
             if (this.CalibrationData != null)
             {
                 this.CalibrationData.Save();
+                result = DatabaseResult.With(DatabaseResult.Codes.Success);
             }
             else
             {
@@ -609,6 +615,8 @@ namespace ServiceApplication.Devices.m530
 			{
 				if (mLockSem.WaitOne())
 				{
+					try
+					{
 					List<double> userUpper, userLower;
 					result = mDevice.GetRanges(mUseInternalModule, out userUpper, out userLower);
 
@@ -648,8 +656,11 @@ namespace ServiceApplication.Devices.m530
 							result = CommandStatus.CommandFailed;
 						}
 					}
-
+					}
+					finally
+					{
 					mLockSem.Release();
+					}
 				}
 				else
 				{
@@ -749,6 +760,8 @@ namespace ServiceApplication.Devices.m530
                 //пререключаем давление
                 if (mLockSem.WaitOne(5000, false))
                 {
+                    try
+                    {
                     // This result is overwritten at once by the next line; only the kPa
                     // conversions are used.
                     LoadPoint temp = UnitsConvertor.Convert(urv, lrv.Units);
@@ -797,8 +810,11 @@ namespace ServiceApplication.Devices.m530
                             res = true;
                         }
                     }
-
+                    }
+                    finally
+                    {
                     mLockSem.Release();
+                    }
                 }
             }
 			return res;
