@@ -619,10 +619,9 @@ namespace ServiceApplication.Devices.PACE5000.Driver
 			{
 				if(command.ParseAnswer(out pressure))
 				{
-					// The readback is rejected only when it exceeds the request by more than 1.001
-					// times the request; for Value 100 that means a readback above 200.1, and a
-					// readback below the request is never rejected here.
-					if(pressure - Value > Value * 1.001)
+					// The readback is rejected when it differs from the request by more than 0.1%
+					// of the request in either direction.
+					if(Math.Abs(pressure - Value) > Math.Abs(Value) * 0.001)
 					{
                         result = CommandStatus.CommandFailed;
 						return result;
@@ -633,6 +632,11 @@ namespace ServiceApplication.Devices.PACE5000.Driver
                     result = CommandStatus.CommandFailed;
 					return result;
 				}
+			}
+			else
+			{
+                result = CommandStatus.CommandFailed;
+				return result;
 			}
 
 			// Output is switched on only after the setpoint is confirmed; the one-second pause
@@ -972,7 +976,7 @@ namespace ServiceApplication.Devices.PACE5000.Driver
 			bool enabled;
 			int attempts = 10;
 			// Polls up to ten times, 50 ms apart, about half a second in all; if zeroing is still
-			// running after the last poll, the Ok from the last query is returned.
+			// running after the last poll, TimeOut is returned.
 			while(attempts-- > 0)
 			{
 				result = GetAutoZero(out enabled);
@@ -988,6 +992,10 @@ namespace ServiceApplication.Devices.PACE5000.Driver
 					break;
 				}
 				Thread.Sleep(50);
+			}
+			if(attempts < 0)
+			{
+				result = CommandStatus.TimeOut;
 			}
 
 			return result;
