@@ -239,7 +239,7 @@ namespace ServiceApplication.Devices.Pump.ExternalControls
             if (mChangeStrokeEnabled)
             {
                 mReverseStroke = rbRev.Checked;
-                if (ltv1.SelectedNode != null)
+                if (ltv1.SelectedNode != null && mLibObject.Enum != null)
                 {
                     if (ltv1.SelectedNode.Parent == null)
                         mLibObject.Enum.MoveTo(mReverseStroke, ltv1.SelectedNode.Index);
