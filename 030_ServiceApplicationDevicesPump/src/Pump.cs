@@ -311,7 +311,7 @@ namespace ServiceApplication.Devices.Pump
                 new GlobalEnums.LoadPoint(this.mSetupPointValue.SubValues["Point"].Value, this.mSetupPointValue.UsedUnits) );
 
             // Установка стрелочки направления опроса
-            if (this.mEnum != null)
+            if (this.mEnum != null && this.mDataDisplayControl != null)
             {
                 (this.mDataDisplayControl as ExternalControls.DataDisplayControl).SetStroke(this.mEnum.ReverseMode);
             }
