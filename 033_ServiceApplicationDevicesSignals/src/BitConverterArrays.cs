@@ -28,7 +28,7 @@ namespace ServiceApplication.Devices.SignalsBoard
             int charsLength = value.Length;
             // Finds how many characters fit in length bytes. For a two-byte letter and a length of
             // 5, three characters take 6 bytes, so two characters are kept.
-            for (int i = 1; i < value.Length; i++) {
+            for (int i = 1; i <= value.Length; i++) {
                 int bytesCount = System.Text.Encoding.UTF8.GetByteCount(chars, 0, i);
                 if (bytesCount > length) {
                     charsLength = i - 1;
