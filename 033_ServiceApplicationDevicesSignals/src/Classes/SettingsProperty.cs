@@ -23,7 +23,12 @@ namespace ServiceApplication.Devices.SignalsBoard.Classes
             {
                 // Comparable values are compared with CompareTo, so assigning an equal value
                 // leaves Changed as it was.
-                if (mValue is System.IComparable && value is System.IComparable)
+                if (mValue == null || value == null)
+                {
+                    if (!object.Equals(mValue, value))
+                        Changed = true;
+                }
+                else if (mValue is System.IComparable && value is System.IComparable)
                 {
                     if (((System.IComparable)mValue).CompareTo(value) != 0)
                         Changed = true;
