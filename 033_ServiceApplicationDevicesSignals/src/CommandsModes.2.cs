@@ -6,8 +6,8 @@ namespace ServiceApplication.Devices.SignalsBoard
         {
             if (Parsed)
             {
-                // A valid Get reply carries exactly one mode byte.
-                if (mData.Length == 1)
+                // A valid Get reply starts with the mode byte.
+                if (mData.Length >= 1)
                 {
                     Mode = (FunctionMode)mData[0];
                 }
