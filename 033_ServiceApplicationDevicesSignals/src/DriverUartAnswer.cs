@@ -34,16 +34,16 @@ namespace ServiceApplication.Devices.SignalsBoard
                 int dataLength = BitConverter.ToInt16(recvBuffer, index + 4);
                 Status = (CommandStatus)recvBuffer[index + 6];
                 // dataLength includes the status byte, so the payload is dataLength - 1 bytes.
-                if (dataLength < 1 || dataLength + 7 >= limit || index + dataLength + 5 >= limit)
+                if (dataLength < 1 || dataLength + 7 >= limit || index + dataLength + 7 >= limit)
                 {
                     Parsed = false;
                     Status = CommandStatus.ParseFailed;
                     return;
                 }
-                // The CRC position and XOR range are taken from the buffer start, not from index.
-                byte storedCrc = recvBuffer[dataLength + 7];
+                // The CRC position and XOR range are taken relative to index.
+                byte storedCrc = recvBuffer[index + dataLength + 7];
                 byte calculatedCrc = 0x00;
-                for (int i = 0; i < (dataLength + 7); ++i)
+                for (int i = index; i < (index + dataLength + 7); ++i)
                     calculatedCrc ^= recvBuffer[i];
                 if (calculatedCrc == storedCrc)
                 {
