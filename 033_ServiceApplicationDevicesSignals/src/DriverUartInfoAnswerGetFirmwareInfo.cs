@@ -34,13 +34,15 @@ namespace ServiceApplication.Devices.SignalsBoard
 
                     src = System.Text.Encoding.ASCII.GetString(mData, 53, 26);
                     string dateStr = src.Trim(new char[] { '\0' });
-                    // DateTime.Parse throws FormatException on a bad date, unlike the other
-                    // answers, which set Parsed to false.
-                    CommitTime = DateTime.Parse(dateStr);
+                    // A date that cannot be read sets Parsed to false, like the other answers.
+                    DateTime date;
+                    Parsed &= DateTime.TryParse(dateStr, out date);
+                    CommitTime = date;
 
                     src = System.Text.Encoding.ASCII.GetString(mData, 79, 26);
                     dateStr = src.Trim(new char[] { '\0' });
-                    CompileTime = DateTime.Parse(dateStr);
+                    Parsed &= DateTime.TryParse(dateStr, out date);
+                    CompileTime = date;
 
                     for (int i = 0; i < 16; i++)
                     {
@@ -49,7 +51,8 @@ namespace ServiceApplication.Devices.SignalsBoard
 
                     src = System.Text.Encoding.ASCII.GetString(mData, 122, 26);
                     dateStr = src.Trim(new char[] { '\0' });
-                    ProgrammingDate = DateTime.Parse(dateStr);
+                    Parsed &= DateTime.TryParse(dateStr, out date);
+                    ProgrammingDate = date;
                 }
                 else
                 {
