@@ -59,6 +59,7 @@ namespace ServiceApplication.Devices.SignalsBoard.ExternalControls
             this.bSetSignal.TabIndex = 1;
             this.bSetSignal.Text = "Установите значение 0 Па";
             this.bSetSignal.UseVisualStyleBackColor = true;
+            this.bSetSignal.Click += new System.EventHandler(this.bSetSignal_Click);
             // 
             // timerGraphicUpdate
             // 
