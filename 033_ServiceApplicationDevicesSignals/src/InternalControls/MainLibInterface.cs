@@ -224,6 +224,7 @@ namespace ServiceApplication.Devices.SignalsBoard.InternalControls
         private void ReadInfoFailed()
         {
             AddMenuItems(DeviceMode.Undefined);
+            mPortControl.Show();
             mPortControl.Enabled = true;
         }
 
@@ -232,8 +233,8 @@ namespace ServiceApplication.Devices.SignalsBoard.InternalControls
             // The default entry shows the name as it is. It is replaced when the port answers, and
             // marked "[blocked]" when it cannot be opened.
             PortName pName = new PortName(SerialPorts.ExtractComPortName(name), name);
-            if (mLibObject.Driver.Open(SerialPorts.ExtractComPortName(name))) {
-                if (mLibObject.Driver.Wait(5000, mLibObject.InstanceName)) {
+            if (mLibObject.Driver.Wait(5000, mLibObject.InstanceName)) {
+                if (mLibObject.Driver.Open(SerialPorts.ExtractComPortName(name))) {
                     DriverUartInfoAnswerGetModel answerModel =
                         mLibObject.Driver.Exchange(new DriverUartInfoRequestGetModel()) as DriverUartInfoAnswerGetModel;
                     if (answerModel) {
@@ -245,12 +246,12 @@ namespace ServiceApplication.Devices.SignalsBoard.InternalControls
                             pName = new PortName(name, string.Format("{0} [{1} #{2}]", name, answerModel.Model, answerNumber.SerialNumber));
                         }
                     }
-                    mLibObject.Driver.Release();
+                    // The port is always closed after the probe, so a scan leaves no port open.
+                    mLibObject.Driver.Close();
+                } else {
+                    pName = new PortName(name, string.Format("{0} [blocked]", name));
                 }
-                // The port is always closed after the probe, so a scan leaves no port open.
-                mLibObject.Driver.Close();
-            } else {
-                pName = new PortName(name, string.Format("{0} [blocked]", name));
+                mLibObject.Driver.Release();
             }
             return pName;
         }
