@@ -136,7 +136,7 @@ namespace ServiceApplication.Devices.SignalsBoard.InternalControls.Modes
                 // A missing or failed answer leaves the mode alone until the next pass.
                 if (answer)
                 {
-                    if (answer.Mode != FunctionMode.Imeas)
+                    if (answer.Mode != FunctionMode.Umeas)
                         mLibObject.Driver.Exchange(new DriverUartUMeasRequestSetMode(true));
                 }
                 
