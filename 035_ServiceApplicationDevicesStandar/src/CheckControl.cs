@@ -425,8 +425,18 @@ namespace ServiceApplication.Devices.StandartManometer
                                     // not obtained, the zero is skipped without any message.
                                     if (mLibObject.CheckStateData.WaitPressureMeasurer(3000, mLibObject.PluginInfo.Name))
                                     {
-                                        mLibObject.CheckStateData.InputSignalMeasurer.SetZero(Variable.PressureId);
-                                        mLibObject.CheckStateData.ReleasePressureMeasurer();
+                                        try
+                                        {
+                                            mLibObject.CheckStateData.InputSignalMeasurer.SetZero(Variable.PressureId);
+                                        }
+                                        catch (Exception ex)
+                                        {
+                                            EventLogger.Instance.Log(ex);
+                                        }
+                                        finally
+                                        {
+                                            mLibObject.CheckStateData.ReleasePressureMeasurer();
+                                        }
                                     }
                                     lock (mSetZeroLocker)
                                         mSetZeroThread = null;
