@@ -59,6 +59,8 @@ namespace ServiceApplication.Devices.StandartManometer
 			dgvGraduation.DataSource = mLibObject.Graduation;
 
             UpdateValues();
+			ticks = (int)numDivisionCount.Value;
+			step = (int)numStep.Value;
 			CheckData();
 			bCreateLoadRow_Click(null,null);
 		}
