@@ -49,7 +49,7 @@ namespace ServiceApplication.Devices.StandartManometer
 			mScale.Parent = this;
 			mScale.Dock = DockStyle.Fill;
 
-			mScale.TrickValueStart = mLibObject.Validator.LastLrv;
+			mScale.TrickValueStart = 0;
 			mScale.ValueStart = mLibObject.Validator.LastLrv;
 
 			// The tick range ends at the division count, while the value range ends at LastUrv.
