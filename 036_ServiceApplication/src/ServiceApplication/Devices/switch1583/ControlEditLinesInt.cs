@@ -213,10 +213,13 @@ namespace ServiceApplication.Devices.switch1583
 			}
 			if (sender == bPoll)
 			{
-				// Each press starts a new thread and overwrites mThPoll, so only the last one is
-				// joined on dispose.
-				mThPoll = new Thread(Polling);
-				mThPoll.Start();
+				// A press starts a new thread only when no earlier poll is still running, so the
+				// running one is the one joined on dispose.
+				if (mThPoll == null || !mThPoll.IsAlive)
+				{
+					mThPoll = new Thread(Polling);
+					mThPoll.Start();
+				}
 			}
 		}
 
