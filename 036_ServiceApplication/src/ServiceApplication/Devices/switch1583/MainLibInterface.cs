@@ -207,6 +207,7 @@ namespace ServiceApplication.Devices.switch1583
                 // Re-enable the connect box that was disabled when the worker was started, so the
                 // user can try again.
                 gbConnect.Enabled = true;
+                gbConnect.Show();
             }
         }
 
