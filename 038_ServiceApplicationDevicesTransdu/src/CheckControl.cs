@@ -911,15 +911,31 @@ namespace ServiceApplication.Devices.Transducer
                             // obtained within 3 s.
                             this.mSetZeroThread = new Thread(() =>
                                 {
-                                    if (this.mLibObject.CheckStateData.WaitPressureMeasurer(3000, this.mLibObject.PluginInfo.Name))
+                                    try
                                     {
-                                        // Обнуление измерителя входного сигнала - давления.
-                                        this.mLibObject.CheckStateData.InputSignalMeasurer.SetZero(Variable.PressureId);
-                                        this.mLibObject.CheckStateData.ReleasePressureMeasurer();
+                                        if (this.mLibObject.CheckStateData.WaitPressureMeasurer(3000, this.mLibObject.PluginInfo.Name))
+                                        {
+                                            try
+                                            {
+                                                // Обнуление измерителя входного сигнала - давления.
+                                                this.mLibObject.CheckStateData.InputSignalMeasurer.SetZero(Variable.PressureId);
+                                            }
+                                            finally
+                                            {
+                                                this.mLibObject.CheckStateData.ReleasePressureMeasurer();
+                                            }
+                                        }
                                     }
-                                    lock (this.mSetZeroLocker)
+                                    catch (Exception ex)
                                     {
-                                        this.mSetZeroThread = null;
+                                        EventLogger.Instance.Log(ex);
+                                    }
+                                    finally
+                                    {
+                                        lock (this.mSetZeroLocker)
+                                        {
+                                            this.mSetZeroThread = null;
+                                        }
                                     }
                                 });
 
