@@ -192,8 +192,8 @@ namespace ServiceApplication.Devices.Transducer
                 if (double.TryParse(Convert.ToString(tablePoints.Rows[0]["point"]), out d_prev)
                     && double.TryParse(Convert.ToString(tablePoints.Rows[1]["point"]), out d))
                     dirUp = d_prev < d;
-                // Reset so the first parsed row is compared against double.MinValue.
-                d_prev = double.MinValue;
+                // Reset so the first parsed row always falls into the sweep direction.
+                d_prev = dirUp ? double.MinValue : double.MaxValue;
 
                 foreach (DataRow row in tablePoints.Rows)
                 {
