@@ -18,6 +18,7 @@ namespace ServiceApplication.Devices.Transducer
         {
             this.InitializeComponent();
             this.mInfo = info;
+            TransducerSignalType signalType = info.SignalType;
             this.mSignalType = new DataTable("signalType");
             this.mSignalType.Columns.Add("type", typeof(TransducerSignalType));
             this.mSignalType.Columns.Add("name", typeof(string));
@@ -28,6 +29,7 @@ namespace ServiceApplication.Devices.Transducer
             this.cbSignalType.DisplayMember = "name";
             this.cbSignalType.ValueMember = "type";
             this.cbSignalType.SelectedIndex = 0;
+            this.mInfo.SignalType = signalType;
             // Wide limits for now; NumericUpDown throws when Value is set outside
             // Minimum..Maximum.
             this.numSignalMinimum.Minimum = decimal.MinValue;
