@@ -255,7 +255,7 @@ namespace ServiceApplication.Devices.VirtualDistanceController
       if (mChangeStrokeEnabled)
       {
         mReverseStroke = rbRev.Checked;
-        if (ltv1.SelectedNode != null)
+        if (ltv1.SelectedNode != null && mLibObject.Enum != null)
         {
           if (ltv1.SelectedNode.Parent == null)
           {
