@@ -184,7 +184,8 @@ namespace ServiceApplication.Devices.VirtualGen.ExternalControls.Calibration
                 bSetAngle.Enabled = true;
                 bSetAngle.Text = string.Format("{0} {1} установлено", mShowValue.Value, GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToString(mShowValue.Units));
 
-                if (mLibObject.Vars.Igen.XmlLoadSeries != null)
+                if (((mLibObject.Mode == GeneratorMode.Voltage) && (mLibObject.Vars.Ugen.XmlLoadSeries != null)) ||
+                    ((mLibObject.Mode == GeneratorMode.Current) && (mLibObject.Vars.Igen.XmlLoadSeries != null)))
                     ltv1.SelectPoint(mShowValue, mShowLrv, mShowUrv);
 
                 // With the button hidden the query is confirmed at once, as in the sibling
