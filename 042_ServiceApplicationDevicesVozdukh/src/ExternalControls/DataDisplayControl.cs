@@ -205,6 +205,11 @@ namespace ServiceApplication.Devices.Vozdukh.ExternalControls
 					System.Math.Round(mPressureTo.Value, 3),
 					GlobalEnumConverter.Conv(typeof(HartUnits))
 					 .ConvertToString(mPressureTo.Units));
+
+				if (mManualControlHidden)
+				{
+					bSetPressure_Click(bSetPressure, System.EventArgs.Empty);
+				}
 			}
 
 			if (mAbort)
@@ -247,7 +252,7 @@ namespace ServiceApplication.Devices.Vozdukh.ExternalControls
 			if (mChangeStrokeEnabled)
 			{
 				mReverseStroke = rbRev.Checked;
-				if (ltv1.SelectedNode != null)
+				if (ltv1.SelectedNode != null && mLibObject.Enum != null)
 				{
 					// A root node is addressed by its own index. A child node is addressed by its
 					// parent's index, then its own.
