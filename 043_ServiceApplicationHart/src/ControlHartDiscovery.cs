@@ -96,6 +96,11 @@ namespace ServiceApplication.Hart {
             if (mThreadStop) {
                 return;
             }
+            if (e.Error != null) {
+                tbInfo.Text = e.Error.Message;
+                llSearch.Enabled = true;
+                return;
+            }
             lbAddressList.Items.AddRange(mExchanger.GetList().ToArray());
             tbInfo.Text = "";
             llSearch.Enabled = true;
@@ -118,6 +123,12 @@ namespace ServiceApplication.Hart {
             if (mThreadStop) {
                 return;
             }
+            if (e.Error != null) {
+                tbInfo.Text = e.Error.Message;
+                llRefresh.Enabled = true;
+                lbAddressList.Enabled = true;
+                return;
+            }
             tbInfo.Text = mExchanger.GetDescription();
             llRefresh.Enabled = true;
             lbAddressList.Enabled = true;
@@ -129,6 +140,9 @@ namespace ServiceApplication.Hart {
         /// </summary>
         private void OnClick(object sender, EventArgs e) {
             if (sender == lbAddressList) {
+                if (lbAddressList.SelectedIndex < 0) {
+                    return;
+                }
                 mExchanger.SelectDevice(lbAddressList.SelectedIndex);
                 // The long address is kept as upper-case hex without a prefix, the same form
                 // HartLongId parses.
