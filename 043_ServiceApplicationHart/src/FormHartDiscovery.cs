@@ -309,6 +309,8 @@ namespace ServiceApplication.Hart
             }
 
             // Инициализация контрола поиска устройств
+            this.mSelectedId = string.Empty;
+            this.SelectButton.Enabled = false;
             discoveryControl = this.devCommunicator.GetHartDiscoveryControl();
             // Row 1 is the stretchable middle row between the fixed header and button rows.
             this.tableLayoutPanel.Controls.Add(discoveryControl, 0, 1);
