@@ -65,9 +65,9 @@ namespace ServiceApplication.Loader
                 setup.PrivateBinPath = string.Empty;
                 foreach (string sd in subDirs)
                 {
-                    if (sd.Contains("x86") && (IntPtr.Size != 4))
+                    if (sd.Substring(appPath.Length).Contains("x86") && (IntPtr.Size != 4))
                         continue;
-                    if (sd.Contains("x64") && (IntPtr.Size != 8))
+                    if (sd.Substring(appPath.Length).Contains("x64") && (IntPtr.Size != 8))
                         continue;
                     setup.PrivateBinPath += sd + ";";
                 }
