@@ -104,7 +104,11 @@ namespace ServiceApplication.PneumaticOutputCheck
             tbHumidity.Value = SavedContainer<CheckConfiguration>.Instance.Humidity;
 
             cbUseGammaK.Checked = SavedContainer<CheckConfiguration>.Instance.IsUseGammaK;
+            int l_readyDelay = SavedContainer<CheckConfiguration>.Instance.ReadyDelay;
             cbAutocheck.Checked = SavedContainer<CheckConfiguration>.Instance.IsAutoCheck;
+            if (cbAutocheck.Checked && l_readyDelay >= nReadyDelay.Minimum && l_readyDelay <= nReadyDelay.Maximum) {
+                nReadyDelay.Value = l_readyDelay;
+            }
         }
         //---
         #region ILibraryInterfacePart Members
@@ -296,7 +300,7 @@ namespace ServiceApplication.PneumaticOutputCheck
         }
 
         void backgroundCheckAmbientConditionsMeasurer_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e) {
-            if (e.Result is AmbientConditions) {
+            if (e.Error == null && !e.Cancelled && e.Result is AmbientConditions) {
                 AmbientConditions l_result = e.Result as AmbientConditions;
                 ViewMeasureResult(l_result.Humidity, numHumidity, tbHumidity, HartUnits.percent);
                 ViewMeasureResult(l_result.Pressure, numAtmosphericPressure, tbAtmosphericPressure, HartUnits.millimeters_of_mercury_per_0_degress_C);
