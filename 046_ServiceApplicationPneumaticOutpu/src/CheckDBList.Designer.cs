@@ -535,8 +535,14 @@ namespace ServiceApplication.PneumaticOutputCheck
         /// </summary>
         private void BeforeDisposing()
         {
-            mControlViewer.Dispose();
-            mLibObject.CheckSchema.SecondaryDeviceTitles = null;   
+            if (mControlViewer != null)
+            {
+                mControlViewer.Dispose();
+            }
+            if (mLibObject != null)
+            {
+                mLibObject.CheckSchema.SecondaryDeviceTitles = null;   
+            }
         }
 
         #endregion
