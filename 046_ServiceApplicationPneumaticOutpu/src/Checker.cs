@@ -379,10 +379,13 @@ namespace ServiceApplication.PneumaticOutputCheck
             // controller told to set up the point.
             PrepareSetupNextPoint();
             Thread.Sleep(STEP_MILLISECONDS_DELAY);
-            InputSignalControllerSetupNextPoint();
+            Boolean inputSignalControllerSetupNextPointResult = InputSignalControllerSetupNextPoint();
             // One-shot task: it disables itself so the point is set up once per
             // StartSetupNextPoint call.
             mTasker.GetTaskSender(setupNextPoint_TaskCreatingMethod).IsTaskCreatingEnabled = false;
+            // A failed setup stops the check; the devices are not marked completed.
+            if (!inputSignalControllerSetupNextPointResult)
+                StopAsync();
             return null;
         }
 
