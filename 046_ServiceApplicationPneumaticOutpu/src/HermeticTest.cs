@@ -198,11 +198,11 @@ namespace ServiceApplication.PneumaticOutputCheck
             this.vbHermetical2.UsingVocabularyItemType = VocabularyItemTypes.Hermetical;
             this.vbHermetical2.TextGuid = Guid.Empty;
             this.vbOperability2.UsingVocabularyItemType = VocabularyItemTypes.Operability;
-            this.vbOperability2.TextGuid = Guid.Empty;
+            this.vbOperability2.TextGuid = this.mDeviceSelector.SelectedCheckingDevice.CheckData.ExaminationInfo.OperabilityId;
             this.vbRevision2.UsingVocabularyItemType = VocabularyItemTypes.Revision;
-            this.vbRevision2.TextGuid = Guid.Empty;
+            this.vbRevision2.TextGuid = this.mDeviceSelector.SelectedCheckingDevice.CheckData.ExaminationInfo.RevisionId;
             this.vbZero2.UsingVocabularyItemType = VocabularyItemTypes.Zero;
-            this.vbZero2.TextGuid = Guid.Empty;
+            this.vbZero2.TextGuid = this.mDeviceSelector.SelectedCheckingDevice.CheckData.ExaminationInfo.ZeroId;
         }
         #endregion
 
