@@ -125,13 +125,13 @@ namespace ServiceApplication.PneumaticOutputCheck
         {
             using (OpenFileDialog ofd = FileDialogFactory.CreateOpenXmlFileDialog())
             {
-                if (ofd.ShowDialog() == DialogResult.OK)
+                if (ofd.ShowDialog() == DialogResult.OK && !mBackgroundWorker.IsBusy)
                 {
                     ResetDataSource();
 
                     // RunWorkerAsync throws InvalidOperationException if a previous read is still
                     // running. The button is never disabled, so a second quick open while a read
-                    // is in progress would reach this point.
+                    // is in progress is skipped by the IsBusy check above.
                     mBackgroundWorker.RunWorkerAsync(ofd.FileName);
                 }
             }
