@@ -395,6 +395,8 @@ namespace ServiceApplication.PneumaticOutputCheck
             foreach (Guid checkingDeviceGuid in mSelectedCheckingDeviceGuids)
             {
                 ICheckingDevice checkingDevice = CreateCheckingDeviceByGuid(checkingDeviceGuid);
+                if (checkingDevice == null)
+                    continue;
 
                 ILibraryControl libraryControl = checkingDevice as ILibraryControl;
 
