@@ -182,9 +182,15 @@ namespace ServiceApplication.PneumaticOutputCheck
             // plugin instance.
             if (Array.TrueForAll(RequaredTags, tag => (sender as ILibraryControl).PluginInfo.Tags.Contains(tag)) && Array.TrueForAll(IllegalTags, tag => !(sender as ILibraryControl).PluginInfo.Tags.Contains(tag)) && SelectingComboBox.Items.Contains(e.OldValue))
             {
-                SelectingComboBox.Items.Remove(e.OldValue);
-                // The new name goes to the end of the list, not the old position.
-                SelectingComboBox.Items.Add(e.NewValue);
+                int index = SelectingComboBox.Items.IndexOf(e.OldValue);
+                bool wasSelected = index == SelectingComboBox.SelectedIndex;
+                // The new name takes the old position in the list.
+                SelectingComboBox.Items[index] = e.NewValue;
+                if (wasSelected)
+                {
+                    SelectingComboBox.SelectedIndex = index;
+                    this.selectingComboBox_SelectedIndexChanged(SelectingComboBox, EventArgs.Empty);
+                }
             }
         }
 
