@@ -50,9 +50,8 @@ namespace ServiceApplication.Report.Html
         }
 
         /// <summary>
-        /// Returns the path stored for a key, or an empty string if none. Matching is by prefix, so
-        /// key "A" also matches "AB=..."; the last match wins. Only "key=" is removed, so for
-        /// "AB=x.xslt" and key "A" the result stays "AB=x.xslt".
+        /// Returns the path stored for a key, or an empty string if none. Matching is on "key=", so
+        /// key "A" does not match "AB=..."; the last match wins. Only "key=" is removed.
         /// </summary>
         public string  GetTemplateFor(string key)
         {
@@ -60,7 +59,7 @@ namespace ServiceApplication.Report.Html
 
             foreach (var item in SavedContainer<Options>.Instance.ReportTemplates)
             {
-                if (item.StartsWith(key))
+                if (item.StartsWith(key + "="))
                 {
                     first = item.Replace(key+"=", "");
                 }
@@ -69,15 +68,15 @@ namespace ServiceApplication.Report.Html
         }
 
         /// <summary>
-        /// Replaces at most one entry, the last one whose text starts with key, then appends
-        /// "key=value"; other prefix matches stay in the list.
+        /// Replaces at most one entry, the last one whose text starts with "key=", then appends
+        /// "key=value"; earlier entries for the same key stay in the list.
         /// </summary>
         public void SelectTemplateFor(string key, string value)
         {
             int index = -1;
             for (var i = 0; i < SavedContainer<Options>.Instance.ReportTemplates.Count; i++)
             {
-                if (SavedContainer<Options>.Instance.ReportTemplates[i].StartsWith(key))
+                if (SavedContainer<Options>.Instance.ReportTemplates[i].StartsWith(key + "="))
                     index = i;
             }
             if (index >= 0)
