@@ -26,8 +26,8 @@ namespace ServiceApplication.Report.Rtf
 		/// <summary>
 		/// Encodes the text as windows-1251 and writes bytes from 128 up as RTF \'hh escapes,
 		/// leaving lower characters literal. Text and bytes are matched by index, which assumes one
-		/// byte per character. '\', '{' and '}' are not escaped, so they act as RTF control
-		/// characters.
+		/// byte per character. '\', '{' and '}' are preceded by a backslash so they appear as
+		/// literal text.
 		/// </summary>
 		public static string String2Ascii(string text)
 		{
@@ -38,7 +38,7 @@ namespace ServiceApplication.Report.Rtf
 			{
 				if (unicodeBytes[i] < 128) 
 				{
-					ascii.Append(text[i]);
+					ascii.Append(text[i] == '\\' || text[i] == '{' || text[i] == '}' ? "\\" + text[i] : text[i].ToString());
 				}	 
 				else 
 				{
