@@ -73,9 +73,12 @@ public class MeasureType
         // units (two nulls count as equal) and the same subrange values in the same order.
         if (obj is MeasureType && (obj as MeasureType).Description == this.Description && (obj as MeasureType).MeasuringVariableGuid == this.MeasuringVariableGuid)
         {
-            // Subranges is dereferenced on both sides, so comparing with a default-constructed
-            // instance, whose Subranges is null, throws rather than returning false.
-            if ((obj as MeasureType).HartUnits == this.HartUnits && (obj as MeasureType).Subranges.Length == this.Subranges.Length)
+            // A null Subranges equals only another null Subranges.
+            if ((obj as MeasureType).HartUnits == this.HartUnits && ((obj as MeasureType).Subranges == null || this.Subranges == null))
+            {
+                result = (obj as MeasureType).Subranges == this.Subranges;
+            }
+            else if ((obj as MeasureType).HartUnits == this.HartUnits && (obj as MeasureType).Subranges.Length == this.Subranges.Length)
             {
                 result = true;
                 for (int i = 0; i < (obj as MeasureType).Subranges.Length; i++)
