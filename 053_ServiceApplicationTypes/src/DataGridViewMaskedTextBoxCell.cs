@@ -43,10 +43,12 @@ namespace ServiceApplication.Types
                 else
                     control.Mask = mMask;
                 control.PromptChar = mPromptChar;
-                // An empty value leaves the control's own text alone, so the mask's prompt
+                // An empty value clears the control's text, so the mask's prompt
                 // characters show.
                 if (!String.IsNullOrEmpty(Convert.ToString(this.Value)))
                     control.Text = Convert.ToString(this.Value);
+                else
+                    control.Text = string.Empty;
                 // The constructor sets typeof(string), so the column's ValueType is used only
                 // after ValidatingType is set to null.
                 if (mValidatingType == null)
