@@ -101,7 +101,7 @@ namespace ServiceApplication.Types
 
 				foreach (ILibraryControl plugin in lResults)
 				{
-					if (plugin != null && plugin != context.Instance)
+					if (plugin != null && Array.IndexOf(arr, (object)plugin) < 0)
 					{
 						if (ObjectSuitable(plugin, devAttributes.ToArray()))
 						{
