@@ -809,13 +809,27 @@ namespace ServiceApplication.Types
                             result = Database.Instance.UpdateTable(mLoads, "def_points", mdaPoints);
                         }
                     }
-                    catch { }
+                    catch (Exception E)
+                    {
+                        Core.Logger.EventLogger.Instance.Log(E);
+                        result = DatabaseResult.With(DatabaseResult.Codes.Failed);
+                    }
                     finally
                     {
-                        result = Database.Instance.Close(this);
+                        DatabaseResult closeResult = Database.Instance.Close(this);
+                        if (result)
+                        {
+                            result = closeResult;
+                        }
                     }
 
-                    // At this point result holds the outcome of Close, not of the updates. The XML
+                    if (!result)
+                    {
+                        MessageBox.Show("Не удалось сохранить изменения в базе данных.", "Ошибка", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        DialogResult = System.Windows.Forms.DialogResult.Cancel;
+                    }
+
+                    // At this point result holds the outcome of the updates and of Close. The XML
                     // is rebuilt only when the grid has a current series.
                     if (dgvSeries.CurrentRow != null && result)
                     {
