@@ -261,6 +261,8 @@ namespace ServiceApplication.Types {
 							mStart = false;
 						}
 
+						// команда стоп в простое ничего не останавливает, сбрасываем её
+						mStop = false;
 						break;
 
 					case States.Start:
@@ -278,6 +280,7 @@ namespace ServiceApplication.Types {
 								// Следует отказаться от поверки, обработчик события остановил цикл ожидания
 								mState = States.Stop;
 								mStop = false;
+								break;
 							}
 						}
 
