@@ -293,19 +293,19 @@ public class RowSorter : IComparer
 
         DataGridViewRow r1 = x as DataGridViewRow;
         DataGridViewRow r2 = y as DataGridViewRow;
-        // Rows that are not DataRowView-bound compare as equal, so they keep no defined relative
-        // order.
+        // DataRowView-bound rows are compared by their bound fields, unbound rows by the cells of
+        // the columns with the matching property name.
         if (r1 != null && r2 != null)
         {
             DataRowView drv1 = r1.DataBoundItem as DataRowView;
             DataRowView drv2 = r2.DataBoundItem as DataRowView;
-            if (drv1 != null && drv2 != null)
+            if ((drv1 != null) == (drv2 != null))
             {
                 // Keys are tried in order, and the first key that differs decides the result.
                 for (int i = 0; i < mSortKeys.Length; i++)
                 {
-                    object c1 = drv1[mSortKeys[i]];
-                    object c2 = drv2[mSortKeys[i]];
+                    object c1 = drv1 != null ? drv1[mSortKeys[i]] : GetCellValue(r1, mSortKeys[i]);
+                    object c2 = drv2 != null ? drv2[mSortKeys[i]] : GetCellValue(r2, mSortKeys[i]);
                     int cval = CompareObjects(c1, c2, mSortValues[i]);
                     res = cval;
                     // if diferent stop, else try another comparison
@@ -315,6 +315,18 @@ public class RowSorter : IComparer
         }
 
         return res;
+    }
+
+    private static object GetCellValue(DataGridViewRow row, string key)
+    {
+        foreach (DataGridViewCell cell in row.Cells)
+        {
+            if (cell.OwningColumn != null && cell.OwningColumn.DataPropertyName == key)
+            {
+                return cell.Value;
+            }
+        }
+        return null;
     }
 
     private int CompareObjects(object obj1, object obj2, SortOrder order)
