@@ -115,7 +115,7 @@ namespace ServiceApplication.Types
 			}
 			set
 			{
-				if (mUsedUnits != value)
+				if (mUsedUnits != value || UsedUnits != value)
 				{
 					// Changing units restarts every sub-value's averaging, so readings in the old
 					// units are not blended with new ones.
