@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 using System.Xml.XPath;
 using System.Xml.Xsl;
@@ -147,7 +148,7 @@ internal class XslCustomContext : XsltContext
             // Elements are rebuilt by qualified name without a namespace URI, so namespace
             // bindings are not carried over.
             XmlNode nodeCopy = tmp.DocumentElement.AppendChild(tmp.CreateElement(iter.Current.Name));
-            XPathNavigator nav = iter.Current;
+            XPathNavigator nav = iter.Current.Clone();
             if (nav.MoveToFirstAttribute())
             {
                 do
@@ -289,11 +290,11 @@ internal class XPathStringExtensionFunctions : IXsltContextFunction
             if (args[0] is string)
             {
                 inputString = Convert.ToString(args[0]);
-                // Strings with a '.' or ',' are converted with the current culture, so "1.5" may
-                // throw or misparse where the decimal separator is a comma.
+                // A ',' is taken as the decimal separator, like '.'; the number is converted with
+                // the invariant culture.
                 if (inputString.Contains(".") || inputString.Contains(",") || Double.TryParse(inputString, out result))
                 {
-                    result = Convert.ToDouble(inputString);
+                    result = Convert.ToDouble(inputString.Replace(',', '.'), CultureInfo.InvariantCulture);
                 }
                 else if (inputString.Contains("@"))
                 {
