@@ -119,38 +119,37 @@ namespace ServiceApplication.Check.CheckMath
         }
 
         /// <summary>
-        /// Unlike ErrorControl, bands here include the lower bound and exclude the upper, and
-        /// values below 0.2 or above 0.5 never throw: below 0.2 keeps 0.94, 0.5 and above give 0.7.
-        /// So 0.25 gives 0.93 here but the same value in ErrorControl also gives 0.93 only by its
-        /// own rule.
+        /// Bands exclude the lower bound and include the upper, as in ErrorControl, but values
+        /// above 0.5 never throw: up to 0.2 gives 0.94, above 0.4 gives 0.7.
+        /// So 0.25 gives 0.93, 0.33 gives 0.91 and 0.4 gives 0.82 in both.
         /// </summary>
         public static void GetAccuracyLimits(double alphaP, double specifiedAccuracy, out double gammaK, out double resultAccuracyLimit)
         {
             double koef = 0.94;
 
-            if (alphaP >= 0.2 && alphaP < 0.25)
+            if (alphaP <= 0.2)
             {
                 koef = 0.94;
             }
-            else if (alphaP >= 0.25 && alphaP < 0.33)
+            else if (alphaP > 0.2 && alphaP <= 0.25)
             {
                 koef = 0.93;
             }
-            else if (alphaP >= 0.33 && alphaP < 0.4)
+            else if (alphaP > 0.25 && alphaP <= 0.33)
             {
                 koef = 0.91;
             }
-            else if (alphaP >= 0.4 && alphaP < 0.5)
+            else if (alphaP > 0.33 && alphaP <= 0.4)
             {
                 koef = 0.82;
             }
-            else if (alphaP >= 0.5)
+            else if (alphaP > 0.4)
             {
                 koef = 0.7;
             }
 
             gammaK = koef;
-            // Factor is always applied: accuracy 0.5 with alphaP 0.45 gives 0.41.
+            // Factor is always applied: accuracy 0.5 with alphaP 0.45 gives 0.35.
             resultAccuracyLimit = koef * specifiedAccuracy;
         }
     }
