@@ -217,6 +217,7 @@ namespace ServiceApplication.Check.Common
                 mTextId = id;
                 mTextValue = text;
                 tbValue.Text = mTextValue;
+                mValid = true;
                 Database.Instance.Close(this);
             }
         }
