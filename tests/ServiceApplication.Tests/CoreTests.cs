@@ -161,6 +161,26 @@ namespace ServiceApplication.Tests
             Directory.Delete(dir, true);
         }
     
+        // A job of no steps (0 of 0, e.g. an empty archive) shows in the status bar.
+        [Fact]
+        public void StatusOfAJobWithNoStepsIsShown()
+        {
+            Guid id = Guid.NewGuid();
+            Statuses.Instance.Show(0, 0, "Страниц нет", id);
+            try
+            {
+                using (var bar = new StatusStrip())
+                {
+                    Statuses.Instance.Sync(bar);
+                    Assert.Contains(bar.Items.Cast<ToolStripItem>(), i => i.Text == "Страниц нет");
+                }
+            }
+            finally
+            {
+                Statuses.Instance.Remove(id);
+            }
+        }
+
         [Fact]
         public void SecondInstanceIsRefused()
         {
