@@ -42,6 +42,15 @@ namespace ServiceApplication.Tests.CheckMath
         }
 
         [Fact]
+        public void RadarAccuracyMargin_UsesTheBandsOfErrorControl()
+        {
+            // alphaP 0.3 lies in ErrorControl's 0.91 band: 0.5 % becomes 0.455 %.
+            double gammaK, acc;
+            MathRadar.GetAccuracyLimits(0.3, 0.5, out gammaK, out acc);
+            Assert.Equal(0.455, acc, 9);
+        }
+
+        [Fact]
         public void StandardManometerTemperatureCorrection_FollowsClassAndLimit()
         {
             // Class 0.15 (< 0.3), urv 1000 (< 3000): (20 - 25) * 400 * 0.0004 * 500 / 1000 = -0.4.
