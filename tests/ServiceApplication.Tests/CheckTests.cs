@@ -143,6 +143,30 @@ namespace ServiceApplication.Tests
             return (Guid)Query("check_devices", string.Format("select * from check_devices where serialNumber = '{0}';", serial)).Rows[0]["deviceId"];
         }
 
+        // Выпадающий список единиц, закрытый без выбора (Esc, щелчок мимо), оставляет единицы прибора.
+        [Fact]
+        public void UnitsDropDownClosedWithoutAChoiceKeepsTheUnits()
+        {
+            Assert.Equal(HartUnits.bars, new HartUnitsTypeEditor().EditValue(null, new DropDown(mScreen), HartUnits.bars));
+        }
+
+        // Служба выпадающих списков сетки свойств: список показывается и закрывается без щелчка.
+        private sealed class DropDown : IServiceProvider, System.Windows.Forms.Design.IWindowsFormsEditorService
+        {
+            private readonly Form mForm;
+            public DropDown(Form form) { mForm = form; }
+            public object GetService(Type serviceType) { return this; }
+            public void DropDownControl(Control control)
+            {
+                mForm.Controls.Add(control);
+                mForm.Show();
+                Pause(100);
+                mForm.Controls.Remove(control);
+            }
+            public void CloseDropDown() { }
+            public DialogResult ShowDialog(Form dialog) { return DialogResult.Cancel; }
+        }
+
         [Fact]
         public void LoginRefusesWrongPasswordAndLetsTheSeededAdministratorIn()
         {
