@@ -1777,7 +1777,9 @@ namespace ServiceApplication.Devices.m518module {
                                 Sleep(100);
                             }
                         }
-                        Vars.Pmeas.SubValues["Value"].Value = sum / okCount;
+                        if (okCount > 0) {
+                            Vars.Pmeas.SubValues["Value"].Value = sum / okCount;
+                        }
                     }
                     
                 }
