@@ -163,6 +163,8 @@ namespace ServiceApplication.Devices.m515sa.InternalControls.HermTest
             {
                 if (mLibObject.Driver.Wait(50000, mLibObject.InstanceName))
                 {
+                    try
+                    {
                     double val;
                     if (mLibObject.Driver.MeasurePressure(mRangeUrv, out val) == PKDE.Success)
                     {
@@ -176,7 +178,11 @@ namespace ServiceApplication.Devices.m515sa.InternalControls.HermTest
                             mStarted = true;
                         }
                     }
+                    }
+                    finally
+                    {
                     mLibObject.Driver.Release();
+                    }
                 }
                 if (mStarted && (mCurrentTime - mTestStart).TotalSeconds >= SavedContainer<Options>.Instance.HermTest.TimeInterval)
                 {
