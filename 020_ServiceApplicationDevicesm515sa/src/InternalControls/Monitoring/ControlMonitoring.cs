@@ -179,6 +179,8 @@ namespace ServiceApplication.Devices.m515sa.InternalControls.Monitoring
             {
                 if (mLibObject.Driver.Wait(50000, mLibObject.InstanceName))
                 {
+                    try
+                    {
                     double val;
                     if (mLibObject.Driver.MeasurePressure(mRangeUrv, out val) == PKDE.Success)
                     {
@@ -186,7 +188,11 @@ namespace ServiceApplication.Devices.m515sa.InternalControls.Monitoring
                         mReadedValue = mLibObject.Vars.Pmeas.SubValues["Value"].Value;
                         mReaded = true;
                     }
+                    }
+                    finally
+                    {
                     mLibObject.Driver.Release();
+                    }
                 }
                 mLibObject.Sleep(50);
             }
