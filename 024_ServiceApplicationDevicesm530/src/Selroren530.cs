@@ -275,12 +275,18 @@ namespace ServiceApplication.Devices.m530
 				{
 					if (mLockSem.WaitOne())
 					{
+						try
+						{
 						Core.Statuses.Instance.SetMessage(string.Format("{0}: Отключение порта", mInstanceName));
 						mDevice.Disconnect();//приступаем к освобождению компорта
 						exchangeResult = ExchangeResult.With(ExchangeResult.Codes.Success);
 
 						Core.Statuses.Instance.SetMessage(string.Format("{0}: Порт отключён", mInstanceName));
+						}
+						finally
+						{
 						mLockSem.Release();
+						}
 					}
 					else
 					{
@@ -498,6 +504,8 @@ namespace ServiceApplication.Devices.m530
 			//============
 			if(mLockSem.WaitOne(5000, false))
 			{
+				try
+				{
 				double deviation;
 				CommandStatus result = mDevice.GetPressure(out deviation);
 				if(result == CommandStatus.Ok)
@@ -518,7 +526,11 @@ namespace ServiceApplication.Devices.m530
 					}
 					mReady = res;
 				}
+				}
+				finally
+				{
 				mLockSem.Release();
+				}
 			}
 
 			return mReadyEnabled && res;
@@ -683,8 +695,14 @@ namespace ServiceApplication.Devices.m530
 			if (mLockSem.WaitOne(5000, false))
 			{
 				// Called while the semaphore is held, as Gen requires.
+				try
+				{
 				Gen(false);
+				}
+				finally
+				{
 				mLockSem.Release();
+				}
 			}
 		}
 
