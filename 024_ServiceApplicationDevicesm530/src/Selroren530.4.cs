@@ -127,6 +127,8 @@ namespace ServiceApplication.Devices.m530
 					{
 						if (mLockSem.WaitOne(10 * 1000, false))
 						{
+							try
+							{
 							LoadPoint valueRes;
 							double deviation;
                             CommandStatus result = mDevice.GetPressure(out deviation);
@@ -141,7 +143,11 @@ namespace ServiceApplication.Devices.m530
 
 								res = true;
 							}
+							}
+							finally
+							{
 							mLockSem.Release();
+							}
 						}
 						else
 						{
