@@ -77,6 +77,8 @@ namespace ServiceApplication.Devices.m530
 				// 10 s timeout. Gen is called inside because it does not lock on its own.
 				if (mLockSem.WaitOne(10*1000, false))
 				{
+					try
+					{
 					Core.Statuses.Instance.SetMessage(string.Format("{0}: Установка давления {1} {2}", mInstanceName, value.Value, GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToString(value.Units)));
 					
 					LoadPoint inputPressureInternal = UnitsConvertor.Convert(value, HartUnits.kilopascals);
@@ -108,7 +110,11 @@ namespace ServiceApplication.Devices.m530
 						Core.Statuses.Instance.SetMessage(string.Format("{0}: Ошибка при проверке диапазона", mInstanceName));
 					}
 
+					}
+					finally
+					{
 					mLockSem.Release();
+					}
 				}
 				else
 				{
@@ -253,6 +259,8 @@ namespace ServiceApplication.Devices.m530
 				//блокируем процессы, так как есть циклические повторные вызовы функции измерения
 				if (mLockSem.WaitOne())
 				{
+					try
+					{
 					List<double> userUpper, userLower;
 					CommandStatus result = mDevice.GetRanges(mUseInternalModule, out userUpper, out userLower);
 					int app = -1;
@@ -280,7 +288,11 @@ namespace ServiceApplication.Devices.m530
 						}
 					}
 
+					}
+					finally
+					{
 					mLockSem.Release();
+					}
 				}
 				else
 				{
@@ -303,6 +315,8 @@ namespace ServiceApplication.Devices.m530
 			{
 				if (mLockSem.WaitOne())
 				{
+					try
+					{
 					bool cur;
 					// OnKeyVent appears to toggle and report the state; a second press is sent
 					// only when the state differs from the requested one.
@@ -322,7 +336,11 @@ namespace ServiceApplication.Devices.m530
 						}
 					}
 
+					}
+					finally
+					{
 					mLockSem.Release();
+					}
 				}
 				else
 				{
