@@ -48,11 +48,17 @@ namespace ServiceApplication.Devices.m530
 						string serialNumber;
 						if(mLockSem.WaitOne(5000, false))
 						{
+							try
+							{
 							if(mDevice.GetSerialNumber(out serialNumber) == CommandStatus.Ok)
 							{
 								result = string.Format("{0} {1}", valueName, serialNumber);
 							}
+							}
+							finally
+							{
 							mLockSem.Release();
+							}
 						}
 					}
 				}
