@@ -601,6 +601,28 @@ namespace ServiceApplication.Tests
         }
 
         [Fact]
+        public void M515_ArchiveFindsTheVariationOnAPageInMegapascals()
+        {
+            WithKeys(() =>
+            {
+                var lib = M515();
+                var archive = new Devices.m515sa.InternalControls.Archive.ControlArchive(lib);
+                using (Show(archive))
+                {
+                    // By the difference of errors: each point on the way down meets its point on the way up.
+                    Field<ComboBox>(archive, "cbVariationCalcMethod").SelectedIndex = 2;
+                    Click(Field<Button>(archive, "bReadArchive"));
+                    var pages = Field<DataGridView>(archive, "dgvPages");
+                    Pump(() => Field<Button>(archive, "bReadArchive").Enabled && pages.DataSource != null);
+                    var doc = Field<System.Xml.XmlDocument>(archive, "mArchiveDocument");
+                    // The 0.008 mA more on the way down is 0.05 % of the 16 mA span.
+                    Assert.Equal("0.05", doc.SelectSingleNode("/data/devices/device[serialNumber='1002']/checks/check/data/data/results/variation/max").InnerText);
+                }
+                lib.Dispose();
+            }, new Devices.m515sa.Classes.PluginInfo().Guid, M515Key);
+        }
+
+        [Fact]
         public void M515_SetupZeroesScalesAndResetsTheModule()
         {
             Environment.SetEnvironmentVariable("PKD501_SIM_PRESSURE", "100");
