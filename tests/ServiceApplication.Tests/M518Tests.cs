@@ -475,6 +475,17 @@ namespace ServiceApplication.Tests
         }
 
         [Fact]
+        public void Measuring_APressureOverTheModuleLimitIsNotReportedAsRead()
+        {
+            // 250 kPa is over the module's 240 kPa: the reading comes with its invalid flag.
+            using (var bench = new M518Bench("--pressure 250"))
+            {
+                bench.Connect();
+                Assert.False(bench.Module.GetValue(Variable.PressureId));
+            }
+        }
+
+        [Fact]
         public void CalibrationData_SettingsGoThroughTheDataBlockToAnotherInstance()
         {
             // The settings are saved in the calibration data block, a database table.
