@@ -50,18 +50,24 @@ namespace ServiceApplication.Devices.m520.InternalControls.StructureEditors
             foreach (DataRow row in mTable.Rows)
             {
                 ArchiveCheckDataTransducerRow tmp = new ArchiveCheckDataTransducerRow();
-                // An emptied cell holds DBNull, on which Convert throws InvalidCastException.
-                tmp.Point = Convert.ToSingle(row["point"]);
-                tmp.DeviceValue = Convert.ToSingle(row["deviceValue"]);
-                tmp.StandardPressure = Convert.ToSingle(row["standardPressure"]);
-                tmp.DeviceOutput = Convert.ToSingle(row["deviceOutput"]);
-                tmp.Time = Convert.ToDateTime(row["time"]);
-                tmp.Error = Convert.ToSingle(row["error"]);
-                tmp.Variation = Convert.ToSingle(row["variation"]);
+                // An emptied cell holds DBNull, which is read as zero; an empty time is read as
+                // 1970-01-01, the zero of the stored seconds (DateTime.MinValue does not fit them).
+                tmp.Point = Convert.ToSingle(CellValue(row, "point"));
+                tmp.DeviceValue = Convert.ToSingle(CellValue(row, "deviceValue"));
+                tmp.StandardPressure = Convert.ToSingle(CellValue(row, "standardPressure"));
+                tmp.DeviceOutput = Convert.ToSingle(CellValue(row, "deviceOutput"));
+                tmp.Time = row.IsNull("time") ? new DateTime(1970, 1, 1) : Convert.ToDateTime(row["time"]);
+                tmp.Error = Convert.ToSingle(CellValue(row, "error"));
+                tmp.Variation = Convert.ToSingle(CellValue(row, "variation"));
                 obj[i++] = tmp;
             }
             return res;
         }
         #endregion
+
+        private static object CellValue(DataRow row, string columnName)
+        {
+            return row.IsNull(columnName) ? null : row[columnName];
+        }
     }
 }
