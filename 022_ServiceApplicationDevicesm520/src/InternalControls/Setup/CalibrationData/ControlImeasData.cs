@@ -502,8 +502,8 @@ namespace ServiceApplication.Devices.m520.InternalControls.Setup.CalibrationData
             {
                 var row = mDataset.Tables["coeffs"].Rows[i];
                 float value = Convert.ToSingle(row["value"]);
-                // Convert.ToUInt32 throws on a negative or too large code and on an empty cell.
-                // Nothing here catches that, so the exception leaves the click handler.
+                // Convert.ToUInt32 throws on a negative or too large code and on an empty cell;
+                // the write click catches it.
                 UInt32 codeI = Convert.ToUInt32(row["codeI"]);
                 UInt32 codeT = Convert.ToUInt32(row["codeT"]);
                 int temperature = Convert.ToInt32(row["temperature"]);
@@ -560,8 +560,16 @@ namespace ServiceApplication.Devices.m520.InternalControls.Setup.CalibrationData
         void bWriteCoeffs_Click(object sender, EventArgs e)
         {
             // This runs on the UI thread before queuing, so the device gets the table exactly as
-            // it stood at the click.
-            GuiToCoeffs();
+            // it stood at the click. A cell that does not convert is logged and nothing is written.
+            try
+            {
+                GuiToCoeffs();
+            }
+            catch (Exception ex)
+            {
+                ServiceApplication.Core.Logger.EventLogger.Instance.Log(ex);
+                return;
+            }
             mWorker.EnqueueAsyncMethod(() =>
             {
                 Statuses.Instance.Show(1, 2, "Запись данных...", mLibObject.StatusId);
