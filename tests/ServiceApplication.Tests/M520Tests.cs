@@ -25,6 +25,7 @@ using ServiceApplication.Devices.m520.InternalControls.Passwords;
 using ServiceApplication.Devices.m520.InternalControls.Presets;
 using ServiceApplication.Devices.m520.InternalControls.Remote;
 using ServiceApplication.Devices.m520.InternalControls.Setup.Parts;
+using ServiceApplication.Devices.m520.InternalControls.StructureEditors;
 using ServiceApplication.Hart;
 using ServiceApplication.Types;
 using Xunit;
@@ -354,6 +355,20 @@ namespace ServiceApplication.Tests
                 Assert.Equal(new[] { 34, 51 }, sessions.Select(s => s.Lines.Count));
                 Assert.True(sessions[1].Lines.Zip(sessions[1].Lines.Skip(1), (a, b) => a.TimeStamp < b.TimeStamp).All(x => x));
             }
+        }
+
+        [Fact]
+        public void M520_ArchivePointsWithEmptiedCellsAreSavedAsZero()
+        {
+            using var editor = new ManometerPointsEditor();
+            editor.SetValue(new ArchiveCheckData());
+            var table = Field<System.Data.DataTable>(editor, "mTable");
+            table.Rows[0]["deviceValue"] = 12.5f;
+            table.Rows[0]["point"] = DBNull.Value;
+            table.Rows[0]["time"] = DBNull.Value;
+            ArchiveCheckDataManometerRow row = new ArchiveCheckDataManometer(editor.GetValue())[0];
+            Assert.Equal(0f, row.Point);
+            Assert.Equal(12.5f, row.DeviceValue);
         }
 
         [Fact]
