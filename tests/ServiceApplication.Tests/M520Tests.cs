@@ -372,6 +372,16 @@ namespace ServiceApplication.Tests
         }
 
         [Fact]
+        public void M520_ArchiveCheckConditionsBelowFreezingAreShown()
+        {
+            using var editor = new CheckConditionsEditor();
+            var conditions = new ArchiveCheckConditions();
+            conditions.Temperature = -15f;
+            editor.SetValue(conditions);
+            Assert.Equal(-15f, editor.GetValue().Temperature);
+        }
+
+        [Fact]
         public void M520_RemoteScreenIsShownAndTouched()
         {
             using (var form = new FormMain())
