@@ -426,6 +426,22 @@ namespace ServiceApplication.Tests
             return rig;
         }
 
+        // Панель насоса до начала испытаний (перечислителя точек ещё нет): оператор выбирает точку
+        // в дереве и переключает ход - без исключения, выбранный ход остаётся.
+        [Fact]
+        public void PumpPanelTakesTheStrokeBeforeTheTestStarts()
+        {
+            var pump = (ServiceApplication.Devices.Pump.Pump)new ServiceApplication.Devices.Pump.Classes.PluginInfo().GetPluginInstance(mMain);
+            pump.Vars.Pstandard.XmlLoadSeries = Series();
+            Assert.Null(pump.Enum);
+            Control panel = pump.GetDataOperationControl();
+            var tree = Field<TreeView>(panel, "ltv1");
+            tree.SelectedNode = tree.Nodes[0];
+            Field<RadioButton>(panel, "rbRev").Checked = true;
+            Assert.True(Field<bool>(panel, "mReverseStroke"));
+            pump.ReturnDataOperationControl();
+        }
+
         // Метрологический запас: погрешность эталонов 0,25 % при допуске датчика 0,5 % даёт
         // AlphaP = 0,71 > 0,4 - строка проверки не проходит, дальше не пускают.
         [Fact]
