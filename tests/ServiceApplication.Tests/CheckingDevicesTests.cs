@@ -462,6 +462,33 @@ namespace ServiceApplication.Tests
             Assert.Single(fixedPoints);
         }
 
+        // Данные эталонного манометра с градуировкой: оператор отказывается пересчитать таблицу,
+        // сохранённые число делений и шаг остаются.
+        [Fact]
+        public void StandartManometerInfoKeepsStoredDivisionsWhenRecalculationIsDeclined()
+        {
+            var device = (StandartNs.StandartManometer)mMain.GetLibrary(new StandartNs.PluginInfo());
+            device.LoadFromXml("<data><step>20</step><divisionCount>250</divisionCount><graduationTable><DocumentElement>"
+                + "<graduation><point>0</point><value>0</value></graduation><graduation><point>120</point><value>120.5</value></graduation>"
+                + "<graduation><point>240</point><value>240</value></graduation></DocumentElement></graduationTable></data>");
+            var answerNo = new Timer { Interval = 100 };
+            answerNo.Tick += (s, e) =>
+            {
+                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
+                if (box != null)
+                {
+                    answerNo.Stop();
+                    box.DialogResult = DialogResult.No;
+                }
+            };
+            answerNo.Start();
+            device.GetCustomDataControl();
+            answerNo.Dispose();
+            Assert.Equal(250, device.DivisionCount);
+            Assert.Equal(20, device.Step);
+            device.ReturnCustomDataControl();
+        }
+
         [Fact]
         public void RelayRecordsContactSwitchingAndFixesEachPoint()
         {
