@@ -5,8 +5,7 @@ namespace ServiceApplication.Devices.SignalsBoard
     public class DriverUartInfoAnswerGetCalibrationDate : DriverUartAnswer
     {
         /// <summary>
-        /// Unlike the programming date answer, a bad date string here makes Convert.ToDateTime
-        /// throw FormatException instead of clearing Parsed.
+        /// Like the programming date answer, a bad date string clears Parsed.
         /// </summary>
         public DriverUartInfoAnswerGetCalibrationDate(byte[] recvBuffer, int length)
             : base(recvBuffer, length)
@@ -18,7 +17,9 @@ namespace ServiceApplication.Devices.SignalsBoard
                 if (mData.Length == 26)
                 {
                     string strVal = System.Text.Encoding.ASCII.GetString(mData, 0, 26);
-                    UpdateDate = Convert.ToDateTime(strVal);
+                    DateTime dateVal;
+                    Parsed = DateTime.TryParse(strVal, out dateVal);
+                    UpdateDate = dateVal;
                 }
                 else
                 {
