@@ -259,6 +259,15 @@ namespace ServiceApplication.Tests
         }
 
         [Fact]
+        public void TransducerEditPanelKeepsTheStoredVoltageOutput()
+        {
+            var device = (TransducerNs.Transducer)mMain.GetLibrary(new TransducerNs.PluginInfo());
+            device.LoadFromXml("<data><type>transducer</type><signalType>Voltage</signalType><firstSignalValue>1</firstSignalValue><lastSignalValue>5</lastSignalValue></data>");
+            device.GetCustomDataControl();
+            Assert.Equal(Hart.TransducerSignalType.Voltage, device.SignalType);
+        }
+
+        [Fact]
         public void TransducerFixesPointsFromOutputSignalAndComputesVariation()
         {
             var device = (TransducerNs.Transducer)mMain.GetLibrary(new TransducerNs.PluginInfo());
