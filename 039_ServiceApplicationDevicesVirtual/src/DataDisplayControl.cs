@@ -206,6 +206,10 @@ namespace ServiceApplication.Devices.VirtualDistanceController
           mPressureTo.Value,
           GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToString(mPressureTo.Units)
           );
+        if (mManualControlHidden == true)
+        {
+          bSetPressure_Click(bSetPressure, EventArgs.Empty);
+        }
       }
 
       // Abort is handled after both query blocks, so an abort in the same tick still leaves the
