@@ -201,6 +201,9 @@ namespace ServiceApplication.Devices.VirtualGen.ExternalControls.Calibration
                 bSetAngle.Text = string.Format("Изменёно от {0} {1} до {2} {3}", 
                     mSignalFrom.Value, GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToString(mSignalFrom.Units),
                     mSignalTo.Value, GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToString(mSignalTo.Units));
+
+                if (mManualControlHidden)
+                    bSetSignal_Click(bSetAngle, EventArgs.Empty);
             }
 
             // Checked after the query flags, so when an abort and a query arrive in the same tick
