@@ -260,6 +260,29 @@ namespace ServiceApplication.Tests
             }
         }
 
+        // Автоповерка с сохранённой выдержкой 30 с: экран условий поверки её показывает и не
+        // затирает.
+        [Fact]
+        public void CheckConditionsKeepTheSavedReadyDelay()
+        {
+            Guid id = AddTransducer("SN-11");
+            Show(new SecondaryDevices(mLib, new[] { id }));
+            int savedDelay = CheckConfiguration.Instance.ReadyDelay;
+            CheckConfiguration.Instance.IsAutoCheck = true;
+            CheckConfiguration.Instance.ReadyDelay = 30;
+            try
+            {
+                var conditions = Show(new CheckConditions(mLib));
+                Assert.Equal(30m, Field<NumericUpDown>(conditions, "nReadyDelay").Value);
+                Assert.Equal(30, CheckConfiguration.Instance.ReadyDelay);
+            }
+            finally
+            {
+                CheckConfiguration.Instance.IsAutoCheck = false;
+                CheckConfiguration.Instance.ReadyDelay = savedDelay;
+            }
+        }
+
         [Fact]
         public void CheckHistoryListsTheSelectedDevice()
         {
