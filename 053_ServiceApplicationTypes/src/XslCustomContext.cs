@@ -304,7 +304,7 @@ internal class XPathStringExtensionFunctions : IXsltContextFunction
                     inputString = docContext.GetAttribute(inputString, "");
                     if (inputString != "")
                     {
-                        result = Convert.ToDouble(inputString);
+                        result = Convert.ToDouble(inputString.Replace(',', '.'), CultureInfo.InvariantCulture);
                     }
                 }
             }
