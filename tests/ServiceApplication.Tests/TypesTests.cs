@@ -73,6 +73,17 @@ namespace ServiceApplication.Tests.Types
         }
 
         [Fact]
+        public void Variable_ChosenUnitsReplaceTheSeriesUnits()
+        {
+            Variable var = new Variable(Variable.PressureId, "P", "Давление", new[] { HartUnits.kilopascals, HartUnits.megapascals });
+            // The series editor writes units "None" when its units selector is hidden.
+            var.XmlLoadSeries = new XmlDocument();
+            var.XmlLoadSeries.LoadXml("<data><range urv='100' lrv='0' units='None'/></data>");
+            var.UsedUnits = HartUnits.kilopascals;
+            Assert.Equal(HartUnits.kilopascals, var.UsedUnits);
+        }
+
+        [Fact]
         public void TaskReceiver_DropsANullTaskOnAFullQueue()
         {
             using (var form = new System.Windows.Forms.Form())
