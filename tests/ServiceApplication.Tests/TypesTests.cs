@@ -98,6 +98,19 @@ namespace ServiceApplication.Tests.Types
                 Assert.Equal(receiver.TaskMaxCount, done);
             }
         }
+
+        [Fact]
+        public void MonitorWorker_StartsAfterAStopThatFoundItIdle()
+        {
+            using (var monitor = new MonitorWorker())
+            {
+                // The start/stop button stops a monitor that may just have gone idle.
+                monitor.Stop();
+                M518Bench.Pump(200);
+                monitor.Start();
+                M518Bench.Until(() => monitor.State == MonitorWorker.States.Run, 5000, "monitoring runs");
+            }
+        }
     }
 
     [Collection("Types")]
