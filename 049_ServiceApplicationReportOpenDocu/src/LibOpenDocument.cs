@@ -134,9 +134,9 @@ namespace ServiceApplication.Report.OpenDocument
             int idx = -1;
             for (int i = 0; i < SavedContainer<Options>.Instance.ReportTemplates.Count; i++)
 			{
-                // This test has no "=", so key "act" also matches an entry for "action". Only the
-                // last match is removed.
-                if (SavedContainer<Options>.Instance.ReportTemplates[i].StartsWith(key))
+                // The test includes "=", so key "act" does not match an entry for "action". Only
+                // the last match is removed.
+                if (SavedContainer<Options>.Instance.ReportTemplates[i].StartsWith(key + "="))
                 {
                     idx = i;
                 }
