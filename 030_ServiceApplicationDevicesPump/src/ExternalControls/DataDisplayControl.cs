@@ -195,6 +195,11 @@ namespace ServiceApplication.Devices.Pump.ExternalControls
                 bSetPressure.Enabled = true;
                 bSetPressure.Text = string.Format("Давление изменено от {0} {1} до {2} {3}",
                                                   mPressureFrom.Value, GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToString(mPressureFrom.Units), mPressureTo.Value, GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToString(mPressureTo.Units));
+
+                if (mManualControlHidden)
+                {
+                    bSetPressure_Click(bSetPressure, EventArgs.Empty);
+                }
             }
 
             //прерывание процесса
