@@ -214,11 +214,17 @@ namespace ServiceApplication.Devices.NorviNo
                 {
                     if (mLockSem.WaitOne())
                     {
+                        try
+                        {
                         Statuses.Instance.SetMessage(String.Format("{0}: Отключение порта", mInstanceName));
                         mPpc3.Disconnect();
                         retval = ExchangeResult.With(ExchangeResult.Codes.Success);
                         Statuses.Instance.SetMessage(String.Format("{0}: Порт отключён", mInstanceName));
-                        mLockSem.Release();
+                        }
+                        finally
+                        {
+                            mLockSem.Release();
+                        }
                     }
                     else
                     {
@@ -560,8 +566,14 @@ namespace ServiceApplication.Devices.NorviNo
         {
             if (mLockSem.WaitOne(5000, false))
             {
+                try
+                {
                 mPpc3.Abort();
-                mLockSem.Release();
+                }
+                finally
+                {
+                    mLockSem.Release();
+                }
             }
         }
         #endregion
@@ -1362,6 +1374,8 @@ namespace ServiceApplication.Devices.NorviNo
             {
                 if (mLockSem.WaitOne(10000, false))
                 {
+                    try
+                    {
                     Statuses.Instance.SetMessage(String.Format("{0}: Установка единиц измерения {1}", mInstanceName, Vars.Pstandard.UsedUnits));
 
                     res = mPpc3.GetUnits(out lastUnits);
@@ -1380,7 +1394,11 @@ namespace ServiceApplication.Devices.NorviNo
                             }
                         }
                     }
-                    mLockSem.Release();
+                    }
+                    finally
+                    {
+                        mLockSem.Release();
+                    }
                 }
                 else
                 {
@@ -1405,10 +1423,16 @@ namespace ServiceApplication.Devices.NorviNo
 
                 if (mLockSem.WaitOne())
                 {
+                    try
+                    {
                     mPpc3.SetARange(range.Max(), Vars.Pstandard.UsedUnits, mMeasurementMode, RPTLocator.Auto);
                     Vars.Pstandard.SubValues["URV"].Value = range.Max();
                     Vars.Pstandard.SubValues["LRV"].Value = range.Min();
-                    mLockSem.Release();
+                    }
+                    finally
+                    {
+                        mLockSem.Release();
+                    }
                 }
                 else
                 {
@@ -1430,8 +1454,14 @@ namespace ServiceApplication.Devices.NorviNo
             {
                 if (mLockSem.WaitOne())
                 {
+                    try
+                    {
                     mPpc3.SetVent(enable);
-                    mLockSem.Release();
+                    }
+                    finally
+                    {
+                        mLockSem.Release();
+                    }
                 }
                 else
                 {
@@ -1896,6 +1926,8 @@ namespace ServiceApplication.Devices.NorviNo
                     {
                         if (mLockSem.WaitOne(10000, false))
                         {
+                            try
+                            {
 
 
                             LoadPoint pressure;
@@ -1908,7 +1940,11 @@ namespace ServiceApplication.Devices.NorviNo
                                 Vars.Pstandard.SubValues["Value"].Value = pressure.Value;
                                 retval = true;
                             }
-                            mLockSem.Release();
+                            }
+                            finally
+                            {
+                                mLockSem.Release();
+                            }
                         }
                         else
                         {
@@ -2377,6 +2413,8 @@ namespace ServiceApplication.Devices.NorviNo
             {
                 if (mLockSem.WaitOne(10000, false))
                 {
+                    try
+                    {
                     Statuses.Instance.SetMessage(String.Format("{0}: Установка единиц измерения {1}", mInstanceName, Vars.Pstandard.UsedUnits));
 
                     res = mPpc3.GetUnits(out lastUnits);
@@ -2395,7 +2433,11 @@ namespace ServiceApplication.Devices.NorviNo
                             }
                         }
                     }
-                    mLockSem.Release();
+                    }
+                    finally
+                    {
+                        mLockSem.Release();
+                    }
                 }
                 else
                 {
