@@ -854,6 +854,8 @@ namespace ServiceApplication.Devices.Agilent34401A
                 // sequence.
                 if (mLockSem.WaitOne(1000, false))
                 {
+                    try
+                    {
                  double value;
                     CommandStatus cmdStatus;
                     if (var == mVoltageDC)
@@ -882,7 +884,11 @@ namespace ServiceApplication.Devices.Agilent34401A
                         }
                     }
 
-                    mLockSem.Release();
+                    }
+                    finally
+                    {
+                        mLockSem.Release();
+                    }
                 }
                 else MessageBox.Show(mHostWindow.Win, string.Format("Не удалось захватить семафор в методе {0}", MethodInfo.GetCurrentMethod().Name));
             }
