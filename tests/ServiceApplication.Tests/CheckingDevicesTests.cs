@@ -429,6 +429,17 @@ namespace ServiceApplication.Tests
         }
 
         [Fact]
+        public void ManometerWithoutPointsIsNotCertified()
+        {
+            UseDatabase();
+            var device = (ManometerNs.IndustrialManometer)mMain.GetLibrary(new ManometerNs.PluginInfo());
+            SetCommon(device, 1.5);
+            device.SaveCheck();
+            Assert.False(device.CheckData.ResultsInfo.Success);
+            Assert.Contains("Зафиксированы не все поверочные точки.", device.CheckData.ResultsInfo.Comment);
+        }
+
+        [Fact]
         public void StandartManometerBuildsLoadPointsFromGraduationAboveLowerLimit()
         {
             var device = (StandartNs.StandartManometer)mMain.GetLibrary(new StandartNs.PluginInfo());
