@@ -25,6 +25,7 @@ namespace ServiceApplication.Tests
     public class CheckingTestMeter : DeviceBase, IDeviceMeasuring
     {
         public Variable Var;
+        public bool ZeroFails;
         public CheckingTestMeter(IHostWindow host, Guid varId, HartUnits units) : base(host)
         {
             Var = new Variable(varId, "V", "V", new HartUnits[] { units });
@@ -32,7 +33,7 @@ namespace ServiceApplication.Tests
         }
         public override DeviceAbilities Abilities { get { return DeviceAbilities.Zero; } }
         public bool GetValue(Guid varId) { return true; }
-        public bool SetZero(Guid varId) { return true; }
+        public bool SetZero(Guid varId) { if (ZeroFails) throw new TimeoutException(); return true; }
         public bool GetLastValue() { return true; }
         public bool SetUnits(HartUnits units) { return true; }
         public bool SetRange(Guid varId, LoadPoint urv, LoadPoint lrv) { return true; }
@@ -426,6 +427,22 @@ namespace ServiceApplication.Tests
             Assert.Equal(50.5, (double)row["scaleValue"]);
             Assert.Equal(0.7, (double)row["error"], 3);
             Assert.Single(fixedPoints);
+        }
+
+        [Fact]
+        public void ManometerZeroingThatFailsFreesTheMeasurer()
+        {
+            UseDatabase();
+            var device = (ManometerNs.IndustrialManometer)mMain.GetLibrary(new ManometerNs.PluginInfo());
+            device.LoadFromXml("<data><step>10</step><divisionCount>100</divisionCount><loads>" + Series(true, 0, 50, 100).DocumentElement.InnerXml + "</loads></data>");
+            SetCommon(device, 1.5);
+            device.CheckStateData = Stand(new CheckingTestMeter(mMain, Variable.PressureId, HartUnits.kilopascals) { ZeroFails = true }, null);
+            Control control = ShowCheck(device);
+            Call(control, "OnClick", Field<Button>(control, "bSetZero"), EventArgs.Empty);
+            for (int i = 0; i < 50 && Field<System.Threading.Thread>(control, "mSetZeroThread") != null; i++)
+                System.Threading.Thread.Sleep(100);
+            Assert.Null(Field<System.Threading.Thread>(control, "mSetZeroThread"));
+            Assert.True(device.CheckStateData.WaitPressureMeasurer(0, "test"));
         }
 
         [Fact]
