@@ -367,6 +367,31 @@ namespace ServiceApplication.Tests
         }
 
         [Fact]
+        public void M502_MemoryEditorRunsAReadClickedDuringAGainWrite()
+        {
+            WithKeys(() =>
+            {
+                var host = new VendorHost();
+                var lib = M502(host, "COM29");
+                using (var window = new Form())
+                {
+                    var memory = new Devices.m502.ControlMemory(host, lib);
+                    window.Controls.Add(memory);
+                    window.Show();
+                    Field<ComboBox>(memory, "cbModNumber").SelectedIndex = 15;
+                    // Read is clicked while the gain write is still running.
+                    Field<ComboBox>(memory, "cbMonitorGain").SelectedIndex = 0;
+                    Field<Button>(memory, "bWriteGain").PerformClick();
+                    Field<Button>(memory, "bRead").PerformClick();
+                    Pump(() => Field<bool>(memory, "readinfo"));
+                    window.Controls.Remove(memory);
+                    memory.Dispose();
+                }
+                lib.Dispose();
+            }, new Devices.m502.PluginInfo().Guid, M502Key);
+        }
+
+        [Fact]
         public void M502_DataOperationsReadTheMemoryIntoTheDatabaseShowItAndGiveTheNonlinearity()
         {
             WithDatabase(() => WithKeys(() =>
