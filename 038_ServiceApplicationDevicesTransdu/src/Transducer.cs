@@ -485,7 +485,7 @@ namespace ServiceApplication.Devices.Transducer
             out bool differenceValid, out bool dataPresented)
         {
             differenceValid = true;
-            dataPresented = true;
+            dataPresented = table.Rows.Count > 0;
             double point;
             double value;
             foreach (DataRow row in table.Rows)
