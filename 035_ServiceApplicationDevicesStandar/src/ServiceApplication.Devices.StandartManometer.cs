@@ -961,7 +961,7 @@ namespace ServiceApplication.Devices.StandartManometer
         public bool CheckFixedDataValid(DataTable table, string columnPoint, string columnValue, double epsilon, out bool differenceValid, out bool dataPresented)
         {
             differenceValid = true;
-            dataPresented = true;
+            dataPresented = table.Rows.Count > 0;
             double pointValue;
             double valueValue;
             foreach (DataRow row in table.Rows)
