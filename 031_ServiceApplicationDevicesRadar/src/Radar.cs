@@ -497,7 +497,7 @@ namespace ServiceApplication.Devices.Radar
         public bool CheckFixedDataValid(DataTable table, string columnPoint, string columnValue, double epsilon, out bool differenceValid, out bool dataPresented)
         {
             differenceValid = true;
-            dataPresented = true;
+            dataPresented = table.Rows.Count > 0;
 
             double point, value;
 
