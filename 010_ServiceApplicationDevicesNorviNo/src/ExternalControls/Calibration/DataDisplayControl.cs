@@ -167,7 +167,7 @@ namespace ServiceApplication.Devices.NorviNo.ExternalControls.Calibration
 				// stroke.
 				mReverseStroke = rbRev.Checked;
 
-				if(ltv1.SelectedNode != null)
+				if(ltv1.SelectedNode != null && mLibObject.Enum != null)
 				{
 					// A root node is a range, a child node is a point within its parent range.
 					if(ltv1.SelectedNode.Parent == null) 
