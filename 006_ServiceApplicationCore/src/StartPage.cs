@@ -280,8 +280,8 @@ namespace ServiceApplication.Core
                 {
                     if ( demoMode )
                     {
-                        bool sbonc = !pluginInfo.Tags.Contains( "use always" );
-                        Add( pluginInfo.Icon, pluginInfo.Name, pluginInfo.Description, pluginInfo.Group, "openlib", false, sbonc, new object[] { "IPluginInfo", pluginInfo } );
+                        bool isDisabled = !pluginInfo.Tags.Contains( "use always" );
+                        Add( pluginInfo.Icon, pluginInfo.Name, pluginInfo.Description, pluginInfo.Group, "openlib", false, isDisabled, new object[] { "IPluginInfo", pluginInfo } );
                     }
                     else
                     {
