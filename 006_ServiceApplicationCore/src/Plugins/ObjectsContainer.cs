@@ -141,10 +141,9 @@ namespace ServiceApplication.Core.Plugins
             // there is no match.
             foreach(var l in mObjectsList)
             {
-                var lib = l as ILibraryControl;
-                if (lib != null)
+                if (l != null)
                 {
-                    if (lib.InstanceName == instanceName) result = l;
+                    if (l.InstanceName == instanceName) result = l;
                 }
             }
             return result;
