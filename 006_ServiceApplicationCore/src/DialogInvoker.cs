@@ -90,8 +90,7 @@ namespace ServiceApplication.Core
             // The host form owns the dialog, so the dialog stays modal to it.
             invoked.Owner = mForm;
             DialogResult dialogResult = invoked.ShowDialog();
-            DialogInvokeResult ret = new DialogInvokeResult(dialogResult, invoked.Result);
-            return ret;
+            return new DialogInvokeResult(dialogResult, invoked.Result);
         }
     }
 }
