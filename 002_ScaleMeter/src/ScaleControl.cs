@@ -37,7 +37,7 @@ namespace ScaleMeter
         private Region invRegion = new Region();
         private const float arrowLength = 0.7f;
         private const float arrowCoeff = 1;
-        private double mMinPointerStep = (double) 0.1f;
+        private double mMinPointerStep = 0.1f;
         private ValueChangeHandler ValueChangeEvent;
         private string mFormatTrickValue = "{0:F1}";
         private int mMarginLeft;
@@ -962,8 +962,7 @@ namespace ScaleMeter
         {
             // Linear map from the value range onto the label range: values 0..2 with labels 0..100
             // turn 1.0 into 50.
-            double result = (value - mValueStart) * (mTrickValueEnd - mTrickValueStart) / (mValueEnd - mValueStart) + mTrickValueStart;
-            return result;
+            return (value - mValueStart) * (mTrickValueEnd - mTrickValueStart) / (mValueEnd - mValueStart) + mTrickValueStart;
         }
 
         /// <summary>
