@@ -25,12 +25,10 @@ namespace MChart2
 		/// </summary>
 		protected override string GetString(double min, double max, double value)
 		{
-			string s = string.Empty;
 			// The value is DateTime ticks as produced by ChartSerie.GetMinMax; rounding to Int64
 			// must stay within the DateTime tick range or the constructor throws.
 			DateTime dt = new DateTime(Convert.ToInt64(value));
-			s = string.Format(mFormat, dt);
-			return s;
+			return string.Format(mFormat, dt);
 		}
 
 		/// <summary>
