@@ -271,7 +271,7 @@ namespace ServiceApplication.DB.SQLite
                     * т.к. SQLiteCommandBuilder не поддерживает данную возможность
                     * */
 
-                    SQLiteCommand updCmd = new SQLiteCommand(mConnectDB);
+                    SQLiteCommand delCmd = new SQLiteCommand(mConnectDB);
                     string delText = "delete from " + dataSet.Tables[tableName].TableName + " where ";
 
                     string whe = string.Empty;
@@ -281,16 +281,16 @@ namespace ServiceApplication.DB.SQLite
                             whe += " and ";
 
                         whe += String.Format("{0} = @{1}", col.ColumnName.ToLower(), col.ColumnName);
-                        updCmd.Parameters.Add("@" + col.ColumnName, Type2DbType(col.DataType), 40, col.ColumnName);
+                        delCmd.Parameters.Add("@" + col.ColumnName, Type2DbType(col.DataType), 40, col.ColumnName);
                     }
 
                     delText += whe + ";";
 
-                    updCmd.CommandText = delText;
+                    delCmd.CommandText = delText;
 
-                    updCmd.Transaction = mTrans;
+                    delCmd.Transaction = mTrans;
 
-                    dataAdapter.DeleteCommand = updCmd;
+                    dataAdapter.DeleteCommand = delCmd;
                 }
 
                 // Fill runs only after all commands are configured; the rows were cleared above so
