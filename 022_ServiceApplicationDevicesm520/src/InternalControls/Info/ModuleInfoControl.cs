@@ -68,8 +68,8 @@ namespace ServiceApplication.Devices.m520.InternalControls.Info
             info.AppendFormat("Метран-518 [{0}]\n", mi.BasicInfo.ShortAddr);
             info.AppendFormat("Серийный номер: {0}\n", mi.BasicInfo.SerialNumber);
             info.AppendFormat("Тип: {0}, {1}, {2}\n", mi.BasicInfo.Name,
-                                                     GlobalEnumConverter.Conv(typeof(RangeType)).ConvertToString((object)(RangeType)(byte)mi.BasicInfo.ModuleType),
-                                                     GlobalEnumConverter.Conv(typeof(ModuleDeviceType)).ConvertToString((object)(ModuleDeviceType)(byte)mi.BasicInfo.DeviceType));
+                                                     GlobalEnumConverter.Conv(typeof(RangeType)).ConvertToString((RangeType)(byte)mi.BasicInfo.ModuleType),
+                                                     GlobalEnumConverter.Conv(typeof(ModuleDeviceType)).ConvertToString((ModuleDeviceType)(byte)mi.BasicInfo.DeviceType));
 
             info.Append("Диапазон: ");
             // Decimal places kept for every range bound, e.g. 0.1234567 becomes 0.12346.
@@ -163,8 +163,8 @@ namespace ServiceApplication.Devices.m520.InternalControls.Info
             info.AppendFormat("Метран-518 [{0}]\n", mi.BasicInfo.ShortAddr);
             info.AppendFormat("Серийный номер: {0}\n", mi.BasicInfo.SerialNumber);
             info.AppendFormat("Тип: {0}, {1}, {2}\n", mi.BasicInfo.Name,
-                                                     GlobalEnumConverter.Conv(typeof(RangeType)).ConvertToString((object)(RangeType)(byte)mi.BasicInfo.ModuleType),
-                                                     GlobalEnumConverter.Conv(typeof(ModuleDeviceType)).ConvertToString((object)(ModuleDeviceType)(byte)mi.BasicInfo.DeviceType));
+                                                     GlobalEnumConverter.Conv(typeof(RangeType)).ConvertToString((RangeType)(byte)mi.BasicInfo.ModuleType),
+                                                     GlobalEnumConverter.Conv(typeof(ModuleDeviceType)).ConvertToString((ModuleDeviceType)(byte)mi.BasicInfo.DeviceType));
 
             info.Append("Диапазон: ");
             int roundness = 5;
