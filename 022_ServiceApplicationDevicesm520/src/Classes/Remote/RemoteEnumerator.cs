@@ -34,8 +34,7 @@ namespace ServiceApplication.Devices.m520.Classes.Remote
             Selroren520List list = new Selroren520List();
             list.CollectData();
 
-            Selroren520Info[] Selroren520Info = list.Devices;
-            return Selroren520Info;
+            return list.Devices;
         }
 
         #region IDisposable Members
