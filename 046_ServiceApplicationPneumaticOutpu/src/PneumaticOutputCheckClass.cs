@@ -66,28 +66,28 @@ namespace ServiceApplication.PneumaticOutputCheck
         /// <summary>
         /// Текущий контрол
         /// </summary>
-        private Control mСontrol;
+        private Control mControl;
 
-        public bool IsControlValid => mСontrol != null;
+        public bool IsControlValid => mControl != null;
 
         public Control Control
         {
-            get => mСontrol;
+            get => mControl;
             set
             {
                 // Assigning the control already held does nothing, so a shown control is never
                 // disposed while it is still in use.
-                if (mСontrol != value)
+                if (mControl != value)
                 {
                     // The previous control is disposed before it is replaced, so callers must not
                     // reuse it after assigning a new one.
                     if(IsControlValid)
-                        mСontrol.Dispose();
-                    mСontrol = value;
+                        mControl.Dispose();
+                    mControl = value;
                     // Assigning null only clears the viewer and shows nothing. Without a library
                     // object the control is stored but not shown.
                     if (IsControlValid && IsLibObjectValid)
-                        mLibObject.ShowNextControl(mСontrol);
+                        mLibObject.ShowNextControl(mControl);
                 }
             }
         }
@@ -108,9 +108,9 @@ namespace ServiceApplication.PneumaticOutputCheck
         public void Dispose()
         {
             if (IsControlValid)
-                mСontrol.Dispose();
+                mControl.Dispose();
             // The library object is kept; only the current control is released.
-            mСontrol = null;
+            mControl = null;
         }
     }
 }
