@@ -362,21 +362,21 @@ namespace ServiceApplication.PneumaticOutputCheck.Data
         {
             get
             {
-                LoadPoint urvResult = null, lrvResult = null, tempLrv = null;
+                LoadPoint urvResult = null, deviceUrv = null, deviceLrv = null;
                 Guid loopGuid = Guid.Empty;
                 bool electricDevice;
                 foreach (ICheckingDevice checkingDevice in CheckingDeviceList)
                 {
-                    // The third out parameter is the URV; it is stored in lrvResult. The unit
+                    // The third out parameter is the URV; it is stored in deviceUrv. The unit
                     // check runs for every device, electric or not, and it uses the previous
                     // maximum's units.
-                    electricDevice = checkingDevice.GetElectricParameters(out loopGuid, out tempLrv, out lrvResult);
+                    electricDevice = checkingDevice.GetElectricParameters(out loopGuid, out deviceLrv, out deviceUrv);
                     // If the output units differ between devices, no common limit exists and null
                     // is returned. GetIsRangesCorrect turns that null into an error message.
-                    if (urvResult != null && lrvResult.Units != urvResult.Units) return null;
+                    if (urvResult != null && deviceUrv.Units != urvResult.Units) return null;
                     if (electricDevice)
                     {
-                        if (urvResult == null || urvResult < lrvResult) urvResult = lrvResult;
+                        if (urvResult == null || urvResult < deviceUrv) urvResult = deviceUrv;
                     }
                 }
                 return urvResult;
@@ -390,21 +390,21 @@ namespace ServiceApplication.PneumaticOutputCheck.Data
         {
             get
             {
-                LoadPoint urvResult = null, lrvResult = null, tempLrv = null;
+                LoadPoint lrvResult = null, deviceUrv = null, deviceLrv = null;
                 Guid loopGuid = Guid.Empty;
                 bool electricDevice;
                 foreach (ICheckingDevice checkingDevice in CheckingDeviceList)
                 {
-                    // tempLrv receives the LRV and lrvResult the URV. The unit check compares this
+                    // deviceLrv receives the LRV and deviceUrv the URV. The unit check compares this
                     // device's URV units with the current minimum's units.
-                    electricDevice = checkingDevice.GetElectricParameters(out loopGuid, out tempLrv, out lrvResult);
-                    if (urvResult != null && lrvResult.Units != urvResult.Units) return null;
+                    electricDevice = checkingDevice.GetElectricParameters(out loopGuid, out deviceLrv, out deviceUrv);
+                    if (lrvResult != null && deviceUrv.Units != lrvResult.Units) return null;
                     if (electricDevice)
                     {
-                        if (urvResult == null || urvResult > tempLrv) urvResult = tempLrv;
+                        if (lrvResult == null || lrvResult > deviceLrv) lrvResult = deviceLrv;
                     }
                 }
-                return urvResult;
+                return lrvResult;
             }
         }
         /// <summary>
