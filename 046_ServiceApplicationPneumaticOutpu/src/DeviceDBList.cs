@@ -285,7 +285,7 @@ namespace ServiceApplication.PneumaticOutputCheck
                 // confirms with OK.
                 if (this.IsSelectedOneOrMoreDevice && MessageBox.Show(mLibObject.HostWindow.Win, "Вы действительно хотите удалить выбранные приборы и все их поверки?\nОперация необратима!", "Подтверждение удаления информации", MessageBoxButtons.OKCancel, MessageBoxIcon.Question) == DialogResult.OK)
                 {
-                    if ((bool)Database.Instance.Open(this))
+                    if (Database.Instance.Open(this))
                     {
                         // Checks are deleted before the instruments that own them. Running the two
                         // queries in the other order would remove the instruments first.
@@ -467,7 +467,7 @@ namespace ServiceApplication.PneumaticOutputCheck
         {
             try
             {
-                if ((bool)Database.Instance.Open(this))
+                if (Database.Instance.Open(this))
                 {
                  Database.Instance.GetTable(QueuryFactory.CreateCheckVocabularyQueury(new Database.VocabularyItemTypes[] {Database.VocabularyItemTypes.Model,Database.VocabularyItemTypes.Site}),
                          mDataSet, "check_vocabulary");
