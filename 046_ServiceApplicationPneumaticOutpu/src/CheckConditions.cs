@@ -276,19 +276,19 @@ namespace ServiceApplication.PneumaticOutputCheck
                 if (mLibObject.CheckSchema.AmbientConditionsMeasurer.Device.SupportedSignals.Contains(Variable.PressureId)) {
                     bool l_readResult = mLibObject.CheckSchema.AmbientConditionsMeasurer.Device.GetValue(Variable.PressureId);
                     if (l_readResult) {
-                        l_pressureVariable = (Variable)mLibObject.CheckSchema.AmbientConditionsMeasurer.Device.GetVariable(Variable.PressureId);
+                        l_pressureVariable = mLibObject.CheckSchema.AmbientConditionsMeasurer.Device.GetVariable(Variable.PressureId);
                     }
                 }
                 if (mLibObject.CheckSchema.AmbientConditionsMeasurer.Device.SupportedSignals.Contains(Variable.HumidityId)) {
                     bool l_readResult = mLibObject.CheckSchema.AmbientConditionsMeasurer.Device.GetValue(Variable.HumidityId);
                     if (l_readResult) {
-                        l_humidityVariable = (Variable)mLibObject.CheckSchema.AmbientConditionsMeasurer.Device.GetVariable(Variable.HumidityId);
+                        l_humidityVariable = mLibObject.CheckSchema.AmbientConditionsMeasurer.Device.GetVariable(Variable.HumidityId);
                     }
                 }
                 if (mLibObject.CheckSchema.AmbientConditionsMeasurer.Device.SupportedSignals.Contains(Variable.TemperatureId)) {
                     bool l_readResult = mLibObject.CheckSchema.AmbientConditionsMeasurer.Device.GetValue(Variable.TemperatureId);
                     if (l_readResult) {
-                        l_temperatureVariable = (Variable)mLibObject.CheckSchema.AmbientConditionsMeasurer.Device.GetVariable(Variable.TemperatureId);
+                        l_temperatureVariable = mLibObject.CheckSchema.AmbientConditionsMeasurer.Device.GetVariable(Variable.TemperatureId);
                     }
                 }
                 // Constructor order is humidity, temperature, pressure. It differs from the read
