@@ -82,7 +82,7 @@ namespace ServiceApplication.PneumaticOutputCheck
                 mLibObject.CheckSchema.InputSignalMeasurer.Device.GetValue(mLibObject.CheckSchema.InputSignalGuid);
                 mLibObject.CheckSchema.ReleaseInputSignalMeasurer();               
             } // if
-            return ((IDeviceVariabled)mLibObject.CheckSchema.InputSignalMeasurer.Device).GetVariable(mLibObject.CheckSchema.InputSignalGuid);
+            return mLibObject.CheckSchema.InputSignalMeasurer.Device.GetVariable(mLibObject.CheckSchema.InputSignalGuid);
         }
 
         private void StoreInputSignalMeasure()
@@ -108,7 +108,7 @@ namespace ServiceApplication.PneumaticOutputCheck
                 mLibObject.CheckSchema.OutputSignalMeasurer.Device.GetValue(mLibObject.CheckSchema.OutputSignalGuid);
                 mLibObject.CheckSchema.ReleaseOutputSignalMeasurer();
             } // if
-            return ((IDeviceVariabled)mLibObject.CheckSchema.OutputSignalMeasurer.Device).GetVariable(mLibObject.CheckSchema.OutputSignalGuid);
+            return mLibObject.CheckSchema.OutputSignalMeasurer.Device.GetVariable(mLibObject.CheckSchema.OutputSignalGuid);
         }
 
         private void StoreOutputSignalMeasure()
