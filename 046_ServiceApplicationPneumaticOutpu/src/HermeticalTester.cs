@@ -237,7 +237,7 @@ namespace ServiceApplication.PneumaticOutputCheck
       lock (CurrentPressureLocker)
       {
         TestSignalMeasurer.GetValue(mLibObject.CheckSchema.InputSignalGuid);
-        var variable = ((IDeviceVariabled)TestSignalMeasurer).GetVariable(mLibObject.CheckSchema.InputSignalGuid);
+        var variable = TestSignalMeasurer.GetVariable(mLibObject.CheckSchema.InputSignalGuid);
         var currentPressure = new LoadPoint(variable.SubValues["Value"].Value, variable.UsedUnits);
         CurrentPressure = UnitsConvertor.Convert(currentPressure, TestCheckingDevice.CheckData.CommonInfo.Units);
       }
