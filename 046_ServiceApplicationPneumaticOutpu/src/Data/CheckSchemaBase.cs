@@ -69,7 +69,7 @@ namespace ServiceApplication.PneumaticOutputCheck.Data
             // InputSignalController, InputSignalMeasurer and AmbientConditionsMeasurer are
             // required here and throw if they are null. Output measurer, contact tester and
             // switcher are optional and are left unset when absent.
-            checkStateData.InputSignalController = (IDeviceController)InputSignalController.Device;
+            checkStateData.InputSignalController = InputSignalController.Device;
             checkStateData.InputSignalMeasurer = InputSignalMeasurer.Device;
             if (OutputSignalMeasurer != null)
             {
