@@ -190,8 +190,7 @@ namespace ServiceApplication.PneumaticOutputCheck
     {
       get
       {
-        var s = State;
-        switch (s)
+        switch (State)
         {
           case HermeticTestState.Running: return HermeticTestStateData.CurrentMessage;
         }
@@ -658,8 +657,6 @@ namespace ServiceApplication.PneumaticOutputCheck
 
     private ServiceApplication.Types.Classes.Task hermeticTest_TaskCreatingMethod()
     {
-      Task t = null;
-
       switch (State)
       {
         case HermeticTestState.PressureSetup:
@@ -687,8 +684,7 @@ namespace ServiceApplication.PneumaticOutputCheck
         // чтобы не думал, что он ещё установил давление
         mLibObject.CheckSchema.InputSignalController.Device.SetReady(false);
 
-        t = t ?? new Task(e => OnStop(EventArgs.Empty));
-        return t;
+        return new Task(e => OnStop(EventArgs.Empty));
       }
       return null;
     }
