@@ -288,7 +288,7 @@ namespace ServiceApplication.PneumaticOutputCheck
                     }
                     if (id != Guid.Empty)
                     {
-                        (mLibReport as Types.IReportBuilder).SelectFormatById(id);
+                        b.SelectFormatById(id);
                     }
                 }
                 else
@@ -389,7 +389,7 @@ namespace ServiceApplication.PneumaticOutputCheck
                         // Empty nodes are cleared after the type and hexdata nodes are added, so
                         // those added nodes go through the cleanup as well.
                         rpt.ClearEmptyNodes();
-                        (b).Build(doc, dev + "Протокол поверки");
+                        b.Build(doc, dev + "Протокол поверки");
                     }
                     if (sender == bMakeNotification)
                     {
@@ -406,17 +406,17 @@ namespace ServiceApplication.PneumaticOutputCheck
                         if (mCheckedDeviceSuitable)
                         {
                             typeNode.InnerText = "notification";
-                            (b).Build(doc, dev + "Свидетельство о поверке");
+                            b.Build(doc, dev + "Свидетельство о поверке");
                         }
                         else
                         {
                             typeNode.InnerText = "notification";
-                            (b).Build(doc, dev + "Извещение о непригодности");
+                            b.Build(doc, dev + "Извещение о непригодности");
                         }
                     }
                     if (sender == bSelectReportTemplate)
                     {
-                        (b).SelectTemplateFor(dev + "Протокол поверки");
+                        b.SelectTemplateFor(dev + "Протокол поверки");
                     }
                     if (sender == bSelectNotificationTemplate)
                     {
