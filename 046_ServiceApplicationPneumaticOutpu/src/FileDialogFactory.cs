@@ -10,7 +10,7 @@ namespace ServiceApplication.PneumaticOutputCheck
         /// </summary>
         public static OpenFileDialog CreateOpenXmlFileDialog()
         {
-            OpenFileDialog savedInfoFileDialog = new OpenFileDialog()
+            return new OpenFileDialog()
             {
                 AddExtension = true,
                 CheckFileExists = true,
@@ -23,7 +23,6 @@ namespace ServiceApplication.PneumaticOutputCheck
                 ShowReadOnly = true,
                 Title = "Выберите файл с данными"
             };
-            return savedInfoFileDialog;
         }
 
         /// <summary>
@@ -32,7 +31,7 @@ namespace ServiceApplication.PneumaticOutputCheck
         /// </summary>
         public static SaveFileDialog CreateSaveXmlFileDialog()
         {
-            SaveFileDialog saveFileDialog = new SaveFileDialog()
+            return new SaveFileDialog()
             {
                 AddExtension = true,
                 CheckPathExists = true,
@@ -41,7 +40,6 @@ namespace ServiceApplication.PneumaticOutputCheck
                 FilterIndex = 1,
                 OverwritePrompt = true
             };
-            return saveFileDialog;
         }
     }
 }
