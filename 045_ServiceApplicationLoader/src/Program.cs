@@ -45,11 +45,11 @@ namespace ServiceApplication.Loader
             var appPath = Path.GetDirectoryName(imagePath);
 
             var progName = System.Windows.Forms.Application.ProductName;
-            var cai = AppDomain.CurrentDomain.FriendlyName;
+            var domainName = AppDomain.CurrentDomain.FriendlyName;
             // The child domain is created with the product name as its friendly name, so when the
             // same executable runs again inside it, this branch starts the window instead of
             // spawning another domain.
-            if (cai == progName)
+            if (domainName == progName)
             {
                 ProgramRunner.Run();
             }
