@@ -29,12 +29,12 @@ namespace ServiceApplication.HtmlViewer
 		protected override Control MainControlCreate()
 		{
 			MainLibInterface main = new MainLibInterface(mHostWindow);
-			IHtmlViewer hrHub = main as IHtmlViewer;
-			if (hrHub != null)
+			IHtmlViewer viewer = main as IHtmlViewer;
+			if (viewer != null)
 			{
 				// Values set before the control exists are replayed here. Later ShowXmlXsl calls
 				// go straight to this control.
-				hrHub.ShowXmlXsl(mTitle, mXml, mXsl);
+				viewer.ShowXmlXsl(mTitle, mXml, mXsl);
 			}
 			return main;
 		}
