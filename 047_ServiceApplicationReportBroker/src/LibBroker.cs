@@ -202,16 +202,16 @@ namespace ServiceApplication.Report.Broker
         /// <param name="formats">наименования формата</param>
         public void SupportedFormats(out Guid[] guids, out string[] formats)
         {
-            List<Guid> gq = new List<Guid>();
-            List<string> sq = new List<string>();
+            List<Guid> guidList = new List<Guid>();
+            List<string> formatList = new List<string>();
             // Order follows dictionary enumeration; the two arrays line up index for index.
             foreach (KeyValuePair<Guid, string> kvp in mFormatsIdName)
             {
-                gq.Add(kvp.Key);
-                sq.Add(kvp.Value);                
+                guidList.Add(kvp.Key);
+                formatList.Add(kvp.Value);                
             }
-            guids = gq.ToArray();
-            formats = sq.ToArray();
+            guids = guidList.ToArray();
+            formats = formatList.ToArray();
         }
 
         /// <summary>
@@ -268,13 +268,13 @@ namespace ServiceApplication.Report.Broker
         private void ReplaceDateFormats(XmlDocument doc)
         {
             // Visits every element below the root; the root itself is not checked.
-            XmlNodeList notes = doc.DocumentElement.SelectNodes("//descendant::*");
+            XmlNodeList nodes = doc.DocumentElement.SelectNodes("//descendant::*");
             // Needs an ISO-like prefix such as 2020-03-15T10:30:00; the rest of the text is left
             // to TryParse.
             Regex r = new Regex(@"^\d\d\d\d-\d\d-\d\dT\d\d:\d\d:\d\d");
-            for (int i = 0; i < notes.Count; i++)
+            for (int i = 0; i < nodes.Count; i++)
             {
-                XmlNode node = notes[i];
+                XmlNode node = nodes[i];
                 DateTime dtimp = DateTime.Now;
                 // Only elements without child elements are rewritten, so a parent whose first
                 // child holds a date keeps its child markup.
@@ -289,16 +289,16 @@ namespace ServiceApplication.Report.Broker
         private void ReplaceUnits(XmlDocument doc)
         {
             // Matches elements named units anywhere in the document.
-            XmlNodeList notes = doc.SelectNodes("//units");
-            for (int i = 0; i < notes.Count; i++)
+            XmlNodeList nodes = doc.SelectNodes("//units");
+            for (int i = 0; i < nodes.Count; i++)
             {
-                string v = notes[i].InnerText;
+                string v = nodes[i].InnerText;
                 if (!string.IsNullOrEmpty(v))
                 {
                     // Converts the stored code to the enum and back to its display text; a value
                     // the converter rejects makes Build throw.
                     HartUnits hu = (HartUnits)GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertFromInvariantString(v);
-                    notes[i].InnerText = GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToString(hu);
+                    nodes[i].InnerText = GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToString(hu);
                 }
             }
         }
