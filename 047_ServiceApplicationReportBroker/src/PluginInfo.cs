@@ -68,8 +68,7 @@ namespace ServiceApplication.Report.Broker
         {
             // A new broker is created on every call; each instance probes all builders again in
             // its constructor.
-            LibraryControlBase pinstance = new LibBroker(hostWindow);            
-            return pinstance;
+            return new LibBroker(hostWindow);
         }
 
         public List<string> Tags
