@@ -195,8 +195,8 @@ namespace ServiceApplication.Report.Html
                             // Case-insensitive substring test: a result path that contains the
                             // template folder, including its subfolders, is refused so templates
                             // are not overwritten.
-                            var executable = Path.GetDirectoryName(fileName).ToLower();
-                            if (!saveFileDialog.FileName.ToLower().Contains(executable))
+                            var templateFolder = Path.GetDirectoryName(fileName).ToLower();
+                            if (!saveFileDialog.FileName.ToLower().Contains(templateFolder))
                             {
                                 XmlWriter writer = new XmlTextWriter(saveFileDialog.FileName, System.Text.Encoding.UTF8);
                                 var node = document.SelectSingleNode("//chart");
