@@ -56,7 +56,7 @@ namespace ServiceApplication.Report.OpenDocument
         /// Tab alignment waiting for its text. It is reset to None at the start of each PDF build
         /// and after each held-back phrase is placed.
         /// </summary>
-        TabType tcstrt;
+        TabType mPendingTab;
         /// <summary>
         /// Text collected after a center or right tab. It is null when no such tab is waiting.
         /// </summary>
@@ -222,7 +222,7 @@ namespace ServiceApplication.Report.OpenDocument
                         FontFactory.RegisterDirectory(Path.Combine(windir, "Fonts"));
                         mPPs = new List<AODL.Document.Styles.Properties.ParagraphProperties>();
                         mTPs = new List<AODL.Document.Styles.Properties.TextProperties>();
-                        tcstrt = TabType.None;
+                        mPendingTab = TabType.None;
                         // A4 page with margins of 35, 30, 35 and 30 points.
                         mDoc = new iTextSharp.text.Document(iTextSharp.text.PageSize.A4, 35, 30, 35, 30);
                         // The writer keeps its own handle on this FileStream. The stream is
@@ -346,14 +346,14 @@ namespace ServiceApplication.Report.OpenDocument
         /// Switches the output format. It returns false and leaves the mode unchanged for an
         /// unknown identifier.
         /// </summary>
-        public bool SelectFormatById(Guid libraryId)
+        public bool SelectFormatById(Guid formatId)
         {
-            if (libraryId.CompareTo(new Guid(ODTGuid)) == 0)
+            if (formatId.CompareTo(new Guid(ODTGuid)) == 0)
             {
                 mPDFmode = false;
             }
             else
-                if (libraryId.CompareTo(new Guid(PDFGuid)) == 0)
+                if (formatId.CompareTo(new Guid(PDFGuid)) == 0)
                 {
                     mPDFmode = true;
                 }
@@ -835,7 +835,7 @@ namespace ServiceApplication.Report.OpenDocument
         /// after the current line width. For center and right stops it first places the text held
         /// back since the previous tab. With no tab stops defined, it adds eight spaces.
         /// </summary>
-        private void ProcessTabs(iTextSharp.text.Paragraph par, AODL.Document.Styles.Properties.TextProperties tprop, string txsty)
+        private void ProcessTabs(iTextSharp.text.Paragraph par, AODL.Document.Styles.Properties.TextProperties tprop, string textStyle)
         {
             float curpos = 0;
             float width = 0;
@@ -864,14 +864,14 @@ namespace ServiceApplication.Report.OpenDocument
                         pos *= 28.346457f;
                         if (pos > curpos)
                         {
-                            if (tcstrt == TabType.Right || tcstrt == TabType.Center)
+                            if (mPendingTab == TabType.Right || mPendingTab == TabType.Center)
                             {
                                 foreach (iTextSharp.text.Chunk ic in mT2Tphrase.Chunks)
                                 {
                                     width += ic.GetWidthPoint();
                                 }
                                 float toffset = 0;
-                                switch (tcstrt)
+                                switch (mPendingTab)
                                 {
                                     case TabType.Center:
                                         // For example, a stop at 200 pt with 40 pt of held-back
@@ -886,15 +886,15 @@ namespace ServiceApplication.Report.OpenDocument
                                 // at the stop itself.
                                 if (toffset < 0) { toffset = pos; }
                                 itc = new iTextSharp.text.Chunk(' ');
-                                FormatChunk(txsty, tprop, ref itc);
+                                FormatChunk(textStyle, tprop, ref itc);
                                 // Spaces are added to reach the target, plus one. A 20 pt gap with
                                 // 3 pt spaces gives 7.
                                 spaces = (int)((toffset - curpos) / itc.GetWidthPoint()) + 1;
                                 iTextSharp.text.Chunk itc2 = new iTextSharp.text.Chunk(new string(' ', spaces));
-                                FormatChunk(txsty, tprop, ref itc2);
+                                FormatChunk(textStyle, tprop, ref itc2);
                                 par.Add(itc2);
                                 curpos = toffset + width;
-                                tcstrt = TabType.None;
+                                mPendingTab = TabType.None;
                                 par.Add(mT2Tphrase);
                                 mT2Tphrase = null;
                             }
@@ -905,25 +905,25 @@ namespace ServiceApplication.Report.OpenDocument
                                     case "left":
                                         {
                                             itc = new iTextSharp.text.Chunk(' ');
-                                            FormatChunk(txsty, tprop, ref itc);
+                                            FormatChunk(textStyle, tprop, ref itc);
                                             spaces = (int)((pos - curpos) / itc.GetWidthPoint()) + 1;
                                             iTextSharp.text.Chunk itc1 = new iTextSharp.text.Chunk(new string(' ', spaces));
-                                            FormatChunk(txsty, tprop, ref itc1);
+                                            FormatChunk(textStyle, tprop, ref itc1);
                                             par.Add(itc1);
-                                            tcstrt = TabType.Left;
+                                            mPendingTab = TabType.Left;
                                             mT2Tphrase = null;
                                         }
                                         break;
                                     case "center":
                                         {
-                                            tcstrt = TabType.Center;
+                                            mPendingTab = TabType.Center;
                                             mT2Tphrase = new iTextSharp.text.Phrase();
                                         }
                                         break;
                                     case "right":
                                         {
                                             mT2Tphrase = new iTextSharp.text.Phrase();
-                                            tcstrt = TabType.Right;
+                                            mPendingTab = TabType.Right;
                                         }
                                         break;
                                     default:
@@ -952,7 +952,7 @@ namespace ServiceApplication.Report.OpenDocument
         {
             iTextSharp.text.Chunk itc = new iTextSharp.text.Chunk(t.Text);
             FormatChunk(t.StyleName, tprop, ref itc);
-            if ((tcstrt == TabType.Center) || (tcstrt == TabType.Right))
+            if ((mPendingTab == TabType.Center) || (mPendingTab == TabType.Right))
             {
                 if (mT2Tphrase != null)
                 {
