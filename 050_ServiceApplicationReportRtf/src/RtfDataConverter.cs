@@ -15,12 +15,12 @@ namespace ServiceApplication.Report.Rtf
 		public static double twip2mm(double twip)
 		{
 			// Example: 1440 twips / 20 × 0.35277… gives 25.4 mm.
-			return Math.Round(twip / 20.0 * 0.35277777777777775, 3);
+			return Math.Round(twip / 20.0 * k, 3);
 		}
 
 		public static double mm2twip(double mm)
 		{
-			return Math.Round(mm * 20 / 0.35277777777777775, 0);
+			return Math.Round(mm * 20 / k, 0);
 		}
 					
 		/// <summary>
