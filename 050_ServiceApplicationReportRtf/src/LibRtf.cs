@@ -232,11 +232,10 @@ namespace ServiceApplication.Report.Rtf
 
         void WriteTables(XmlNodeList tables, ref StringBuilder sb)
         {
-            // The variable names do not match the borders they set (top holds \clbrdrl and so on);
-            // all four are always joined, so each cell gets a full single-line border.
-            string top = @"\clbrdrl\brdrs\brdrw1\brdrcf1";
-            string left = @"\clbrdrr\brdrs\brdrw1\brdrcf1";
-            string right = @"\clbrdrt\brdrs\brdrw1\brdrcf1";
+            // All four are always joined, so each cell gets a full single-line border.
+            string left = @"\clbrdrl\brdrs\brdrw1\brdrcf1";
+            string right = @"\clbrdrr\brdrs\brdrw1\brdrcf1";
+            string top = @"\clbrdrt\brdrs\brdrw1\brdrcf1";
             string bottom = @"\clbrdrb\brdrs\brdrw1\brdrcf1";
 
             if (tables.Count > 0)
@@ -276,7 +275,7 @@ namespace ServiceApplication.Report.Rtf
                                     tables_rtf.AppendFormat(@"\par \trowd\cellx{0}", Convert.ToInt32(full_table_width_twip)); tables_rtf.Append("\n");
 
                                     // Шапка
-                                    tables_rtf.AppendFormat(@"\par \trowd{1}\cellx{0}", Convert.ToInt32(full_table_width_twip), top + left + right + bottom); tables_rtf.Append("\n");
+                                    tables_rtf.AppendFormat(@"\par \trowd{1}\cellx{0}", Convert.ToInt32(full_table_width_twip), left + right + top + bottom); tables_rtf.Append("\n");
                                     // Название таблицы
                                     tables_rtf.AppendFormat(@"\pard\intbl\pard\plain \intbl {{\fs24\lang1049\i0\b {0}}}", RtfDataConverter.String2Ascii(caption)); tables_rtf.Append("\n");
 
@@ -318,7 +317,7 @@ namespace ServiceApplication.Report.Rtf
                                             column_pos = current_column_pos;
                                         }
 
-                                        tables_rtf.AppendFormat(@"{1}\cellx{0}", Convert.ToInt32(column_pos), top + left + right + bottom);
+                                        tables_rtf.AppendFormat(@"{1}\cellx{0}", Convert.ToInt32(column_pos), left + right + top + bottom);
                                     }
 
 
@@ -366,7 +365,7 @@ namespace ServiceApplication.Report.Rtf
                                                 column_pos = current_column_pos;
                                             }
 
-                                            tables_rtf.AppendFormat(@"{1}\cellx{0}", Convert.ToInt32(column_pos), top + left + right + bottom);
+                                            tables_rtf.AppendFormat(@"{1}\cellx{0}", Convert.ToInt32(column_pos), left + right + top + bottom);
 
                                         }
 
