@@ -69,7 +69,7 @@ namespace ServiceApplication.Types
 		/// The handler is copied to a local first, so a subscriber removed on another thread
 		/// between the null check and the call cannot cause a null call.
 		/// </summary>
-		private void CallXLSC()
+		private void CallXmlLoadSeriesChanged()
 		{
 			EventHandler<EventArgs> ev = XmlLoadSeriesChanged;
 			if (ev != null)
@@ -167,7 +167,7 @@ namespace ServiceApplication.Types
 			set
 			{
 				mXmlLoadSeries = value;
-				CallXLSC();
+				CallXmlLoadSeriesChanged();
 			}
 		}
 		#endregion
@@ -345,14 +345,14 @@ namespace ServiceApplication.Types
         /// adopted as is, by reference, and the change event fires. Otherwise the second set is
         /// folded into the first without raising the event.
         /// </summary>
-        public void MergeLoads(System.Xml.XmlDocument mOtherLoads)
+        public void MergeLoads(System.Xml.XmlDocument otherLoads)
         {
-            if (mOtherLoads != null)
+            if (otherLoads != null)
             {
                 if (XmlLoadSeries == null)
-                    XmlLoadSeries = mOtherLoads;
+                    XmlLoadSeries = otherLoads;
                 else
-                    Process3(XmlLoadSeries, mOtherLoads);
+                    MergeSubranges(XmlLoadSeries, otherLoads);
             }
         }
 
@@ -362,7 +362,7 @@ namespace ServiceApplication.Types
         /// value it merges the point values from both sides, dropping duplicates and sorting them
         /// ascending. The merged subranges then replace the children of doc1's first root child.
         /// </summary>
-        private void Process3(XmlDocument doc1, XmlDocument doc2)
+        private void MergeSubranges(XmlDocument doc1, XmlDocument doc2)
         {
             List<double> list1 = new List<double>();
             List<double> list2 = new List<double>();
