@@ -51,7 +51,7 @@ namespace ServiceApplication.Types
 			// you could extend the Crc32 class to eliminate the limitation of
 			// using it only with streams and files and such.  
 			crc32Table = new uint[256];
-			uint crcPolynomial;
+			uint crc;
 
 			unchecked
 			{
@@ -59,17 +59,17 @@ namespace ServiceApplication.Types
 				// the hashing loops process a whole byte per lookup.
 				for (int i = 0; i < 256; i++)
 				{
-					crcPolynomial = (uint)i;
+					crc = (uint)i;
 
 					for (int j = 0; j < 8; j++)
 					{
-						if ((crcPolynomial & 0x01) != 0)
-							crcPolynomial = (crcPolynomial >> 1) ^ DefaultPolynomial;
+						if ((crc & 0x01) != 0)
+							crc = (crc >> 1) ^ DefaultPolynomial;
 						else
-							crcPolynomial = crcPolynomial >> 1;
+							crc = crc >> 1;
 					}
 
-					crc32Table[i] = crcPolynomial;
+					crc32Table[i] = crc;
 				}
 			}
 		}
