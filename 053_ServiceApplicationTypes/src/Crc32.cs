@@ -152,7 +152,7 @@ namespace ServiceApplication.Types
 			{
 				// With the register at all ones the result is 0, so an unreadable file and an
 				// empty file both return 0.
-				m_crc = 0xFFFFFFFF;
+				m_crc = AllOnes;
 			}
 
 			return m_crc ^ AllOnes;
