@@ -208,8 +208,7 @@ namespace ServiceApplication.Types
 		{
 			// Works on the raw register. Start with 0xFFFFFFFF and XOR the last result with
 			// 0xFFFFFFFF to match GetHash(byte[]).
-			uint crc32 = crc32Table[(previousValue ^ nextByte) & 0xFF] ^ (previousValue >> 8);
-			return crc32;
+			return crc32Table[(previousValue ^ nextByte) & 0xFF] ^ (previousValue >> 8);
 		}
 
 		#endregion
