@@ -62,7 +62,7 @@ namespace ServiceApplication.Types
                 if (varH == 6) varH = 0;
                 // т.е. h должен быть [0..5]
                 // код не чувствителен к выходу h за границы, но формулы в описании не работают
-                double i = Math.Floor((double)varH);
+                double i = Math.Floor(varH);
                 // целая часть varH
                 double lowValue = v * (1 - s);
                 double fallingValue = v * (1 - s * (varH - i));
@@ -84,8 +84,7 @@ namespace ServiceApplication.Types
                 b = Convert.ToInt32(varB * 255.0);
             }
 
-            Color ret = Color.FromArgb(r, g, b);
-            return ret;
+            return Color.FromArgb(r, g, b);
         }
     }
 }
