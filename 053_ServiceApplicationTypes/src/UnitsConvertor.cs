@@ -71,8 +71,7 @@ namespace ServiceApplication.Types
                     GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToString(fromUnits)));
 
             // Example: 2 bars becomes 2 * 100000 / 1000 = 200 kilopascals.
-            double newValue = (value * oldCoefficient) / newCoefficient;
-            return newValue;
+            return (value * oldCoefficient) / newCoefficient;
         }
 
         public static LoadPoint Convert(LoadPoint source, HartUnits toUnits)
