@@ -87,8 +87,7 @@ internal class XslCustomContext : XsltContext
     {
         // Every variable name resolves, whatever it is; a missing parameter only shows up as null
         // when the variable is evaluated.
-        XPathExtensionVariable variable = new XPathExtensionVariable(name);
-        return (IXsltContextVariable)variable;
+        return new XPathExtensionVariable(name);
     }
 
     /// <summary>
