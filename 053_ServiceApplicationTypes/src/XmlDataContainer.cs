@@ -104,7 +104,7 @@ namespace ServiceApplication.Types
                 // Starting at the document means the first segment must be "data" to land under
                 // the existing root; any other first name would try to add a second root and
                 // throw.
-                XmlNode current = (XmlNode)mDoc;
+                XmlNode current = mDoc;
                 foreach (string nd in nodes)
                 {
                     XmlNode curr = current.SelectSingleNode(nd);
