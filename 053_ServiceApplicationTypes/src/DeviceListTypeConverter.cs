@@ -112,8 +112,7 @@ namespace ServiceApplication.Types
 			}
 
 
-			StandardValuesCollection svc = new StandardValuesCollection(result);
-			return svc;
+			return new StandardValuesCollection(result);
 		}
 
 		/// <summary>
