@@ -847,7 +847,7 @@ namespace ServiceApplication.Types
                         AddAttribute(mLoadValues, rangeNode, "back", cbBackLoads.Checked.ToString(System.Globalization.CultureInfo.InvariantCulture));
                         // When the units selector is hidden, the attribute gets HartUnits.None in
                         // place of the selected unit.
-                        AddAttribute(mLoadValues, rangeNode, "units", GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToInvariantString((HartUnits)(cbUnits.Visible ? SelectedUnits : HartUnits.None)));
+                        AddAttribute(mLoadValues, rangeNode, "units", GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToInvariantString(cbUnits.Visible ? SelectedUnits : HartUnits.None));
                         // Only the current row versions of the chosen series' subranges are taken,
                         // sorted the same way as the grid.
                         DataView subranges = new DataView(mLoads.Tables["def_subranges"], string.Format("seriesId = '{0}'", row["seriesId"]), dgvSubranges.SortFilter, DataViewRowState.CurrentRows);
@@ -857,14 +857,14 @@ namespace ServiceApplication.Types
                             rangeNode.AppendChild(subrangeNode);
                             AddAttribute(mLoadValues, subrangeNode, "urv", Convert.ToString(Math.Round(Convert.ToDouble(subrange["urv"]), 3), System.Globalization.CultureInfo.InvariantCulture));
                             AddAttribute(mLoadValues, subrangeNode, "lrv", Convert.ToString(Math.Round(Convert.ToDouble(subrange["lrv"]), 3), System.Globalization.CultureInfo.InvariantCulture));
-                            AddAttribute(mLoadValues, subrangeNode, "units", GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToInvariantString((HartUnits)(cbUnits.Visible ? SelectedUnits : HartUnits.None)));
+                            AddAttribute(mLoadValues, subrangeNode, "units", GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToInvariantString(cbUnits.Visible ? SelectedUnits : HartUnits.None));
                             DataView values = new DataView(mLoads.Tables["def_points"], string.Format("subrangeId = '{0}'", subrange["subrangeId"]), dgvPoints.SortFilter, DataViewRowState.CurrentRows);
                             foreach (DataRowView point in values)
                             {
                                 XmlNode pointNode = mLoadValues.CreateElement("point");
                                 subrangeNode.AppendChild(pointNode);
                                 pointNode.InnerText = Convert.ToString(Math.Round(Convert.ToDouble(point["value"]), 3), System.Globalization.CultureInfo.InvariantCulture);
-                                AddAttribute(mLoadValues, pointNode, "units", GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToInvariantString((HartUnits)(cbUnits.Visible ? SelectedUnits : HartUnits.None)));
+                                AddAttribute(mLoadValues, pointNode, "units", GlobalEnumConverter.Conv(typeof(HartUnits)).ConvertToInvariantString(cbUnits.Visible ? SelectedUnits : HartUnits.None));
                             }
                         }
                     }
