@@ -1177,18 +1177,18 @@ namespace ServiceApplication.Types
         {
             if (e.ColumnIndex >= 0)
             {
-                DataGridViewTextBoxColumn var = dgvSubranges.Columns[e.ColumnIndex] as DataGridViewTextBoxColumn;
-                if (var != null)
+                DataGridViewTextBoxColumn column = dgvSubranges.Columns[e.ColumnIndex] as DataGridViewTextBoxColumn;
+                if (column != null)
                 {
-                    if (var.Name == "lrv")
+                    if (column.Name == "lrv")
                     {
                         SetNextSortOrder(ref mSubrangeLrvOrder);
-                        var.HeaderCell.SortGlyphDirection = mSubrangeLrvOrder;
+                        column.HeaderCell.SortGlyphDirection = mSubrangeLrvOrder;
                     }
-                    if (var.Name == "urv")
+                    if (column.Name == "urv")
                     {
                         SetNextSortOrder(ref mSubrangeUrvOrder);
-                        var.HeaderCell.SortGlyphDirection = mSubrangeUrvOrder;
+                        column.HeaderCell.SortGlyphDirection = mSubrangeUrvOrder;
                     }
                 }
             }
