@@ -105,12 +105,12 @@ public class MultiSortDataGridView : DataGridView
 
             DataGridViewColumn column = this.Columns[e.ColumnIndex];
             string propertyName = column.DataPropertyName;
-            int cnt = mSortKeys.IndexOf(propertyName);
-            if (cnt >= 0)
+            int sortIndex = mSortKeys.IndexOf(propertyName);
+            if (sortIndex >= 0)
             {
                 // The drawn number is the zero-based position in the sort list: the primary key
                 // shows "0", the next "1".
-                string s = cnt.ToString();
+                string s = sortIndex.ToString();
                 SizeF size = e.Graphics.MeasureString(s, SystemFonts.DialogFont);
                 int top = e.CellBounds.Top;
                 int right = e.CellBounds.Right;
