@@ -350,14 +350,14 @@ namespace ServiceApplication.Types
             }
             else if ((e.Button & MouseButtons.Right) == MouseButtons.Right)
             {
-                double ee;
+                double step;
                 // The right button snaps down to whole 1% steps of the range. Clicking at 50.7 on
                 // a 0 to 100 range gives 50.
                 newValue = (e.X - ClientRectangle.Left) * (mMaximum - mMinimum) / (ClientRectangle.Right - ClientRectangle.Left) + mMinimum;
-                ee = (mMaximum - mMinimum) / 100;
+                step = (mMaximum - mMinimum) / 100;
 
-                double rat = Math.Truncate((newValue - mMinimum) / ee);
-                newValue = mMinimum + rat * ee;
+                double rat = Math.Truncate((newValue - mMinimum) / step);
+                newValue = mMinimum + rat * step;
                 SetNewValue(newValue);
 
             }
