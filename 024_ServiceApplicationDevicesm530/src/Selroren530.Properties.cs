@@ -211,8 +211,8 @@ namespace ServiceApplication.Devices.m530
 					// The new format is applied and then checked by formatting a sample; if
 					// string.Format throws, the previous format is restored and nothing is saved.
 					this.mDescriptionFormat = value;
-					string obye = GetDescription();
-					MessageBox.Show(obye, "Принят новый формат описания", MessageBoxButtons.OK, MessageBoxIcon.Information);
+					string description = GetDescription();
+					MessageBox.Show(description, "Принят новый формат описания", MessageBoxButtons.OK, MessageBoxIcon.Information);
 
 					Core.SavedContainer<Options>.Instance.DescriptionFormat = this.mDescriptionFormat;
 				}
