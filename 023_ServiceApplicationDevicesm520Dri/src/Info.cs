@@ -581,9 +581,9 @@ namespace ServiceApplication.Devices.m520.Driver {
                 var cim = BitConverter.ToInt32(this.Bytes, 28);
                 // Stored as whole months and shown in years rounded to 3 places: 18 months reads
                 // as 1.5, 7 months as 0.583.
-                var cicont = Convert.ToDouble(cim) / 12.0;
-                var ntcicont = Math.Round(cicont, 3);
-                return Convert.ToSingle(ntcicont);
+                var years = Convert.ToDouble(cim) / 12.0;
+                var roundedYears = Math.Round(years, 3);
+                return Convert.ToSingle(roundedYears);
             }
             set {
                 var v = Convert.ToDouble(value);
@@ -704,11 +704,11 @@ namespace ServiceApplication.Devices.m520.Driver {
 
         public Guid DeviceId {
             get {
-                var m_11 = new byte[16];
-                Array.Copy(this.Bytes, 248, m_11, 0, 16);
+                var guidBytes = new byte[16];
+                Array.Copy(this.Bytes, 248, guidBytes, 0, 16);
                 // The GUID uses the 16 bytes in Guid's own byte order, matching ToByteArray in the
                 // setter.
-                var gId = new Guid(m_11);
+                var gId = new Guid(guidBytes);
                 return gId;
             }
             set {
@@ -744,10 +744,10 @@ namespace ServiceApplication.Devices.m520.Driver {
             get {
                 // Clamped to 0..9 on read to match the nine point slots; the setter stores any
                 // value unclamped.
-                var v_t1 = BitConverter.ToInt32(this.Bytes, 392);
-                if (v_t1 > 9) { v_t1 = 9; }
-                if (v_t1 < 0) { v_t1 = 0; }
-                return v_t1;
+                var count = BitConverter.ToInt32(this.Bytes, 392);
+                if (count > 9) { count = 9; }
+                if (count < 0) { count = 0; }
+                return count;
             }
             set {
                 BitConverterArrays.Copy(this.Bytes, 392, BitConverter.GetBytes(value));
