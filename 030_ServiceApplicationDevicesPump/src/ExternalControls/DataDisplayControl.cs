@@ -42,8 +42,8 @@ namespace ServiceApplication.Devices.Pump.ExternalControls
             if (mLibObject.Vars.Pstandard.XmlLoadSeries != null)
             {
                 XmlNode node = mLibObject.Vars.Pstandard.XmlLoadSeries.DocumentElement;
-                XmlNode ranE = node["range"];
-                ltv1.ApplyData(ranE);
+                XmlNode rangeNode = node["range"];
+                ltv1.ApplyData(rangeNode);
                 ltv1.ExpandAll();
                 ltv1.PointClick += ltv1_PointClick;
             }
