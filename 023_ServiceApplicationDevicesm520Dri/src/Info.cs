@@ -534,13 +534,13 @@ namespace ServiceApplication.Devices.m520.Driver {
         [System.ComponentModel.Category("Основная информация")]
         public Units520 Units {
             get {
-                var vw = Convert.ToUInt32(BitConverter.ToUInt32(this.Bytes, 12));
+                var vw = BitConverter.ToUInt32(this.Bytes, 12);
                 // Stored codes above 17 read back as kilopascals instead of an out-of-range enum.
                 return vw <= 17 ? (Units520)vw : Units520.kilopascals;
             }
             set {
                 var vw = (UInt32)value;
-                BitConverterArrays.Copy(this.Bytes, 12, BitConverter.GetBytes(Convert.ToUInt32(vw)));
+                BitConverterArrays.Copy(this.Bytes, 12, BitConverter.GetBytes(vw));
             }
         }
         
@@ -634,12 +634,12 @@ namespace ServiceApplication.Devices.m520.Driver {
 
         public Units520 OutputUnits {
             get {
-                var vw = Convert.ToUInt32(BitConverter.ToUInt32(this.Bytes, 44));
+                var vw = BitConverter.ToUInt32(this.Bytes, 44);
                 return vw <= 17 ? (Units520)vw : Units520.kilopascals;
             }
             set {
                 var vw = (UInt32)value;
-                BitConverterArrays.Copy(this.Bytes, 44, BitConverter.GetBytes(Convert.ToUInt32(vw)));
+                BitConverterArrays.Copy(this.Bytes, 44, BitConverter.GetBytes(vw));
             }
         }
 
@@ -708,8 +708,7 @@ namespace ServiceApplication.Devices.m520.Driver {
                 Array.Copy(this.Bytes, 248, guidBytes, 0, 16);
                 // The GUID uses the 16 bytes in Guid's own byte order, matching ToByteArray in the
                 // setter.
-                var gId = new Guid(guidBytes);
-                return gId;
+                return new Guid(guidBytes);
             }
             set {
                 BitConverterArrays.Copy(this.Bytes, 248, value.ToByteArray());
