@@ -753,12 +753,12 @@ namespace ServiceApplication.Devices.m530
 		/// Выбор поинта из контрола
 		/// </summary>
 		/// <param name="pointSelectedSource"></param>
-		/// <param name="mReverseStroke"></param>
-		internal void CallPointSelected(PointSelectedSource pointSelectedSource, bool mReverseStroke)
+		/// <param name="reverseStroke"></param>
+		internal void CallPointSelected(PointSelectedSource pointSelectedSource, bool reverseStroke)
 		{
 			if(mPointSelectedEvent != null)
 			{
-				mPointSelectedEvent(this, new PointSelectedEventArgs(pointSelectedSource, mReverseStroke));
+				mPointSelectedEvent(this, new PointSelectedEventArgs(pointSelectedSource, reverseStroke));
 			}
 		}
 
