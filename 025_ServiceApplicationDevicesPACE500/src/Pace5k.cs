@@ -150,10 +150,10 @@ namespace ServiceApplication.Devices.PACE5000
         /// <summary>
         /// Raises PointSelected with the stroke direction the caller passes in.
         /// </summary>
-        internal void CallPointSelected(PointSelectedSource pointSelectedSource, bool mReverseStroke)
+        internal void CallPointSelected(PointSelectedSource pointSelectedSource, bool reverseStroke)
         {
             if(PointSelected!=null)
-                PointSelected(this, new PointSelectedEventArgs(pointSelectedSource, mReverseStroke));
+                PointSelected(this, new PointSelectedEventArgs(pointSelectedSource, reverseStroke));
         }
         #endregion
 
