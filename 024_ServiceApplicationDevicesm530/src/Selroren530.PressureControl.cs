@@ -41,9 +41,9 @@ namespace ServiceApplication.Devices.m530
 				{
 					Core.Statuses.Instance.SetMessage(string.Format("{0}: Измерение давления", mInstanceName));
 					LoadPoint value;
-					double app;
-					result = mDevice.GetPressure(out app);
-					value = new LoadPoint(app, HartUnits.kilopascals);
+					double pressure;
+					result = mDevice.GetPressure(out pressure);
+					value = new LoadPoint(pressure, HartUnits.kilopascals);
 					// The kPa reading is stored in UsedUnits, the units of the point last set.
 					value = UnitsConvertor.Convert(value, Vars.Pstandard.UsedUnits);
 					Vars.Pstandard.SubValues["Value"].Value = value.Value;
@@ -263,7 +263,7 @@ namespace ServiceApplication.Devices.m530
 					{
 					List<double> userUpper, userLower;
 					CommandStatus result = mDevice.GetRanges(mUseInternalModule, out userUpper, out userLower);
-					int app = -1;
+					int rangeIndex = -1;
 
 					if(result == CommandStatus.Ok)
 					{
@@ -278,11 +278,11 @@ namespace ServiceApplication.Devices.m530
 						double lower = Arrays.Min(range);
 
 						double narrowesUpper, narrowesLower;
-						app = Ranges518.FindRangeFromList(subranges.ToArray(), upper, lower, 0, out narrowesUpper, out narrowesLower);
-						if(app >= 0)
+						rangeIndex = Ranges518.FindRangeFromList(subranges.ToArray(), upper, lower, 0, out narrowesUpper, out narrowesLower);
+						if(rangeIndex >= 0)
 						{
 							// The min and max of the points are stored without unit conversion.
-							result = mDevice.SetRange(this.mUseInternalModule ? 1 : 2, app);
+							result = mDevice.SetRange(this.mUseInternalModule ? 1 : 2, rangeIndex);
 							Vars.Pstandard.SubValues["URV"].Value = upper;
 							Vars.Pstandard.SubValues["LRV"].Value = lower;
 						}

@@ -647,14 +647,14 @@ namespace ServiceApplication.Devices.m530
 						lrv = UnitsConvertor.Convert(lrv, units, HartUnits.kilopascals);
 
 						double narrowesUpper, narrowesLower;
-						int app = Ranges518.FindRangeFromList(subranges.ToArray(), urv, lrv, 0, out narrowesUpper, out narrowesLower);
+						int rangeIndex = Ranges518.FindRangeFromList(subranges.ToArray(), urv, lrv, 0, out narrowesUpper, out narrowesLower);
 
-						if(app >= 0)
+						if(rangeIndex >= 0)
 						{
-							// The search index is passed as app + 1 here, while SetRange(Guid,
+							// The search index is passed as rangeIndex + 1 here, while SetRange(Guid,
 							// ...) and SetRangeIfNeed pass it unchanged; keep this in mind when
 							// changing the numbering.
-							result = mDevice.SetRange(this.mUseInternalModule ? 1 : 2, app + 1);
+							result = mDevice.SetRange(this.mUseInternalModule ? 1 : 2, rangeIndex + 1);
 						    if (result == CommandStatus.Ok)
 						    {
 						        // The stored URV and LRV are in kPa after the conversion above,
