@@ -815,13 +815,13 @@ namespace ServiceApplication.Devices.m530
                         // ms wait in SetRangeIfNeed.
                         System.Threading.Thread.Sleep(300);
 
-                        int mod, vol;
+                        int module, subrange;
                         double upper, lower;
-                        result = mDevice.GetRange(out mod, out vol, out upper, out lower);
+                        result = mDevice.GetRange(out module, out subrange, out lower, out upper);
 
                         // The range string is built even when GetRange failed, so it may show
                         // default values.
-                        mRangeString = string.Format("M{0},{1}: {2}...{3}", mod, vol, upper, lower);
+                        mRangeString = string.Format("M{0},{1}: {2}...{3}", module, subrange, lower, upper);
                         
                         if (result == CommandStatus.Ok)
                         {
