@@ -112,7 +112,7 @@ namespace ServiceApplication.Devices.PneumaticOutputTransduser
             XmlNode range = LibObject.PressureVariable.XmlLoadSeries.SelectSingleNode("data/range");
             // Here the back attribute is required and parsed with the invariant culture, whereas
             // SetControlValue treats a missing attribute as true.
-            bool backspace = Convert.ToBoolean(range.Attributes["back"].Value, CultureInfo.InvariantCulture);
+            bool back = Convert.ToBoolean(range.Attributes["back"].Value, CultureInfo.InvariantCulture);
             int i = 0;
             LibObject.PointsDataTable.Clear();
             for (int j = 0; j < subrange.ChildNodes.Count; j++)
@@ -122,7 +122,7 @@ namespace ServiceApplication.Devices.PneumaticOutputTransduser
                                                    DBNull.Value, DBNull.Value, DBNull.Value, DBNull.Value, DBNull.Value);
             }
 
-            if (backspace)
+            if (back)
             {
                 // The return pass starts at Count - 2 so the last forward point is not repeated;
                 // the turning point appears once and has no return twin.
@@ -370,10 +370,10 @@ namespace ServiceApplication.Devices.PneumaticOutputTransduser
             XmlNode rangeNode = xmlLoadSeries.SelectSingleNode("//range");
             if (rangeNode != null)
             {
-                bool backspace = true;
+                bool back = true;
                 if (rangeNode.Attributes["back"] != null)
                 {
-                    backspace = Convert.ToBoolean(rangeNode.Attributes["back"].Value);
+                    back = Convert.ToBoolean(rangeNode.Attributes["back"].Value);
                 }
                 double value = UnitsConvertor.Convert(point, LibObject.CheckData.CommonInfo.Units).Value;
                 // Starting at MaxValue means the first candidate row always wins; ties keep the
@@ -384,7 +384,7 @@ namespace ServiceApplication.Devices.PneumaticOutputTransduser
                 foreach (DataGridViewRow row in pointsViewTable.Rows)
                 {
                     loadPointValue = Convert.ToDouble(row.Cells["point"].Value);
-                    if (backspace)
+                    if (back)
                     {
                         // With a back range the table holds N forward points and N-1 return points
                         // (2N-1 rows), so Count / 2 is the index of the turning point; e.g. 5
