@@ -63,8 +63,8 @@ namespace ServiceApplication.Devices.PACE5000.ExternalControls
 			{
 				// Throws when the series, the range node or its "back" attribute is missing; the
 				// catch then disables both stroke buttons.
-				var xmlLoadSeries = mLibObject.Vars.Pstandard.XmlLoadSeries.DocumentElement.SelectSingleNode("//range");
-				rbForw.Enabled = Convert.ToBoolean(xmlLoadSeries.Attributes["back"].Value); //не отображается обратный ход, если его нет
+				var rangeNode = mLibObject.Vars.Pstandard.XmlLoadSeries.DocumentElement.SelectSingleNode("//range");
+				rbForw.Enabled = Convert.ToBoolean(rangeNode.Attributes["back"].Value); //не отображается обратный ход, если его нет
 			}
 			catch
 			{
