@@ -1524,13 +1524,13 @@ namespace ServiceApplication.Devices.NorviNo
                     string label;
 
                     RPTLocator location;
-                    string upperLabel;
+                    string serialNumber;
                     double value;
                     double eup;
                     HartUnits units;
                     RPTMode mode;
 
-                    res = mPpc3.GetRPTInfo(i + 1, out label, out location, out upperLabel, out value, out eup, out units, out mode);
+                    res = mPpc3.GetRPTInfo(i + 1, out label, out location, out serialNumber, out value, out eup, out units, out mode);
 
                     if (res != CommandStatus.ResponseReceived)
                         break;
@@ -1544,7 +1544,7 @@ namespace ServiceApplication.Devices.NorviNo
 
                     if (GetRPTInfo(label, out mode, out gaugeUrv, out gaugeLrv, out absoluteUrv, out absoluteLrv))
                     {
-                        var rptInfo = new RPTInfo(label, location, upperLabel, mode, gaugeUrv, gaugeLrv, absoluteUrv, absoluteLrv, units);
+                        var rptInfo = new RPTInfo(label, location, serialNumber, mode, gaugeUrv, gaugeLrv, absoluteUrv, absoluteLrv, units);
                         mExistsRPTs.Add(rptInfo);
                     }
 
