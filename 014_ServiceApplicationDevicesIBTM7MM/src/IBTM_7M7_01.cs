@@ -51,9 +51,7 @@ namespace ServiceApplication.Devices.IBTM_7M.MetrologyPart
                 message[i] = inBuffer[i];
             }
 
-            string receivedStr = System.Text.Encoding.ASCII.GetString(message);
-
-            return receivedStr;
+            return System.Text.Encoding.ASCII.GetString(message);
         }
 
         // обмен: посылка запроса и получение строки
@@ -63,8 +61,7 @@ namespace ServiceApplication.Devices.IBTM_7M.MetrologyPart
             // Read returns only what has arrived, so this pause lets the device finish its reply
             // first; a slower device yields a partial string.
             System.Threading.Thread.Sleep(RECEIVE_WAITING_MILLISECONDS_PAUSE); // пауза для ответа прибора
-            string receivedStr = Receive(serialPort);
-            return receivedStr;
+            return Receive(serialPort);
         }
 
         // обработка строки с числами - нужен порядок bigendian- число 91.27 = "42B63D71" - нужно "713DB642"
@@ -91,16 +88,13 @@ namespace ServiceApplication.Devices.IBTM_7M.MetrologyPart
             // reads as 91.27. Parse throws on non-hex text, which DoMeasure counts as a failed
             // attempt.
             byte[] bytes = BitConverter.GetBytes(num);
-            float value = BitConverter.ToSingle(bytes, 0);
-
-            return value;
+            return BitConverter.ToSingle(bytes, 0);
         }
 
         // значение давления
         private ushort GetUShort(string receive)
         {
-            ushort value = UInt16.Parse(receive, System.Globalization.NumberStyles.AllowHexSpecifier);
-            return value;
+            return UInt16.Parse(receive, System.Globalization.NumberStyles.AllowHexSpecifier);
         }
 
         // инициализация порта
