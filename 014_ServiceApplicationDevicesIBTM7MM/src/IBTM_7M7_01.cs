@@ -184,16 +184,16 @@ namespace ServiceApplication.Devices.IBTM_7M.MetrologyPart
                         string receivedGroupValuesStr = SendReceive(GET_PARAMETERS_COMMAND, mSerialPort);
 
                         // температуру
-                        Temperature = GetFloat(GetCorrectNumber(receivedGroupValuesStr.Clone().ToString().Substring(7, 8)));
+                        Temperature = GetFloat(GetCorrectNumber(receivedGroupValuesStr.Substring(7, 8)));
 
                         // влажность
-                        Humidity = GetFloat(GetCorrectNumber(receivedGroupValuesStr.Clone().ToString().Substring(15, 8)));
+                        Humidity = GetFloat(GetCorrectNumber(receivedGroupValuesStr.Substring(15, 8)));
 
                         // напряжение
-                        PuwerSupplyVoltage = GetFloat(GetCorrectNumber(receivedGroupValuesStr.Clone().ToString().Substring(23, 8)));
+                        PuwerSupplyVoltage = GetFloat(GetCorrectNumber(receivedGroupValuesStr.Substring(23, 8)));
 
                         // давление
-                        Pressure = GetUShort(GetCorrectNumber(receivedGroupValuesStr.Clone().ToString().Substring(31, 4)));
+                        Pressure = GetUShort(GetCorrectNumber(receivedGroupValuesStr.Substring(31, 4)));
 
                         result = true;
                     }
