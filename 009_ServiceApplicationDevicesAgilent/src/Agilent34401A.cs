@@ -993,8 +993,7 @@ namespace ServiceApplication.Devices.Agilent34401A
         {
             // The argument order must match the placeholders in DescriptionFormat: {0} is the
             // serial number, {1} is the current accuracy and {2} is the voltage accuracy.
-            string descr = string.Format(mDescriptionFormat, mDeviceInfoBlock.SerialNumber, mAccuracyCurrent, mAccuracyVoltage);
-            return descr;
+            return string.Format(mDescriptionFormat, mDeviceInfoBlock.SerialNumber, mAccuracyCurrent, mAccuracyVoltage);
         }
 
         #endregion
