@@ -65,8 +65,7 @@ namespace ServiceApplication.Devices.HartModem.InternalControls.Menu
             /// <returns>объект, с информацией об иполнителе</returns>
             public Control CreateControl(HartModem libObject)
             {
-                var control = Descriptor.CreateModeControl(new object[] { libObject });
-                return control;
+                return Descriptor.CreateModeControl(new object[] { libObject });
             }
 
             #endregion Methods
