@@ -1781,8 +1781,7 @@ namespace ServiceApplication.Devices.m502
 
 		public static LoadPoint InternalUnitsToHart(double value, DriverSelroren502.M502Units unit)
 		{
-			LoadPoint result = new LoadPoint(value, Units502ToHart(unit));
-			return result;
+			return new LoadPoint(value, Units502ToHart(unit));
 		}
 
 		public static void HartUnitsToInternal(LoadPoint valueUnit, out double value, out DriverSelroren502.M502Units unit)
