@@ -1021,7 +1021,7 @@ namespace ServiceApplication.Devices.IndustrialManometer
                                 bool difValid, valuePresented;
                                 // The allowed distance between the test point and the reference
                                 // reading is 20% of the range; for 0..1600 kPa it is 320 kPa.
-                                double epsilon = (double)(this.mCheckData.CommonInfo.URV - this.mCheckData.CommonInfo.LRV) * 0.2;
+                                double epsilon = (this.mCheckData.CommonInfo.URV - this.mCheckData.CommonInfo.LRV) * 0.2;
 
                                 if (!this.CheckFixedDataValid(
                                     this.mDataLoads.Tables["points"],
