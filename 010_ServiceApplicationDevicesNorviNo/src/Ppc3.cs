@@ -1791,8 +1791,7 @@ namespace ServiceApplication.Devices.NorviNo
             LoadPoint retval = null;
             try
             {
-                var mes = unit;
-                switch (mes)
+                switch (unit)
                 {
                     case 1:
                         retval = new LoadPoint(value, HartUnits.kilopascals);
