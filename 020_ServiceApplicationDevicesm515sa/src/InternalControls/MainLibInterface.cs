@@ -106,7 +106,7 @@ namespace ServiceApplication.Devices.m515sa.InternalControls
         {
             string value = Convert.ToString(e.Argument);
             string result = string.Empty;
-            bool moved = true;
+            bool initialized = true;
             // Starts as a failure so that any path that sets no other result counts as a failed
             // connection.
             ExchangeResult exres = ExchangeResult.With(ExchangeResult.Codes.Failed);
@@ -138,9 +138,9 @@ namespace ServiceApplication.Devices.m515sa.InternalControls
 
                     // Reading device data happens only after a successful connection. If it fails,
                     // the port is closed so that the next attempt starts fresh.
-                    moved = mLibObject.InitializeData();
+                    initialized = mLibObject.InitializeData();
 
-                    if (moved)
+                    if (initialized)
                     {
                         Statuses.Instance.Show(stageNumber++, stagesCount, string.Format("{0}: Подключение и чтение информации завершено",
                             mLibObject.InstanceName), mLibObject.PluginInfo.Guid);
