@@ -214,7 +214,7 @@ namespace ServiceApplication.Devices.m515sa.InternalControls
                     double suburv;
                     foreach (double u in mLibObject.ModuleSubrangesUrv)
                     {
-                        suburv = (double)u;
+                        suburv = u;
                         if (stb.Length > 0)
                             stb.Append(", ");
                         stb.AppendFormat("{0}", suburv);
