@@ -236,18 +236,18 @@ namespace ServiceApplication.Devices.m518module.Classes
             // An empty array leaves the span at MinValue..MaxValue. Delta then overflows to
             // negative infinity, the range test fails, and the method returns -1.
             int subrangesCount = subranges.Length;
-            // These names are swapped against their use. maxLimitOfRange ends up as the lowest
-            // PressureLow of all subranges, and minLimitOfRange as the highest PressureHigh.
-            // Together they give the combined span of the list.
-            double maxLimitOfRange = Double.MaxValue;
-            double minLimitOfRange = Double.MinValue;
+            // minLimitOfRange ends up as the lowest PressureLow of all subranges, and
+            // maxLimitOfRange as the highest PressureHigh. Together they give the combined span
+            // of the list.
+            double minLimitOfRange = Double.MaxValue;
+            double maxLimitOfRange = Double.MinValue;
 
             for (int i = 0; i < subrangesCount; i++)
             {
-                if (minLimitOfRange < subranges[i].PressureHigh)
-                    minLimitOfRange = subranges[i].PressureHigh;
-                if (maxLimitOfRange > subranges[i].PressureLow)
-                    maxLimitOfRange = subranges[i].PressureLow;
+                if (maxLimitOfRange < subranges[i].PressureHigh)
+                    maxLimitOfRange = subranges[i].PressureHigh;
+                if (minLimitOfRange > subranges[i].PressureLow)
+                    minLimitOfRange = subranges[i].PressureLow;
             }
 
             int[] haveData = new int[subrangesCount];
@@ -256,12 +256,12 @@ namespace ServiceApplication.Devices.m518module.Classes
             // The tolerance is 1% of the combined span of all subranges. For a list covering
             // -100..150 the span is 250, so delta is 2.5 and a user URV of 152 still counts as
             // inside.
-            double delta = 0.01 * (minLimitOfRange - maxLimitOfRange);
+            double delta = 0.01 * (maxLimitOfRange - minLimitOfRange);
 
             // Continues only when the user range lies inside the combined span of all subranges
             // (1% tolerance on each side) and is wider than delta. Otherwise the method returns
             // -1, so -1 means out of limits and 0 can mean no match.
-            if (userLrv >= maxLimitOfRange - delta && userUrv <= minLimitOfRange + delta && (Math.Abs(userUrv - userLrv) > delta))
+            if (userLrv >= minLimitOfRange - delta && userUrv <= maxLimitOfRange + delta && (Math.Abs(userUrv - userLrv) > delta))
             {
                 for (int i = 0; i < haveData.Length; i++)
                 {
