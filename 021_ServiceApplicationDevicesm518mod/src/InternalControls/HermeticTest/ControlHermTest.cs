@@ -231,22 +231,21 @@ namespace ServiceApplication.Devices.m518module.InternalControls.HermeticTest
 				// reads.
 				mSerieMon.Add(DateTime.Now, mPressureCurrentValue);
 
-				// This is the elapsed time, not the remaining time. It is clamped to 0..allTime so
-				// the progress value never leaves the bar's range, even after the end time has
-				// passed.
-				int remainingTime = Convert.ToInt32(tsLagged.TotalSeconds);
+				// Clamped to 0..allTime so the progress value never leaves the bar's range, even
+				// after the end time has passed.
+				int elapsedTime = Convert.ToInt32(tsLagged.TotalSeconds);
 				int allTime = Convert.ToInt32(tsAll.TotalSeconds);
 
-				if (remainingTime < 0)
+				if (elapsedTime < 0)
 				{
-					remainingTime = 0;
+					elapsedTime = 0;
 				}
 
-				if (remainingTime > allTime)
+				if (elapsedTime > allTime)
 				{
-					remainingTime = allTime;
+					elapsedTime = allTime;
 				}
-				Statuses.Instance.SetProgress(remainingTime, allTime, mLibObject.StatusId);
+				Statuses.Instance.SetProgress(elapsedTime, allTime, mLibObject.StatusId);
 			}
 			else
 			{
