@@ -505,7 +505,7 @@ namespace ServiceApplication.Devices.m518module.InternalControls.Verify
 								@"<year>{0:yyyy}</year><month>{0:MM}</month><day>{0:dd}</day><hour>{0:HH}</hour><min>{0:mm}</min><sec>{0:ss}</sec>",
 								wDate );
 							xDate.InnerXml = dateCode;
-							double maxVar = 0, maxVard = 0;
+							double maxError = 0, maxVariation = 0;
 							XmlNode xPoints = root.AppendChild( doc.CreateElement( "points" ) );
 							for (int i = 0; i < 9; ++i) {
 								DataRow row = mMonitoringTable.Rows[i];
@@ -514,10 +514,10 @@ namespace ServiceApplication.Devices.m518module.InternalControls.Verify
 								double measure = Convert.ToDouble( row["value"] );
 								double accuracy = Convert.ToDouble( row["basicError"] );
 								double variation = double.NaN;
-								// maxVar keeps the signed error whose magnitude is largest. For
+								// maxError keeps the signed error whose magnitude is largest. For
 								// errors of 0.1, -0.3 and 0.2 it ends at -0.3.
-								if (Math.Abs( accuracy ) > Math.Abs( maxVar )) {
-									maxVar = accuracy;
+								if (Math.Abs( accuracy ) > Math.Abs( maxError )) {
+									maxError = accuracy;
 								}
 								if (i > 3) {
 									// Rows 0..4 are taken as the rising pass and rows 5..8 as the
@@ -527,8 +527,8 @@ namespace ServiceApplication.Devices.m518module.InternalControls.Verify
 									// order.
 									double var = Convert.ToDouble( mMonitoringTable.Rows[4 - (i - 4)]["value"] );
 									variation = measure - var;
-									if (Math.Abs( variation ) > Math.Abs( maxVard )) {
-										maxVard = variation;
+									if (Math.Abs( variation ) > Math.Abs( maxVariation )) {
+										maxVariation = variation;
 									}
 								}
 
@@ -543,8 +543,8 @@ namespace ServiceApplication.Devices.m518module.InternalControls.Verify
 							}
 
 							XmlNode xMaxPoints = root.AppendChild( doc.CreateElement( "maxpoints" ) );
-							xMaxPoints.AppendChild( doc.CreateElement( "accuracy" ) ).InnerText = Convert.ToString( maxVar, System.Globalization.CultureInfo.InvariantCulture );
-							xMaxPoints.AppendChild( doc.CreateElement( "variation" ) ).InnerText = Convert.ToString( Math.Abs( maxVard ), System.Globalization.CultureInfo.InvariantCulture );
+							xMaxPoints.AppendChild( doc.CreateElement( "accuracy" ) ).InnerText = Convert.ToString( maxError, System.Globalization.CultureInfo.InvariantCulture );
+							xMaxPoints.AppendChild( doc.CreateElement( "variation" ) ).InnerText = Convert.ToString( Math.Abs( maxVariation ), System.Globalization.CultureInfo.InvariantCulture );
 
 							XmlNode xLimits = root.AppendChild( doc.CreateElement( "limits" ) );
 							float modError = mLibObject.Memory.ModuleInfo.Error;
