@@ -501,11 +501,10 @@ namespace ServiceApplication.Devices.m518module.InternalControls.Setup {
         private void mMonitor_DoWork(object sender, EventArgs e) {
             try {
                 Driver518AnswerGetPressure answerPressureAndTemperature = mLibObject.Driver.Exchange(new Driver518RequestGetPressure()) as Driver518AnswerGetPressure;
-                Driver518Answer answer = answerPressureAndTemperature as Driver518Answer;
                 // A failed reading leaves the previous value in place, so the display and chart
                 // repeat the last good value rather than dropping to zero.
-                if((bool)answer) {
-                    mLibObject.Vars.Pmeas.SubValues["Value"].Value = (double)(answerPressureAndTemperature.Value);
+                if(answerPressureAndTemperature) {
+                    mLibObject.Vars.Pmeas.SubValues["Value"].Value = answerPressureAndTemperature.Value;
                     mMonitorReadedValue = mLibObject.Vars.Pmeas.SubValues["Value"].Value;
                 }
 
@@ -548,7 +547,7 @@ namespace ServiceApplication.Devices.m518module.InternalControls.Setup {
                         // successful one stays in the monitored value.
                         for (int j = 0; j < 10; j++) {
                             answerPressureAndTemperature = mLibObject.Driver.Exchange(new Driver518RequestGetPressure()) as Driver518AnswerGetPressure;
-                            if ((bool)(Driver518Answer)answerPressureAndTemperature) {
+                            if (answerPressureAndTemperature) {
                                 mLibObject.Vars.Pmeas.SubValues["Value"].Value = (answerPressureAndTemperature.Value);
                                 mMonitorReadedValue = mLibObject.Vars.Pmeas.SubValues["Value"].Value;
                             }
