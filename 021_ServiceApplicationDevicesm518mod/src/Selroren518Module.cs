@@ -902,15 +902,15 @@ namespace ServiceApplication.Devices.m518module {
                 List<Subrange518> ret = new List<Subrange518>();
                 if (mModuleCode == null) {
                     if (Memory.ModuleInfo.RangesCount > 0) {
-                        ret.Add(new Subrange518(Memory.Range0.LRV, Memory.Range0.URV, (byte)Memory.ModuleInfo.ModuleType == 1));
+                        ret.Add(new Subrange518(Memory.Range0.LRV, Memory.Range0.URV, (Classes.ModuleType)Memory.ModuleInfo.ModuleType == Classes.ModuleType.Absolute));
                         if (Memory.ModuleInfo.RangesCount > 1) {
-                            ret.Add(new Subrange518(Memory.Range1.LRV, Memory.Range1.URV, (byte)Memory.ModuleInfo.ModuleType == 1));
+                            ret.Add(new Subrange518(Memory.Range1.LRV, Memory.Range1.URV, (Classes.ModuleType)Memory.ModuleInfo.ModuleType == Classes.ModuleType.Absolute));
                             if (Memory.ModuleInfo.RangesCount > 2) {
-                                ret.Add(new Subrange518(Memory.Range2.LRV, Memory.Range2.URV, (byte)Memory.ModuleInfo.ModuleType == 1));
+                                ret.Add(new Subrange518(Memory.Range2.LRV, Memory.Range2.URV, (Classes.ModuleType)Memory.ModuleInfo.ModuleType == Classes.ModuleType.Absolute));
                                 if (Memory.ModuleInfo.RangesCount > 3) {
-                                    ret.Add(new Subrange518(Memory.Range3.LRV, Memory.Range3.URV, (byte)Memory.ModuleInfo.ModuleType == 1));
+                                    ret.Add(new Subrange518(Memory.Range3.LRV, Memory.Range3.URV, (Classes.ModuleType)Memory.ModuleInfo.ModuleType == Classes.ModuleType.Absolute));
                                     if (Memory.ModuleInfo.RangesCount > 4) {
-                                        ret.Add(new Subrange518(Memory.Range4.LRV, Memory.Range4.URV, (byte)Memory.ModuleInfo.ModuleType == 1));
+                                        ret.Add(new Subrange518(Memory.Range4.LRV, Memory.Range4.URV, (Classes.ModuleType)Memory.ModuleInfo.ModuleType == Classes.ModuleType.Absolute));
                                     }
                                 }
                             }
