@@ -1,31 +1,19 @@
 namespace ServiceApplication.Devices.SignalsBoard
 {
-    public class DriverUartModesRequestGet : DriverUartRequest
+    /// <summary>
+    /// Mode commands take the 0x0200 block. Both entries list a 1 s timeout.
+    /// </summary>
+    internal enum CommandsModes : ushort
     {
-        public DriverUartModesRequestGet()
-        {
-            Command = CommandsModes.Get;
-        }
-        
+        First = 0x0200,
+
+        //                                  Name    Direction       Arguments
+        Get = First + 0x01,        // get         R:     mode:u8, periodUs:u32, payload_size:u32   AskFor:Mode timeout=1s
+        SetOff = First + 0x02,         // off         W:     (empty)                                   AskFor:Mode timeout=1s
+
         /// <summary>
-        /// Returns the typed answer so that the caller gets the decoded Mode.
+        /// One past SetOff, giving 0x0203.
         /// </summary>
-        public override DriverUartAnswer GetAnswer(byte[] array, int length)
-        {
-            return new DriverUartModesAnswerGet(array, length);
-        }
-    }
-
-    public class DriverUartModesRequestSetOff : DriverUartRequest
-    {
-        public DriverUartModesRequestSetOff()
-        {
-            Command = CommandsModes.SetOff;
-        }
-
-        public override DriverUartAnswer GetAnswer(byte[] array, int length)
-        {
-            return new DriverUartModesAnswerSetOff(array, length);
-        }
+        Last = First + 0x03,
     }
 }
