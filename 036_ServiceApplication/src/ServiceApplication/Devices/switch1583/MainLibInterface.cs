@@ -283,36 +283,36 @@ namespace ServiceApplication.Devices.switch1583
 
         private void AddMenuItems()
         {
-            StartPageCommandItem structur;
+            StartPageCommandItem menuItem;
 
             // Кнопка и команда, которые вызывают функцию настройки внутреннего 1583
-            structur = new StartPageCommandItem(ServiceApplication.Devices.switch1583.Properties.Resources.icon_setup,
+            menuItem = new StartPageCommandItem(ServiceApplication.Devices.switch1583.Properties.Resources.icon_setup,
                                                 "Внутренний коммутатор", "Настройка и проверка внутреннего коммутатора",
                                                 "setup_int");
 
             // The name prefix plus the text gives each menu item a distinct control name.
-            structur.Name = "spci" + structur.Text;
-            structur.Click += menuItem_Click;
-            structur.TextAlign = ContentAlignment.TopLeft;
-            structur.TextImageRelation = TextImageRelation.ImageBeforeText;
+            menuItem.Name = "spci" + menuItem.Text;
+            menuItem.Click += menuItem_Click;
+            menuItem.TextAlign = ContentAlignment.TopLeft;
+            menuItem.TextImageRelation = TextImageRelation.ImageBeforeText;
 
-            flpMenu.Controls.Add(structur);
+            flpMenu.Controls.Add(menuItem);
             
             // The external item is added only if the external board is attached when the menu is
             // built. It appears or disappears on the next return to "home".
             if (mLibObject.ExtConnected)
             {
                 // Кнопка и команда, которые вызывают функцию настройки внешнего 1583
-                structur = new StartPageCommandItem(ServiceApplication.Devices.switch1583.Properties.Resources.icon_setup,
+                menuItem = new StartPageCommandItem(ServiceApplication.Devices.switch1583.Properties.Resources.icon_setup,
                                                 "Внешний коммутатор", "Настройка и проверка внешнего коммутатора",
                                                 "setup_ext");
 
-                structur.Name = "spci" + structur.Text;
-                structur.Click += menuItem_Click;
-                structur.TextAlign = ContentAlignment.TopLeft;
-                structur.TextImageRelation = TextImageRelation.ImageBeforeText;
+                menuItem.Name = "spci" + menuItem.Text;
+                menuItem.Click += menuItem_Click;
+                menuItem.TextAlign = ContentAlignment.TopLeft;
+                menuItem.TextImageRelation = TextImageRelation.ImageBeforeText;
 
-                flpMenu.Controls.Add(structur);
+                flpMenu.Controls.Add(menuItem);
             }
         }
 
