@@ -242,12 +242,12 @@ namespace ServiceApplication.Devices.StandartManometer
             xmlNode.Attributes.Append(attr);
         }
 
-        public void LoadFromXml(string xmlp)
+        public void LoadFromXml(string xml)
         {
             try
             {
                 XmlDocument _doc = new XmlDocument();
-                _doc.LoadXml(xmlp);
+                _doc.LoadXml(xml);
                 XmlReplacer.Replace(_doc);
                 XmlNode _rootNode = _doc.DocumentElement;
                 if (_rootNode["step"] != null)
@@ -557,19 +557,19 @@ namespace ServiceApplication.Devices.StandartManometer
 
         public XmlReportDocument GetReportData(ReportType type)
         {
-            XmlReportDocument swd = new XmlReportDocument();
-            swd.LoadXml(mCheckData.GetXml());
+            XmlReportDocument report = new XmlReportDocument();
+            report.LoadXml(mCheckData.GetXml());
 
             try
             {
-                swd.SetString("/data/title", "Протокол поверки образцового манометра");
+                report.SetString("/data/title", "Протокол поверки образцового манометра");
                 if (mCheckData.ResultsInfo.Success)
                 {
-                    swd.SetString("/data/notificationTitle", "Свидетельство о поверке образцового манометра");
+                    report.SetString("/data/notificationTitle", "Свидетельство о поверке образцового манометра");
                 }
                 else
                 {
-                    swd.SetString("/data/notificationTitle", "Извещение о непригодности к применению образцового манометра");
+                    report.SetString("/data/notificationTitle", "Извещение о непригодности к применению образцового манометра");
                 }
 
 
@@ -580,14 +580,14 @@ namespace ServiceApplication.Devices.StandartManometer
                 tableHeaders.Add("scaleValueTemperatureCorrected", "Показания с темп.поправкой");
                 tableHeaders.Add("previousValue", "Градуировочное знач.");
                 tableHeaders.Add("error", "Погрешность, %");
-                swd.AddPointsTable("Определение основной погрешности и вариации", tableHeaders, mDataLoads.Tables["points"]);
-                GetPoints(swd.NodeChartPoints);
+                report.AddPointsTable("Определение основной погрешности и вариации", tableHeaders, mDataLoads.Tables["points"]);
+                GetPoints(report.NodeChartPoints);
             }
             catch (Exception ex)
             {
                 EventLogger.Instance.Log(ex);
             }
-            return swd;
+            return report;
         }
 
 
