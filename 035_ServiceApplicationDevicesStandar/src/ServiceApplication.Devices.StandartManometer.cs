@@ -738,14 +738,14 @@ namespace ServiceApplication.Devices.StandartManometer
                 DataSet dataSetWorkingStandartMonametersChecks = new DataSet("data");
                 dataSetWorkingStandartMonametersChecks.Tables.Add(Database.Instance.GetTableTemplate("check_checks"));
 
-                if ((bool)Database.Instance.Open(this))
+                if (Database.Instance.Open(this))
                 {
                     try
                     {
                         DataAdapter adapter;
                         string sql_WorkingStandartMonametersChecks = string.Format("SELECT check_checks .* FROM check_checks where check_checks.deviceId = '{0}';", mCheckData.CommonInfo.DeviceId);
                         DatabaseResult result = Database.Instance.GetTable(sql_WorkingStandartMonametersChecks, dataSetWorkingStandartMonametersChecks, "check_checks", out adapter);
-                        if ((bool)result)
+                        if (result)
                         {
                             DataRow drCheck = null;
                             #region Определяем что же нам делать - редактировать существующую строку или создавать новую
@@ -884,7 +884,7 @@ namespace ServiceApplication.Devices.StandartManometer
                             drCheck["xmldata"] = mCheckData.GetXml();
                             if (addNew)
                                 dataSetWorkingStandartMonametersChecks.Tables["check_checks"].Rows.Add(drCheck);
-                            if ((bool)Database.Instance.UpdateTable(dataSetWorkingStandartMonametersChecks, "check_checks", adapter))
+                            if (Database.Instance.UpdateTable(dataSetWorkingStandartMonametersChecks, "check_checks", adapter))
                             {
                                 mLastCheckSave = DateTime.Now;
                             }
