@@ -295,7 +295,7 @@ namespace ServiceApplication.Devices.Radar
                         // manual mode the user must confirm an overwrite, and Cancel, which is the
                         // default button, leaves the row untouched. In autocheck mode the row is
                         // overwritten without asking.
-                        if (row != null && row["standartValue"] != DBNull.Value && !this.mLibObject.CheckStateData.Autocheck && MessageBox.Show(((LibraryControlBase)this.mLibObject).HostWindow.Win, "Текущая точка уже зафиксирована. Перезаписать результаты измерений?", "Внимание", MessageBoxButtons.OKCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.Cancel)
+                        if (row != null && row["standartValue"] != DBNull.Value && !this.mLibObject.CheckStateData.Autocheck && MessageBox.Show(this.mLibObject.HostWindow.Win, "Текущая точка уже зафиксирована. Перезаписать результаты измерений?", "Внимание", MessageBoxButtons.OKCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.Cancel)
                         {
                             row = null;
                         }
@@ -363,7 +363,7 @@ namespace ServiceApplication.Devices.Radar
 
         private void OnDataError(object sender, DataGridViewDataErrorEventArgs e)
         {
-            MessageBox.Show(((LibraryControlBase)this.mLibObject).HostWindow.Win, e.Exception.Message, "Внимание", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            MessageBox.Show(this.mLibObject.HostWindow.Win, e.Exception.Message, "Внимание", MessageBoxButtons.OK, MessageBoxIcon.Hand);
         }
 
         internal void SetControlValue(LoadPoint point, bool reverse)
@@ -443,7 +443,7 @@ namespace ServiceApplication.Devices.Radar
                 e.Handled = true;
                 if (this.dgvPoints.SelectedRows != null)
                 {
-                    if (MessageBox.Show(((LibraryControlBase)this.mLibObject).HostWindow.Win, "Вы действительно хотите удалить?", "Внимание", MessageBoxButtons.OKCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) != DialogResult.Cancel)
+                    if (MessageBox.Show(this.mLibObject.HostWindow.Win, "Вы действительно хотите удалить?", "Внимание", MessageBoxButtons.OKCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) != DialogResult.Cancel)
                     {
                         foreach (DataGridViewRow row in this.dgvPoints.SelectedRows)
                         {
