@@ -208,7 +208,7 @@ namespace ServiceApplication.Devices.StandardResistor
                 IDeviceMeasuring electricMeasurer = (IDeviceMeasuring)ObjectsContainer.Instance.GetByName(mElectricMeasurerInstanceName);
                 if (electricMeasurer != null)
                 {
-                    Variable electric = ((IDeviceVariabled)electricMeasurer).GetVariable(Variable.VoltageId);
+                    Variable electric = electricMeasurer.GetVariable(Variable.VoltageId);
                     // Ohm's law with the result scaled to milliamps: 0.5 V across 100 Ω gives 0.5
                     // * 1000 / 100 = 5 mA. A zero resistance gives infinity or NaN, not an
                     // exception.
