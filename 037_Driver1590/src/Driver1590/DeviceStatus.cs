@@ -66,8 +66,7 @@ namespace Driver1590
             {
                 // The firmware version is the lowest byte of the status word, in the range 0 to
                 // 255.
-                int result = (mData & 0x000000ff);
-                return result;
+                return (mData & 0x000000ff);
             }
         }
 
@@ -96,8 +95,7 @@ namespace Driver1590
             get
             {
                 // Bits 16 to 18 give a value from 0 to 7, with no offset applied.
-                int result = (mData & 0x00070000) >> 16;
-                return result;
+                return (mData & 0x00070000) >> 16;
             }
         }
 
