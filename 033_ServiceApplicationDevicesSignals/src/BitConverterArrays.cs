@@ -49,8 +49,7 @@ namespace ServiceApplication.Devices.SignalsBoard
             UInt32 secondsUtc = BitConverter.ToUInt32(array, start);
             // The board sends a 32-bit count of seconds from 1970-01-01, and it is read here as
             // local time.
-            DateTime dateTime = new DateTime(1970, 1, 1, 0, 0, 0, 0, DateTimeKind.Local).AddSeconds(secondsUtc);
-            return dateTime;
+            return new DateTime(1970, 1, 1, 0, 0, 0, 0, DateTimeKind.Local).AddSeconds(secondsUtc);
         }
 
         public static void ToArray(DateTime value, byte[] array, int start)
