@@ -30,7 +30,7 @@ namespace ServiceApplication.Devices.Roulette.Forms
 
          mLibObject = libObject;
 
-         rtbDistanceValue.TextNeed += new EventHandler<his_lib.TextNeedEventArgs>(tbPressureValue_TextNeed);
+         rtbDistanceValue.TextNeed += new EventHandler<his_lib.TextNeedEventArgs>(rtbDistanceValue_TextNeed);
          cbTop.Checked = his_lib_saved.Instance.TopMost;
 
          // Assigning the slider fires OnValueChanged, which also fills the number box.
@@ -49,7 +49,7 @@ namespace ServiceApplication.Devices.Roulette.Forms
       /// <summary>
       /// Вывод текущего значения дистанции
       /// </summary>
-      private void tbPressureValue_TextNeed(object sender, his_lib.TextNeedEventArgs e)
+      private void rtbDistanceValue_TextNeed(object sender, his_lib.TextNeedEventArgs e)
       {
          if (sender == rtbDistanceValue)
          {
@@ -161,7 +161,7 @@ namespace ServiceApplication.Devices.Roulette.Forms
       /// <summary>
       /// Преобразование из процентов в дистанцию
       /// </summary>
-      private double GetPressureFromPercent(double percent, double max, double min)
+      private double GetDistanceFromPercent(double percent, double max, double min)
       {
          return ((mDistanceMax - mDistanceMin) * percent / 100) + mDistanceMin;
       }
@@ -169,7 +169,7 @@ namespace ServiceApplication.Devices.Roulette.Forms
       /// <summary>
       /// Расчет пределов дистанции рулетки по параметрам
       /// </summary>
-      public void SetupPressure()
+      public void SetupDistance()
       {
          // предельные значения дистанции
          mDistanceMax = mLibObject.Dmeas.URV;

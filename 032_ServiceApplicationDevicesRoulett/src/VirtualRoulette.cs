@@ -34,9 +34,9 @@ namespace ServiceApplication.Devices.Roulette
 
             // Плавающее окно эмулятора живёт, пока живёт прибор
             mForm = new FormVirtualMeter(this);
-            mForm.SetupPressure();
+            mForm.SetupDistance();
             mForm.Show();
-            Dmeas.XmlLoadSeriesChanged += delegate { SetupPressure(); };
+            Dmeas.XmlLoadSeriesChanged += delegate { SetupDistance(); };
         }
 
         /// <summary>
@@ -44,12 +44,12 @@ namespace ServiceApplication.Devices.Roulette
         /// </summary>
         public Variable Dmeas { get; private set; }
 
-        private void SetupPressure()
+        private void SetupDistance()
         {
             if (mForm.InvokeRequired)
-                mForm.Invoke(new MethodInvoker(mForm.SetupPressure));
+                mForm.Invoke(new MethodInvoker(mForm.SetupDistance));
             else
-                mForm.SetupPressure();
+                mForm.SetupDistance();
         }
 
         #region IDeviceVariabled
