@@ -78,9 +78,9 @@ namespace ServiceApplication.Devices.VirtualGen.ExternalControls.Calibration
 
                 mLibObject.SetupPointValue = mLibObject.Enum.Current as Variable;
 
-                QuerySignal(new LoadPoint((mLibObject.SetupPointValue as Types.Variable).URV, (mLibObject.SetupPointValue as Types.Variable).UsedUnits),
-                            new LoadPoint((mLibObject.SetupPointValue as Types.Variable).LRV, (mLibObject.SetupPointValue as Types.Variable).UsedUnits),
-                            new LoadPoint((mLibObject.SetupPointValue as Types.Variable).SubValues["Point"].Value, (mLibObject.SetupPointValue as Types.Variable).UsedUnits));
+                QuerySignal(new LoadPoint(mLibObject.SetupPointValue.URV, mLibObject.SetupPointValue.UsedUnits),
+                            new LoadPoint(mLibObject.SetupPointValue.LRV, mLibObject.SetupPointValue.UsedUnits),
+                            new LoadPoint(mLibObject.SetupPointValue.SubValues["Point"].Value, mLibObject.SetupPointValue.UsedUnits));
             }
         }
 
