@@ -96,7 +96,7 @@ namespace ServiceApplication.Devices.VirtualGen.ExternalControls.Calibration
         /// <summary>
         /// Запрос значения сигнала
         /// </summary>
-        public void QuerySignal(LoadPoint urv, LoadPoint lrv, LoadPoint pressure)
+        public void QuerySignal(LoadPoint urv, LoadPoint lrv, LoadPoint value)
         {
             mUserQuery = true;
             // Clears any signal left over from an earlier press, so the waiting routine is not
@@ -107,7 +107,7 @@ namespace ServiceApplication.Devices.VirtualGen.ExternalControls.Calibration
             mShowLrv = lrv;
             mShowUrv = urv;
 
-            mShowValue = pressure;
+            mShowValue = value;
         }
 
         /// <summary>
