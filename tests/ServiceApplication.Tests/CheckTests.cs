@@ -31,6 +31,9 @@ namespace ServiceApplication.Tests
         {
             mForm = new FormMain();
             mMain = new MainControl(mForm);
+            // Окно теста не закрывает MainControl; его финализатор очистил бы общий контейнер
+            // библиотек и закрыл приборы теста, идущего в это время.
+            GC.SuppressFinalize(mMain);
             mScreen = new Form { Size = new System.Drawing.Size(1000, 800) };
             Register(new ServiceApplication.DB.SQLite.PluginInfo());
             // Database.Instance may have been made before the layer was in the list.

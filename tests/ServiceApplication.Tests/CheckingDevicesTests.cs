@@ -100,6 +100,9 @@ namespace ServiceApplication.Tests
         {
             mForm = new FormMain();
             mMain = new MainControl(mForm);
+            // Окно теста не закрывает MainControl; его финализатор очистил бы общий контейнер
+            // библиотек и закрыл приборы теста, идущего в это время.
+            GC.SuppressFinalize(mMain);
             mScreen = new Form();
             mScreen.Size = new System.Drawing.Size(1000, 800);
         }
