@@ -405,7 +405,7 @@ namespace ServiceApplication.PneumaticOutputCheck
                         // check result read once in the constructor, not the current result.
                         if (mCheckedDeviceSuitable)
                         {
-                            typeNode.InnerText = "notification";
+                            typeNode.InnerText = "certificate";
                             b.Build(doc, dev + "Свидетельство о поверке");
                         }
                         else

@@ -562,6 +562,25 @@ namespace ServiceApplication.Tests
             Assert.IsType<CheckDetails>(next);
         }
 
+        // Свидетельство о поверке отличается от извещения о непригодности узлом type данных документа.
+        [Fact]
+        public void CertificateDataIsTypedApartFromTheNoticeOfUnsuitability()
+        {
+            var device = (ServiceApplication.Devices.Transducer.Transducer)mMain.GetLibrary(new ServiceApplication.Devices.Transducer.PluginInfo());
+            device.CheckData.ResultsInfo.Success = true;
+            var selector = Show(new ReportSelector2(mLib, device));
+            var broker = Field<ServiceApplication.Report.Broker.LibBroker>(selector, "mLibReport");
+            broker.SelectFormatById(new Guid("{013216BC-01D9-4105-8B68-1BA11E38AC2F}"));
+            string folder = System.IO.Directory.CreateDirectory(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "check-" + Guid.NewGuid().ToString("N"))).FullName;
+            string template = System.IO.Path.Combine(folder, "type.xslt");
+            System.IO.File.WriteAllText(template, "<xsl:stylesheet version=\"1.0\" xmlns:xsl=\"http://www.w3.org/1999/XSL/Transform\"><xsl:template match=\"/\"><type><xsl:value-of select=\"/data/type\"/></type></xsl:template></xsl:stylesheet>");
+            broker.SelectTemplateFor(new ServiceApplication.Devices.Transducer.PluginInfo().Name + ", Свидетельство о поверке", template);
+            string document = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "check-" + Guid.NewGuid().ToString("N") + ".html");
+            using (new ReportsDialogs(document))
+                Click(selector, "bMakeNotification");
+            Assert.Contains("<type>certificate</type>", System.IO.File.ReadAllText(document));
+        }
+
         // Вкладка "Поверка" главного окна (Вход - Список приборов - Список поверок - стенд - ...): с
         // процедуры поверки ссылка "Список поверок" возвращает к списку, с него начинается следующая
         // поверка, "Закрыть" возвращает стартовую страницу.
