@@ -217,19 +217,19 @@ namespace ServiceApplication.Devices.m520.InternalControls.Presets
                     // no row or more than one row matches, the table is left unchanged, but the
                     // redraw is still requested.
                     DataRow[] rows = this.mTablePages.Select(string.Format("number = {0}",this.mSelectedIndex));
-                    if (rows.Length == 1)
-                    {
-                        // Writing a passport whose type is None marks the page as free in the
-                        // table. Any other type marks it as used.
-                        rows[0]["used"] = !(devInfo.DeviceType == ArchiveDeviceType.None);
-                        rows[0]["type"] = devInfo.DeviceType;
-                        rows[0]["urv"] = devInfo.Urv;
-                        rows[0]["lrv"] = devInfo.Lrv;
-                        rows[0]["units"] = devInfo.Units;
-                    }
 
 					this.mWorker.EnqueueSyncMethod(delegate()
 					{
+						if (rows.Length == 1)
+						{
+							// Writing a passport whose type is None marks the page as free in the
+							// table. Any other type marks it as used.
+							rows[0]["used"] = !(devInfo.DeviceType == ArchiveDeviceType.None);
+							rows[0]["type"] = devInfo.DeviceType;
+							rows[0]["urv"] = devInfo.Urv;
+							rows[0]["lrv"] = devInfo.Lrv;
+							rows[0]["units"] = devInfo.Units;
+						}
 						this.dgvPages.Invalidate();
 					});
                 }
@@ -252,17 +252,17 @@ namespace ServiceApplication.Devices.m520.InternalControls.Presets
 					Statuses.Instance.Show(2, 2, this.mLibObject.PluginInfo, "Очистка страницы завершена");
 
                     DataRow[] rows = this.mTablePages.Select(string.Format("number = {0}", this.mSelectedIndex));
-                    if (rows.Length == 1)
-                    {
-                        rows[0]["used"] = false;
-                        rows[0]["type"] = ArchiveDeviceType.None;
-                        rows[0]["urv"] = 0;
-                        rows[0]["lrv"] = 0;
-                        rows[0]["units"] = 0;
-                    }
 
 					this.mWorker.EnqueueSyncMethod(delegate()
 					{
+						if (rows.Length == 1)
+						{
+							rows[0]["used"] = false;
+							rows[0]["type"] = ArchiveDeviceType.None;
+							rows[0]["urv"] = 0;
+							rows[0]["lrv"] = 0;
+							rows[0]["units"] = 0;
+						}
 						this.dgvPages.Invalidate();
 					});
                 }
