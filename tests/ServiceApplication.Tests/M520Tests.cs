@@ -332,6 +332,28 @@ namespace ServiceApplication.Tests
         }
 
         [Fact]
+        public void M520_PresetPagesTableIsChangedOnTheScreenThreadOnly()
+        {
+            using (var form = new FormMain())
+            {
+                using var lib = Connect(form, M520Sim.UserCode);
+                using var screen = new ControlPresets(lib);
+                form.Controls.Add(screen);
+                var table = Field<System.Data.DataTable>(screen, "mTablePages");
+                var threads = new List<int>();
+                int units = 0;
+                table.ColumnChanged += (s, e) => { lock (threads) { threads.Add(Thread.CurrentThread.ManagedThreadId); if (e.Column.ColumnName == "units") units++; } };
+                // the sweep fills every row; a cleared page is reset in its row
+                M520Sim.Wait(() => table.Rows.Count > 0 && units >= table.Rows.Count);
+                int swept = units;
+                Call(screen, "Clear");
+                M520Sim.Wait(() => units > swept);
+                Assert.True(units > swept);
+                lock (threads) Assert.Equal(new[] { Thread.CurrentThread.ManagedThreadId }, threads.Distinct());
+            }
+        }
+
+        [Fact]
         public void M520_CheckArchiveExportsToXmlAndMonitoringSessionsAreRead()
         {
             using (var form = new FormMain())

@@ -137,34 +137,40 @@ namespace ServiceApplication.Devices.m520.InternalControls.Presets
                     if (used)
                     {
                         Driver520PresetsAnswerGetShortInfo devShortInfo = this.mLibObject.Driver.Exchange(new Driver520PresetsRequestGetShortInfo(index)) as Driver520PresetsAnswerGetShortInfo;
-                        if (devShortInfo)
-                        {
-                            row["type"] = devShortInfo.Type.ToString();
-                            row["urv"] = devShortInfo.Urv;
-                            row["lrv"] = devShortInfo.Lrv;
-                            row["units"] = devShortInfo.Units;
-                        }
-                        else
-                        {
-                            row["type"] = ArchiveDeviceType.None;
-                            row["urv"] = 0;
-                            row["lrv"] = 0;
-                            row["units"] = 0;
-                        }
+						this.mWorker.EnqueueSyncMethod(delegate()
+						{
+							if (devShortInfo)
+							{
+								row["type"] = devShortInfo.Type.ToString();
+								row["urv"] = devShortInfo.Urv;
+								row["lrv"] = devShortInfo.Lrv;
+								row["units"] = devShortInfo.Units;
+							}
+							else
+							{
+								row["type"] = ArchiveDeviceType.None;
+								row["urv"] = 0;
+								row["lrv"] = 0;
+								row["units"] = 0;
+							}
+						});
                     }
                     else
                     {
-                        row["type"] = ArchiveDeviceType.None;
-                        row["urv"] = 0;
-                        row["lrv"] = 0;
-                        row["units"] = 0;
+						this.mWorker.EnqueueSyncMethod(delegate()
+						{
+							row["type"] = ArchiveDeviceType.None;
+							row["urv"] = 0;
+							row["lrv"] = 0;
+							row["units"] = 0;
+						});
                     }
                 }
 
 				Statuses.Instance.Show(maxRuns, maxRuns, this.mLibObject.PluginInfo, "Сбор информации завершён");
 
-				// Table values are changed on the worker thread. Only the redraw is sent back
-				// through the sync queue to the control's thread.
+				// The device is read on the worker thread. The table values and the redraw are sent
+				// back through the sync queue to the control's thread.
 				this.mWorker.EnqueueSyncMethod(delegate()
 				{
 					this.dgvPages.Invalidate();
