@@ -380,6 +380,24 @@ namespace ServiceApplication.Tests
         }
 
         [Fact]
+        public void M520_ArchivePagesTableIsChangedOnTheScreenThreadOnly()
+        {
+            using (var form = new FormMain())
+            {
+                using var lib = Connect(form, M520Sim.UserCode);
+                using var screen = new ControlArchives(lib);
+                form.Controls.Add(screen);
+                var table = Field<System.Data.DataTable>(screen, "mTablePages");
+                var threads = new List<int>();
+                int units = 0;
+                table.ColumnChanged += (s, e) => { lock (threads) { threads.Add(Thread.CurrentThread.ManagedThreadId); if (e.Column.ColumnName == "units") units++; } };
+                M520Sim.Wait(() => table.Rows.Count > 0 && units >= table.Rows.Count);
+                Assert.NotEqual(0, units);
+                lock (threads) Assert.Equal(new[] { Thread.CurrentThread.ManagedThreadId }, threads.Distinct());
+            }
+        }
+
+        [Fact]
         public void M520_ArchivePointsWithEmptiedCellsAreSavedAsZero()
         {
             using var editor = new ManometerPointsEditor();

@@ -187,36 +187,41 @@ namespace ServiceApplication.Devices.m520.InternalControls.Archives
 			                                			// The answer object is tested directly as a
 			                                			// condition, which is how every exchange result in
 			                                			// this control is checked.
-			                                			if (answer)
-			                                			{
-			                                				row["type"] = answer.Type.ToString();
-			                                				row["urv"] = answer.Urv;
-			                                				row["lrv"] = answer.Lrv;
-			                                				row["units"] = (int)answer.Units;
-			                                			}
-			                                			else
-			                                			{
-			                                				// A failed summary read looks the same in the grid
-			                                				// as an unused page.
-			                                				row["type"] = ArchiveDeviceType.None;
-			                                				row["urv"] = 0;
-			                                				row["lrv"] = 0;
-			                                				row["units"] = 0;
-			                                			}
+			                                			this.mWorker.EnqueueSyncMethod(delegate()
+			                                			                               {
+			                                			                               	if (answer)
+			                                			                               	{
+			                                			                               		row["type"] = answer.Type.ToString();
+			                                			                               		row["urv"] = answer.Urv;
+			                                			                               		row["lrv"] = answer.Lrv;
+			                                			                               		row["units"] = (int)answer.Units;
+			                                			                               	}
+			                                			                               	else
+			                                			                               	{
+			                                			                               		// A failed summary read looks the same in the grid
+			                                			                               		// as an unused page.
+			                                			                               		row["type"] = ArchiveDeviceType.None;
+			                                			                               		row["urv"] = 0;
+			                                			                               		row["lrv"] = 0;
+			                                			                               		row["units"] = 0;
+			                                			                               	}
+			                                			                               });
 			                                		}
 			                                		else
 			                                		{
-			                                			row["type"] = ArchiveDeviceType.None;
-			                                			row["urv"] = 0;
-			                                			row["lrv"] = 0;
-			                                			row["units"] = 0;
+			                                			this.mWorker.EnqueueSyncMethod(delegate()
+			                                			                               {
+			                                			                               	row["type"] = ArchiveDeviceType.None;
+			                                			                               	row["urv"] = 0;
+			                                			                               	row["lrv"] = 0;
+			                                			                               	row["units"] = 0;
+			                                			                               });
 			                                		}
 			                                	}
 			                                	Statuses.Instance.Show(max, max, this.mLibObject.PluginInfo, "Сбор информации завершён");
 			                                	
-			                                	// The repaint runs on the UI thread. The rows
-			                                	// themselves were already changed on the worker
-			                                	// thread.
+			                                	// The repaint runs on the UI thread, after the row
+			                                	// changes queued above.
 			                                	if (!this.mWorker.NeedStop)
 			                                	{
 			                                		this.mWorker.EnqueueSyncMethod(delegate()
@@ -291,18 +296,18 @@ namespace ServiceApplication.Devices.m520.InternalControls.Archives
 			                                		// by row index. The row is updated only if exactly
 			                                		// one match exists.
 			                                		DataRow[] rows = this.mTablePages.Select(string.Format("number = {0}", this.mSelectedIndex));
-			                                		if (rows.Length == 1)
-			                                		{
-			                                			// Writing the empty type marks the page as free in
-			                                			// the local table, as an erase would.
-			                                			rows[0]["used"] = devInfo.DeviceType != ArchiveDeviceType.None;
-			                                			rows[0]["type"] = devInfo.DeviceType;
-			                                			rows[0]["urv"] = devInfo.Urv;
-			                                			rows[0]["lrv"] = devInfo.Lrv;
-			                                			rows[0]["units"] = devInfo.Units;
-			                                		}
 			                                		this.mWorker.EnqueueSyncMethod(delegate()
 			                                		                               {
+			                                		                               	if (rows.Length == 1)
+			                                		                               	{
+			                                		                               		// Writing the empty type marks the page as free in
+			                                		                               		// the local table, as an erase would.
+			                                		                               		rows[0]["used"] = devInfo.DeviceType != ArchiveDeviceType.None;
+			                                		                               		rows[0]["type"] = devInfo.DeviceType;
+			                                		                               		rows[0]["urv"] = devInfo.Urv;
+			                                		                               		rows[0]["lrv"] = devInfo.Lrv;
+			                                		                               		rows[0]["units"] = devInfo.Units;
+			                                		                               	}
 			                                		                               	this.dgvPages.Invalidate();
 			                                		                               });
 			                                	}
@@ -329,16 +334,16 @@ namespace ServiceApplication.Devices.m520.InternalControls.Archives
 			                                		Statuses.Instance.Show(2, 2, this.mLibObject.PluginInfo, "Очистка страницы завершена");
 			                                		
 			                                		DataRow[] rows = this.mTablePages.Select(string.Format("number = {0}", this.mSelectedIndex));
-			                                		if (rows.Length == 1)
-			                                		{
-			                                			rows[0]["used"] = false;
-			                                			rows[0]["type"] = ArchiveDeviceType.None;
-			                                			rows[0]["urv"] = 0;
-			                                			rows[0]["lrv"] = 0;
-			                                			rows[0]["units"] = 0;
-			                                		}
 			                                		this.mWorker.EnqueueSyncMethod(delegate()
 			                                		                               {
+			                                		                               	if (rows.Length == 1)
+			                                		                               	{
+			                                		                               		rows[0]["used"] = false;
+			                                		                               		rows[0]["type"] = ArchiveDeviceType.None;
+			                                		                               		rows[0]["urv"] = 0;
+			                                		                               		rows[0]["lrv"] = 0;
+			                                		                               		rows[0]["units"] = 0;
+			                                		                               	}
 			                                		                               	this.dgvPages.Invalidate();
 			                                		                               });
 			                                	}
