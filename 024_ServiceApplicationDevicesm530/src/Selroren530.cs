@@ -651,10 +651,7 @@ namespace ServiceApplication.Devices.m530
 
 						if(rangeIndex >= 0)
 						{
-							// The search index is passed as rangeIndex + 1 here, while SetRange(Guid,
-							// ...) and SetRangeIfNeed pass it unchanged; keep this in mind when
-							// changing the numbering.
-							result = mDevice.SetRange(this.mUseInternalModule ? 1 : 2, rangeIndex + 1);
+							result = mDevice.SetRange(this.mUseInternalModule ? 1 : 2, rangeIndex);
 						    if (result == CommandStatus.Ok)
 						    {
 						        // The stored URV and LRV are in kPa after the conversion above,

@@ -84,6 +84,21 @@ namespace ServiceApplication.Tests
         }
 
         [Fact]
+        public void SelectRange_SwitchesToTheFoundSubrange()
+        {
+            using (var host = new M518Bench(null, false))
+            {
+                Selroren530 m530 = Create(host);
+                Assert.True((bool)m530.Connect());
+                Assert.True(m530.InitializeInformation());
+                // -50...150 kPa is covered only by the last subrange, -100...160.
+                Assert.True(m530.SelectRange(150, -50, HartUnits.kilopascals));
+                Assert.Equal(150, m530.Pstandard.SubValues["URV"].Value);
+                m530.Dispose();
+            }
+        }
+
+        [Fact]
         public void SerialNumber_ReadIsOfferedAndApplied()
         {
             using (var host = new M518Bench(null, false))
