@@ -475,6 +475,17 @@ namespace ServiceApplication.Tests
         }
 
         [Fact]
+        public void Connect_ShowsTheLinearAccelerometerDeviceType()
+        {
+            using (var bench = new M518Bench("--device-type 5"))
+            {
+                bench.Connect();
+                var type = Devices.m518module.Classes.DeviceType.TensometricWithAccelerometerLinear;
+                Assert.Contains(", " + GlobalEnumConverter.Conv(type.GetType()).ConvertToString(type), bench.Module.GetShortDescription());
+            }
+        }
+
+        [Fact]
         public void Measuring_APressureOverTheModuleLimitIsNotReportedAsRead()
         {
             // 250 kPa is over the module's 240 kPa: the reading comes with its invalid flag.

@@ -68,8 +68,8 @@ namespace ServiceApplication.Devices.m518module.Classes
         {
             get
             {
-                // Values outside 0–4, such as an unwritten 0xff, read as 0.
-                if ((Bytes[10] >= 0) && (Bytes[10] <= 4))
+                // Values outside 0–6, such as an unwritten 0xff, read as 0.
+                if ((Bytes[10] >= 0) && (Bytes[10] <= 6))
                     return Bytes[10];
                 else
                     return 0;
