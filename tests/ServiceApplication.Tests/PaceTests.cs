@@ -234,6 +234,30 @@ namespace ServiceApplication.Tests
         }
 
         [Fact]
+        public void Measure_WithTheControllerInPoundsPerSquareFoot_GivesPsi()
+        {
+            using (var sim = new SerialSimulator("pace5000_sim.py", ""))
+            using (var host = new DeviceHost())
+            {
+                Pace5k pace = Create(host, sim.Link);
+                try
+                {
+                    Assert.True((bool)pace.Connect());
+                    Assert.True(pace.SetValue(new LoadPoint(160, HartUnits.kilopascals), new LoadPoint(0, HartUnits.kilopascals), new LoadPoint(100, HartUnits.kilopascals)));
+                    DeviceHost.Pump(1000);
+                    // The units were changed on the controller's own panel.
+                    pace.Driver.Send(System.Text.Encoding.ASCII.GetBytes(":UNIT:PRES LB/FT2\n"));
+                    Assert.Equal(14.504, Measure(pace), 3);
+                    Assert.Equal(HartUnits.pounds_per_square_inch, pace.Vars.Pstandard.UsedUnits);
+                }
+                finally
+                {
+                    pace.Dispose();
+                }
+            }
+        }
+
+        [Fact]
         public void ChangeValue_RampsSlowlyPastTheTargetAndHolds()
         {
             using (var sim = new SerialSimulator("pace5000_sim.py", ""))

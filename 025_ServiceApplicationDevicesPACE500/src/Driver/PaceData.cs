@@ -127,14 +127,14 @@ namespace ServiceApplication.Devices.PACE5000.Driver
             else if (str.Contains("kg/cm2")) units = HartUnits.kilograms_per_square_centimeter;
             else if (str.Contains("kg/m2"))
             {
-                // Maps to Kgcm2 with the factor 10000 as written.
+                // Maps to Kgcm2: 10000 kg/m2 make 1 kg/cm2.
                 units = HartUnits.kilograms_per_square_centimeter;
-                coeff = 10000.0;
+                coeff = 1.0 / 10000.0;
             }
             else if (str.Contains("lb/ft2"))
             {
                 units = HartUnits.pounds_per_square_inch;
-                coeff = 144.0;
+                coeff = 1.0 / 144.0;
             }
             else if (str.Contains("mmh2o")) units = HartUnits.millimeters_of_water_per_68_degress_F;
             else if (str.Contains("mmhg")) units = HartUnits.millimeters_of_mercury_per_0_degress_C;
