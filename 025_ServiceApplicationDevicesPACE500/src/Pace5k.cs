@@ -834,8 +834,8 @@ namespace ServiceApplication.Devices.PACE5000
                     status = mDriver.GetPressureType(out newRangeType);
 
                     // The mode is changed only when it differs, and is read back to confirm; a
-                    // failed change sets CommandFailed, but the units step below overwrites that
-                    // status.
+                    // failed change shows a message, and the check after the units step keeps
+                    // the setpoint from being sent.
                     if (newRangeType != mPressureType)
                     {
                         status = mDriver.SetPressureType(mPressureType);
@@ -857,9 +857,9 @@ namespace ServiceApplication.Devices.PACE5000
                     status = mDriver.GetUnits(out currentHUnits, out currentHValue);
 
                     // GetUnits returns a scale value next to the unit; anything that does not
-                    // round to 1 (e.g. 0.6 or 1.5) or a unit mismatch counts as a failed units
-                    // change, and the setpoint is not sent.
-                    if (Math.Round(currentHValue) != 1 || currentHUnits != value.Units)
+                    // round to 1 (e.g. 0.6 or 1.5), a unit mismatch or a pressure mode left
+                    // unchanged above counts as failed, and the setpoint is not sent.
+                    if (Math.Round(currentHValue) != 1 || currentHUnits != value.Units || newRangeType != mPressureType)
                     {
                         status = PACE5000.Driver.CommandStatus.CommandFailed;
                     }

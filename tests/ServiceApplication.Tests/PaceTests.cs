@@ -258,6 +258,30 @@ namespace ServiceApplication.Tests
         }
 
         [Fact]
+        public void SetValue_WhenTheControllerKeepsItsGaugeRange_SendsNoAbsolutePoint()
+        {
+            // A 0.5 bar sensor has no absolute range of the size the driver asks for (2 bar a).
+            using (var sim = new SerialSimulator("pace5000_sim.py", "--range-bar 0.5"))
+            using (var host = new DeviceHost())
+            {
+                Pace5k pace = Create(host, sim.Link);
+                try
+                {
+                    Assert.True((bool)pace.Connect());
+                    pace.PressureType = Devices.PACE5000.Driver.PressureMode.Absolute;
+                    Assert.False(pace.SetValue(new LoadPoint(130, HartUnits.kilopascals), new LoadPoint(110, HartUnits.kilopascals), new LoadPoint(120, HartUnits.kilopascals)));
+                    DeviceHost.Pump(1000);
+                    Assert.Single(host.Messages, m => m.Contains("Не удалось изменить диапазон"));
+                    Assert.Equal(0, Measure(pace), 3);
+                }
+                finally
+                {
+                    pace.Dispose();
+                }
+            }
+        }
+
+        [Fact]
         public void ChangeValue_RampsSlowlyPastTheTargetAndHolds()
         {
             using (var sim = new SerialSimulator("pace5000_sim.py", ""))
