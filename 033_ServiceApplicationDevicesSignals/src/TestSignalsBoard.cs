@@ -701,6 +701,8 @@ namespace ServiceApplication.Devices.SignalsBoard
 
                 Driver.Release();
             }
+            else
+                status = false;
 
             
             if (status)

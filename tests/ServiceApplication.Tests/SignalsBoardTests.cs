@@ -273,6 +273,33 @@ namespace ServiceApplication.Tests
         }
 
         [Fact]
+        public void InitializeInformation_WhileAnotherExchangeHoldsTheDriver_FailsAndDisconnects()
+        {
+            using (var sim = new SerialSimulator("signals_board_sim.py", "", "/dev/ttyUSB"))
+            using (var host = new DeviceHost())
+            {
+                StoreCode(host, UserKey);
+                var board = (TestSignalsBoard)new BoardPluginInfo().GetPluginInstance(host);
+                try
+                {
+                    board.PortName = sim.Link;
+                    board.Address = 0;
+                    Assert.True((bool)board.Connect());
+                    // The other exchange lets the driver go after six seconds.
+                    Assert.True(board.Driver.Wait(100, "test"));
+                    new System.Threading.Thread(() => { System.Threading.Thread.Sleep(6000); board.Driver.Release(); }).Start();
+                    Assert.False(board.InitializeInformation());
+                    Assert.False(board.IsConnected);
+                }
+                finally
+                {
+                    board.Dispose();
+                    ForgetCodes(host, UserKey);
+                }
+            }
+        }
+
+        [Fact]
         public void Connect_WhenUnlockGetsNoAnswer_FallsBackToGuestAndFreesTheDriver()
         {
             // The board on the line listens to address 5; address 0 gets no answer at all.
