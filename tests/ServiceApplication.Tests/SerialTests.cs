@@ -253,6 +253,20 @@ namespace ServiceApplication.Tests.Serial
         }
 
         [Fact]
+        public void Ppc_ChangesUnitsToPsiAndBack()
+        {
+            using (var sim = new SerialSimulator("ppc"))
+            using (var ppc = Connected(sim, false))
+            {
+                HartUnits units;
+                Assert.True(ppc.SetUnits(HartUnits.pounds_per_square_inch));
+                Assert.Equal(NorviNo.Driver.CommandStatus.Ok, ppc.Driver.GetUnits(out units));
+                Assert.Equal(HartUnits.pounds_per_square_inch, units);
+                Assert.True(ppc.SetUnits(HartUnits.kilopascals));
+            }
+        }
+
+        [Fact]
         public void Ppc_RampsFromTheStartPressureToTheTarget()
         {
             using (var sim = new SerialSimulator("ppc"))

@@ -356,6 +356,26 @@ namespace ServiceApplication.Devices.NorviNo.Driver
       {
         units = HartUnits.millimeters_of_mercury_per_0_degress_C;
       }
+      else if (str.Contains("mmWa"))
+      {
+        units = HartUnits.millimeters_of_water_per_68_degress_F;
+      }
+      else if (str.Contains("psi"))
+      {
+        units = HartUnits.pounds_per_square_inch;
+      }
+      else if (str.Contains("inHg"))
+      {
+        units = HartUnits.inches_of_mercury_per_0_degrees_C;
+      }
+      else if (str.Contains("inWa"))
+      {
+        units = HartUnits.inches_of_water_per_68_degress_F;
+      }
+      else if (str.Contains("Torr"))
+      {
+        units = HartUnits.torr;
+      }
       else
       {
         result = false;
