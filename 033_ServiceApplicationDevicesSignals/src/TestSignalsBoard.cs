@@ -846,11 +846,13 @@ namespace ServiceApplication.Devices.SignalsBoard
         public bool SetValue(LoadPoint urv, LoadPoint lrv, LoadPoint value)
         {
             // Units choose the generator: mA goes to the current generator, V to the voltage
-            // generator, and any other unit sends nothing. True is returned in every case,
-            // including when the lock was not obtained.
+            // generator, and any other unit sends nothing and returns true. For mA and V the
+            // board's answer is returned, false also when the lock was not obtained.
+            bool result = value.Units != HartUnits.milliamperes && value.Units != HartUnits.volts;
             if (value.Units == HartUnits.milliamperes && Driver.Wait(5000, mInstanceName))
             {
                 var ans = Driver.Exchange(new DriverUartIGenRequestSetValue(Convert.ToSingle(value.Value))) as DriverUartIGenAnswerSetValue;
+                result = ans;
 
                 Driver.Release();
             }
@@ -858,6 +860,7 @@ namespace ServiceApplication.Devices.SignalsBoard
             if (value.Units == HartUnits.volts && Driver.Wait(5000, mInstanceName))
             {
                 var ans = Driver.Exchange(new DriverUartUGenRequestSetValue(Convert.ToSingle(value.Value))) as DriverUartUGenAnswerSetValue;
+                result = ans;
 
                 // Waits half a second after a voltage change before releasing the driver, so no
                 // other exchange reaches the board in that time.
@@ -865,7 +868,7 @@ namespace ServiceApplication.Devices.SignalsBoard
                 Driver.Release();
             }
 
-            return true;
+            return result;
         }
 
         public bool ChangeValue(LoadPoint fromValue, LoadPoint toValue, bool quickly)

@@ -300,6 +300,29 @@ namespace ServiceApplication.Tests
         }
 
         [Fact]
+        public void SetValue_WhileAnotherExchangeHoldsTheDriver_Fails()
+        {
+            using (var sim = new SerialSimulator("signals_board_sim.py", "", "/dev/ttyUSB"))
+            using (var host = new DeviceHost())
+            {
+                StoreCode(host, UserKey);
+                TestSignalsBoard board = Connected(host, sim.Link);
+                try
+                {
+                    board.Mode = FunctionMode.Igen;
+                    Assert.True(board.Driver.Wait(100, "test"));
+                    new System.Threading.Thread(() => { System.Threading.Thread.Sleep(6000); board.Driver.Release(); }).Start();
+                    Assert.False(board.SetValue(new LoadPoint(20, HartUnits.milliamperes), new LoadPoint(4, HartUnits.milliamperes), new LoadPoint(12, HartUnits.milliamperes)));
+                }
+                finally
+                {
+                    board.Dispose();
+                    ForgetCodes(host, UserKey);
+                }
+            }
+        }
+
+        [Fact]
         public void Connect_WhenUnlockGetsNoAnswer_FallsBackToGuestAndFreesTheDriver()
         {
             // The board on the line listens to address 5; address 0 gets no answer at all.
