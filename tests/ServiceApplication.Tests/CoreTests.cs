@@ -98,6 +98,27 @@ namespace ServiceApplication.Tests
         }
 
         [Fact]
+        public void DeviceRemovalIsReportedAsRemoval()
+        {
+            using (var window = new Form())
+            {
+                var handler = new ServiceApplication.Core.Classes.DeviceChangeHandler(window.Handle);
+                ServiceApplication.Core.Classes.DeviceChangeEventArgs got = null;
+                handler.DeviceChange += (s, e) => got = e;
+                IntPtr header = System.Runtime.InteropServices.Marshal.AllocHGlobal(12);
+                System.Runtime.InteropServices.Marshal.StructureToPtr(new Win32.DEV_BROADCAST_HDR { dbch_Size = 12, dbch_DeviceType = 5 }, header, false);
+                Message m = Message.Create(window.Handle, Win32.WM_DEVICECHANGE, (IntPtr)Win32.DEVICE_REMOVECOMPLETE, header);
+                handler.WndProc(ref m);
+                // The 5 s timer's tick raises the event.
+                typeof(ServiceApplication.Core.Classes.DeviceChangeHandler).GetMethod("mDeviceChangedTimer_Tick", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(handler, new object[] { null, EventArgs.Empty });
+                handler.Dispose();
+                System.Runtime.InteropServices.Marshal.FreeHGlobal(header);
+                Assert.Equal(ServiceApplication.Core.Classes.DeviceChangeType.Removed, got.DeviceChangeType);
+            }
+        }
+
+        [Fact]
         public void WindowBoundsAreSavedAndRestored()
         {
             string file = Path.Combine(AppOptions.DataDir, "CoreTestsForm.xml");

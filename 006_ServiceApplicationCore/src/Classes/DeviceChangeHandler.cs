@@ -69,7 +69,7 @@ namespace ServiceApplication.Core.Classes
                     case DBT_DEVICEREMOVECOMPLETE:
                         //Отследили изменение, подождем 5 сек.
                         Win32.DEV_BROADCAST_HDR remov = (Win32.DEV_BROADCAST_HDR)m.GetLParam(typeof(Win32.DEV_BROADCAST_HDR));
-                        mDeviceChangedEventArgs = new DeviceChangeEventArgs(DeviceChangeType.Arrival, remov.dbch_DeviceType);
+                        mDeviceChangedEventArgs = new DeviceChangeEventArgs(DeviceChangeType.Removed, remov.dbch_DeviceType);
                         if (mDeviceChangedTimer.Enabled) 
                             mDeviceChangedTimer.Stop();
                         mDeviceChangedTimer.Start();
