@@ -181,6 +181,33 @@ namespace ServiceApplication.Tests
             Assert.Contains(plugins.PluginsInfo, p => p.GetType().Name == "CoreTestPluginInfo");
             Directory.Delete(dir, true);
         }
+
+        [Fact]
+        public void ScanGoesOnPastAFileThatFailsToLoad()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "scan" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            // Managed headers, cut short: LoadFile throws. DLLs are scanned before EXEs.
+            File.WriteAllBytes(Path.Combine(dir, "a_broken.dll"), File.ReadAllBytes(GetType().Assembly.Location).Take(4096).ToArray());
+            File.Copy(typeof(Xunit.FactAttribute).Assembly.Location, Path.Combine(dir, "b_xunit.exe"));
+            var seen = new List<string>();
+            bool shown = false;
+            var timer = new Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+                {
+                    if (f.Text == "Внимание") { shown = true; f.Close(); }
+                }
+            };
+            timer.Start();
+            typeof(Plugins).GetMethod("SubScanDirectory", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(Plugins.Instance, new object[] { dir, new Plugins.LogMethod((i, n, f) => seen.Add(Path.GetFileName(f))) });
+            timer.Dispose();
+            Directory.Delete(dir, true);
+            Assert.True(shown);
+            Assert.Equal(new[] { "a_broken.dll", "b_xunit.exe" }, seen);
+        }
     
         // A job of no steps (0 of 0, e.g. an empty archive) shows in the status bar.
         [Fact]

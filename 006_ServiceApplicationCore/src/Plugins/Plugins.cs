@@ -124,6 +124,10 @@ namespace ServiceApplication.Core.Plugins
                     }
                     MessageBox.Show( sb.ToString(), "Внимание" );
                   }
+                  catch ( Exception ex )
+                  {
+                    MessageBox.Show( "Ошибка при загрузке библиотеки: " + filename + Environment.NewLine + ex.Message, "Внимание" );
+                  }
                 }
             }
             catch ( Exception ex )
