@@ -100,6 +100,29 @@ namespace ServiceApplication.Tests.Types
         }
 
         [Fact]
+        public void TaskReceiver_RunsEveryTaskAddedWhileItDrains()
+        {
+            using (var form = new System.Windows.Forms.Form())
+            {
+                var receiver = new ServiceApplication.Types.Classes.TaskReceiver(form);
+                int done = 0;
+                Exception failed = null;
+                // A sender's thread adds while the UI thread drains.
+                var sender = new Thread(() =>
+                {
+                    try { for (int i = 0; i < 200000; i++) receiver.AddTask(executer => done++); }
+                    catch (Exception ex) { failed = ex; }
+                });
+                sender.Start();
+                while (sender.IsAlive)
+                    receiver.InvokeTasks();
+                receiver.InvokeTasks();
+                Assert.Null(failed);
+                Assert.Equal(200000, done);
+            }
+        }
+
+        [Fact]
         public void MonitorWorker_StartsAfterAStopThatFoundItIdle()
         {
             using (var monitor = new MonitorWorker())

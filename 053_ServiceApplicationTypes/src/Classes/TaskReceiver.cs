@@ -91,7 +91,10 @@ namespace ServiceApplication.Types.Classes
 				{
 					if (task != null)
 					{
-						mTaskQueue.Enqueue(task);
+						lock (mTaskQueue)
+						{
+							mTaskQueue.Enqueue(task);
+						}
 					}
 				}
 				else
@@ -105,7 +108,10 @@ namespace ServiceApplication.Types.Classes
 
 					if (IsTaskAddingEnadled && task != null)
 					{
-						mTaskQueue.Enqueue(task);
+						lock (mTaskQueue)
+						{
+							mTaskQueue.Enqueue(task);
+						}
 					}
 				}
 			}
@@ -131,11 +137,21 @@ namespace ServiceApplication.Types.Classes
 
 		public void InvokeTasks()
 		{
-			// Drained without the lock; runs on the UI thread while producers enqueue from their
-			// threads.
-			while (mTaskQueue.Count > 0)
+			// Runs on the UI thread while producers enqueue from their threads. The queue is
+			// locked on itself, not on mLocker, which a producer keeps while it waits for this
+			// drain; each task runs outside the lock.
+			while (true)
 			{
-				mTaskQueue.Dequeue().Invoke(Executer);
+				Task task;
+				lock (mTaskQueue)
+				{
+					if (mTaskQueue.Count == 0)
+					{
+						break;
+					}
+					task = mTaskQueue.Dequeue();
+				}
+				task.Invoke(Executer);
 			}
 
 			mAutoResetEvent.Set();
