@@ -569,10 +569,11 @@ namespace ScaleMeter
 
             invRegion.MakeEmpty();
             invRegion.Union(invPath);
-            // After halving, Bottom is the centre of the dial and serves as the pivot; the repaint
-            // region keeps only the upper half of the pie.
-            clockPos.Height /= 2;
+            // The repaint region keeps the part of the pie inside the dial; with a sweep past the
+            // horizontal the needle also lies below the pivot.
             invRegion.Intersect(clockPos);
+            // After halving, Bottom is the centre of the dial and serves as the pivot.
+            clockPos.Height /= 2;
 
             double arrowTrick = mMainValue - (mTrickDisplayFirst * valueStep + mValueStart);
             arrowTrick /= valueStep;

@@ -371,6 +371,44 @@ namespace ServiceApplication.Tests.Types
                 Assert.Equal(1, got.Trick, 9);
             }
         }
+
+        [Fact]
+        public void DraggedNeedleIsErasedBelowThePivot()
+        {
+            using (var form = new System.Windows.Forms.Form { StartPosition = System.Windows.Forms.FormStartPosition.Manual, Location = new System.Drawing.Point(0, 0) })
+            using (ScaleMeter.ScaleControl scale = new ScaleMeter.ScaleControl { Size = new System.Drawing.Size(200, 200), AllowFlickering = false })
+            {
+                form.Controls.Add(scale);
+                form.Show();
+                System.Windows.Forms.Application.DoEvents();
+                // The dial's pivot is at (100, 100), its radius 90. The needle is dragged to the
+                // lower left and then straight up.
+                Func<System.Drawing.Color> lowerLeft = () =>
+                {
+                    System.Windows.Forms.Application.DoEvents();
+                    using (var shot = new System.Drawing.Bitmap(1, 1))
+                    using (var g = System.Drawing.Graphics.FromImage(shot))
+                    {
+                        g.CopyFromScreen(scale.PointToScreen(new System.Drawing.Point(49, 132)), System.Drawing.Point.Empty, shot.Size);
+                        return shot.GetPixel(0, 0);
+                    }
+                };
+                int dial = lowerLeft().ToArgb();
+                foreach (var at in new[] { new System.Drawing.Point(20, 150), new System.Drawing.Point(100, 10) })
+                {
+                    var press = new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Left, 1, at.X, at.Y, 0);
+                    foreach (string handler in new[] { "OnMouseDown", "OnMouseMove", "OnMouseUp" })
+                        typeof(ScaleMeter.ScaleControl).GetMethod(handler, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(scale, new object[] { press });
+                    if (at.Y > 100)
+                    {
+                        // A whole repaint (e.g. the window uncovered) shows it there.
+                        scale.Refresh();
+                        Assert.NotEqual(dial, lowerLeft().ToArgb());
+                    }
+                }
+                Assert.Equal(dial, lowerLeft().ToArgb());
+            }
+        }
     }
 }
 
