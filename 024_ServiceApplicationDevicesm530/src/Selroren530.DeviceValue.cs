@@ -19,7 +19,7 @@ namespace ServiceApplication.Devices.m530
 	partial class Selroren530
 	{
 		/// <summary>
-		/// Maps the device's unit codes 1 to 9 to HartUnits. Codes 7 and 9 both map to at, and
+		/// Maps the device's unit codes 1 to 9 to HartUnits. Codes 4 and 9 (psig) both map to psi, and
 		/// unknown codes give 0 kPa.
 		/// </summary>
 		public static LoadPoint InternalUnitsToHart(double value, byte unit)
@@ -37,7 +37,7 @@ namespace ServiceApplication.Devices.m530
 					case 6:	res = new LoadPoint(value, HartUnits.millimeters_of_mercury_per_0_degress_C); break;// mmHg
 					case 7:	res = new LoadPoint(value, HartUnits.kilograms_per_square_centimeter); break;
 					case 8:	res = new LoadPoint(value, HartUnits.bars); break;
-					case 9:	res = new LoadPoint(value, HartUnits.kilograms_per_square_centimeter); break;// psig	
+					case 9:	res = new LoadPoint(value, HartUnits.pounds_per_square_inch); break;// psig	
 					default:res = new LoadPoint(0.0, HartUnits.kilopascals); break;
 				}
 			}
@@ -49,7 +49,7 @@ namespace ServiceApplication.Devices.m530
 		}
 
 		/// <summary>
-		/// Inverse mapping: at encodes as 9, code 7 is never produced, and unsupported units give
+		/// Inverse mapping: psi encodes as 4, code 9 is never produced, and unsupported units give
 		/// value 0 with code 1 (kPa).
 		/// </summary>
 		public static void HartUnitsToInternal(LoadPoint valueUnit, out double value, out byte unit)
@@ -67,7 +67,7 @@ namespace ServiceApplication.Devices.m530
 					case HartUnits.inches_of_water_per_4_degress_C:	value = valueUnit.Value; unit = 5; break;// inH20
 					case HartUnits.millimeters_of_mercury_per_0_degress_C:	value = valueUnit.Value; unit = 6; break;// mmHg
 					case HartUnits.bars:		value = valueUnit.Value; unit = 8; break;
-					case HartUnits.kilograms_per_square_centimeter:		value = valueUnit.Value; unit = 9; break;// psig	
+					case HartUnits.kilograms_per_square_centimeter:		value = valueUnit.Value; unit = 7; break;
 					case HartUnits.inches_of_mercury_per_0_degrees_C:
 					default:				value = 0.0; unit = 1; break;
 				}

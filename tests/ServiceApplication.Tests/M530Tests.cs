@@ -99,6 +99,16 @@ namespace ServiceApplication.Tests
         }
 
         [Fact]
+        public void Units_Code9IsPsigAndAtIsCode7()
+        {
+            Assert.Equal(HartUnits.pounds_per_square_inch, Selroren530.InternalUnitsToHart(2.5, 9).Units);
+            double value;
+            byte unit;
+            Selroren530.HartUnitsToInternal(new LoadPoint(2.5, HartUnits.kilograms_per_square_centimeter), out value, out unit);
+            Assert.Equal(7, unit);
+        }
+
+        [Fact]
         public void SerialNumber_ReadIsOfferedAndApplied()
         {
             using (var host = new M518Bench(null, false))
