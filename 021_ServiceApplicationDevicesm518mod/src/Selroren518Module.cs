@@ -1863,6 +1863,7 @@ namespace ServiceApplication.Devices.m518module {
             checksum = 0;
             Driver.Driver518AnswerGetChecksum data = Driver.Exchange(new Driver.Driver518RequestGetChecksum()) as Driver.Driver518AnswerGetChecksum;
             if ((bool)data) {
+                checksum = data.Checksum;
                 ret = ExchangeResult.With(ExchangeResult.Codes.Success);
             } else {
                 ret = ExchangeResult.With(ExchangeResult.Codes.Failed);

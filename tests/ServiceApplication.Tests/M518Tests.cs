@@ -475,6 +475,20 @@ namespace ServiceApplication.Tests
         }
 
         [Fact]
+        public void ChecksumRead_GivesTheModulesChecksum()
+        {
+            using (var bench = new M518Bench())
+            {
+                bench.Connect();
+                var answer = (Devices.m518module.Driver.Driver518AnswerGetChecksum)bench.Module.Driver.Exchange(new Devices.m518module.Driver.Driver518RequestGetChecksum());
+                uint checksum;
+                Assert.True((bool)bench.Module.ChecksumRead(out checksum));
+                Assert.NotEqual(0u, answer.Checksum);
+                Assert.Equal(answer.Checksum, checksum);
+            }
+        }
+
+        [Fact]
         public void Connect_ShowsTheLinearAccelerometerDeviceType()
         {
             using (var bench = new M518Bench("--device-type 5"))
