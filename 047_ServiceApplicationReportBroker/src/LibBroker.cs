@@ -145,8 +145,10 @@ namespace ServiceApplication.Report.Broker
         /// <returns>имя шаблона</returns>
         public string GetTemplateFor(string key)
         {
-            // Unlike the other members, this has no null check and needs a builder to be selected.
-            return ReportBuilder.GetTemplateFor(key);
+            // With no builder selected there is no template, as a builder answers for an unknown key.
+            if (ReportBuilder != null)
+                return ReportBuilder.GetTemplateFor(key);
+            return string.Empty;
         }
 
         /// <summary>

@@ -214,6 +214,16 @@ namespace ServiceApplication.Tests
         }
 
         [Fact]
+        public void Broker_WithNoFormatChosenHasNoTemplate()
+        {
+            // A fresh install has the empty Guid saved, which names no format.
+            SavedContainer<Report.Broker.Options>.Instance.DocumentGenerator = Guid.Empty.ToString();
+            var broker = (LibBroker)new PluginInfo().GetPluginInstance(Host());
+            Assert.Null(broker.ReportBuilder);
+            Assert.Equal(string.Empty, broker.GetTemplateFor(Key));
+        }
+
+        [Fact]
         public void Html_WithNoTemplateOffersTheShippedOneAndWritesPageAndChart()
         {
             var lib = (IReportBuilder)new Report.Html.PluginInfo().GetPluginInstance(Host());
