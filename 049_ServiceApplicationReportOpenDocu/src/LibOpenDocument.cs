@@ -882,9 +882,9 @@ namespace ServiceApplication.Report.OpenDocument
                                         toffset = pos - width;
                                         break;
                                 }
-                                // When the text is wider than the room before the stop, it starts
-                                // at the stop itself.
-                                if (toffset < 0) { toffset = pos; }
+                                // When the text is wider than the room between the current
+                                // position and the stop, it starts at the stop itself.
+                                if (toffset < curpos) { toffset = pos; }
                                 itc = new iTextSharp.text.Chunk(' ');
                                 FormatChunk(textStyle, tprop, ref itc);
                                 // Spaces are added to reach the target, plus one. A 20 pt gap with

@@ -151,6 +151,24 @@ namespace ServiceApplication.Tests
             return doc;
         }
 
+        /// <summary>The shipped ODT template with text replaced in its parts: part, old, new, ...</summary>
+        private static string Template(params string[] edits)
+        {
+            string file = Path.Combine(Dir(), "template.odt");
+            File.Copy(Path.Combine(Shipped, "odt_report.odt"), file);
+            using (ZipArchive zip = ZipFile.Open(file, ZipArchiveMode.Update))
+                for (int i = 0; i < edits.Length; i += 3)
+                {
+                    string text;
+                    using (var r = new StreamReader(zip.GetEntry(edits[i]).Open()))
+                        text = r.ReadToEnd();
+                    zip.GetEntry(edits[i]).Delete();
+                    using (var w = new StreamWriter(zip.CreateEntry(edits[i]).Open()))
+                        w.Write(text.Replace(edits[i + 1], edits[i + 2]));
+                }
+            return file;
+        }
+
         [Fact]
         public void Broker_ListsEveryBuildersFormatsAndKeepsTheChoiceAcrossRestarts()
         {
@@ -315,6 +333,26 @@ namespace ServiceApplication.Tests
             string raw = Encoding.ASCII.GetString(File.ReadAllBytes(output));
             Assert.Contains("/Subtype/Image", raw);
             Assert.Contains("DejaVuSerif", raw);
+        }
+
+        [Fact]
+        public void OpenDocument_PdfModePlacesRightTabTextWiderThanTheRoomBeforeTheStop()
+        {
+            WindowsFonts();
+            var lib = (IReportBuilder)new Report.OpenDocument.PluginInfo().GetPluginInstance(Host());
+            Assert.True(lib.SelectFormatById(Pdf));
+            // The signature line is about 190 pt wide, so the same text held back for the right
+            // stop at 9 cm (255 pt) would have to start before the end of the first.
+            lib.SelectTemplateFor(Key, Template(
+                "styles.xml", "<style:paragraph-properties fo:margin-bottom=\"0.1cm\"/>",
+                "<style:paragraph-properties fo:margin-bottom=\"0.1cm\"><style:tab-stops><style:tab-stop style:position=\"9cm\" style:type=\"right\"/></style:tab-stops></style:paragraph-properties>",
+                "content.xml", "Поверитель: ____________________", "Поверитель: ____________________<text:tab/>Поверитель: ____________________<text:tab/>"));
+            string output = Path.Combine(Dir(), "report.pdf");
+            using (var dialogs = new ReportsDialogs(output))
+            {
+                lib.Build(Report(), Key);
+                Assert.True(File.Exists(output), string.Join("|", dialogs.Messages));
+            }
         }
 
         [Fact]
