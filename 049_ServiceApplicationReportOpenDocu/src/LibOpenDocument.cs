@@ -1087,9 +1087,9 @@ namespace ServiceApplication.Report.OpenDocument
                                         }
                                     }
                                     catch { }
-                                    // The index is taken in reportDoc.Content, but it is used in
-                                    // collection. The two only agree at the top level.
-                                    chartindex = reportDoc.Content.IndexOf(ic);
+                                    // The index is taken in collection, where the paragraph is
+                                    // replaced, also inside a table cell.
+                                    chartindex = collection.IndexOf(ic);
                                     if (mPDFmode)
                                     {
                                         // Without chart data there is no image to put in the PDF.

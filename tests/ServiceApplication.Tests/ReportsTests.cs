@@ -300,6 +300,28 @@ namespace ServiceApplication.Tests
             }
         }
 
+        [Fact]
+        public void OpenDocument_PutsTheChartIntoTheTableCellOfItsMarker()
+        {
+            var lib = (IReportBuilder)new Report.OpenDocument.PluginInfo().GetPluginInstance(Host());
+            lib.SelectTemplateFor(Key, Template("content.xml", "<text:p text:style-name=\"Standard\">@chart@</text:p>",
+                "<table:table table:name=\"Chart\"><table:table-column/><table:table-row><table:table-cell><text:p text:style-name=\"Standard\">@chart@</text:p></table:table-cell></table:table-row></table:table>"));
+            string output = Path.Combine(Dir(), "report.odt");
+            using (var dialogs = new ReportsDialogs(output))
+            {
+                lib.Build(Report(), Key);
+                Assert.True(File.Exists(output), string.Join("|", dialogs.Messages));
+            }
+            using (ZipArchive zip = ZipFile.OpenRead(output))
+            {
+                var content = new XmlDocument();
+                content.Load(zip.GetEntry("content.xml").Open());
+                Assert.DoesNotContain("@chart@", content.DocumentElement.InnerText);
+                Assert.Equal(1, content.GetElementsByTagName("draw:frame").Count);
+                Assert.Equal("table:table-cell", content.GetElementsByTagName("draw:frame")[0].ParentNode.ParentNode.Name);
+            }
+        }
+
         /// <summary>
         /// PDF mode reads %windir%\Fonts; the test's "Windows" folder holds DejaVu, and Times New
         /// Roman, the code's default face, is the DejaVu serif.
