@@ -1064,6 +1064,7 @@ namespace ServiceApplication.Report.OpenDocument
                                     try
                                     {
                                         img = Path.GetTempFileName();
+                                        mTempFiles.Add(img);
                                         XmlNode xedata = inputDocument.SelectSingleNode("//chart");
                                         if (xedata != null)
                                         {
@@ -1082,7 +1083,6 @@ namespace ServiceApplication.Report.OpenDocument
                                                 }
                                                 fs.Write(rd, 0, rd.Length);
                                                 fs.Close();
-                                                mTempFiles.Add(img);
                                             }
                                         }
                                     }

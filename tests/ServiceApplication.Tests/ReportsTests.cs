@@ -399,9 +399,12 @@ namespace ServiceApplication.Tests
             WindowsFonts();
             lib.SelectFormatById(Pdf);
             output = Path.Combine(Dir(), "report.pdf");
+            string[] temp = Directory.GetFiles(Path.GetTempPath(), "tmp*.tmp");
             using (new ReportsDialogs(output))
                 lib.Build(xml, Key);
             Assert.DoesNotContain("/Subtype/Image", Encoding.ASCII.GetString(File.ReadAllBytes(output)));
+            // ... and leaves no temporary file behind.
+            Assert.Empty(Directory.GetFiles(Path.GetTempPath(), "tmp*.tmp").Except(temp));
         }
 
         [Fact]
