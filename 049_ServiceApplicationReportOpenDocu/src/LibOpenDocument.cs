@@ -48,7 +48,7 @@ namespace ServiceApplication.Report.OpenDocument
         iTextSharp.text.Document mDoc;
         /// <summary>
         /// Kind of pending tab stop. Center and Right hold back the following text in mT2Tphrase
-        /// until the next tab, when its width is known.
+        /// until the next tab or the end of the paragraph, when its width is known.
         /// </summary>
         enum TabType { None, Left, Right, Center }
 
@@ -946,7 +946,7 @@ namespace ServiceApplication.Report.OpenDocument
         /// <summary>
         /// Adds a chunk for a text piece to the paragraph. While a center or right tab is waiting,
         /// the chunk goes into mT2Tphrase instead, so it can be placed when the next tab is
-        /// processed.
+        /// processed or the paragraph ends.
         /// </summary>
         private void CreateChunk(iTextSharp.text.Paragraph par, AODL.Document.Content.Text.IText t, AODL.Document.Styles.Properties.TextProperties tprop)
         {
@@ -1104,7 +1104,13 @@ namespace ServiceApplication.Report.OpenDocument
                                 }
                             }
                         }
-                        if (mPDFmode) { mDoc.Add(par); }
+                        if (mPDFmode)
+                        {
+                            // Text held back for a center or right tab with no tab after it is
+                            // placed at that tab's stop when the paragraph ends.
+                            if (mT2Tphrase != null) { ProcessTabs(par, tprop, null); }
+                            mDoc.Add(par);
+                        }
                     }
                 }
                 if (ic is AODL.Document.Content.Tables.Table)

@@ -378,6 +378,27 @@ namespace ServiceApplication.Tests
         }
 
         [Fact]
+        public void OpenDocument_PdfModeKeepsTheTextAfterTheLastRightTabOfAParagraph()
+        {
+            WindowsFonts();
+            var lib = (IReportBuilder)new Report.OpenDocument.PluginInfo().GetPluginInstance(Host());
+            Assert.True(lib.SelectFormatById(Pdf));
+            lib.SelectTemplateFor(Key, Template(
+                "styles.xml", "<style:paragraph-properties fo:margin-bottom=\"0.1cm\"/>",
+                "<style:paragraph-properties fo:margin-bottom=\"0.1cm\"><style:tab-stops><style:tab-stop style:position=\"15cm\" style:type=\"right\"/></style:tab-stops></style:paragraph-properties>",
+                "content.xml", "Поверитель: ____________________", "Поверитель:<text:tab/>QZ"));
+            string output = Path.Combine(Dir(), "report.pdf");
+            using (new ReportsDialogs(output))
+                lib.Build(Report(), Key);
+            // Q and Z appear nowhere else, so only their drawing puts them into the font's ToUnicode map.
+            var reader = new iTextSharp.text.pdf.PdfReader(output);
+            string streams = string.Concat(Enumerable.Range(1, reader.XrefSize - 1).Select(reader.GetPdfObject)
+                .OfType<iTextSharp.text.pdf.PrStream>().Select(s => Encoding.ASCII.GetString(iTextSharp.text.pdf.PdfReader.GetStreamBytes(s))));
+            Assert.Contains("<0051>", streams);
+            Assert.Contains("<005a>", streams);
+        }
+
+        [Fact]
         public void OpenDocument_WithoutChartDataDropsTheChartMarker()
         {
             var lib = (IReportBuilder)new Report.OpenDocument.PluginInfo().GetPluginInstance(Host());
