@@ -258,6 +258,28 @@ namespace ServiceApplication.Tests
         }
 
         [Fact]
+        public void SetRange_WithTheControllerRangeInKgfPerCm2_ChecksThePoint()
+        {
+            using (var sim = new SerialSimulator("pace5000_sim.py", ""))
+            using (var host = new DeviceHost())
+            {
+                Pace5k pace = Create(host, sim.Link);
+                try
+                {
+                    Assert.True((bool)pace.Connect());
+                    // The range was chosen in kgf/cm2 on the controller's own panel: 7 bar is 7.14.
+                    pace.Driver.Send(System.Text.Encoding.ASCII.GetBytes(":SOUR:PRES:RANG 7.14kg/cm2g\n"));
+                    Assert.True(pace.SetRange(Variable.PressureId, new LoadPoint(500, HartUnits.kilopascals), new LoadPoint(0, HartUnits.kilopascals)));
+                    Assert.False(pace.SetRange(Variable.PressureId, new LoadPoint(900, HartUnits.kilopascals), new LoadPoint(0, HartUnits.kilopascals)));
+                }
+                finally
+                {
+                    pace.Dispose();
+                }
+            }
+        }
+
+        [Fact]
         public void SetValue_WhenTheControllerKeepsItsGaugeRange_SendsNoAbsolutePoint()
         {
             // A 0.5 bar sensor has no absolute range of the size the driver asks for (2 bar a).

@@ -37,9 +37,9 @@ namespace ServiceApplication.Devices.PACE5000.Driver
 
             try
             {
-                // Units are lowercase letters immediately followed by a or g; the last letter is
-                // taken as the mode.
-                Regex regex = new Regex("(?<value>-?(\\d*\\.?\\d*))\\s?(?<units>[a-z]+)(?<gauge>[ag])");
+                // Units are a lowercase letter then letters, digits or slashes (e.g. mmh2o,
+                // kg/cm2), immediately followed by a or g; the last letter is taken as the mode.
+                Regex regex = new Regex("(?<value>-?(\\d*\\.?\\d*))\\s?(?<units>[a-z][a-z0-9/]*)(?<gauge>[ag])");
                 Match match = regex.Match(parsingString);
                 // Match is never null; a failed match gives empty groups, which fail ParseUnits.
                 if (match != null)
