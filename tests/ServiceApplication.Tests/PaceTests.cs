@@ -258,6 +258,30 @@ namespace ServiceApplication.Tests
         }
 
         [Fact]
+        public void Measure_WithTheControllerInInchesOfWaterAt4CAnd60F_KeepsTheirUnits()
+        {
+            using (var sim = new SerialSimulator("pace5000_sim.py", ""))
+            using (var host = new DeviceHost())
+            {
+                Pace5k pace = Create(host, sim.Link);
+                try
+                {
+                    Assert.True((bool)pace.Connect());
+                    pace.Driver.Send(System.Text.Encoding.ASCII.GetBytes(":UNIT:PRES INH2O4\n"));
+                    Measure(pace);
+                    Assert.Equal(HartUnits.inches_of_water_per_4_degress_C, pace.Vars.Pstandard.UsedUnits);
+                    pace.Driver.Send(System.Text.Encoding.ASCII.GetBytes(":UNIT:PRES INH2O60\n"));
+                    Measure(pace);
+                    Assert.Equal(HartUnits.inches_of_water_per_60_degress_F, pace.Vars.Pstandard.UsedUnits);
+                }
+                finally
+                {
+                    pace.Dispose();
+                }
+            }
+        }
+
+        [Fact]
         public void SetRange_WithTheControllerRangeInKgfPerCm2_ChecksThePoint()
         {
             using (var sim = new SerialSimulator("pace5000_sim.py", ""))

@@ -96,7 +96,7 @@ namespace ServiceApplication.Devices.PACE5000.Driver
             units = HartUnits.Not_Used;
 
             // Order matters since matching is by substring: mbar before bar, hpa and mpa and kpa
-            // before pa, mmh2o before mh2o.
+            // before pa, fth2o4 before fth2o, inh2o4 and inh2o60 before inh2o, mmh2o before mh2o.
             if (str.Contains("atm")) units = HartUnits.atmospheres;
             else if (str.Contains("mbar")) units = HartUnits.millibars;
             else if (str.Contains("bar")) units = HartUnits.bars;
@@ -118,11 +118,11 @@ namespace ServiceApplication.Devices.PACE5000.Driver
                 units = HartUnits.millimeters_of_mercury_per_0_degress_C;
                 coeff = 10.0;
             }
-            else if (str.Contains("fth2o")) units = HartUnits.feet_of_water_per_68_degress_F;
             else if (str.Contains("fth2o4")) units = HartUnits.Not_Used;
-            else if (str.Contains("inh2o")) units = HartUnits.inches_of_water_per_68_degress_F;
+            else if (str.Contains("fth2o")) units = HartUnits.feet_of_water_per_68_degress_F;
             else if (str.Contains("inh2o4")) units = HartUnits.inches_of_water_per_4_degress_C;
             else if (str.Contains("inh2o60")) units = HartUnits.inches_of_water_per_60_degress_F;
+            else if (str.Contains("inh2o")) units = HartUnits.inches_of_water_per_68_degress_F;
             else if (str.Contains("inhg")) units = HartUnits.inches_of_mercury_per_0_degrees_C;
             else if (str.Contains("kg/cm2")) units = HartUnits.kilograms_per_square_centimeter;
             else if (str.Contains("kg/m2"))
