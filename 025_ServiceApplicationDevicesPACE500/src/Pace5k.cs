@@ -529,14 +529,24 @@ namespace ServiceApplication.Devices.PACE5000
                 Thread.Sleep(50);
             }
             Statuses.Instance.SetMessage("Изменение давления...");
-            if (increaseMode)
-                mDriver.IncreaseSlowly(true);
-            else
-                mDriver.DecreaseSlowly(true);
             LoadPoint point;
-            // The first reading is taken before the loop, so each comparison uses the pressure
-            // read on the previous pass, about 200 ms old.
-            mDriver.GetPressure(out point);
+            // The ramp's own exchanges take the device semaphore too, so the UI and the worker
+            // cannot come between their commands and replies.
+            mLockSem.WaitOne();
+            try
+            {
+                if (increaseMode)
+                    mDriver.IncreaseSlowly(true);
+                else
+                    mDriver.DecreaseSlowly(true);
+                // The first reading is taken before the loop, so each comparison uses the pressure
+                // read on the previous pass, about 200 ms old.
+                mDriver.GetPressure(out point);
+            }
+            finally
+            {
+                mLockSem.Release();
+            }
             bool finish = false;
             while (!finish && !mThChangerNeedStop)
             {
@@ -552,16 +562,32 @@ namespace ServiceApplication.Devices.PACE5000
                     if (point.Value <= mThChangerPressureTo)
                         finish = true;
                 }
-                mDriver.GetPressure(out point);
+                mLockSem.WaitOne();
+                try
+                {
+                    mDriver.GetPressure(out point);
+                }
+                finally
+                {
+                    mLockSem.Release();
+                }
                 Thread.Sleep(200);
             }
 
             // The slow ramp is switched off on both normal finish and a stop request, so the
             // controller is not left ramping.
-            if (increaseMode)
-                mDriver.IncreaseSlowly(false);
-            else
-                mDriver.DecreaseSlowly(false);
+            mLockSem.WaitOne();
+            try
+            {
+                if (increaseMode)
+                    mDriver.IncreaseSlowly(false);
+                else
+                    mDriver.DecreaseSlowly(false);
+            }
+            finally
+            {
+                mLockSem.Release();
+            }
 
             Statuses.Instance.SetMessage("Давление установлено");
             // Clears the thread reference so a later ChangerStart can start a new ramp;

@@ -362,6 +362,43 @@ namespace ServiceApplication.Tests
         }
 
         [Fact]
+        public void ChangeValue_WhileTheDeviceIsBusyElsewhere_TheRampWaitsItsTurn()
+        {
+            using (var sim = new SerialSimulator("pace5000_sim.py", ""))
+            using (var host = new DeviceHost())
+            {
+                Pace5k pace = Create(host, sim.Link);
+                var device = (Semaphore)typeof(Pace5k).GetField("mLockSem", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(pace);
+                int readings = 0;
+                pace.Driver.PressureMeasured += delegate { Interlocked.Increment(ref readings); };
+                try
+                {
+                    Assert.True((bool)pace.Connect());
+                    pace.ReadyWaitSeconds = 1;
+                    pace.SlewRate = 20;
+                    Assert.True(pace.InitializeInformation());
+                    Assert.True(pace.ChangeValue(new LoadPoint(10, HartUnits.kilopascals), new LoadPoint(40, HartUnits.kilopascals), false));
+                    for (int i = 0; i < 40 && Measure(pace) < 12; i++)
+                        DeviceHost.Pump(250);
+                    // The ramp is running; the UI now holds the device for an exchange of its own.
+                    Assert.True(device.WaitOne(5000));
+                    Interlocked.Exchange(ref readings, 0);
+                    Thread.Sleep(1000);
+                    int meanwhile = Interlocked.Exchange(ref readings, 0);
+                    device.Release();
+                    Assert.Equal(0, meanwhile);
+                    for (int i = 0; i < 40 && Measure(pace) < 40; i++)
+                        DeviceHost.Pump(250);
+                    DeviceHost.Pump(1000);
+                }
+                finally
+                {
+                    pace.Dispose();
+                }
+            }
+        }
+
+        [Fact]
         public void LoadSeries_StepsThroughThePointsInAbsoluteKgfPerCm2()
         {
             using (var sim = new SerialSimulator("pace5000_sim.py", ""))
