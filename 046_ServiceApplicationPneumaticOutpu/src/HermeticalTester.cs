@@ -429,6 +429,7 @@ namespace ServiceApplication.PneumaticOutputCheck
     /// </summary>
     private bool InputSignalControllerTest(double secondsTotal)
     {
+      var ignore = false;
       return InputSignalControllerTest(secondsTotal,
         (secondsPass) =>
         {
@@ -453,12 +454,13 @@ namespace ServiceApplication.PneumaticOutputCheck
           {
             case DialogResult.Retry: return true;
             case DialogResult.Abort: return false;
+            case DialogResult.Ignore: ignore = true; break;
           }
 
           return false;
         },
         mLibObject
-        );
+        ) || ignore;
     }
     /// <summary>
     /// Тест герметичности

@@ -665,6 +665,35 @@ namespace ServiceApplication.Tests
             Assert.Equal(HermeticTestState.Interrupt, tester.State);
         }
 
+        // Давление не установилось и не изменилось: ответ Ignore на вопрос оператору ("игнорировать
+        // и продолжить далее") продолжает проверку, а не прерывает её, как Abort.
+        [Fact]
+        public void LeakTestGoesOnWhenTheUnchangedPressureIsIgnored()
+        {
+            Control next = null;
+            mLib.OnShowNextControl += (s, e) => next = e.Control;
+            var rig = BuildRig("SN-10", () => next);
+            var tester = Field<HermeticalTester>(rig.Hermetic, "mHermeticalTester");
+            WaitFor(() => tester.CurrentPressure != null, 20, "показания эталона");
+            Assert.True((bool)Call(tester, "SetupPressure"));
+            Field<HermeticTestStateData>(tester, "<HermeticTestStateData>k__BackingField").State = HermeticTestState.PressureSourceTest;
+            var answer = new Timer { Interval = 100 };
+            answer.Tick += (s, e) =>
+            {
+                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Text == "Внимание");
+                if (box != null)
+                {
+                    answer.Stop();
+                    box.DialogResult = DialogResult.Ignore;
+                }
+            };
+            answer.Start();
+            bool goesOn = (bool)typeof(HermeticalTester).GetMethod("InputSignalControllerTest", BindingFlags.NonPublic | BindingFlags.Instance,
+                null, new[] { typeof(double) }, null).Invoke(tester, new object[] { 1.0 });
+            answer.Dispose();
+            Assert.True(goesOn);
+        }
+
         // Поверка прибора в базе (как её пишет прибор: строка check_checks с данными и точкой, error -
         // её погрешность и вариация).
         private static Guid AddCheck(Guid deviceId, double error)
