@@ -11,6 +11,8 @@ display units, measurement mode (A/G/N), the installed reference sensors (RPTs),
 the set point, the hold limit, vent and slow-ramp valves. The pressure in the system follows the
 set point (or the atmosphere when venting, or a slow ramp) with a time constant of 0.3 s; the
 controller reports ready ("R") when the pressure is within the hold limit of its target, else "NR".
+With the argument echo=named the controller names the sensor of the active range (in the echo of
+"ARANGE?" and in "arange?") only when the range command named one.
 """
 import math
 import os
@@ -41,7 +43,8 @@ class Rpt:
 
 
 class Ppc:
-    def __init__(self):
+    def __init__(self, state):
+        self.named_only = state.get("echo") == "named"
         self.unit = "kPa"
         self.mmode = "G"
         self.rpts = [Rpt("A700K", "IH", "1001", 600.0, 700.0, "A"),
@@ -130,7 +133,7 @@ class Ppc:
             return arg
         if cmd == "arange?":
             urv, mode, loc = self.arange
-            return "%g %s, %s, %s" % (urv / UNITS[self.unit], self.unit, mode, loc)
+            return "%g %s, %s" % (urv / UNITS[self.unit], self.unit, mode) + (", " + loc if loc else "")
         if cmd == "ARANGE?":
             parts = [x.strip() for x in arg.split(",")]
             try:
@@ -143,9 +146,9 @@ class Ppc:
             if not fits:
                 return "ERR 7"
             r = min(fits, key=lambda x: x.absolute or x.gauge or 0)
-            self.arange = (urv, mode, r.loc)
+            self.arange = (urv, mode, r.loc if loc or not self.named_only else None)
             self.mmode = mode
-            return "%s %s, %s, %s" % (urv_text, unit, mode, r.loc)
+            return "%s %s, %s" % (urv_text, unit, mode) + (", " + self.arange[2] if self.arange[2] else "")
         if low.startswith("mmode="):
             self.mmode = cmd.split("=", 1)[1].upper()[:1] or "G"
             return self.mmode
@@ -218,7 +221,7 @@ class Ppc:
 
 
 def main():
-    ppc = Ppc()
+    ppc = Ppc(dict(a.split("=", 1) for a in sys.argv[1:] if "=" in a))
     buf = b""
     while True:
         data = os.read(0, 256)

@@ -217,6 +217,16 @@ namespace ServiceApplication.Tests.Serial
         }
 
         [Fact]
+        public void Ppc_SetsARangeLeavingTheSensorToTheController_WhoseEchoNamesNoSensor()
+        {
+            using (var sim = new SerialSimulator("ppc", "echo=named"))
+            using (var ppc = Connected(sim, false))
+            {
+                Assert.Equal(NorviNo.Driver.CommandStatus.Ok, ppc.Driver.SetARange(100, HartUnits.kilopascals, NorviNo.Driver.PressureMode.Gage, NorviNo.Classes.RPTLocator.Auto));
+            }
+        }
+
+        [Fact]
         public void Ppc_OnAPortOfAnotherDeviceIsNotConnected()
         {
             // The m514 does not answer the controller's "time?" (Connect waits 10 s for a reply).

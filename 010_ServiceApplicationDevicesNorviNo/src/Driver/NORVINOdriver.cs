@@ -612,8 +612,9 @@ namespace ServiceApplication.Devices.NorviNo.Driver
           rescmd = Exchange(cmd, out result);
           if (rescmd == CommandStatus.ResponseReceived)
           {
-            // The echo is expected as value, units, mode and optional RPT. list[2] and list[3] are
-            // indexed without a length check, so a shorter reply throws IndexOutOfRangeException.
+            // The echo is expected as value, units, mode and optional RPT. list[2] is indexed
+            // without a length check, so a reply without the mode throws; without the RPT
+            // rpt_r stays Auto.
             var list = new List<string>(result.Split(new char[] { ',', ' ' }, StringSplitOptions.RemoveEmptyEntries));
 
             double urv_r;
@@ -647,7 +648,7 @@ namespace ServiceApplication.Devices.NorviNo.Driver
                 {
                   RPTLocator rpt_r = RPTLocator.Auto;
 
-                  switch (list[3])
+                  switch (list.Count > 3 ? list[3] : string.Empty)
                   {
                     case "IH":
                       rpt_r = RPTLocator.IH;
