@@ -217,12 +217,16 @@ namespace ServiceApplication.Tests.Serial
         }
 
         [Fact]
-        public void Ppc_SetsARangeLeavingTheSensorToTheController_WhoseEchoNamesNoSensor()
+        public void Ppc_SetsAndReadsARangeWithTheSensorLeftToTheController_WhoseRepliesNameNoSensor()
         {
             using (var sim = new SerialSimulator("ppc", "echo=named"))
             using (var ppc = Connected(sim, false))
             {
                 Assert.Equal(NorviNo.Driver.CommandStatus.Ok, ppc.Driver.SetARange(100, HartUnits.kilopascals, NorviNo.Driver.PressureMode.Gage, NorviNo.Classes.RPTLocator.Auto));
+                // Read back, the active range names no sensor either.
+                string raw; double urv; HartUnits units; NorviNo.Driver.PressureMode mode; NorviNo.Classes.RPTLocator rpt;
+                Assert.Equal(NorviNo.Driver.CommandStatus.ResponseReceived, ppc.Driver.GetARange(out raw, out urv, out units, out mode, out rpt));
+                Assert.Equal(NorviNo.Classes.RPTLocator.Auto, rpt);
             }
         }
 

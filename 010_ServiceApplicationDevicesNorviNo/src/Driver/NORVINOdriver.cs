@@ -789,7 +789,7 @@ namespace ServiceApplication.Devices.NorviNo.Driver
             if (mode != PressureMode.None)
             {
               rpt = RPTLocator.Auto;
-              switch (list[3])
+              switch (list.Count > 3 ? list[3] : string.Empty)
               {
                 case "IH":
                   rpt = RPTLocator.IH;
