@@ -688,6 +688,19 @@ namespace ServiceApplication.Tests
                         Click(Field<Button>(setup, "bReset"));
                     }
                     Pump(() => shows(150));
+                    // Shown in bars, the references are entered in bars.
+                    Click(Field<Button>(setup, "bMonitoringStartStop"));
+                    Pump(() => Field<Button>(setup, "bMonitoringStartStop").Text == "Запустить");
+                    Field<ComboBox>(setup, "cbMonitoringMeasPUnits").SelectedItem = HartUnits.bars;
+                    Click(Field<Button>(setup, "bMonitoringStartStop"));
+                    Pump(() => shows(1.5));
+                    reference = 1;
+                    Click(Field<Button>(setup, "bZero"));
+                    Pump(() => shows(1));
+                    reference = 1.1;
+                    Click(Field<Button>(setup, "bScale"));
+                    Pump(() => shows(1.1));
+                    Assert.True(lib.ResetScale());
                     Click(Field<Button>(setup, "bMonitoringStartStop"));
                     setup.Dispose();
                 }

@@ -275,7 +275,7 @@ namespace ServiceApplication.Devices.m515sa.InternalControls.Setup
 				if (mSetZero)
 				{
 					Statuses.Instance.Show(1, 2, "Обнуление...", mLibObject.PluginInfo.Guid);
-					mLibObject.SetZero(mZeroValue);
+					mLibObject.SetZero(UnitsConvertor.Convert(mZeroValue, mMonitorWantedUnits, HartUnits.kilopascals));
 					mLibObject.Sleep(100);
 					Statuses.Instance.Show(2, 2, "Обнуление завершено", mLibObject.PluginInfo.Guid);
 					mSetZero = false;
@@ -284,8 +284,9 @@ namespace ServiceApplication.Devices.m515sa.InternalControls.Setup
 				{
 					Statuses.Instance.Show(1, 2, "Калибровка...", mLibObject.PluginInfo.Guid);
 					// Calibration pairs the last reading, still in kilopascals as read from the
-					// device, with the reference value the user entered.
-					mLibObject.SetScale(mMonitorReadedValue, mScaleValue);
+					// device, with the reference value the user entered in the shown units, brought
+					// to kilopascals.
+					mLibObject.SetScale(mMonitorReadedValue, UnitsConvertor.Convert(mScaleValue, mMonitorWantedUnits, HartUnits.kilopascals));
 					mLibObject.Sleep(100);
 					Statuses.Instance.Show(2, 2, "Калибровка завершена", mLibObject.PluginInfo.Guid);
 					mSetScale = false;
