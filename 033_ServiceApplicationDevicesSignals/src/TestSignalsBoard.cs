@@ -846,9 +846,9 @@ namespace ServiceApplication.Devices.SignalsBoard
         public bool SetValue(LoadPoint urv, LoadPoint lrv, LoadPoint value)
         {
             // Units choose the generator: mA goes to the current generator, V to the voltage
-            // generator, and any other unit sends nothing and returns true. For mA and V the
+            // generator, and any other unit sends nothing and returns false. For mA and V the
             // board's answer is returned, false also when the lock was not obtained.
-            bool result = value.Units != HartUnits.milliamperes && value.Units != HartUnits.volts;
+            bool result = false;
             if (value.Units == HartUnits.milliamperes && Driver.Wait(5000, mInstanceName))
             {
                 var ans = Driver.Exchange(new DriverUartIGenRequestSetValue(Convert.ToSingle(value.Value))) as DriverUartIGenAnswerSetValue;

@@ -300,7 +300,7 @@ namespace ServiceApplication.Tests
         }
 
         [Fact]
-        public void SetValue_WhileAnotherExchangeHoldsTheDriver_Fails()
+        public void SetValue_InAUnitOfNeitherGeneratorOrWhileAnotherExchangeHoldsTheDriver_Fails()
         {
             using (var sim = new SerialSimulator("signals_board_sim.py", "", "/dev/ttyUSB"))
             using (var host = new DeviceHost())
@@ -310,6 +310,7 @@ namespace ServiceApplication.Tests
                 try
                 {
                     board.Mode = FunctionMode.Igen;
+                    Assert.False(board.SetValue(new LoadPoint(100, HartUnits.kilopascals), new LoadPoint(0, HartUnits.kilopascals), new LoadPoint(50, HartUnits.kilopascals)));
                     Assert.True(board.Driver.Wait(100, "test"));
                     new System.Threading.Thread(() => { System.Threading.Thread.Sleep(6000); board.Driver.Release(); }).Start();
                     Assert.False(board.SetValue(new LoadPoint(20, HartUnits.milliamperes), new LoadPoint(4, HartUnits.milliamperes), new LoadPoint(12, HartUnits.milliamperes)));
