@@ -238,9 +238,8 @@ namespace ServiceApplication.Devices.VirtualGen
 
     public bool GetReady()
     {
-      // Unlike SetValue and ChangeValue, this does not check mDataDisplayControl for null, so
-      // calling it before the display control exists throws a NullReferenceException.
-      mReady = ((DataDisplayControl)mDataDisplayControl).Ready;
+      // Like SetValue and ChangeValue, without a display control the signal is not ready.
+      mReady = mDataDisplayControl != null && ((DataDisplayControl)mDataDisplayControl).Ready;
       return mReadyEnabled && mReady;      
     }
 

@@ -178,6 +178,15 @@ namespace ServiceApplication.Tests
         }
 
         [Fact]
+        public void VirtualGen_IsNotReadyBeforeItsPanelIsMade()
+        {
+            // The check may poll the generator before its panel is shown.
+            var gen = (IDeviceController)new ServiceApplication.Devices.VirtualGen.Classes.PluginInfo().GetPluginInstance(null);
+            Assert.True(gen.SetValue(new LoadPoint(20, HartUnits.milliamperes), new LoadPoint(4, HartUnits.milliamperes), new LoadPoint(12, HartUnits.milliamperes)));
+            Assert.False(gen.GetReady());
+        }
+
+        [Fact]
         public void Pump_TakesItsSettingsFromTheCalibrationDataBlock()
         {
             // The block's settings element, as WriteIds leaves it; an old block names the variable
