@@ -123,6 +123,18 @@ namespace ServiceApplication.Tests.Types
         }
 
         [Fact]
+        public void TaskReceiver_StopsTickingWhenDisposed()
+        {
+            using (var form = new System.Windows.Forms.Form())
+            {
+                var receiver = new ServiceApplication.Types.Classes.TaskReceiver(form);
+                receiver.Dispose();
+                // The form stays open and its message loop runs on: no tick may follow.
+                M518Bench.Pump(600);
+            }
+        }
+
+        [Fact]
         public void MonitorWorker_StartsAfterAStopThatFoundItIdle()
         {
             using (var monitor = new MonitorWorker())

@@ -120,7 +120,8 @@ namespace ServiceApplication.Types.Classes
 		public void Dispose()
 		{
 			IsTaskAddingEnadled = false;
-			// Drains remaining tasks before closing the event; the timer keeps running.
+			// Stops the timer, then drains remaining tasks before closing the event.
+			mTimer.Dispose();
 			timer_Tick(mTimer, EventArgs.Empty);
 			mAutoResetEvent.Close();
 		}
