@@ -279,7 +279,11 @@ namespace ServiceApplication.Types
                             ds.Tables.Clear();
                             ds.Dispose();
                         }
-                        catch { }
+                        catch (Exception ex)
+                        {
+                            r = DatabaseResult.With(DatabaseResult.Codes.Failed);
+                            EventLogger.Instance.Log(ex);
+                        }
                         finally
                         {
                             Database.Instance.Close(this);

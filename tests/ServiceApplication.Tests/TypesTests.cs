@@ -135,6 +135,34 @@ namespace ServiceApplication.Tests.Types
         }
 
         [Fact]
+        public void XmlDataBlock_SaveFailsWhenItsIdIsFoundTwice()
+        {
+            VendorDevicesTests.WithDatabase(() =>
+            {
+                // A table of the blocks' layout keyed by id and parent, holding one id under two parents.
+                Guid id = Guid.NewGuid();
+                object client = new object();
+                Assert.True(Core.DB.Database.Instance.Open(client));
+                try
+                {
+                    Assert.True(Core.DB.Database.Instance.ExecuteNonQuery("create table twins (twinId varchar(40), parentId varchar(40), whencreated datetime, comment varchar(255), xmldata text, primary key (twinId, parentId))"));
+                    for (int i = 0; i < 2; i++)
+                        Assert.True(Core.DB.Database.Instance.ExecuteNonQuery(string.Format("insert into twins values ('{0}', '{1}', '2020-01-01 00:00:00', '', '<data/>')", id, Guid.NewGuid())));
+                }
+                finally { Core.DB.Database.Instance.Close(client); }
+                var block = new XmlDataBlock("twins", "twinId", "parentId") { Id = id };
+                // An earlier test's main window may be gone; the logger shows its own dialog.
+                Core.Logger.EventLogger.Instance.SetHostWindow(null);
+                using (var dialogs = new ReportsDialogs())
+                {
+                    Assert.False(block.SaveData());
+                    // The error is logged, and so shown.
+                    Assert.NotEmpty(dialogs.Messages);
+                }
+            });
+        }
+
+        [Fact]
         public void MonitorWorker_StartsAfterAStopThatFoundItIdle()
         {
             using (var monitor = new MonitorWorker())
