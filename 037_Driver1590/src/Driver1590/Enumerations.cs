@@ -28,7 +28,7 @@ namespace Driver1590
     public enum CommandStatus : byte
     {
         Success = 0x00,
-        Blocked = 0x00,
+        Blocked = 0x02,
         InvalidArgument = 0x03,
         InvalidArgumentCount = 0x05
     }
