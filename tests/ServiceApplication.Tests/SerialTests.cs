@@ -231,6 +231,17 @@ namespace ServiceApplication.Tests.Serial
         }
 
         [Fact]
+        public void Ppc_RelaysACommandToCom2_AndReportsTheReplyReceived()
+        {
+            using (var sim = new SerialSimulator("ppc"))
+            using (var ppc = Connected(sim, false))
+            {
+                string result;
+                Assert.Equal(NorviNo.Driver.CommandStatus.ResponseReceived, ppc.Driver.SendByCom2("*IDN?", out result));
+            }
+        }
+
+        [Fact]
         public void Ppc_OnAPortOfAnotherDeviceIsNotConnected()
         {
             // The m514 does not answer the controller's "time?" (Connect waits 10 s for a reply).

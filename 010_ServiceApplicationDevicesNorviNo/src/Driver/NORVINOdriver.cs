@@ -499,15 +499,13 @@ namespace ServiceApplication.Devices.NorviNo.Driver
       // device relay the text to COM2.
       if (command.Length < 40)
       {
-        Exchange("#" + command, out result);
+        res = Exchange("#" + command, out result);
       }
       else
       {
         res = CommandStatus.StringTooLong;
       }
 
-      // Only StringTooLong changes res. After a successful exchange the method still returns
-      // CommonError, and the relayed reply is available only through result.
       return res;
     }
 
