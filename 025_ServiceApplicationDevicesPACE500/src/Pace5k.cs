@@ -693,10 +693,13 @@ namespace ServiceApplication.Devices.PACE5000
                 mFirstSubrangeOnly = Convert.ToBoolean(firstSubrangeOnlyNode.InnerText, CultureInfo.InvariantCulture);
 
             XmlNode portNode = node["port"];
-            // Only the field is set here, not the driver port settings; the loaded port reaches
-            // the driver at the next call to UpdatePortParameters.
+            // The loaded port goes to the driver at once, but unlike the PortName setter it is not
+            // saved to the options.
             if (portNode != null)
+            {
                 mPortName = portNode.InnerText;
+                UpdatePortParameters();
+            }
 
             XmlNode readyWaitNode = node["readyWait"];
             if (readyWaitNode != null)

@@ -191,6 +191,27 @@ namespace ServiceApplication.Tests
         }
 
         [Fact]
+        public void Connect_AfterLoadingDataWithAnotherPort_OpensTheLoadedPort()
+        {
+            using (var sim = new SerialSimulator("pace5000_sim.py", ""))
+            using (var host = new DeviceHost())
+            {
+                Pace5k pace = Create(host, sim.Link + "-old");
+                try
+                {
+                    var data = new XmlDocument();
+                    data.LoadXml("<device><settings><port>" + sim.Link + "</port></settings></device>");
+                    Assert.True((bool)pace.ReadIds(data.DocumentElement));
+                    Assert.True((bool)pace.Connect());
+                }
+                finally
+                {
+                    pace.Dispose();
+                }
+            }
+        }
+
+        [Fact]
         public void Controller_SetsThePointIsReadyAfterTheWaitMeasuresAndVents()
         {
             using (var sim = new SerialSimulator("pace5000_sim.py", ""))
