@@ -1224,16 +1224,17 @@ namespace ServiceApplication.Devices.Transducer
                     if (answer)
                     {
                         // The PV is converted from the device's reported units into the check
-                        // units. Failures leave the previous value in place and still return true.
+                        // units. Failures leave the previous value in place and return false.
                         double val = UnitsConvertor.Convert((double)answer.Value, (HartUnits)answer.UnitsCode, CheckData.CommonInfo.Units);
                         mPmeas.SubValues["Value"].Value = val;
+                        return true;
                     }
 
                 }
                 catch (Exception)
                 {
                 }
-                return true;
+                return false;
             }
 
             // With no output measurer attached, the call returns success without updating Pmeas.

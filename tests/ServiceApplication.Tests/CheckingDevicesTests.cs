@@ -383,6 +383,26 @@ namespace ServiceApplication.Tests
         }
 
         [Fact]
+        public void TransducerHartReadFailsWhenTheModemDoesNotAnswer()
+        {
+            // HART-модем не подключён: обмен не удаётся, давление не измерено.
+            var modem = (ServiceApplication.Devices.HartModem.HartModem)new ServiceApplication.Devices.HartModem.PluginInfo().GetPluginInstance(mMain);
+            ObjectsContainer.Instance.Add("HART-модем без порта", modem);
+            try
+            {
+                var device = (TransducerNs.Transducer)mMain.GetLibrary(new TransducerNs.PluginInfo());
+                SetCommon(device, 0.5);
+                device.HartCommunicator = modem.InstanceName;
+                device.HartLongId = "3007001234";
+                Assert.False(device.GetValue(Variable.PressureId));
+            }
+            finally
+            {
+                ObjectsContainer.Instance.Remove(modem);
+            }
+        }
+
+        [Fact]
         public void TransducerReportHasPointsTableAndChart()
         {
             var device = (TransducerNs.Transducer)mMain.GetLibrary(new TransducerNs.PluginInfo());
