@@ -1148,10 +1148,12 @@ namespace ServiceApplication.Devices.PACE5000
         }
 
         /// <summary>
-        /// Disconnect vents the controller, and then the options are saved to storage.
+        /// A running ramp is stopped first; Disconnect vents the controller, and then the options are
+        /// saved to storage.
         /// </summary>
         public override void Dispose()
         {
+            ChangerStop();
             base.Dispose();
             Disconnect();
             SavedContainer<Classes.Options.Options>.Save();

@@ -420,6 +420,23 @@ namespace ServiceApplication.Tests
         }
 
         [Fact]
+        public void Dispose_WhileTheRampWaitsForTheStartPressure_StopsTheRamp()
+        {
+            using (var sim = new SerialSimulator("pace5000_sim.py", ""))
+            using (var host = new DeviceHost())
+            {
+                Pace5k pace = Create(host, sim.Link);
+                Assert.True((bool)pace.Connect());
+                pace.ReadyWaitSeconds = 60;
+                Assert.True(pace.ChangeValue(new LoadPoint(10, HartUnits.kilopascals), new LoadPoint(40, HartUnits.kilopascals), false));
+                var ramp = (Thread)typeof(Pace5k).GetField("mThChanger", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(pace);
+                DeviceHost.Pump(500);
+                pace.Dispose();
+                Assert.False(ramp.IsAlive);
+            }
+        }
+
+        [Fact]
         public void LoadSeries_StepsThroughThePointsInAbsoluteKgfPerCm2()
         {
             using (var sim = new SerialSimulator("pace5000_sim.py", ""))
