@@ -12,7 +12,8 @@ the set point, the hold limit, vent and slow-ramp valves. The pressure in the sy
 set point (or the atmosphere when venting, or a slow ramp) with a time constant of 0.3 s; the
 controller reports ready ("R") when the pressure is within the hold limit of its target, else "NR".
 With the argument echo=named the controller names the sensor of the active range (in the echo of
-"ARANGE?" and in "arange?") only when the range command named one.
+"ARANGE?" and in "arange?") only when the range command named one. With prr=no it answers the
+combined query "prr?" with "ERR 1", as a controller without that command.
 """
 import math
 import os
@@ -45,6 +46,7 @@ class Rpt:
 class Ppc:
     def __init__(self, state):
         self.named_only = state.get("echo") == "named"
+        self.prr = state.get("prr") != "no"
         self.unit = "kPa"
         self.mmode = "G"
         self.rpts = [Rpt("A700K", "IH", "1001", 600.0, 700.0, "A"),
@@ -164,7 +166,7 @@ class Ppc:
         if low == "pr?":
             r = self.ready()
             return "%s %s" % ("R" if r else "NR", self.fmt(self.shown(self.p)))
-        if low == "prr?":
+        if low == "prr?" and self.prr:
             r = self.ready()
             return "%s, %s, 0.0000 %s/s, %s" % ("R" if r else "NR", self.fmt(self.shown(self.p)), self.unit,
                                                   self.fmt(ATM / UNITS[self.unit]))

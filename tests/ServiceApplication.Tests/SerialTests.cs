@@ -242,6 +242,17 @@ namespace ServiceApplication.Tests.Serial
         }
 
         [Fact]
+        public void Ppc_CombinedPressureQueryAnsweredWithAnError_IsAParsingError()
+        {
+            using (var sim = new SerialSimulator("ppc", "prr=no"))
+            using (var ppc = Connected(sim, false))
+            {
+                LoadPoint pressure, rate, atm; bool ready;
+                Assert.Equal(NorviNo.Driver.CommandStatus.ResponseParsingError, ppc.Driver.GetPressureTempAtm(out pressure, out rate, out atm, out ready));
+            }
+        }
+
+        [Fact]
         public void Ppc_OnAPortOfAnotherDeviceIsNotConnected()
         {
             // The m514 does not answer the controller's "time?" (Connect waits 10 s for a reply).

@@ -1449,8 +1449,8 @@ namespace ServiceApplication.Devices.NorviNo.Driver
       var rescmd = Exchange("prr?", out res);
       if (rescmd == CommandStatus.ResponseReceived)
       {
-        // Expects status, pressure, rate and atmosphere as comma-separated fields. Fewer than four
-        // fields throws IndexOutOfRangeException.
+        // Expects status, pressure, rate and atmosphere as comma-separated fields. A missing field
+        // is a parsing error.
         var values = res.Split(new char[] { ',' });
 
         if (res.StartsWith("NR"))
@@ -1465,7 +1465,7 @@ namespace ServiceApplication.Devices.NorviNo.Driver
 
         double coeff;
 
-        if (ParseValue(values[1], out mPressureValue) && ParseUnits(values[1], out mPressureUnits, out coeff))
+        if (values.Length > 1 && ParseValue(values[1], out mPressureValue) && ParseUnits(values[1], out mPressureUnits, out coeff))
         {
           mPressureValue *= coeff;
         }
@@ -1474,7 +1474,7 @@ namespace ServiceApplication.Devices.NorviNo.Driver
           rescmd = CommandStatus.ResponseParsingError;
         }
 
-        if (ParseValue(values[2], out mPressureRateValue) && ParseUnits(values[2], out mPressureRateUnits, out coeff))
+        if (values.Length > 2 && ParseValue(values[2], out mPressureRateValue) && ParseUnits(values[2], out mPressureRateUnits, out coeff))
         {
           mPressureRateValue *= coeff;
         }
@@ -1483,7 +1483,7 @@ namespace ServiceApplication.Devices.NorviNo.Driver
           rescmd = CommandStatus.ResponseParsingError;
         }
 
-        if (ParseValue(values[3], out mAtmPressureValue) && ParseUnits(values[3], out mAtmPressureUnits, out coeff))
+        if (values.Length > 3 && ParseValue(values[3], out mAtmPressureValue) && ParseUnits(values[3], out mAtmPressureUnits, out coeff))
         {
           mAtmPressureValue *= coeff;
         }
