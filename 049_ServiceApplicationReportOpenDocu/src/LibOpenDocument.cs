@@ -944,14 +944,14 @@ namespace ServiceApplication.Report.OpenDocument
         }
 
         /// <summary>
-        /// Adds a chunk for a text piece to the paragraph. While a center or right tab is waiting,
-        /// the chunk goes into mT2Tphrase instead, so it can be placed when the next tab is
-        /// processed or the paragraph ends.
+        /// Adds a chunk for a text piece, in the named text style, to the paragraph. While a center
+        /// or right tab is waiting, the chunk goes into mT2Tphrase instead, so it can be placed when
+        /// the next tab is processed or the paragraph ends.
         /// </summary>
-        private void CreateChunk(iTextSharp.text.Paragraph par, AODL.Document.Content.Text.IText t, AODL.Document.Styles.Properties.TextProperties tprop)
+        private void CreateChunk(iTextSharp.text.Paragraph par, AODL.Document.Content.Text.IText t, AODL.Document.Styles.Properties.TextProperties tprop, string textStyle)
         {
             iTextSharp.text.Chunk itc = new iTextSharp.text.Chunk(t.Text);
-            FormatChunk(t.StyleName, tprop, ref itc);
+            FormatChunk(textStyle, tprop, ref itc);
             if ((mPendingTab == TabType.Center) || (mPendingTab == TabType.Right))
             {
                 if (mT2Tphrase != null)
@@ -997,7 +997,7 @@ namespace ServiceApplication.Report.OpenDocument
                                     i.Text = ReplaceXmlData(inputDocument, i.Text);
                                     if (mPDFmode)
                                     {
-                                        CreateChunk(par, i, tprop);
+                                        CreateChunk(par, i, tprop, i.StyleName);
                                     }
                                 }
                             }
@@ -1012,10 +1012,7 @@ namespace ServiceApplication.Report.OpenDocument
                                         ti.Text = ReplaceXmlData(inputDocument, ti.Text);
                                         if (mPDFmode)
                                         {
-                                            // This passes the whole FormatedText i, so for each
-                                            // non-empty inner piece a chunk of the complete
-                                            // formatted text is added.
-                                            CreateChunk(par, i, tprop);
+                                            CreateChunk(par, ti, tprop, i.StyleName);
                                         }
                                     }
                                     if (ti is AODL.Document.Content.Text.TextControl.TabStop && mPDFmode)

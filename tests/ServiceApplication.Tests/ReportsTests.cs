@@ -398,6 +398,33 @@ namespace ServiceApplication.Tests
             Assert.Contains("<005a>", streams);
         }
 
+        /// <summary>Q and Z of the DejaVu serif as the page draws them: glyphs 0x34 and 0x3D, two bytes each.</summary>
+        private const string QZ = "\u00004\u0000=";
+
+        /// <summary>The page of the PDF built from the shipped template with the edits of Template.</summary>
+        private static string PdfPage(params string[] edits)
+        {
+            WindowsFonts();
+            var lib = (IReportBuilder)new Report.OpenDocument.PluginInfo().GetPluginInstance(Host());
+            Assert.True(lib.SelectFormatById(Pdf));
+            lib.SelectTemplateFor(Key, Template(edits));
+            string output = Path.Combine(Dir(), "report.pdf");
+            using (var dialogs = new ReportsDialogs(output))
+            {
+                lib.Build(Report(), Key);
+                Assert.True(File.Exists(output), string.Join("|", dialogs.Messages));
+            }
+            return Encoding.GetEncoding(28591).GetString(new iTextSharp.text.pdf.PdfReader(output).GetPageContent(1));
+        }
+
+        [Fact]
+        public void OpenDocument_PdfModeDrawsEachPieceOfAFormattedRunOnce()
+        {
+            // The span holds three pieces: QZ, a space and QZ again.
+            string page = PdfPage("content.xml", "Поверитель: ____________________", "Поверитель: <text:span text:style-name=\"T1\">QZ<text:s/>QZ</text:span>");
+            Assert.Equal(2, page.Split(new[] { QZ }, StringSplitOptions.None).Length - 1);
+        }
+
         [Fact]
         public void OpenDocument_WithoutChartDataDropsTheChartMarker()
         {
