@@ -582,21 +582,23 @@ namespace ServiceApplication.Report.OpenDocument
             AODL.Document.Styles.Properties.TextProperties txsty = FindTextProperties(textStyle);
             if (txsty != null)
             {
-                // These assignments write the defaults into the style object taken from the
-                // template.
-                if (string.IsNullOrEmpty(txsty.BackgroundColor)) { txsty.BackgroundColor = defTextProp.BackgroundColor; }
-                if (string.IsNullOrEmpty(txsty.Bold)) { txsty.Bold = defTextProp.Bold; }
-                if (string.IsNullOrEmpty(txsty.FontColor)) { txsty.FontColor = defTextProp.FontColor; }
-                if (string.IsNullOrEmpty(txsty.FontName)) { txsty.FontName = defTextProp.FontName; }
-                if (string.IsNullOrEmpty(txsty.FontSize)) { txsty.FontSize = defTextProp.FontSize; }
-                if (string.IsNullOrEmpty(txsty.Italic)) { txsty.Italic = defTextProp.Italic; }
-                if (string.IsNullOrEmpty(txsty.Outline)) { txsty.Outline = defTextProp.Outline; }
-                if (string.IsNullOrEmpty(txsty.Position)) { txsty.Position = defTextProp.Position; }
-                if (string.IsNullOrEmpty(txsty.Shadow)) { txsty.Shadow = defTextProp.Shadow; }
-                if (string.IsNullOrEmpty(txsty.TextLineThrough)) { txsty.TextLineThrough = defTextProp.TextLineThrough; }
-                if (string.IsNullOrEmpty(txsty.Underline)) { txsty.Underline = defTextProp.Underline; }
-                if (string.IsNullOrEmpty(txsty.UnderlineColor)) { txsty.UnderlineColor = defTextProp.UnderlineColor; }
-                if (string.IsNullOrEmpty(txsty.UnderlineWidth)) { txsty.UnderlineWidth = defTextProp.UnderlineWidth; }
+                // The style's values, with the defaults for the empty ones, go into a new
+                // TextProperties, so the template's style object is left as it is.
+                AODL.Document.Styles.Properties.TextProperties own = txsty;
+                txsty = new AODL.Document.Styles.Properties.TextProperties(own.Style);
+                txsty.BackgroundColor = string.IsNullOrEmpty(own.BackgroundColor) ? defTextProp.BackgroundColor : own.BackgroundColor;
+                txsty.Bold = string.IsNullOrEmpty(own.Bold) ? defTextProp.Bold : own.Bold;
+                txsty.FontColor = string.IsNullOrEmpty(own.FontColor) ? defTextProp.FontColor : own.FontColor;
+                txsty.FontName = string.IsNullOrEmpty(own.FontName) ? defTextProp.FontName : own.FontName;
+                txsty.FontSize = string.IsNullOrEmpty(own.FontSize) ? defTextProp.FontSize : own.FontSize;
+                txsty.Italic = string.IsNullOrEmpty(own.Italic) ? defTextProp.Italic : own.Italic;
+                txsty.Outline = string.IsNullOrEmpty(own.Outline) ? defTextProp.Outline : own.Outline;
+                txsty.Position = string.IsNullOrEmpty(own.Position) ? defTextProp.Position : own.Position;
+                txsty.Shadow = string.IsNullOrEmpty(own.Shadow) ? defTextProp.Shadow : own.Shadow;
+                txsty.TextLineThrough = string.IsNullOrEmpty(own.TextLineThrough) ? defTextProp.TextLineThrough : own.TextLineThrough;
+                txsty.Underline = string.IsNullOrEmpty(own.Underline) ? defTextProp.Underline : own.Underline;
+                txsty.UnderlineColor = string.IsNullOrEmpty(own.UnderlineColor) ? defTextProp.UnderlineColor : own.UnderlineColor;
+                txsty.UnderlineWidth = string.IsNullOrEmpty(own.UnderlineWidth) ? defTextProp.UnderlineWidth : own.UnderlineWidth;
             }
             else
             {

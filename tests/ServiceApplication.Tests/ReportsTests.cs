@@ -417,12 +417,26 @@ namespace ServiceApplication.Tests
             return Encoding.GetEncoding(28591).GetString(new iTextSharp.text.pdf.PdfReader(output).GetPageContent(1));
         }
 
+        /// <summary>Edits giving the template the text style T1 with the given properties.</summary>
+        private static string[] T1(string properties)
+        {
+            return new[] { "content.xml", "<office:automatic-styles/>", "<office:automatic-styles><style:style style:name=\"T1\" style:family=\"text\"><style:text-properties " + properties + "/></style:style></office:automatic-styles>",
+                "content.xml", "Поверитель: ____________________", "Поверитель: <text:span text:style-name=\"T1\">QZ</text:span>" };
+        }
+
         [Fact]
         public void OpenDocument_PdfModeDrawsEachPieceOfAFormattedRunOnce()
         {
             // The span holds three pieces: QZ, a space and QZ again.
             string page = PdfPage("content.xml", "Поверитель: ____________________", "Поверитель: <text:span text:style-name=\"T1\">QZ<text:s/>QZ</text:span>");
             Assert.Equal(2, page.Split(new[] { QZ }, StringSplitOptions.None).Length - 1);
+        }
+
+        [Fact]
+        public void OpenDocument_PdfModeKeepsTheTitlesBoldOutOfTheTextStyleItShares()
+        {
+            // T1 sets nothing, so in the signature line it stays plain whether the title uses it or not.
+            Assert.Equal(PdfPage(T1("")), PdfPage(T1("").Concat(new[] { "content.xml", ">#data/title#<", "><text:span text:style-name=\"T1\">#data/title#</text:span><" }).ToArray()));
         }
 
         [Fact]
