@@ -586,6 +586,8 @@ namespace ServiceApplication.Report.OpenDocument
                 // TextProperties, so the template's style object is left as it is.
                 AODL.Document.Styles.Properties.TextProperties own = txsty;
                 txsty = new AODL.Document.Styles.Properties.TextProperties(own.Style);
+                // A paragraph whose style was not found gives no defaults.
+                if (defTextProp == null) { defTextProp = new AODL.Document.Styles.Properties.TextProperties(own.Style); }
                 txsty.BackgroundColor = string.IsNullOrEmpty(own.BackgroundColor) ? defTextProp.BackgroundColor : own.BackgroundColor;
                 txsty.Bold = string.IsNullOrEmpty(own.Bold) ? defTextProp.Bold : own.Bold;
                 txsty.FontColor = string.IsNullOrEmpty(own.FontColor) ? defTextProp.FontColor : own.FontColor;
@@ -602,9 +604,14 @@ namespace ServiceApplication.Report.OpenDocument
             }
             else
             {
-                // When defTextProp is also null, the lines below fail. That happens for a
-                // paragraph whose style was not found.
                 txsty = defTextProp;
+            }
+            if (txsty == null)
+            {
+                // Neither the text style nor the paragraph style was found: the last fallback is
+                // used.
+                chu.Font = iTextSharp.text.FontFactory.GetFont("Times New Roman", BaseFont.IDENTITY_H, true, 12, 0);
+                return;
             }
             if (string.IsNullOrEmpty(txsty.FontName)) { txsty.FontName = "Times New Roman"; }
             if (!string.IsNullOrEmpty(txsty.FontSize))

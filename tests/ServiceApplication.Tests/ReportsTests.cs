@@ -440,6 +440,13 @@ namespace ServiceApplication.Tests
         }
 
         [Fact]
+        public void OpenDocument_PdfModeWritesAParagraphWithoutStyle()
+        {
+            // Neither the plain text nor the span of the line finds paragraph defaults.
+            Assert.Contains(QZ, PdfPage(T1("").Concat(new[] { "content.xml", "<text:p text:style-name=\"Standard\">Поверитель: <text:span", "<text:p>Поверитель: <text:span" }).ToArray()));
+        }
+
+        [Fact]
         public void OpenDocument_WithoutChartDataDropsTheChartMarker()
         {
             var lib = (IReportBuilder)new Report.OpenDocument.PluginInfo().GetPluginInstance(Host());
