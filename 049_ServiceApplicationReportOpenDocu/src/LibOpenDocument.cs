@@ -628,11 +628,9 @@ namespace ServiceApplication.Report.OpenDocument
                 fontSize = 12;
             }
             int style = 0;
-            // Any non-empty value turns on the flag, so an explicit "normal" weight also gives
-            // bold.
-            if (!string.IsNullOrEmpty(txsty.Bold)) { style |= (int)iTextSharp.text.Font.BOLD; }
-            if (!string.IsNullOrEmpty(txsty.Italic)) { style |= (int)iTextSharp.text.Font.ITALIC; }
-            if (!string.IsNullOrEmpty(txsty.TextLineThrough)) { style |= (int)iTextSharp.text.Font.STRIKETHRU; }
+            if (!string.IsNullOrEmpty(txsty.Bold) && !txsty.Bold.ToLower().Contains("normal")) { style |= (int)iTextSharp.text.Font.BOLD; }
+            if (!string.IsNullOrEmpty(txsty.Italic) && !txsty.Italic.ToLower().Contains("normal")) { style |= (int)iTextSharp.text.Font.ITALIC; }
+            if (!string.IsNullOrEmpty(txsty.TextLineThrough) && !txsty.TextLineThrough.ToLower().Contains("none")) { style |= (int)iTextSharp.text.Font.STRIKETHRU; }
             if (!string.IsNullOrEmpty(txsty.Underline) && !txsty.Underline.ToLower().Contains("none")) { style |= (int)iTextSharp.text.Font.UNDERLINE; }
             iTextSharp.text.BaseColor cc = new iTextSharp.text.BaseColor(0);
             if (!string.IsNullOrEmpty(txsty.FontColor))

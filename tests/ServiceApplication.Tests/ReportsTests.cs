@@ -425,6 +425,12 @@ namespace ServiceApplication.Tests
         }
 
         [Fact]
+        public void OpenDocument_PdfModeDrawsNormalWeightAndNoLineThroughPlain()
+        {
+            Assert.Equal(PdfPage(T1("")), PdfPage(T1("fo:font-weight=\"normal\" fo:font-style=\"normal\" style:text-line-through-style=\"none\"")));
+        }
+
+        [Fact]
         public void OpenDocument_PdfModeDrawsEachPieceOfAFormattedRunOnce()
         {
             // The span holds three pieces: QZ, a space and QZ again.
